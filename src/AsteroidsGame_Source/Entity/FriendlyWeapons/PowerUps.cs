@@ -1,0 +1,88 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Voxterium.Entity.FriendlyWeapons;
+
+public sealed class PowerUpPickup : Entity2
+{
+    protected Color Tint;
+
+    //Just a quick hack to allow differentiation when collected
+    public PowerUpType Kind;
+    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType pPowerUpType) 
+        : base(EntityKind.PowerUp, initPosition, initDirection)
+    {
+        Kind = pPowerUpType;
+        hasLighting = true;
+    }
+
+    public override void Draw(int indexCount, int primCount)
+    {
+        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
+            Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
+
+        Effect effect = Renderer.Effects[EffectId.PowerUpGlow];
+        PowerUpType t = Kind;
+        switch (t)
+        {
+            case PowerUpType.Health:
+                effect.CurrentTechnique = effect.Techniques["FullHealth"];
+                break;
+            case PowerUpType.Recursion:
+                effect.CurrentTechnique = effect.Techniques["RecursionRestore"];
+                break;
+            case PowerUpType.Kilobyte:
+                effect.CurrentTechnique = effect.Techniques["MaxCargo"];
+                break;
+            case PowerUpType.Throughput:
+                effect.CurrentTechnique = effect.Techniques["HighSpeed"];
+                break;
+            case PowerUpType.Semaphore:
+                effect.CurrentTechnique = effect.Techniques["RapidLaserFire"];
+                break;
+            case PowerUpType.Injection:
+                effect.CurrentTechnique = effect.Techniques["BoostedLaserDamage"];
+                break;
+        }
+
+        effect.Parameters["Color"].SetValue(Renderer.GetPowerUpColor(Kind).ToVector4());
+        effect.Parameters["View"].SetValue(Renderer.Camera.GetView());
+        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjection());
+        effect.Parameters["World"].SetValue(world);
+
+        foreach(EffectPass pass in effect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+        }
+    }
+
+    public override void Update(GameTime gameTime, bool onScreen = false)
+    {
+        float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+
+        float yaw = MathHelper.ToRadians(Models.modelManager[EntityKind.PowerUp].offsetOrientation.Y);
+        float pitch = MathHelper.ToRadians(Models.modelManager[EntityKind.PowerUp].offsetOrientation.X);
+        float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.PowerUp].offsetOrientation.Z);
+
+        Quaternion q = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
+        Quaternion.Concatenate(ref q, ref orientation, out orientation);
+
+        float flightSpeed = SessionManager.Current.GetLevel().settings[LevelSetting.PowerUpSpeedModifier] / 100f;
+        position += direction * (Models.modelManager[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
+
+        BoundingSphere bEnt = new BoundingSphere(position, Models.modelManager[EntityKind.PowerUp].collidableRange);
+        if (SessionManager.Current.CheckEntityCollision(bEnt))
+        {
+            SessionManager.Current.entityManager.DestroyEntity(entityID);
+        }
+
+        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
+        {
+            Sound2.Play(Kind);
+            Renderer.Camera.AddPowerUp(Kind, 5);
+            SessionManager.Current.entityManager.DestroyEntity(entityID);
+        }
+    }
+
+
+}

@@ -1,0 +1,35 @@
+using System;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+//Setup values for the particle systems, duplicate to make a new particle system type
+sealed class RedFlareEmitter : ParticleEffect
+{
+    public RedFlareEmitter()
+    {
+        effect.Parameters["Texture"].SetValue(Renderer.SpriteTexture20);
+    }
+
+    protected override void Configure(EmitterSettings parameters)
+    {
+        parameters.TextureName = "explosion";
+        parameters.MaxParticles = 1000;
+        parameters.Duration = TimeSpan.FromSeconds(1);
+        parameters.DurationRandomness = 1;
+        parameters.MinHorizontalVelocity = 5;
+        parameters.MaxHorizontalVelocity = 10;
+        parameters.MinVerticalVelocity = -8;
+        parameters.MaxVerticalVelocity = 8;
+        parameters.Gravity = 0;
+        parameters.MinColor = Color.Red;
+        parameters.MaxColor = Color.Pink;
+        parameters.MinStartSize = -1;
+        parameters.MaxStartSize = 1;
+        parameters.MinEndSize = 0.2f;
+        parameters.MaxEndSize = 0.5f;
+        parameters.MinSizeChangeSpeed = 0.5f;
+        parameters.MaxSizeChangeSpeed = 0.75f;
+        parameters.blendState = BlendState.Additive;
+    }
+}

@@ -1,0 +1,145 @@
+using System;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+public sealed class HomingMissile : Entity2
+{
+    private Vector3 original;
+    private Vector3 travelDirection;
+    private Vector3 camDirection;
+    private Quaternion camOrientation;
+    private bool canStray;
+    private bool hasStrayed;
+
+    private int laserType; 
+
+    public float HomingRadius = 10f;
+    public float SplitDistance = 40f;
+
+    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int laserMod): base(modelType, initPosition, Vector3.Zero)
+    {
+        orientation = camOrientation;
+        this.camOrientation = camOrientation;
+
+        original = initPosition;
+
+        travelDirection = laserDir;
+        laserType = laserMod;
+        camDirection = camDir;
+        direction = travelDirection;
+        canStray = true;
+        hasStrayed = false;
+        direction.Normalize();
+
+        hasLighting = true;
+    }
+
+    public override void Update(GameTime gameTime, bool onScreen = false)
+    {
+        float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+
+        float yaw = MathHelper.ToRadians(Models.modelManager[type].offsetOrientation.Y);
+        float pitch = MathHelper.ToRadians(Models.modelManager[type].offsetOrientation.X);
+        float roll = MathHelper.ToRadians(Models.modelManager[type].offsetOrientation.Z);
+
+        Quaternion q = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
+        Quaternion.Concatenate(ref q, ref orientation, out orientation);
+
+        Vector3 previous = position;
+        position += direction * Models.modelManager[type].speed * elapsed;
+
+        if (!movingAway && Vector3.Distance(Player.Position, previous) < Vector3.Distance(Player.Position, position))
+        {
+            movingAway = true;
+        }
+
+        previousPositions = Renderer.Overlay.AddParticles(position, previous, elapsed, previousPositions);
+        
+        BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
+        BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
+        
+        if (SessionManager.Current.CheckEntityCollision(bEntity, bDrone))
+        {
+            SessionManager.Current.GetStatistics().AddHit();
+            SessionManager.Current.entityManager.DestroyEntity(entityID);
+        } else if (SessionManager.Current.CheckEntityCollision(bEntity))
+        {
+            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            
+        }else if (SessionManager.Current.entityManager.CheckCollision(bEntity, collisionGroup))
+        {
+            SessionManager.Current.entityManager.DestroyEntity(entityID);
+        }
+        else if (canStray)
+        {
+            if (Vector3.Distance(position, original) > HomingRadius)
+            {
+                canStray = false;
+                direction = camDirection;
+                original = position;
+            }
+        }
+        else if (!hasStrayed && Vector3.Distance(position, original) > SplitDistance)
+        {
+            Split(elapsed);
+        }
+    }
+
+    private void Split(float elapsed)
+    {
+        Matrix transform = Matrix.CreateFromQuaternion(camOrientation) * Matrix.CreateTranslation(position);
+        hasStrayed = true;
+        Sound2.Play(SoundEffect.MissileSplit);
+        Renderer.Overlay.AddSplitBurst(position, direction * Models.modelManager[type].speed * elapsed);
+
+        if (laserType == 1 || laserType == 2)
+        {
+            float spread = laserType == 1 ? 2f : 1f;
+            SpawnChild(transform, -spread, -1f);
+            SpawnChild(transform, spread, -1f);
+            SpawnChild(transform, -spread, 1f);
+            SpawnChild(transform, spread, 1f);
+        }
+    }
+
+    private void SpawnChild(Matrix transform, float x, float y)
+    {
+        Vector3 childDirection = Vector3.TransformNormal(new Vector3(x, y, -5f), transform);
+        childDirection.Normalize();
+        SessionManager.Current.entityManager.AddEntity(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
+        SessionManager.Current.GetStatistics().AddShot();
+    }
+
+    public override void Draw(int indexCount, int primCount)
+    {
+        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[type].scale)
+             * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
+
+        Effect effect = Renderer.Effects[EffectId.PowerUpGlow];
+
+        effect.CurrentTechnique = effect.Techniques["LaserEnergy"];;
+        effect.Parameters["View"].SetValue(Renderer.Camera.GetView());
+        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjection());
+        effect.Parameters["World"].SetValue(world);
+
+        if (laserType == 1)
+        {
+            effect.Parameters["Color"].SetValue(Models.modelManager[type].laserColor.ToVector4());
+        }
+        else if (laserType == 2)
+        {
+            effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.25f).ToVector4());
+        }
+        else if (laserType == 3)
+        {
+            effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.5f).ToVector4());
+        }
+
+        foreach (EffectPass pass in effect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+        }
+    }
+}

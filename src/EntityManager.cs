@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+public sealed class EntityManager
+{
+    public int NextId;
+
+    public Dictionary<
+            MeshId,
+            Dictionary<int, Entity2>>
+            EntitiesByGroup = new Dictionary<MeshId, Dictionary<int, Entity2>>();
+
+    public Dictionary<int, Entity2> EntitiesById = new Dictionary<int, Entity2>();
+    
+    public List<int> PendingRemovals = new List<int>();
+    public List<Entity2> PendingAdds = new List<Entity2>();
+
+    public Dictionary<int, Entity2> CollidableEntities = new Dictionary<int, Entity2>();
+
+    public EntityManager()
+    {
+        EntitiesByGroup.Add(MeshId.Missile, new Dictionary<int, Entity2>());
+        EntitiesByGroup.Add(MeshId.World, new Dictionary<int, Entity2>());
+        EntitiesByGroup.Add(MeshId.SemaphoreDrone, new Dictionary<int, Entity2>());
+        EntitiesByGroup.Add(MeshId.ProtectOrb, new Dictionary<int, Entity2>());
+        EntitiesByGroup.Add(MeshId.Player, new Dictionary<int, Entity2>());
+    }
+
+    public int AllocateId()
+    {
+        NextId++;
+        return NextId;
+    }
+
+    public int CountHazards()
+    {
+        int returnCount = 0;
+        foreach(KeyValuePair<int,Entity2> entityKeyValue in CollidableEntities)
+        {
+            if (entityKeyValue.Value.type == EntityKind.Hazard)
+            {
+                returnCount++;
+            }
+        }
+        return returnCount;
+    }
+
+    public void ClearAll()
+    {
+        EntitiesById.Clear();
+
+        PendingRemovals.Clear();
+        PendingAdds.Clear();
+        CollidableEntities.Clear();
+
+        foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
+        {
+            entityFilterDict.Value.Clear();
+        }
+    }
+
+    public void QueueAdd(Entity2 obj)
+    {
+        PendingAdds.Add(obj);
+    }
+
+    public void QueueRemove(int objeID)
+    {
+        PendingRemovals.Add(objeID);
+    }
+
+    public void UpdateAll(GameTime gameTime)
+    {
+        foreach (KeyValuePair<int, Entity2> obj in EntitiesById)
+        {
+            if (Renderer.Camera.PowerUps.IsTopSemaphore())
+            {
+                obj.Value.update(gameTime, true);
+            }
+            else
+            {
+                obj.Value.update(gameTime, false);
+            }
+        }
+
+        //DELETE OBJECTS
+        foreach (int deleteID in PendingRemovals)
+        {
+            EntitiesById.Remove(deleteID);
+            foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
+            {
+                if (entityFilterDict.Value.ContainsKey(deleteID))
+                {
+                    entityFilterDict.Value.Remove(deleteID);
+                }
+            }
+            if (CollidableEntities.ContainsKey(deleteID))
+            {
+                CollidableEntities.Remove(deleteID);
+            }
+        }
+        PendingRemovals.Clear();
+
+        //ADD OBJECTS
+        foreach (Entity2 obj in PendingAdds)
+        {
+            EntitiesById.Add(obj.objectID, obj);
+            if (obj.type != EntityKind.Trigger)
+            {
+                EntitiesByGroup[Models.entityCenter[obj.type].entityFilter].Add(obj.objectID, obj);
+            }
+            //collision check
+            if (obj.type == EntityKind.Hazard || obj.type == EntityKind.PowerUp)
+            {
+                CollidableEntities.Add(obj.objectID, obj);
+            }
+        }
+
+        PendingAdds.Clear();
+    }
+
+    public bool TestCollision(BoundingSphere boundingSphere, Vector3 vel)
+    {
+        foreach (KeyValuePair<int, Entity2> missileKVP in CollidableEntities)
+        {
+            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.getPosition(), Models.entityCenter[missileKVP.Value.type].size);
+
+            if (boundingSphere.Intersects(missileBoundSphere))
+            {
+                if (missileKVP.Value.type == EntityKind.Hazard)
+                {
+                    Renderer.Overlay.ShowHit(missileKVP.Value.getPosition());
+                    SessionManager.Current.GetHud().RegisterHit();
+                }
+                else if (missileKVP.Value.type == EntityKind.PowerUp)
+                {
+                    Renderer.Overlay.ShowPickup(missileKVP.Value.getPosition());
+                    SessionManager.Current.GetHud().RegisterPickup();
+                }
+                PendingRemovals.Add(missileKVP.Key);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public void DrawAll()
+    {
+        foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
+        {
+            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[entityFilterDict.Key].vertexBuffer);
+            Renderer.Device.Indices = MeshCache.MeshesByKind[entityFilterDict.Key].indexBuffer;
+            foreach (KeyValuePair<int, Entity2> obj in entityFilterDict.Value)
+            {
+                obj.Value.render(
+                    MeshCache.MeshesByKind[entityFilterDict.Key].primitiveCount,
+                    MeshCache.MeshesByKind[entityFilterDict.Key].vertexOffset);
+            }
+        }
+    }
+
+    public String DescribeCount()
+    {
+        return "OBJECTS: " + EntitiesById.Count.ToString() + System.Environment.NewLine;
+    }
+}

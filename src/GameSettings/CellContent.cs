@@ -1,0 +1,12 @@
+public enum BlockType
+{
+  Empty,
+  Static,
+  Reproducing,
+  Bonus,
+  Weapon,
+  Armored,
+  Damaged,
+  Infected,
+  Friendly,
+}

@@ -1,0 +1,6 @@
+public enum BackgroundSpeed
+{
+  Stop,
+  Slow,
+  Fast,
+}

@@ -1,0 +1,6 @@
+public enum InputDevice
+{
+  Mouse,
+  Keyboard,
+  Controller,
+}

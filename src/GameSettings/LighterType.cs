@@ -1,0 +1,6 @@
+public enum AntiAliasing
+{
+  Off,
+  AA2,
+  AA4,
+}

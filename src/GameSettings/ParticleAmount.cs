@@ -1,0 +1,7 @@
+public enum ParticleAmount
+{
+  None,
+  Some,
+  Normal,
+  Lots,
+}

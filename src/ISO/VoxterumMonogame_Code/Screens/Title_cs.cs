@@ -1,0 +1,118 @@
+using System;
+
+using Microsoft.Xna.Framework;
+
+using Voxterium.Input;
+
+/// <summary>
+/// The title screen is the first thing displayed when the game starts up.
+/// It is also used as the pause menu.
+/// </summary>
+public sealed class MainMenuScreen2 : GameScreen
+{
+    public MenuController screen;
+    private Hud hud;
+    private bool isPauseMenu;
+    private RotatingRing ring;
+    private bool isFirstStart;
+
+    public MainMenuScreen2( bool isPauseMenu, bool isFirstStart ) : base( ScreenKind.Menu )
+    {
+        this.isPauseMenu = isPauseMenu;
+        this.isFirstStart = isFirstStart;
+    }
+
+    public override void Load()
+    {
+        ring = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
+
+        SessionManager.Begin( GameMode2.Title, Guid.Empty, isPauseMenu );
+
+        Renderer.Camera.SetTarget( Player.StartPosition );
+        Renderer.Camera.SetMode( GameMode.Menu );
+        Renderer.Camera.SetDistance( 30f );
+
+        screen = new MenuController( isFirstStart );
+        if ( isPauseMenu )
+        {
+            screen.ShowPauseMenu();
+        }
+
+        hud = new Hud();
+        Renderer.ResetScroll();
+    }
+
+    public override void Unload()
+    {
+        if ( isPauseMenu )
+        {
+            AudioPlayer.Play( Track.Pause );
+        }
+        else
+        {
+            AudioPlayer.Play( Track.Menu );
+        }
+
+        Renderer.ResetScroll();
+        Renderer.RandomizeColors();
+    }
+
+    public override void Update( GameTime gameTime, InputState input )
+    {
+        ring.Update( gameTime );
+
+        if ( input.WasActionKeyPressed( GameAction.Pause ) )
+        {
+            SceneManager.RequestPause();
+        }
+
+        hud.Update( input );
+        screen.Update( gameTime, input );
+
+        if ( screen.currentScreen != MenuScreen.Credits && screen.currentScreen != MenuScreen.Settings )
+        {
+            SessionManager.UpdateSession( gameTime );
+        }
+
+        Renderer.Camera.Update( gameTime, input );
+    }
+
+    public override void Draw()
+    {
+        Renderer.EnableDepthTest();
+        Renderer.UpdateLightDirection( Vector3.Normalize( Renderer.Camera.GetLightDirection() ) );
+
+        if ( SettingsFile.GetMusicEnabled() )
+            Renderer.WorldScene.BeginCapture();
+
+        // Object in scene
+        if ( screen.currentScreen != MenuScreen.None && screen.currentScreen != MenuScreen.Credits && screen.currentScreen != MenuScreen.Settings )
+        {
+            ring.Draw();
+            SessionManager.Current.Draw();
+        }
+
+        // UI
+        if ( screen.currentScreen != MenuScreen.None )
+        {
+            Renderer.MainSpriteBatch.Begin();
+            screen.Draw();
+            Renderer.MainSpriteBatch.End();
+        }
+
+        if ( SettingsFile.GetMusicEnabled() )
+            Renderer.WorldScene.EndCapture();
+
+        Renderer.DisableDepthTest();
+    }
+
+    public override void Enter()
+    {
+        screen.ReserveFrame();
+        hud.Draw();
+    }
+
+    public override void Exit()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public enum LevelProgression
+{
+  NextLevel,
+  Static,
+  Ramp,
+  Random,
+}

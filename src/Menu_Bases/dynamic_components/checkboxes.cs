@@ -1,0 +1,172 @@
+public sealed class OptionSelector : IUiElement
+{
+    public int SelectedIndex;
+    private Microsoft.Xna.Framework.Point origin;
+    private System.Collections.Generic.List<MenuItem2> items;
+    private PlacedGrid leftArrow;
+    private Microsoft.Xna.Framework.Rectangle leftBounds;
+    private PlacedGrid rightArrow;
+    private Microsoft.Xna.Framework.Rectangle rightBounds;
+  private int maxLabelWidth;
+  private bool hoverRight;
+  private bool hoverLeft;
+  private bool hoverSoundPlayed;
+    public bool Changed;
+  private LayoutUnit layout;
+
+  public OptionSelector(
+    Microsoft.Xna.Framework.Point position,
+    System.Collections.Generic.Dictionary<string, SpriteText> dictionary,
+    int selection,
+    LayoutUnit content)
+  {
+    this.origin = position;
+    this.Changed = false;
+    this.items = new System.Collections.Generic.List<MenuItem2>();
+    this.layout = content;
+    this.SelectedIndex = selection;
+    this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
+    this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
+    this.maxLabelWidth = 0;
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
+    {
+      if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
+        this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
+      Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
+      this.items.Add(new MenuItem2(keyValuePair.Key, keyValuePair.Value, bounds));
+    }
+    foreach (MenuItem2 item in this.items)
+      item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
+    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
+    this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
+  }
+
+  public OptionSelector(
+    Microsoft.Xna.Framework.Point position,
+    System.Collections.Generic.Dictionary<string, SpriteText> dictionary,
+    System.Collections.Generic.Dictionary<string, System.Guid> idReference,
+    int selection,
+    LayoutUnit content)
+  {
+    this.Changed = false;
+    this.origin = position;
+    this.items = new System.Collections.Generic.List<MenuItem2>();
+    this.layout = content;
+    this.SelectedIndex = selection;
+    this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
+    this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
+    this.maxLabelWidth = 0;
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
+    {
+      if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
+        this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
+      Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
+      this.items.Add(new MenuItem2(keyValuePair.Key, keyValuePair.Value, bounds, idReference[keyValuePair.Key]));
+    }
+    foreach (MenuItem2 item in this.items)
+      item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
+    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
+    this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
+  }
+
+  public string SelectedName() => this.items[this.SelectedIndex].Caption;
+
+  public System.Guid SelectedId() => this.items[this.SelectedIndex].Id;
+
+  public void CenterIn(Microsoft.Xna.Framework.Rectangle screenRectangle)
+  {
+    int halfWidth = this.Width / 2;
+    int x = screenRectangle.Width / 2 - halfWidth;
+    this.origin = new Microsoft.Xna.Framework.Point(x, this.leftArrow.Position.Y);
+    this.leftArrow.Position = this.origin;
+    this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
+    foreach (MenuItem2 item in this.items)
+      item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, item.Label.GetHeight());
+    this.rightArrow.Position = new Microsoft.Xna.Framework.Point(this.items[0].Bounds.X + this.maxLabelWidth + 10, this.origin.Y);
+    this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
+  }
+
+    public int Width
+        => this.leftArrow.GetWidth() + 10 + this.items[0].Bounds.Width + 10 + this.rightArrow.GetWidth();
+
+    public int Left => this.leftArrow.Position.X;
+
+    public int Bottom => this.leftArrow.Position.Y + this.leftArrow.GetHeight();
+
+    public int Right => this.rightArrow.Position.X + this.rightArrow.GetWidth();
+
+    public int Top => this.leftArrow.Position.Y;
+
+  public void SelectByName(string value)
+  {
+    for (int index = 0; index < this.items.Count; ++index)
+    {
+      if (this.items[index].Caption == value)
+      {
+        this.SelectedIndex = index;
+        break;
+      }
+    }
+  }
+
+  public void Update(InputState PlayerInput)
+  {
+    this.Changed = false;
+    Microsoft.Xna.Framework.Rectangle target = new Microsoft.Xna.Framework.Rectangle(PlayerInput.GetMouse().X, PlayerInput.GetMouse().Y, 1, 1);
+    this.hoverRight = target.Intersects(this.rightBounds);
+    this.hoverLeft = target.Intersects(this.leftBounds);
+    if (this.hoverRight || this.hoverLeft)
+    {
+      if (!this.hoverSoundPlayed)
+      {
+        Sound2.Play(SoundEffect.MenuHover);
+        this.hoverSoundPlayed = true;
+      }
+    }
+    else if (!this.hoverRight && !this.hoverLeft)
+      this.hoverSoundPlayed = false;
+    if (this.hoverRight && PlayerInput.WasSecondaryMouseButtonPressed())
+    {
+      this.SelectNext();
+      this.Changed = true;
+    }
+    if (this.hoverLeft && PlayerInput.WasSecondaryMouseButtonPressed())
+    {
+      this.SelectPrevious();
+      this.Changed = true;
+    }
+    this.rightArrow.Update();
+    this.leftArrow.Update();
+    foreach (MenuItem2 item in this.items)
+      item.Label.Update();
+  }
+
+  public void SelectNext()
+  {
+    ++this.SelectedIndex;
+    if (this.SelectedIndex <= this.items.Count - 1)
+      return;
+    this.SelectedIndex = 0;
+  }
+
+  public void SelectPrevious()
+  {
+    --this.SelectedIndex;
+    if (this.SelectedIndex >= 0)
+      return;
+    this.SelectedIndex = this.items.Count - 1;
+  }
+
+  public void ApplyLayout()
+  {
+    if (this.hoverRight)
+      this.rightArrow.DrawHighlighted();
+    else
+      this.rightArrow.DrawShaded();
+    if (this.hoverLeft)
+      this.leftArrow.DrawHighlighted();
+    else
+      this.leftArrow.DrawShaded();
+    this.items[this.SelectedIndex].Label.DrawShaded(new Microsoft.Xna.Framework.Point(this.items[this.SelectedIndex].Bounds.X, this.items[this.SelectedIndex].Bounds.Y));
+  }
+}

@@ -1,0 +1,5 @@
+public enum ScoreCategory
+{
+  HiScores,
+  Time,
+}

@@ -1,0 +1,115 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Voxterium;
+using Voxterium.Input;
+using Voxterium.UI.UIComponents;
+
+/// <summary>
+/// Кнопочка. Нормальная компонента пользовательского интерфейса с текстом.
+/// </summary>
+public sealed class HoverButton : IUiElement
+{
+    public HoverButton(ButtonType bt, Point position, LayoutUnit ct_)
+    {
+        ButtonKind = bt;
+        WasHovered = false;
+        IsHovered = false;
+        IsClicked = false;
+        Position = position;
+        IsInteractive = true;
+        label = new SpriteText(LocaleLoader.GetButtonLabels() [bt], ct_);
+        Bounds = new Rectangle(Position.X, Position.Y, label.GetTotalWidth(), label.GetHeight());
+    }
+
+    public void CenterIn(Rectangle viewport)
+    {
+        int wd = Width() / 2;
+        int center = viewport.Width / 2 - wd;
+        Position = new Point(center, Position.Y);
+        Bounds = new Rectangle(Position.X, Position.Y, label.GetTotalWidth(), label.GetHeight());
+    }
+
+    public void UpdateBounds()
+    {
+        Bounds = new Rectangle(Position.X, Position.Y, label.GetTotalWidth(), label.GetHeight());
+    }
+
+    public int Width()
+    {
+        return label.GetTotalWidth();
+    }
+
+    public bool CheckClicked()
+    {
+        return IsClicked;
+    }
+
+    public int Right()
+    {
+        return Position.X + label.GetTotalWidth();
+    }
+
+    public int Left()
+    {
+        return Position.X;
+    }
+
+    public int Top()
+    {
+        return Position.Y;
+    }
+
+    public int Bottom()
+    {
+        return Position.Y + label.GetHeight();
+    }
+
+    public void Update(InputState p)
+    {
+        MouseState ms = p.GetMouse();
+        Rectangle m = new Rectangle(ms.X, p.GetMouse().Y, 1, 1);
+        IsHovered = m.Intersects(Bounds) && IsInteractive;
+        if (IsHovered && !WasHovered)
+        {
+            Sound2.Play(SoundEffect.ButtonHover);
+            WasHovered = true;
+        }
+        else if (!IsHovered)
+        {
+            WasHovered = false;
+        }
+        if (IsHovered && p.WasSecondaryMouseButtonPressed())
+        {
+            IsClicked = true;
+        }
+        label.Update();
+    }
+
+    public void Draw()
+    {
+        if (IsHovered || !IsInteractive)
+        {
+            label.DrawHighlighted(Position);
+            return;
+        }
+        label.DrawShaded(Position);
+    }
+
+    private SpriteText label;
+
+    public PaletteSlot Hint;
+
+    public Point Position;
+
+    public Rectangle Bounds;
+
+    protected bool IsHovered;
+
+    protected bool IsClicked;
+
+    protected bool WasHovered;
+
+    public bool IsInteractive;
+
+    protected ButtonType ButtonKind;
+}

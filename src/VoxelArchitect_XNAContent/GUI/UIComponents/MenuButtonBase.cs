@@ -1,0 +1,33 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Voxterium;
+using Voxterium.UI.UIComponents;
+
+/// <summary>
+/// Представляет из себя основную сущность меню
+/// </summary>
+public abstract class MenuButtonBase
+{
+    public abstract void HandleInput(InputState p0);
+
+    public MenuButtonBase(ButtonType bt, Vector2 position)
+    {
+        ButtonKind = bt;
+        IsSelected = false;
+        IsHovered = false;
+        IsHeld = false;
+        Position = position;
+    }
+
+    protected Vector2 Position;
+
+    public Rectangle Area;
+
+    protected bool IsHovered;
+
+    protected bool IsHeld;
+
+    protected bool IsSelected;
+
+    protected ButtonType ButtonKind;
+}

@@ -1,0 +1,166 @@
+using System;
+
+using Microsoft.Xna.Framework;
+using MM = Microsoft.Xna.Framework.MathHelper;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Input;
+
+internal sealed class OrangeSparkEffect : ParticleEffect
+{
+    public OrangeSparkEffect()
+        : base()
+    {
+        ParticleSystem.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture21);
+    }
+
+    protected override void ConfigureParticles(EmitterSettings particle)
+    {
+        particle.TypeName = StringTable.Get(1909452386);
+        particle.NumberParticles = 1000;
+        particle.TimeToLive = TimeSpan.FromSeconds(1d);
+
+        particle.particleSize = 1f;
+
+        particle.velocityX = 0.5f;
+        particle.velocityXRandom = 1f;
+        particle.velocityY = -0.5f;
+        particle.velocityYRandom = 0.5f;
+        particle.velocityZRandom = 0f;
+
+        particle.startColor = Color.Orange;
+        particle.endColor = Color.White;
+
+        particle.startScale = -1f;
+        particle.endScale = 1f;
+
+        particle.wind = 1f;
+
+        particle.startTransparency = 2f;
+        particle.endTransparency = 2f;
+
+        particle.alphaBlendValue = 3f;
+
+        particle.BlendState = BlendState.Additive;
+    }
+}
+internal sealed class SmokeEffect : ParticleEffect
+{
+    public SmokeEffect()
+        : base()
+    {
+        ParticleSystem.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture24);
+    }
+
+    protected override void ConfigureParticles(EmitterSettings particle)
+    {
+        particle.TypeName = StringTable.Get(1909452386);
+        particle.NumberParticles = 10000;
+        particle.TimeToLive = TimeSpan.FromMilliseconds(200d);
+
+        particle.particleSize = 1f;
+
+        particle.velocityX = 0.1f;
+        particle.velocityXRandom = 0.1f;
+        particle.velocityY = -0.1f;
+        particle.velocityYRandom = 0.1f;
+        particle.velocityZRandom = 0f;
+
+        particle.startColor = Renderer.Palette[PaletteSlot.IntroColor];
+        particle.endColor = Color.White;
+
+        particle.startScale = -1f;
+        particle.endScale = 1f;
+
+        particle.wind = 2.5f;
+
+        particle.startTransparency = 3.5f;
+        particle.endTransparency = 0.5f;
+
+        particle.alphaBlendValue = 1f;
+
+        particle.BlendState = BlendState.Additive;
+    }
+}
+public sealed class RotatingRing
+{
+    private RingMesh Cube;
+    private TimeSpan MoveTimer;
+    public Vector3 Position;
+    private Quaternion Rotation;
+    public bool Reverse;
+
+    public RotatingRing(Vector3 position, int width, int step, int minScale, int maxScale)
+    {
+        this.MoveTimer = TimeSpan.Zero;
+        this.Position = position;
+
+        this.Cube = new RingMesh(width, step, minScale, maxScale);
+        this.Rotation = Quaternion.Identity;
+    }
+
+    public void Draw()
+    {
+        Matrix worldMatrix = Matrix.CreateFromQuaternion(Rotation) * Matrix.CreateTranslation(Position);
+        Effect cubeGlitchEffect = Renderer.Effects[EffectId.BasicEffect];
+        cubeGlitchEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
+        cubeGlitchEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
+        cubeGlitchEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
+        if (Reverse)
+        {
+            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452273)];
+            cubeGlitchEffect.Parameters[StringTable.Get(1909452257)].SetValue(Color.Lerp(Renderer.BorderColor, Renderer.AccentColor, Renderer.ColorBlend).ToVector4());
+        }
+        else
+        {
+            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452236)];
+            cubeGlitchEffect.Parameters[StringTable.Get(1909452227)].SetValue(Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
+        }
+        Renderer.Device.SetVertexBuffer(Cube.BodyVertices);
+        Renderer.Device.Indices = Cube.BodyIndices;
+        foreach (EffectPass pass in cubeGlitchEffect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Cube.BodyVertexCount, 0, Cube.BodyIndexCount / 3);
+        }
+
+        if (Reverse)
+        {
+            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452273)];
+        }
+        else
+        {
+            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452333)];
+        }
+        Renderer.Device.SetVertexBuffer(Cube.CapVertices);
+        Renderer.Device.Indices = Cube.CapIndices;
+        foreach (EffectPass pass in cubeGlitchEffect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Cube.CapVertexCount, 0, Cube.CapIndexCount / 3);
+        }
+
+        cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452317)];
+        Renderer.Device.SetVertexBuffer(Cube.RimVertices);
+        Renderer.Device.Indices = Cube.RimIndices;
+        foreach (EffectPass pass in cubeGlitchEffect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Cube.RimVertexCount, 0, Cube.RimIndexCount / 3);
+        }
+    }
+
+    public void Update(GameTime gameTime)
+    {
+        MoveTimer += gameTime.ElapsedGameTime;
+        Renderer.Effects[EffectId.BasicEffect].Parameters[StringTable.Get(1909452300)].SetValue((float)MoveTimer.TotalSeconds);
+        Renderer.Effects[EffectId.BasicEffect].Parameters[StringTable.Get(1909452295)].SetValue(Renderer.Camera.FovValue());
+        float angleYaw = MathHelper.ToRadians(Renderer.ScrollSpeedTarget);
+        if (Reverse)
+        {
+            angleYaw *= -1;
+        }
+        Quaternion incrementalYaw = Quaternion.CreateFromYawPitchRoll(0, angleYaw, 0);
+        Quaternion.Concatenate(ref incrementalYaw, ref Rotation, out Rotation);
+    }
+}

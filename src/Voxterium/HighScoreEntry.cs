@@ -1,0 +1,61 @@
+using System;
+using System.Xml;
+
+public sealed class HighScoreEntry : IComparable {
+	public string Name;
+	public int Value;
+	public ScoreCategory Mode;
+	public HighScoreEntry(ScoreCategory mode) {
+		Mode = mode;
+		Name = "AAA";
+		if (mode == ScoreCategory.Score) {
+			Value = 100;
+		}
+		else {
+			Value = 300000;
+		}
+	}
+	public HighScoreEntry(string name, int value, ScoreCategory mode) {
+		Mode = mode;
+		Name = name;
+		Value = value;
+	}
+	public HighScoreEntry(XmlNode node, ScoreCategory mode) {
+		Mode = mode;
+		XmlNode child = node["name"];
+		Name = child.InnerText;
+		child = node["score"];
+		Value = int.Parse(child.InnerText);
+	}
+	public int CompareTo(object obj) {
+		if (obj == null) {
+			return 1;
+		}
+		HighScoreEntry other = obj as HighScoreEntry;
+		if (other != null) {
+			if (Mode == ScoreCategory.Score) {
+				if (other.Value < Value) {
+					return -1;
+				}
+				return 1;
+			}
+			if (other.Value > Value) {
+				return -1;
+			}
+			return 1;
+		}
+		return -1;
+	}
+	public void WriteXml(XmlDocument document, XmlNode parent) {
+		XmlElement entry = document.CreateElement("HighScore");
+		XmlElement field = document.CreateElement("name");
+		XmlText text = document.CreateTextNode(Name);
+		entry.AppendChild(field);
+		field.AppendChild(text);
+		field = document.CreateElement("score");
+		text = document.CreateTextNode(Value.ToString());
+		entry.AppendChild(field);
+		field.AppendChild(text);
+		parent.AppendChild(entry);
+	}
+}

@@ -1,0 +1,994 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using System;
+using System.Collections.Generic;
+using Voxterium.Entity.FriendlyWeapons;
+
+public static class Renderer
+{
+	public static void Initialize(GraphicsDevice graphicsDevice, GraphicsDeviceManager graphicsdevicemanager, ContentManager contentmanager)
+	{
+		Renderer.GraphicsManager = graphicsdevicemanager;
+		Renderer.Device = graphicsDevice;
+		Renderer.MainSpriteBatch = new SpriteBatch(Renderer.Device);
+		Renderer.SecondarySpriteBatch = new SpriteBatch(Renderer.Device);
+		Renderer.InitializePalettes();
+		Renderer.SpriteTexture15 = contentmanager.Load<Texture2D>(StringTable.Get(1909450870));
+		Renderer.SpriteTexture16 = contentmanager.Load<Texture2D>(StringTable.Get(1909450837));
+		Renderer.SpriteTexture17 = contentmanager.Load<Texture2D>(StringTable.Get(1909450936));
+		Renderer.SpriteTexture20 = contentmanager.Load<Texture2D>(StringTable.Get(1909450905));
+		Renderer.SpriteTexture21 = contentmanager.Load<Texture2D>(StringTable.Get(1909450993));
+		Renderer.SpriteTexture22 = contentmanager.Load<Texture2D>(StringTable.Get(1909450949));
+		Renderer.SpriteTexture23 = contentmanager.Load<Texture2D>(StringTable.Get(1909451034));
+		Renderer.SpriteTexture24 = contentmanager.Load<Texture2D>(StringTable.Get(1909451121));
+		Renderer.SpriteTexture25 = contentmanager.Load<Texture2D>(StringTable.Get(1909451082));
+		Renderer.SpriteTexture26 = contentmanager.Load<Texture2D>(StringTable.Get(1909451170));
+		Renderer.SpriteTexture27 = contentmanager.Load<Texture2D>(StringTable.Get(1909451259));
+		Renderer.SpriteTexture28 = contentmanager.Load<Texture2D>(StringTable.Get(1909451218));
+		Renderer.FallbackPowerUpIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451304));
+		Renderer.RecursionIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451268));
+		Renderer.ThroughputIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451360));
+		Renderer.KilobyteIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451453));
+		Renderer.SpriteTexture19 = contentmanager.Load<Texture2D>(StringTable.Get(1909451421));
+		Renderer.SpriteTexture18 = contentmanager.Load<Texture2D>(StringTable.Get(1909451513));
+		Renderer.NoiseFrame = contentmanager.Load<Texture2D>(StringTable.Get(1909451479));
+		Renderer.SpriteTexture01 = contentmanager.Load<Texture2D>(StringTable.Get(1909451564));
+		Renderer.SpriteTexture02 = contentmanager.Load<Texture2D>(StringTable.Get(1909451524));
+		Renderer.SpriteTexture04 = contentmanager.Load<Texture2D>(StringTable.Get(1909451608));
+		Renderer.SpriteTexture05 = contentmanager.Load<Texture2D>(StringTable.Get(1909451699));
+		Renderer.SpriteTexture06 = contentmanager.Load<Texture2D>(StringTable.Get(1909451648));
+		Renderer.SpriteTexture07 = contentmanager.Load<Texture2D>(StringTable.Get(1909451737));
+		Renderer.SpriteTexture03 = contentmanager.Load<Texture2D>(StringTable.Get(1909453868));
+		Renderer.SpriteTexture08 = contentmanager.Load<Texture2D>(StringTable.Get(1909453833));
+		Renderer.SpriteTexture09 = contentmanager.Load<Texture2D>(StringTable.Get(1909453922));
+		Renderer.SpriteTexture10 = contentmanager.Load<Texture2D>(StringTable.Get(1909454008));
+		Renderer.SpriteTexture11 = contentmanager.Load<Texture2D>(StringTable.Get(1909453975));
+		Renderer.SpriteTexture12 = contentmanager.Load<Texture2D>(StringTable.Get(1909454062));
+		Renderer.SpriteTexture13 = contentmanager.Load<Texture2D>(StringTable.Get(1909454022));
+		Renderer.SpriteTexture14 = contentmanager.Load<Texture2D>(StringTable.Get(1909454115));
+		Renderer.Effects.Add(EffectId.Noise, contentmanager.Load<Effect>(StringTable.Get(1909454202)));
+		Renderer.NoiseMap = new TextureGenerator(32, 32);
+		Renderer.NoiseMap.GenerateTextures();
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454164)].SetValue(Renderer.NoiseMap.QuarterSizeNoise);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454268)].SetValue(Renderer.NoiseMap.HalfSizeNoise);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454245)].SetValue(Renderer.NoiseMap.NextFullFrame());
+		Renderer.Effects.Add(EffectId.Background, contentmanager.Load<Effect>(StringTable.Get(1909454221)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454327)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454299)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454399)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454364)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454337)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454437)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454409)].SetValue(0f);
+		Renderer.Effects.Add(EffectId.Terrain, contentmanager.Load<Effect>(StringTable.Get(1909454516)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454489)].SetValue(Renderer.NoiseMap.NextFullFrame());
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454468)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454578)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454542)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454645)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454610)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454714)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454672)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454658)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454754)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454734)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454824)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454807)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909452844)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909452827)));
+		Renderer.Effects.Add(EffectId.Particle, contentmanager.Load<Effect>(StringTable.Get(1909452912)));
+		Renderer.Effects.Add(EffectId.Basic, contentmanager.Load<Effect>(StringTable.Get(1909452881)));
+		Renderer.Effects.Add(EffectId.SolidColor, contentmanager.Load<Effect>(StringTable.Get(1909452987)));
+		Renderer.Effects[EffectId.SolidColor].Parameters[StringTable.Get(1909452957)].SetValue(Microsoft.Xna.Framework.Color.Blue.ToVector4());
+		Renderer.Effects.Add(EffectId.Textured, contentmanager.Load<Effect>(StringTable.Get(1909452942)));
+		Renderer.Effects[EffectId.Textured].Parameters[StringTable.Get(1909452396)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909450993)));
+		Renderer.Effects.Add(EffectId.Model, contentmanager.Load<Effect>(StringTable.Get(1909453036)));
+		Renderer.ConfigureEffects(new Vector3(0f, -1f, 0f), new Microsoft.Xna.Framework.Color(new Vector4(0.15f, 0.15f, 0.15f, 1f)), new Microsoft.Xna.Framework.Color(new Vector4(0.01f, 0.01f, 0.01f, 1f)));
+		Renderer.ApplyResolutionLayout();
+		LocaleLoader.TextureCache.Add(LayoutUnit.Smallest, contentmanager.Load<Texture2D>(StringTable.Get(1909453015)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Smaller, contentmanager.Load<Texture2D>(StringTable.Get(1909453115)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Small, contentmanager.Load<Texture2D>(StringTable.Get(1909453080)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Medium, contentmanager.Load<Texture2D>(StringTable.Get(1909453182)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Large, contentmanager.Load<Texture2D>(StringTable.Get(1909453153)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Largest, contentmanager.Load<Texture2D>(StringTable.Get(1909453125)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Larger, contentmanager.Load<Texture2D>(StringTable.Get(1909453222)));
+		Renderer.Camera = new CameraController();
+		try
+		{
+			Renderer.WorldScene = new WorldScene();
+			SettingsFile.IsLocked = false;
+		}
+		catch
+		{
+			SettingsFile.IsLocked = true;
+			SettingsFile.SetMusicEnabled(false);
+			SettingsFile.Save();
+		}
+		Renderer.Overlay = new ParticleManager();
+	}
+
+	public static void ReleaseResources()
+	{
+		Renderer.MainSpriteBatch.Dispose();
+		Renderer.SecondarySpriteBatch.Dispose();
+		Renderer.Palette.Clear();
+		Renderer.PrimaryPalette.Clear();
+		Renderer.SpriteTexture15.Dispose();
+		Renderer.SpriteTexture16.Dispose();
+		Renderer.SpriteTexture17.Dispose();
+		Renderer.SpriteTexture20.Dispose();
+		Renderer.SpriteTexture21.Dispose();
+		Renderer.SpriteTexture23.Dispose();
+		Renderer.FallbackPowerUpIcon.Dispose();
+		Renderer.RecursionIcon.Dispose();
+		Renderer.ThroughputIcon.Dispose();
+		Renderer.KilobyteIcon.Dispose();
+		Renderer.SpriteTexture18.Dispose();
+		Renderer.NoiseFrame.Dispose();
+		Renderer.SpriteTexture01.Dispose();
+		Renderer.SpriteTexture04.Dispose();
+		Renderer.SpriteTexture05.Dispose();
+		Renderer.SpriteTexture06.Dispose();
+		Renderer.SpriteTexture07.Dispose();
+		Renderer.SpriteTexture03.Dispose();
+		Renderer.SpriteTexture09.Dispose();
+		Renderer.SpriteTexture10.Dispose();
+		Renderer.SpriteTexture11.Dispose();
+		Renderer.SpriteTexture12.Dispose();
+		foreach (KeyValuePair<int, Texture2D> keyValuePair in Renderer.TextureCache)
+		{
+			keyValuePair.Value.Dispose();
+		}
+		Renderer.TextureCache.Clear();
+		foreach (KeyValuePair<EffectId, Effect> keyValuePair2 in Renderer.Effects)
+		{
+			keyValuePair2.Value.Dispose();
+		}
+		Renderer.Effects.Clear();
+		Renderer.WorldScene.Dispose();
+		Renderer.Overlay.Dispose();
+	}
+
+	public static void ApplyResolutionLayout()
+	{
+		Renderer.ColorPrimary = Renderer.Palette[PaletteSlot.Green];
+		Renderer.ColorSecondary = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.ColorTertiary = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.ColorWarning = Renderer.Palette[PaletteSlot.Red];
+		Renderer.IconSlot = LayoutUnit.Smaller;
+		Renderer.ScoreSlot = LayoutUnit.Smaller;
+		Viewport viewport = Renderer.Device.Viewport;
+		Renderer.HudCenterX = viewport.Width / 2 + 100;
+		Viewport viewport2 = Renderer.Device.Viewport;
+		Renderer.HudColumnWidth = viewport2.Width / 8;
+		Renderer.HudRowHeight = 25;
+		Renderer.HudRows = 8;
+		Renderer.LabelSlot = LayoutUnit.Smaller;
+		switch (SettingsFile.Resolution)
+		{
+		case ScreenResolution.R800X600:
+			Renderer.PanelWidth = 50;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 75;
+			Renderer.ButtonHeight = 30;
+			Viewport viewport3 = Renderer.Device.Viewport;
+			Renderer.HudCenterX = viewport3.Width / 2 + 50;
+			Renderer.HudRows = 8;
+			Renderer.ScoreSlot = LayoutUnit.Smallest;
+			Viewport viewport4 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport4.Width / 10;
+			Renderer.CenterSlot = LayoutUnit.Smallest;
+			Renderer.TopLeftSlot = LayoutUnit.Small;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Medium;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Larger;
+			Renderer.MiniMapSlot = LayoutUnit.Smallest;
+			Renderer.HudTop = 50;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1024X768:
+			Viewport viewport5 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport5.Width / 8;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smallest;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Medium;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Larger;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1280X720:
+			Viewport viewport6 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport6.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smallest;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Medium;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Larger;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1280X768:
+			Viewport viewport7 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport7.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smallest;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Medium;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Larger;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1280X800:
+			Viewport viewport8 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport8.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smallest;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Medium;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Larger;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1280X960:
+			Viewport viewport9 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport9.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.HudRows = 12;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Medium;
+			Renderer.MidLeftSlot = LayoutUnit.Medium;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Larger;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1280X1024:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport10 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport10.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Viewport viewport11 = Renderer.Device.Viewport;
+			Renderer.HudCenterX = viewport11.Width / 2 + 50;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 75;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 50;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Large;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Large;
+			Renderer.MiniMapSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 125;
+			Renderer.HudBottom = 50;
+			return;
+		case ScreenResolution.R1360X768:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport12 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport12.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smallest;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 50;
+			Renderer.HudBottom = 15;
+			return;
+		case ScreenResolution.R1366X768:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport13 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport13.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 35;
+			Renderer.CenterSlot = LayoutUnit.Smallest;
+			Renderer.TopLeftSlot = LayoutUnit.Medium;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smallest;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 50;
+			Renderer.HudBottom = 15;
+			return;
+		case ScreenResolution.R1440X900:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport14 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport14.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 30;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1600X900:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport15 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport15.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.IconSlot = LayoutUnit.Small;
+			Renderer.PanelWidth = 30;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 45;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Small;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Small;
+			Renderer.MiniMapSlot = LayoutUnit.Smaller;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1600X1200:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport16 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport16.Width / 6;
+			Renderer.HudRowHeight = 20;
+			Renderer.IconSlot = LayoutUnit.Small;
+			Renderer.IconSlot = LayoutUnit.Small;
+			Renderer.PanelWidth = 75;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 50;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Large;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Large;
+			Renderer.MiniMapSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1680X1050:
+			Renderer.HudRows = 20;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport17 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport17.Width / 4;
+			Renderer.HudRowHeight = 20;
+			Renderer.IconSlot = LayoutUnit.Small;
+			Renderer.PanelWidth = 75;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 50;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Large;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Large;
+			Renderer.MiniMapSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1920X1080:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Viewport viewport18 = Renderer.Device.Viewport;
+			Renderer.HudColumnWidth = viewport18.Width / 4;
+			Renderer.HudRowHeight = 15;
+			Renderer.PanelWidth = 100;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 50;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Large;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Large;
+			Renderer.MiniMapSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R1920X1200:
+			Renderer.HudRows = 10;
+			Renderer.ScoreSlot = LayoutUnit.Smaller;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 4;
+			Renderer.HudRowHeight = 15;
+			Renderer.PanelWidth = 100;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 50;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Large;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Large;
+			Renderer.MiniMapSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		case ScreenResolution.R2560X1440:
+			Renderer.PanelWidth = 100;
+			Renderer.PanelPadding = 10;
+			Renderer.ButtonWidth = 100;
+			Renderer.ButtonHeight = 50;
+			Renderer.CenterSlot = LayoutUnit.Smaller;
+			Renderer.TopLeftSlot = LayoutUnit.Large;
+			Renderer.TopRightSlot = LayoutUnit.Small;
+			Renderer.MidLeftSlot = LayoutUnit.Large;
+			Renderer.MidRightSlot = LayoutUnit.Large;
+			Renderer.BottomLeftSlot = LayoutUnit.Large;
+			Renderer.MiniMapSlot = LayoutUnit.Small;
+			Renderer.BottomRightSlot = LayoutUnit.Largest;
+			Renderer.HudTop = 75;
+			Renderer.HudBottom = 25;
+			return;
+		default:
+			return;
+		}
+	}
+
+	public static void InitializePalettes()
+	{
+		Renderer.Palette.Add(PaletteSlot.Transparent, Microsoft.Xna.Framework.Color.Transparent);
+		Renderer.Palette.Add(PaletteSlot.Black, Microsoft.Xna.Framework.Color.Black);
+		Renderer.Palette.Add(PaletteSlot.Purple, new Microsoft.Xna.Framework.Color(186, 24, 255));
+		Renderer.Palette.Add(PaletteSlot.Blue, new Microsoft.Xna.Framework.Color(0, 0, 255));
+		Renderer.Palette.Add(PaletteSlot.Cyan, new Microsoft.Xna.Framework.Color(154, 255, 255));
+		Renderer.Palette.Add(PaletteSlot.Green, new Microsoft.Xna.Framework.Color(0, 255, 0));
+		Renderer.Palette.Add(PaletteSlot.Yellow, new Microsoft.Xna.Framework.Color(255, 255, 0));
+		Renderer.Palette.Add(PaletteSlot.Orange, new Microsoft.Xna.Framework.Color(255, 73, 0));
+		Renderer.Palette.Add(PaletteSlot.Red, new Microsoft.Xna.Framework.Color(255, 0, 0));
+		Renderer.Palette.Add(PaletteSlot.Magenta, new Microsoft.Xna.Framework.Color(255, 0, 255));
+		Renderer.PrimaryPalette.Add(Renderer.Palette[PaletteSlot.Purple]);
+		Renderer.PrimaryPalette.Add(Renderer.Palette[PaletteSlot.Blue]);
+		Renderer.PrimaryPalette.Add(Renderer.Palette[PaletteSlot.Magenta]);
+		Renderer.PrimaryPalette.Add(Renderer.Palette[PaletteSlot.Red]);
+		Renderer.SecondaryPalette.Add(Renderer.Palette[PaletteSlot.Yellow]);
+		Renderer.SecondaryPalette.Add(Renderer.Palette[PaletteSlot.Magenta]);
+		Renderer.SecondaryPalette.Add(Renderer.Palette[PaletteSlot.Green]);
+		Renderer.TargetColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+		Renderer.BackgroundColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+		Renderer.AccentColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+		Renderer.BorderColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+		Renderer.HighlightColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+		Renderer.TitleColor = Renderer.Palette[PaletteSlot.Orange];
+		Renderer.ButtonColor = Renderer.Palette[PaletteSlot.Blue];
+		Renderer.TextColor = Renderer.Palette[PaletteSlot.Red];
+		Renderer.IconColor = Renderer.Palette[PaletteSlot.Green];
+		Renderer.AlertColor = Renderer.Palette[PaletteSlot.Purple];
+		Renderer.LabelColor = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.SubtitleColor = Renderer.Palette[PaletteSlot.Yellow];
+	}
+
+	public static void RandomizeColors()
+	{
+		Renderer.TargetColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+		Renderer.BackgroundColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+	}
+
+	public static Texture2D GetPowerUpIcon(PowerUpType powerUpType)
+	{
+		switch (powerUpType)
+		{
+		case PowerUpType.Kilobyte:
+			return Renderer.KilobyteIcon;
+		case PowerUpType.Recursion:
+			return Renderer.RecursionIcon;
+		case PowerUpType.Throughput:
+			return Renderer.ThroughputIcon;
+		}
+		return Renderer.FallbackPowerUpIcon;
+	}
+
+	public static bool GetFullScreen()
+	{
+		return Renderer.GraphicsManager.IsFullScreen;
+	}
+
+	public static void SetFullScreen(bool flag)
+	{
+		Renderer.GraphicsManager.IsFullScreen = flag;
+		Renderer.GraphicsManager.ApplyChanges();
+	}
+
+	public static void SetScrollSpeedFromMode()
+	{
+		switch (SettingsFile.TransitionSpeed)
+		{
+		case BackgroundSpeed.Stop:
+			Renderer.ScrollSpeed = 0f;
+			Renderer.ScrollSpeedTarget = 0f;
+			return;
+		case BackgroundSpeed.Slow:
+			Renderer.ScrollSpeed = -0.01f;
+			Renderer.ScrollSpeedTarget = 0.05f;
+			return;
+		case BackgroundSpeed.Fast:
+			Renderer.ScrollSpeed = -0.07f;
+			Renderer.ScrollSpeedTarget = 0.1f;
+			return;
+		default:
+			return;
+		}
+	}
+
+	public static void ResetScroll()
+	{
+		Renderer.ScrollSpeed = 0f;
+		Renderer.ScrollSpeedTarget = 0f;
+	}
+
+	public static void ResetScrollOffset()
+	{
+		Renderer.ScrollOffset = 0f;
+	}
+
+	public static void Update(GameTime gameTime, InputState input)
+	{
+		Renderer.PulseTimer += gameTime.ElapsedGameTime;
+		Renderer.NoiseTimer += gameTime.ElapsedGameTime;
+		Renderer.ColorTimer += gameTime.ElapsedGameTime;
+		Renderer.Overlay.Update(gameTime);
+		if (SettingsFile.GetMusicEnabled())
+		{
+			Renderer.WorldScene.Update(gameTime);
+		}
+		if (SettingsFile.ColorEffect == 0)
+		{
+			if (Renderer.ColorTimer > TimeSpan.FromMilliseconds(10.0))
+			{
+				Renderer.ColorTimer -= TimeSpan.FromMilliseconds(10.0);
+				if (Renderer.ColorCycleComplete)
+				{
+					Renderer.ColorHoldTicks--;
+					if (Renderer.ColorHoldTicks < 0)
+					{
+						Renderer.ColorCycleComplete = false;
+						Renderer.ColorBlend = 0f;
+						Renderer.BackgroundColor = Renderer.TargetColor;
+						Renderer.TargetColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+						Renderer.HighlightColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
+					}
+				}
+				else
+				{
+					Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
+					Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
+					Renderer.Overlay.ApplyColor(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend));
+					Renderer.ColorBlend += 0.01f;
+					if (Renderer.ColorBlend >= 1f)
+					{
+						Renderer.ColorBlend = 1f;
+						Renderer.ColorCycleComplete = true;
+						Renderer.ColorHoldTicks = 100;
+					}
+				}
+			}
+		}
+		else
+		{
+			Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.BackgroundColor.ToVector4());
+			Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.BackgroundColor.ToVector4());
+		}
+		Renderer.ScrollOffset += Renderer.ScrollSpeed;
+		if (Renderer.ScrollOffset >= 1f)
+		{
+			Renderer.ScrollOffset = 0f;
+		}
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454409)].SetValue(Renderer.ScrollOffset);
+		if (Renderer.NoiseTimer > TimeSpan.FromMilliseconds(100.0))
+		{
+			Renderer.NoiseTimer -= TimeSpan.FromMilliseconds(100.0);
+			Renderer.NoiseFrame = Renderer.NoiseMap.NextFullFrame();
+			Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454245)].SetValue(Renderer.NoiseFrame);
+			Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454489)].SetValue(Renderer.NoiseFrame);
+		}
+		if (Renderer.PulseTimer > TimeSpan.FromMilliseconds(20.0))
+		{
+			Renderer.PulseTimer -= TimeSpan.FromMilliseconds(20.0);
+			if (Renderer.PulseRising)
+			{
+				Renderer.PulseValue += 0.01f;
+				if (Renderer.PulseValue >= 0.8f)
+				{
+					Renderer.PulseValue = 0.8f;
+					Renderer.PulseRising = false;
+				}
+			}
+			else
+			{
+				Renderer.PulseValue -= 0.01f;
+				if (Renderer.PulseValue < 0.4f)
+				{
+					Renderer.PulseRising = true;
+					Renderer.PulseValue = 0.4f;
+				}
+			}
+			Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453303)].SetValue(Renderer.PulseValue);
+			Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453303)].SetValue(Renderer.PulseValue);
+		}
+	}
+
+	public static void ConfigureEffects(Vector3 position, Microsoft.Xna.Framework.Color ambient, Microsoft.Xna.Framework.Color diffuse)
+	{
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.EmissiveColor.ToVector4());
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.EmissiveColor.ToVector4());
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
+		Renderer.InnerRadius = 2000f;
+		Renderer.OuterRadius = 3000f;
+		Renderer.MaxDistance = 8500f;
+		Renderer.FarDistance = 19300f;
+		Renderer.Intensity = 100f;
+		Renderer.Scale = 100f;
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453356)].SetValue(Renderer.MaxDistance);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453338)].SetValue(Renderer.FarDistance);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453318)].SetValue(Renderer.InnerRadius);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453427)].SetValue(Renderer.OuterRadius);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909444472)].SetValue(new Vector4(0f, 0f, 0f, 255f));
+	}
+
+	public static void RefreshFogSettings()
+	{
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453356)].SetValue(Renderer.MaxDistance);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453338)].SetValue(Renderer.FarDistance);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453318)].SetValue(Renderer.InnerRadius);
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453427)].SetValue(Renderer.OuterRadius);
+	}
+
+	public static void UpdateLightDirection(Vector3 position)
+	{
+		Microsoft.Xna.Framework.Matrix matrix = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetRotation());
+		Microsoft.Xna.Framework.Matrix matrix2 = matrix * Microsoft.Xna.Framework.Matrix.CreateTranslation(Renderer.Camera.GetPosition());
+		Vector3 vector = new Vector3(20f, 20f, 0f);
+		Vector3 vector2 = Vector3.Transform(vector, matrix2);
+		Vector3 vector3 = Player.Position - vector2;
+		vector3.Normalize();
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
+	}
+
+	public static string BuildDebugReport()
+	{
+		string text = string.Empty;
+		text = text + StringTable.Get(1909453406) + Renderer.Scale.ToString() + Environment.NewLine;
+		text = text + StringTable.Get(1909453387) + Renderer.MaxDistance.ToString() + Environment.NewLine;
+		text = text + StringTable.Get(1909453488) + Renderer.FarDistance.ToString() + Environment.NewLine;
+		text = text + StringTable.Get(1909453468) + Renderer.Intensity.ToString() + Environment.NewLine;
+		text = text + StringTable.Get(1909453448) + Renderer.InnerRadius.ToString() + Environment.NewLine;
+		text = text + StringTable.Get(1909453556) + Renderer.OuterRadius.ToString() + Environment.NewLine;
+		text = Renderer.ScrollSpeed.ToString();
+		return text;
+	}
+
+	public static void EnableDepthTest()
+	{
+		DepthStencilState depthStencilState = new DepthStencilState();
+		depthStencilState.DepthBufferEnable = true;
+		Renderer.Device.DepthStencilState = depthStencilState;
+	}
+
+	public static void DisableDepthTest()
+	{
+		DepthStencilState depthStencilState = new DepthStencilState();
+		depthStencilState.DepthBufferEnable = false;
+		Renderer.Device.DepthStencilState = depthStencilState;
+	}
+
+	public static Microsoft.Xna.Framework.Color GetPowerUpColor(PowerUpType powerUpType)
+	{
+		switch (powerUpType)
+		{
+		case PowerUpType.Recursion:
+			return Renderer.Palette[PaletteSlot.Purple];
+		case PowerUpType.Throughput:
+			return Renderer.Palette[PaletteSlot.Red];
+		case PowerUpType.Semaphore:
+			return Renderer.Palette[PaletteSlot.Green];
+		case PowerUpType.Kilobyte:
+			return Renderer.Palette[PaletteSlot.Yellow];
+		case PowerUpType.Health:
+			return Microsoft.Xna.Framework.Color.White;
+		default:
+			return Microsoft.Xna.Framework.Color.Blue;
+		}
+	}
+
+	public static Microsoft.Xna.Framework.Color[,] GetPixelGrid(Texture2D texture2D)
+	{
+		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[texture2D.Width * texture2D.Height];
+		texture2D.GetData<Microsoft.Xna.Framework.Color>(array);
+		Microsoft.Xna.Framework.Color[,] array2 = new Microsoft.Xna.Framework.Color[texture2D.Width, texture2D.Height];
+		for (int i = 0; i < texture2D.Width; i++)
+		{
+			for (int j = 0; j < texture2D.Height; j++)
+			{
+				Microsoft.Xna.Framework.Color color = array[i + j * texture2D.Width];
+				array2[i, j] = color;
+			}
+		}
+		return array2;
+	}
+
+	public static Microsoft.Xna.Framework.GraphicsDeviceManager GraphicsManager;
+
+	public static GraphicsDevice Device;
+
+	public static SpriteBatch SecondarySpriteBatch;
+
+	public static SpriteBatch MainSpriteBatch;
+
+	public static WorldScene WorldScene;
+
+	public static CameraController Camera;
+
+	public static TextureGenerator NoiseMap;
+
+	public static Texture2D SpriteTexture01;
+
+	public static Texture2D SpriteTexture02;
+
+	public static Texture2D SpriteTexture03;
+
+	public static Texture2D SpriteTexture04;
+
+	public static Texture2D SpriteTexture05;
+
+	public static Texture2D SpriteTexture06;
+
+	public static Texture2D SpriteTexture07;
+
+	public static Texture2D SpriteTexture08;
+
+	public static Texture2D SpriteTexture09;
+
+	public static Texture2D SpriteTexture10;
+
+	public static Texture2D SpriteTexture11;
+
+	public static Texture2D SpriteTexture12;
+
+	public static Texture2D SpriteTexture13;
+
+	public static Texture2D SpriteTexture14;
+
+	public static Texture2D SpriteTexture15;
+
+	public static Texture2D SpriteTexture16;
+
+	public static Texture2D SpriteTexture17;
+
+	public static Texture2D NoiseFrame;
+
+	public static Texture2D SpriteTexture18;
+
+	public static Texture2D ThroughputIcon;
+
+	public static Texture2D RecursionIcon;
+
+	public static Texture2D KilobyteIcon;
+
+	public static Texture2D FallbackPowerUpIcon;
+
+	public static Texture2D SpriteTexture19;
+
+	public static Texture2D SpriteTexture20;
+
+	public static Texture2D SpriteTexture21;
+
+	public static Texture2D SpriteTexture22;
+
+	public static Texture2D SpriteTexture23;
+
+	public static Texture2D SpriteTexture24;
+
+	public static Texture2D SpriteTexture25;
+
+	public static Texture2D SpriteTexture26;
+
+	public static Texture2D SpriteTexture27;
+
+	public static Texture2D SpriteTexture28;
+
+	public static float InnerRadius;
+
+	public static float MaxDistance;
+
+	public static float OuterRadius;
+
+	public static float FarDistance;
+
+	public static float Intensity;
+
+	public static float Scale;
+
+	public static int PanelWidth;
+
+	public static int PanelPadding;
+
+	public static int ButtonWidth;
+
+	public static int ButtonHeight;
+
+	public static int HudTop;
+
+	public static int HudBottom;
+
+	public static int HudCenterX;
+
+	public static int HudRows;
+
+	public static int HudColumnWidth;
+
+	public static int HudRowHeight;
+
+	public static LayoutUnit TopLeftSlot;
+
+	public static LayoutUnit TopRightSlot;
+
+	public static LayoutUnit MidLeftSlot;
+
+	public static LayoutUnit MidRightSlot;
+
+	public static LayoutUnit BottomLeftSlot;
+
+	public static LayoutUnit BottomRightSlot;
+
+	public static LayoutUnit CenterSlot;
+
+	public static LayoutUnit IconSlot;
+
+	public static LayoutUnit MiniMapSlot;
+
+	public static LayoutUnit ScoreSlot;
+
+	public static LayoutUnit LabelSlot;
+
+	public static Microsoft.Xna.Framework.Color ColorPrimary;
+
+	public static Microsoft.Xna.Framework.Color ColorSecondary;
+
+	public static Microsoft.Xna.Framework.Color ColorTertiary;
+
+	public static Microsoft.Xna.Framework.Color ColorWarning;
+
+	public static ParticleManager Overlay;
+
+	public static float MinAlpha = 0.25f;
+
+	public static float MaxAlpha = 0.8f;
+
+	public static Dictionary<EffectId, Effect> Effects = new Dictionary<EffectId, Effect>();
+
+	public static Dictionary<int, Texture2D> TextureCache = new Dictionary<int, Texture2D>();
+
+	private static float PulseValue = 0.5f;
+
+	private static bool PulseRising = true;
+
+	private static TimeSpan PulseTimer = TimeSpan.Zero;
+
+	private static TimeSpan NoiseTimer = TimeSpan.Zero;
+
+	private static float ScrollOffset = 0f;
+
+	private static float ScrollSpeed = 0f;
+
+	public static float ScrollSpeedTarget = 0f;
+
+	private static Microsoft.Xna.Framework.Color EmissiveColor = Microsoft.Xna.Framework.Color.Yellow;
+
+	public static Dictionary<PaletteSlot, Microsoft.Xna.Framework.Color> Palette = new Dictionary<PaletteSlot, Microsoft.Xna.Framework.Color>();
+
+	public static List<Microsoft.Xna.Framework.Color> PrimaryPalette = new List<Microsoft.Xna.Framework.Color>();
+
+	public static List<Microsoft.Xna.Framework.Color> SecondaryPalette = new List<Microsoft.Xna.Framework.Color>();
+
+	public static float ColorBlend = 0.5f;
+
+	private static TimeSpan ColorTimer = TimeSpan.Zero;
+
+	public static Microsoft.Xna.Framework.Color BackgroundColor = Microsoft.Xna.Framework.Color.Black;
+
+	public static Microsoft.Xna.Framework.Color TargetColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color BorderColor = Microsoft.Xna.Framework.Color.Black;
+
+	public static Microsoft.Xna.Framework.Color AccentColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color HighlightColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color TitleColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color ButtonColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color TextColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color IconColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color AlertColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color LabelColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color SubtitleColor = Microsoft.Xna.Framework.Color.White;
+
+	public static Microsoft.Xna.Framework.Color HintColor = Microsoft.Xna.Framework.Color.White;
+
+	public static bool ColorCycleComplete = false;
+
+	public static int ColorHoldTicks = 10;
+
+	public static Random Rng = new Random();
+}

@@ -1,0 +1,482 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Voxterium.Modeling;
+
+public sealed class Chunk : IComparable, IDisposable
+{
+    /// <summary>
+    /// The world that the voxel chunk belongs to.
+    /// </summary>
+    private VoxelWorld _world;
+
+    /// <summary>
+    /// The region that this chunk belongs to.
+    /// </summary>
+    private ChunkCoordinate _region;
+
+    /// <summary>
+    /// The voxel blocks that make up this chunk.
+    /// </summary>
+    private Block[, ,] _blocks;
+
+    /// <summary>
+    /// The exposed voxel blocks that are meshed.
+    /// </summary>
+    private List<Block> _activeBlocks;
+
+    /// <summary>
+    /// The bonus blocks of the chunk.
+    /// </summary>
+    private List<Block> _bonusBlocks;
+
+    /// <summary>
+    /// The blocks that may reproduce.
+    /// </summary>
+    private List<Block> _reproducingBlocks;
+
+    /// <summary>
+    /// The voxel blocks queued to be created.
+    /// </summary>
+    private Dictionary<VoxelPosition, BlockType> _blocksToCreate;
+
+    public float DistanceToPlayer;
+
+    private int _vertexCount;
+    private int _indexCount;
+    private DynamicVertexBuffer _vertexBuffer;
+    private DynamicIndexBuffer _indexBuffer;
+
+    private VisibilityGraph Tree;
+
+    /// <summary>
+    /// Initializes a new voxel chunk
+    /// </summary>
+    /// <param name="world">The world that the voxel chunk belongs to.</param>
+    /// <param name="region">The region that the voxel chunk belongs to.</param>
+    public Chunk(VoxelWorld world, ChunkCoordinate region)
+    {
+        // Set the defaults for the voxel chunk.
+        this._world = world;
+        this._region = region;
+        this._blocksToCreate = new Dictionary<VoxelPosition, BlockType>();
+        this._activeBlocks = new List<Block>();
+        this._bonusBlocks = new List<Block>();
+        this._reproducingBlocks = new List<Block>();
+
+        this._blocks = new Block[RenderSettings.BaseCount, RenderSettings.BaseCount, RenderSettings.BaseCount];
+        for (int x = 0; x < RenderSettings.BaseCount; x++)
+            for (int y = 0; y < RenderSettings.BaseCount; y++)
+                for (int z = 0; z < RenderSettings.BaseCount; z++)
+                    this._blocks[x, y, z] = new Block(BlockType.Empty, new VoxelPosition(this._region, x, y, z));
+
+        Tree = new VisibilityGraph(_region.GetBoundingBox());
+    }
+
+    public VisibilityGraph GetConnectivity() { return Tree; }
+
+    public int CompareTo(object Obj)
+    {
+        if (Obj == null) return 1;
+        Chunk C = Obj as Chunk;
+        if (C != null)
+        {
+            if (DistanceToPlayer > C.DistanceToPlayer) return -1;
+            else return 1;
+        }
+        return 0;
+    }
+
+    public int CountBonusBlocks() { return _bonusBlocks.Count; }
+
+    public Vector3 GetRandomBonusPosition() { return _bonusBlocks[Renderer.Rng.Next(0, _bonusBlocks.Count)].Position.GetCellOrigin(); }
+
+    public void UpdateReproduction(GameTime GameTime)
+    {
+        Renderer.Camera.Refresh();
+        DistanceToPlayer = Vector3.Distance(GetKey().GetCenter(), Renderer.Camera.GetPosition());
+        if (_reproducingBlocks.Count == 0) return;
+
+        float Border = ((_activeBlocks.Count / 256f) * 100f);
+        int BorderRounded = (int)Border;
+        if (BorderRounded >= SessionManager.Current.GetSettings().Values[LevelSetting.Growth]) return;
+
+        int RandomBlockIndex, Rand;
+        VoxelPosition BlockPosition, NewPosition;
+        bool ShouldBeBonus;
+        int DirectionShift;
+
+        foreach (Block blk in _reproducingBlocks)
+        {
+            if (blk.Type == BlockType.Reproducing || blk.Type == BlockType.Armored || blk.Type == BlockType.Damaged)
+            {
+                // seed for repoducing blocks.
+                RandomBlockIndex = RenderSettings.Rng.Next(0, _reproducingBlocks.Count);
+                if (RandomBlockIndex == 0)
+                {
+                    DirectionShift = RenderSettings.Rng.Next(0, 6);
+                    BlockPosition = blk.Position;
+                    NewPosition = BlockPosition;
+
+                    switch (DirectionShift)
+                    {
+                        case 0:
+                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX - 1, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ);
+                            break;
+                        case 1:
+                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX + 1, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ);
+                            break;
+                        case 2:
+                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY - 1, NewPosition.ToBlockIndex().CellZ);
+                            break;
+                        case 3:
+                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY + 1, NewPosition.ToBlockIndex().CellZ);
+                            break;
+                        case 4:
+                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ - 1);
+                            break;
+                        case 5:
+                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ + 1);
+                            break;
+                    }
+
+                    if (NewPosition != BlockPosition && !_blocksToCreate.ContainsKey(NewPosition) && this._blocks[NewPosition.LocalX(), NewPosition.LocalY(), NewPosition.LocalZ()].Type == BlockType.Empty)
+                    {
+                        ShouldBeBonus = false;
+
+                        // Bonus Block Setup.
+                        Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.Bonus]);
+                        if (SessionManager.Current.GetSettings().Values[LevelSetting.Bonus] == 0) Rand = 1;
+
+                        // Create Bonus if allowed.
+                        if (Rand == 0)
+                        {
+                            _blocksToCreate.Add(NewPosition, BlockType.Bonus);
+                            ShouldBeBonus = true;
+                        }
+
+                        // Armored and damaged blocks do not spawn new armored blocks by chance.
+                        if (blk.Type != BlockType.Armored && blk.Type != BlockType.Damaged && SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredBlocks] == 1 && !ShouldBeBonus)
+                        {
+                            Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredChance]);
+                            if (Rand == 0)
+                            {
+                                _blocksToCreate.Add(NewPosition, BlockType.Armored);
+                                ShouldBeBonus = true;
+                            }
+                        }
+
+                        // Weapon Block Setup.
+                        if (SessionManager.Current.GetSettings().Values[LevelSetting.DefenseBlocks] == 1 && !ShouldBeBonus)
+                        {
+                            Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.DefenseChance]);
+                            if (Rand == 0)
+                            {
+                                _blocksToCreate.Add(NewPosition, BlockType.Weapon);
+                                ShouldBeBonus = true;
+                            }
+                        }
+
+                        // Armored and damaged blocks spread armored blocks.
+                        if (blk.Type == BlockType.Armored || blk.Type == BlockType.Damaged)
+                        {
+                            if (!ShouldBeBonus)
+                            {
+                                _blocksToCreate.Add(NewPosition, BlockType.Armored);
+                                ShouldBeBonus = true;
+                                continue;
+                            }
+                        }
+                        if (!ShouldBeBonus)
+                            _blocksToCreate.Add(NewPosition, BlockType.Reproducing);
+                    }
+                }
+            }
+        }
+
+        // Add the blocks that were created.
+        foreach (KeyValuePair<VoxelPosition, BlockType> kvp in _blocksToCreate)
+        {
+            _world.SetBlock(kvp.Key, kvp.Value);
+        }
+
+        _blocksToCreate.Clear();
+    }
+
+    public List<VoxelPosition> GetNeighbors(VoxelPosition r)
+    {
+        List<VoxelPosition> Pairs = new List<VoxelPosition>();
+        GridCell BlockIndex = r.ToBlockIndex();
+
+        if (r.LocalX() == 0)
+            Pairs.Add(new VoxelPosition(BlockIndex.CellX - 1, BlockIndex.CellY, BlockIndex.CellZ));
+
+        if (r.LocalX() == RenderSettings.BaseCount - 1)
+            Pairs.Add(new VoxelPosition(BlockIndex.CellX + 1, BlockIndex.CellY, BlockIndex.CellZ));
+
+        if (r.LocalZ() == 0)
+            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ - 1));
+
+        if (r.LocalZ() == RenderSettings.BaseCount - 1)
+            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ + 1));
+
+        if (r.LocalY() == 0)
+            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY - 1, BlockIndex.CellZ));
+
+        if (r.LocalY() == RenderSettings.BaseCount - 1)
+            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY + 1, BlockIndex.CellZ));
+
+        return Pairs;
+    }
+
+    /// <summary>
+    /// Re-triangulates the current chunk.
+    /// </summary>
+    public void RebuildMesh()
+    {
+        ReleaseBuffers();
+        List<VertexColorTexture> vertices = new List<VertexColorTexture>();
+        List<short> indices = new List<short>();
+        short shortHelper = 0;
+
+        foreach (Block blk in _activeBlocks)
+        {
+            if (blk.Type != BlockType.Empty)
+            {
+                shortHelper = BlockMeshBuilder.AddVoxelFacesColored(this, blk, vertices, indices, shortHelper);
+            }
+        }
+        if (vertices.Count > 0)
+        {
+            this._vertexBuffer = new DynamicVertexBuffer(Renderer.Device, typeof(VertexColorTexture),
+                vertices.Count, BufferUsage.WriteOnly);
+            this._vertexBuffer.SetData<VertexColorTexture>(vertices.ToArray());
+            this._indexBuffer = new DynamicIndexBuffer(Renderer.Device, IndexElementSize.SixteenBits,
+                indices.Count, BufferUsage.WriteOnly);
+            this._indexBuffer.SetData<short>(indices.ToArray());
+            this._vertexCount = vertices.Count;
+            this._indexCount = indices.Count;
+        }
+    }
+
+    /// <summary>
+    /// Disposes of the voxel chunk and its resources.
+    /// </summary>
+    public void Dispose()
+    {
+        // Remove the vertex and index buffers.
+        ReleaseBuffers();
+    }
+
+    /// <summary>
+    /// Returns the voxel blocks in the chunk.
+    /// </summary>
+    /// <returns>The voxel blocks in the chunk.</returns>
+    public Block[, ,] GetCells()
+    {
+        return this._blocks;
+    }
+
+    /// <summary>
+    /// Returns the bounding box of the voxel chunk.
+    /// </summary>
+    /// <returns>The bounding box of the voxel chunk.</returns>
+    public BoundingBox GetBounds()
+    {
+        return _region.GetBoundingBox();
+    }
+
+    public ChunkCoordinate GetKey()
+    {
+        return this._region;
+    }
+
+    /// <summary>
+    /// Returns the type of the voxel block at the specified index location.
+    /// </summary>
+    /// <param name="Index">The index of the voxel block.</param>
+    /// <returns>The type of the voxel block located at the specified index location.</returns>
+    public BlockType GetBlockType(GridCell Index)
+    {
+        VoxelPosition Block = new VoxelPosition(Index.CellX, Index.CellY, Index.CellZ);
+        if (Block.Chunk == _region)
+        {
+            return this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type;
+        }
+        return _world.GetBlockAt(Block);
+    }
+
+    /// <summary>
+    /// Returns the type of the voxel block at the specified index location.
+    /// </summary>
+    /// <param name="x">The block's X index location.</param>
+    /// <param name="y">The block's Y index location.</param>
+    /// <param name="z">The block's Z index location.</param>
+    /// <returns>The type of the voxel block located at the specified index location.</returns>
+    public BlockType GetBlockTypeAtCoords(int x, int y, int z)
+    {
+        VoxelPosition BlockIndex = new VoxelPosition(x, y, z);
+        if (BlockIndex.Chunk == _region)
+        {
+            return this._blocks[BlockIndex.LocalX(), BlockIndex.LocalY(), BlockIndex.LocalZ()].Type;
+        }
+        return _world.GetBlockAt(BlockIndex);
+    }
+
+    public bool TrySetBlock(VoxelPosition Block, BlockType Type)
+    {
+        if (this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type != BlockType.Empty) return false;
+
+        SessionManager.Current.GetStats().TotalBlocks++;
+
+        this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type = Type;
+        UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
+        MarkNeighborsDirty(Block);
+
+        if (Type == BlockType.Reproducing)
+            this._reproducingBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+        else if (Type == BlockType.Bonus)
+        {
+            this._bonusBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+            this._world.AddTarget(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+        }
+        else if (Type == BlockType.Armored)
+            this._reproducingBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+        else if (Type == BlockType.Weapon)
+            this._world.AddShooter(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+
+        Tree.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+
+        return true;
+    }
+
+    public void ClearBlock(VoxelPosition DamBlock)
+    {
+        // Only remove block if the block exists and is not empty.
+        if (this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type == BlockType.Empty)
+            return;
+
+        SessionManager.Current.GetStats().TotalBlocks--;
+
+        BlockType OldType = this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type;
+        this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type = BlockType.Empty;
+        UpdateExposure(DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ());
+        MarkNeighborsDirty(DamBlock);
+
+        if (OldType == BlockType.Reproducing)
+            this._reproducingBlocks.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
+
+        if (OldType == BlockType.Bonus)
+        {
+            this._bonusBlocks.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
+            this._world.RemoveTarget(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Position);
+        }
+
+        if (OldType == BlockType.Weapon)
+            this._world.ScheduleShooterRemoval(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Position);
+
+        Tree.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
+    }
+
+    public void MarkNeighborsDirty(VoxelPosition Block)
+    {
+        GridCell Index = Block.ToBlockIndex();
+        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY - 1, Index.CellZ));
+        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY + 1, Index.CellZ));
+        MarkDirtyAt(new VoxelPosition(Index.CellX - 1, Index.CellY, Index.CellZ));
+        MarkDirtyAt(new VoxelPosition(Index.CellX + 1, Index.CellY, Index.CellZ));
+        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY, Index.CellZ - 1));
+        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY, Index.CellZ + 1));
+    }
+
+    /// <summary>
+    /// Releases the vertex and index buffers.
+    /// </summary>
+    public void ReleaseBuffers()
+    {
+        if (_vertexBuffer != null)
+        {
+            this._vertexBuffer.Dispose();
+            this._indexBuffer.Dispose();
+        }
+        this._indexCount = 0;
+        this._vertexCount = 0;
+    }
+
+    public void MarkDirtyAt(VoxelPosition Block)
+    {
+        if (Block.Chunk == _region)
+        {
+            UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
+            return;
+        }
+        _world.RefreshVisibility(Block);
+    }
+
+    public void UpdateExposure(int x, int y, int z)
+    {
+        bool WasExposed = this._blocks[x, y, z].IsExposed();
+        this._blocks[x, y, z].SetExposed(false);
+
+        if (this._blocks[x, y, z].Type == BlockType.Empty)
+        {
+            this._blocks[x, y, z].SetExposed(false);
+        }
+        else
+        {
+            GridCell Index = this._blocks[x, y, z].Position.ToBlockIndex();
+            if (GetBlockTypeAtCoords(Index.CellX - 1, Index.CellY, Index.CellZ) == BlockType.Empty)
+                this._blocks[x, y, z].SetExposed(true);
+            else if (GetBlockTypeAtCoords(Index.CellX + 1, Index.CellY, Index.CellZ) == BlockType.Empty)
+                this._blocks[x, y, z].SetExposed(true);
+            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY - 1, Index.CellZ) == BlockType.Empty)
+                this._blocks[x, y, z].SetExposed(true);
+            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY + 1, Index.CellZ) == BlockType.Empty)
+                this._blocks[x, y, z].SetExposed(true);
+            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY, Index.CellZ + 1) == BlockType.Empty)
+                this._blocks[x, y, z].SetExposed(true);
+            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY, Index.CellZ - 1) == BlockType.Empty)
+                this._blocks[x, y, z].SetExposed(true);
+        }
+
+        if (WasExposed && !this._blocks[x, y, z].IsExposed())
+        {
+            this._activeBlocks.Remove(this._blocks[x, y, z]);
+            return;
+        }
+        if (!WasExposed && this._blocks[x, y, z].IsExposed())
+            this._activeBlocks.Add(this._blocks[x, y, z]);
+    }
+
+    /// <summary>
+    /// Renders the voxel chunk.
+    /// </summary>
+    public void Draw()
+    {
+        if (this._vertexCount == 0) return;
+        Effect voxelEffect = Renderer.Effects[EffectId.Voxel];
+
+        voxelEffect.Parameters[StringTable.Get(1909440711)].SetValue(Matrix.Identity);
+        voxelEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetProjectionMatrix());
+        voxelEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetViewMatrix());
+
+        ChunkCoordinate Key = GetKey();
+        if (Vector3.Distance(Key.GetCenter(), Renderer.Camera.GetPosition()) < 120)
+            voxelEffect.CurrentTechnique = voxelEffect.Techniques[StringTable.Get(1909440799)];
+        else if (Vector3.Distance(GetKey().GetCenter(), Renderer.Camera.GetPosition()) < 175)
+            voxelEffect.CurrentTechnique = voxelEffect.Techniques[StringTable.Get(1909440776)];
+        else
+            voxelEffect.CurrentTechnique = voxelEffect.Techniques[StringTable.Get(1909440890)];
+
+        Renderer.Device.SetVertexBuffer(this._vertexBuffer);
+        Renderer.Device.Indices = this._indexBuffer;
+
+        foreach (EffectPass pass in voxelEffect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, this._vertexCount,
+                0, this._indexCount / 3);
+        }
+    }
+}

@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+
+using Microsoft.Xna.Framework;
+
+using Voxterium.UI.UIComponents;
+
+/// <summary>
+/// Manages the UI flow for selecting levels
+/// </summary>
+public sealed class GameModeMenu
+{
+    private ButtonGroup gameTypes;
+    private ButtonGroup subGameTypes;
+    private OptionSelector hiScoreButtons;
+    private List<TextLine> textBoxes;
+    private Point orgin;
+    private Rectangle boundingBox;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="GameModeMenu"/> class.
+    /// </summary>
+    /// <param name="origin">
+    /// The orgin.
+    /// </param>
+    public GameModeMenu(Point origin)
+    {
+        this.textBoxes = new List<TextLine>();
+
+        this.orgin = origin;
+        List<ButtonType> types = new List<ButtonType>();
+        types.Add(ButtonType.Arcade);
+        types.Add(ButtonType.Survival);
+        types.Add(ButtonType.Casual);
+
+        this.gameTypes = new ButtonGroup(this.orgin, types, 0, Renderer.MidLeftSlot);
+
+        this.gameTypes.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
+
+        this.BuildSubMenu();
+    }
+
+    /// <summary>
+    /// Gets the bottom of the score lines.
+    /// </summary>
+    /// <returns>
+    /// The text bottom.
+    /// </returns>
+    public int GetListBottom()
+    {
+        return this.boundingBox.Y + this.boundingBox.Height;
+    }
+
+    /// <summary>
+    /// Rebuilds the hierarchy.
+    /// </summary>
+    public void BuildSubMenu()
+    {
+        ButtonType gameType = this.gameTypes.SelectedButton();
+        List<ButtonType> tempTypes = new List<ButtonType>();
+
+        switch (gameType)
+        {
+            case ButtonType.Survival:
+                tempTypes.Add(ButtonType.Noob);
+                tempTypes.Add(ButtonType.Normal);
+                tempTypes.Add(ButtonType.Hard);
+                tempTypes.Add(ButtonType.Leet);
+                tempTypes.Add(ButtonType.Random);
+                tempTypes.Add(ButtonType.Leveled);
+                this.subGameTypes = new ButtonGroup(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempTypes, 0, Renderer.MidLeftSlot);
+                this.subGameTypes.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
+                break;
+            case ButtonType.Casual:
+                tempTypes.Add(ButtonType.Noob);
+                tempTypes.Add(ButtonType.Normal);
+                tempTypes.Add(ButtonType.Hard);
+                tempTypes.Add(ButtonType.Leet);
+                this.subGameTypes = new ButtonGroup(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempTypes, 0, Renderer.MidLeftSlot);
+                this.subGameTypes.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
+                break;
+            case ButtonType.Arcade:
+                CampaignManager arcade = SessionManager.Repository.LoadCampaign();
+                Dictionary<string, SpriteText> tempBoxes = new Dictionary<string, SpriteText>();
+                Dictionary<string, Guid> guids = new Dictionary<string, Guid>();
+                foreach (PlayerProfile level in arcade.OrderedLevels)
+                {
+                    tempBoxes.Add(level.DisplayTitle, new SpriteText(level.DisplayTitle, Renderer.MidLeftSlot));
+                    guids.Add(level.DisplayTitle, level.Id);
+                }
+                this.hiScoreButtons = new OptionSelector(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempBoxes, guids, 0, Renderer.MidLeftSlot);
+                this.hiScoreButtons.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
+                break;
+        }
+
+        this.RefreshScoreLines();
+    }
+
+    /// <summary>
+    /// Rebuilds the score lines and calculates the bounding box.
+    /// </summary>
+    public void RefreshScoreLines()
+    {
+        ButtonType topChoice = this.gameTypes.SelectedButton();
+        ScoreTable hiScore;
+        ButtonType gameTypeChange;
+        Guid id = Guid.Empty;
+        float middle;
+        List<string> strings;
+        int width = 0;
+        int totalHeight = 0;
+        float topY;
+
+        switch (topChoice)
+        {
+            case ButtonType.Survival:
+                gameTypeChange = this.subGameTypes.SelectedButton();
+                switch (gameTypeChange)
+                {
+                    case ButtonType.Noob:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
+                        break;
+                    case ButtonType.Normal:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNormal, Guid.Empty);
+                        break;
+                    case ButtonType.Hard:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHard, Guid.Empty);
+                        break;
+                    case ButtonType.Leet:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHardCore, Guid.Empty);
+                        break;
+                    case ButtonType.Random:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.Random, Guid.Empty);
+                        break;
+                    case ButtonType.Leveled:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.Leveled, Guid.Empty);
+                        break;
+                    default:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
+                        break;
+                }
+
+                break;
+            case ButtonType.Casual:
+                gameTypeChange = this.subGameTypes.SelectedButton();
+                switch (gameTypeChange)
+                {
+                    case ButtonType.Noob:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty);
+                        break;
+                    case ButtonType.Normal:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualNormal, Guid.Empty);
+                        break;
+                    case ButtonType.Hard:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualHard, Guid.Empty);
+                        break;
+                    case ButtonType.Leet:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualHardCore, Guid.Empty);
+                        break;
+                    default:
+                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty);
+                        break;
+                }
+                break;
+            case ButtonType.Arcade:
+                id = this.hiScoreButtons.SelectedId();
+                hiScore = ScoreTableCache.GetTableForMode(GameMode2.Arcade, id);
+                break;
+            default:
+                hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
+                break;
+        }
+        this.textBoxes.Clear();
+        middle = Renderer.Device.Viewport.Width;
+        strings = hiScore.FormatLines();
+        foreach (string s in strings)
+        {
+            this.textBoxes.Add(new TextLine(s));
+        }
+
+        width = 0;
+        totalHeight = 0;
+
+        foreach (TextLine tb in this.textBoxes)
+        {
+            if (tb.MeasureWidth() > width)
+            {
+                width = tb.MeasureWidth();
+            }
+            totalHeight += tb.GetHeight() + BitmapFont.GetSpacing(LayoutUnit.TextSpace) * 4;
+        }
+
+        float left = middle / 2 - width / 2;
+        topY = 0;
+
+        if (topChoice == ButtonType.Arcade)
+        {
+            topY = this.hiScoreButtons.Bottom() + Renderer.ButtonHeight;
+        }
+        else
+        {
+            topY = this.subGameTypes.Bottom() + Renderer.ButtonHeight;
+        }
+
+        this.boundingBox = new Rectangle((int)left, (int)topY, width, totalHeight);
+    }
+
+    /// <summary>
+    /// Handles the input of the menu.
+    /// </summary>
+    /// <param name="input">
+    /// The input state.
+    /// </param>
+    public void ProcessInput(InputState input)
+    {
+        this.gameTypes.Update(input);
+        if (this.gameTypes.Activated)
+        {
+            this.BuildSubMenu();
+            return;
+        }
+
+        ButtonType gameType = this.gameTypes.SelectedButton();
+
+        switch (gameType)
+        {
+            case ButtonType.Survival:
+            case ButtonType.Casual:
+                this.subGameTypes.Update(input);
+                if (this.subGameTypes.Activated)
+                {
+                    this.RefreshScoreLines();
+                }
+                break;
+            case ButtonType.Arcade:
+                this.hiScoreButtons.Update(input);
+                if (this.hiScoreButtons.Changed)
+                {
+                    this.RefreshScoreLines();
+                }
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Draws the buttons and places the score lines.
+    /// </summary>
+    public void PositionScoreLines()
+    {
+        this.gameTypes.Draw();
+        ButtonType gameType = this.gameTypes.SelectedButton();
+
+        switch (gameType)
+        {
+            case ButtonType.Survival:
+            case ButtonType.Casual:
+                this.subGameTypes.Draw();
+                break;
+            case ButtonType.Arcade:
+                this.hiScoreButtons.ApplyLayout();
+                break;
+        }
+
+        int lineTop = this.boundingBox.Y;
+        foreach (TextLine line in this.textBoxes)
+        {
+            line.DrawText(new Point(this.boundingBox.X, lineTop));
+            lineTop += line.GetHeight() + BitmapFont.GetSpacing(LayoutUnit.TextSpace) * 4;
+        }
+    }
+}

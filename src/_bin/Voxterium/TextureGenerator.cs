@@ -1,0 +1,200 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.Graphics;
+
+public sealed class TextureGenerator
+{
+	public bool UseBorders;
+
+	private List<Texture2D> fullFrames;
+
+	public Texture2D HalfSizeNoise;
+
+	public Texture2D QuarterSizeNoise;
+
+	private List<Texture2D> tenPixelFrames;
+
+	private List<Texture2D> sixPixelFrames;
+
+	private List<Texture2D> fourPixelFrames;
+
+	private int tenPixelIndex;
+
+	private int sixPixelIndex;
+
+	private int fourPixelIndex;
+
+	private int fullIndex;
+
+	private int width;
+
+	private int height;
+
+	private int halfWidth;
+
+	private int halfHeight;
+
+	private int quarterWidth;
+
+	private int quarterHeight;
+
+	private int tenPixelSize = 10;
+
+	private int sixPixelSize = 6;
+
+	private int fourPixelSize = 4;
+
+	private int frameCount = 21;
+
+	public TextureGenerator(int width, int height)
+	{
+		this.UseBorders = true;
+		this.fullFrames = new List<Texture2D>();
+		this.fullIndex = 0;
+		this.width = width;
+		this.height = height;
+		this.halfWidth = this.width / 2;
+		this.halfHeight = this.height / 2;
+		this.quarterWidth = this.halfWidth / 2;
+		this.quarterHeight = this.halfHeight / 2;
+		this.tenPixelFrames = new List<Texture2D>();
+		this.sixPixelFrames = new List<Texture2D>();
+		this.fourPixelFrames = new List<Texture2D>();
+	}
+
+	public Texture2D NextTenPixelFrame()
+	{
+		this.tenPixelIndex++;
+		if (this.tenPixelIndex >= this.tenPixelFrames.Count)
+		{
+			this.tenPixelIndex = 0;
+		}
+		return this.tenPixelFrames[this.tenPixelIndex];
+	}
+
+	public Texture2D NextSixPixelFrame()
+	{
+		this.sixPixelIndex++;
+		if (this.sixPixelIndex >= this.sixPixelFrames.Count)
+		{
+			this.sixPixelIndex = 0;
+		}
+		return this.sixPixelFrames[this.sixPixelIndex];
+	}
+
+	public Texture2D NextFourPixelFrame()
+	{
+		this.fourPixelIndex++;
+		if (this.fourPixelIndex >= this.fourPixelFrames.Count)
+		{
+			this.fourPixelIndex = 0;
+		}
+		return this.fourPixelFrames[this.fourPixelIndex];
+	}
+
+	public Texture2D NextFullFrame()
+	{
+		this.fullIndex++;
+		if (this.fullIndex >= this.fullFrames.Count)
+		{
+			this.fullIndex = 0;
+		}
+		return this.fullFrames[this.fullIndex];
+	}
+
+	public void GenerateTextures()
+	{
+		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[this.width * this.height];
+		for (int i = 0; i < this.frameCount; i++)
+		{
+			for (int j = 0; j < this.width; j++)
+			{
+				for (int k = 0; k < this.height; k++)
+				{
+					int shade;
+					if (this.UseBorders && (j < 2 || k < 2 || j >= this.width - 2 || k >= this.height - 2))
+					{
+						shade = Renderer.Rng.Next(245, 256);
+						array[j + k * this.width] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					}
+					else
+					{
+						shade = Renderer.Rng.Next(100, 150);
+						array[j + k * this.width] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					}
+				}
+			}
+			this.fullFrames.Add(new Texture2D(Renderer.Device, this.width, this.height));
+			this.fullFrames[i].SetData<Microsoft.Xna.Framework.Color>(array);
+		}
+		array = new Microsoft.Xna.Framework.Color[this.halfWidth * this.halfHeight];
+		for (int l = 0; l < this.halfWidth; l++)
+		{
+			for (int m = 0; m < this.halfHeight; m++)
+			{
+				int shade;
+				if (this.UseBorders && (l < 1 || m < 1 || l > this.halfWidth - 2 || m > this.halfHeight - 2))
+				{
+					shade = Renderer.Rng.Next(245, 256);
+					array[l + m * this.halfWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+				}
+				else
+				{
+					shade = Renderer.Rng.Next(100, 125);
+					array[l + m * this.halfWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+				}
+			}
+		}
+		this.HalfSizeNoise = new Texture2D(Renderer.Device, this.halfWidth, this.halfHeight);
+		this.HalfSizeNoise.SetData<Microsoft.Xna.Framework.Color>(array);
+		array = new Microsoft.Xna.Framework.Color[this.quarterWidth * this.quarterHeight];
+		for (int n = 0; n < this.quarterWidth; n++)
+		{
+			for (int row = 0; row < this.quarterHeight; row++)
+			{
+				int shade;
+				if (this.UseBorders && (n < 1 || row < 1 || n > this.quarterWidth - 2 || row > this.quarterHeight - 2))
+				{
+					shade = Renderer.Rng.Next(245, 256);
+					array[n + row * this.quarterWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+				}
+				else
+				{
+					shade = Renderer.Rng.Next(100, 125);
+					array[n + row * this.quarterWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+				}
+			}
+		}
+		this.QuarterSizeNoise = new Texture2D(Renderer.Device, this.quarterWidth, this.quarterHeight);
+		this.QuarterSizeNoise.SetData<Microsoft.Xna.Framework.Color>(array);
+		this.AddFrames(this.tenPixelSize, this.tenPixelFrames);
+		this.AddFrames(this.sixPixelSize, this.sixPixelFrames);
+		this.AddFrames(this.fourPixelSize, this.fourPixelFrames);
+	}
+
+	public void AddFrames(int size, List<Texture2D> frames)
+	{
+		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[size * size];
+		for (int i = 0; i < this.frameCount; i++)
+		{
+			for (int j = 0; j < size; j++)
+			{
+				for (int k = 0; k < size; k++)
+				{
+					int shade;
+					if (this.UseBorders && (j < 1 || k < 1 || j >= size - 1 || k >= size - 1))
+					{
+						shade = Renderer.Rng.Next(150, 175);
+						array[j + k * size] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					}
+					else
+					{
+						shade = Renderer.Rng.Next(100, 150);
+						array[j + k * size] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					}
+				}
+			}
+			frames.Add(new Texture2D(Renderer.Device, size, size));
+			frames[i].SetData<Microsoft.Xna.Framework.Color>(array);
+		}
+	}
+}

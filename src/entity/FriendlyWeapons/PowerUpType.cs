@@ -1,0 +1,13 @@
+namespace Voxterium.Entity.FriendlyWeapons
+{
+  public enum PowerUpType
+  {
+    None,
+    Throughput,
+    Recursion,
+    Kilobyte,
+    Semaphore,
+    Health,
+    Injection,
+  }
+}

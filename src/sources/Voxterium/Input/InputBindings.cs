@@ -1,0 +1,126 @@
+using System;
+using Microsoft.Xna.Framework.Input;
+using System.Xml;
+using System.Collections.Generic;
+using Voxterium.Input;
+
+public static class InputBindings{
+	private static Dictionary<GameAction, Keys> keyboardMapping = new Dictionary<GameAction, Keys>();
+	private static Dictionary<GameAction, Buttons> gamepadMapping = new Dictionary<GameAction, Buttons>();
+	
+	static InputBindings(){
+		LoadBindings();
+	}
+	
+	public static void LoadBindings(){
+		keyboardMapping.Clear();
+		gamepadMapping.Clear();
+		
+		if(ContentLoader.FileExists(ContentLoader.SaveFolder+"config.xml")){
+			XmlDocument document=new XmlDocument();
+			document.XmlResolver = null;
+			document.Load(ContentLoader.SaveFolder+"config.xml");
+			XmlNode root = document.DocumentElement;
+		
+			//load keyboard configuration
+			XmlNode profile = root.SelectSingleNode("keyboardConfig");
+			XmlNodeList profileKeys = profile.SelectNodes("key");
+		
+			foreach (XmlNode profileKey in profileKeys)
+			{
+				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), profileKey["action"].InnerText);
+				Keys key = (Keys)Enum.Parse(typeof(Keys), profileKey["value"].InnerText);
+				keyboardMapping.Add(action, key);
+			}
+			
+			//load gamepad configuration
+			profile = root.SelectSingleNode("gamepadConfig");
+			profileKeys = profile.SelectNodes("key");
+		
+			foreach (XmlNode profileKey in profileKeys)
+			{
+				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), profileKey["action"].InnerText);
+				Buttons key = (Buttons)Enum.Parse(typeof(Buttons), profileKey["value"].InnerText);
+				gamepadMapping.Add(action, key);
+			}
+		}else{
+			keyboardMapping.Add(GameAction.MoveDown, Keys.Down);
+			keyboardMapping.Add(GameAction.MoveUp, Keys.Up);
+			keyboardMapping.Add(GameAction.MoveLeft, Keys.Left);
+			keyboardMapping.Add(GameAction.MoveRight, Keys.Right);
+			keyboardMapping.Add(GameAction.MoveForward, Keys.Z);
+			keyboardMapping.Add(GameAction.MoveBackward, Keys.X);
+			keyboardMapping.Add(GameAction.Fire, Keys.Space);
+			keyboardMapping.Add(GameAction.Push, Keys.C);
+			keyboardMapping.Add(GameAction.Pop, Keys.V);
+			keyboardMapping.Add(GameAction.Pause, Keys.Escape);
+			keyboardMapping.Add(GameAction.Music, Keys.Q);
+			keyboardMapping.Add(GameAction.DecreaseSensitivity, Keys.D1);
+			keyboardMapping.Add(GameAction.IncreaseSensitivity, Keys.D2);
+			keyboardMapping.Add(GameAction.SaveSettings, Keys.D3);
+			keyboardMapping.Add(GameAction.Cheat, Keys.F12);
+			
+			gamepadMapping.Add(GameAction.Fire, Buttons.LeftTrigger);
+			gamepadMapping.Add(GameAction.Push, Buttons.RightShoulder);
+			gamepadMapping.Add(GameAction.Pop, Buttons.LeftShoulder);
+		}						
+	}
+	
+	public static void SaveBindings(){
+		XmlDocument document=new XmlDocument();
+		XmlDeclaration dec = document.CreateXmlDeclaration("1.0", "UTF-8", null);
+		document.InsertBefore(dec, document.DocumentElement);
+		
+		XmlElement xmltop = document.CreateElement("settings");
+		document.AppendChild(xmltop);
+		XmlElement xmlroot = document.CreateElement("keyboardConfig");
+		xmltop.AppendChild(xmlroot);
+	
+		foreach(KeyValuePair<GameAction, Keys> p in keyboardMapping){
+			XmlElement prof = document.CreateElement("key");
+			
+			XmlElement data = document.CreateElement("action");
+			XmlText text = document.CreateTextNode(p.Key.ToString());
+			prof.AppendChild(data);
+			data.AppendChild(text);
+			
+			data = document.CreateElement("value");
+			text = document.CreateTextNode(p.Value.ToString());
+			prof.AppendChild(data);
+			data.AppendChild(text);
+			xmlroot.AppendChild(prof);
+		}
+		
+		xmlroot = document.CreateElement("gamepadConfig");
+		xmltop.AppendChild(xmlroot);
+		
+		foreach(KeyValuePair<GameAction, Buttons> p in gamepadMapping){
+			XmlElement prof = document.CreateElement("key");
+			
+			XmlElement data = document.CreateElement("action");
+			XmlText text = document.CreateTextNode(p.Key.ToString());
+			prof.AppendChild(data);
+			data.AppendChild(text);
+			
+			data = document.CreateElement("value");
+			text = document.CreateTextNode(p.Value.ToString());
+			prof.AppendChild(data);
+			data.AppendChild(text);
+			xmlroot.AppendChild(prof);
+		}
+		
+		document.Save(ContentLoader.SaveFolder+"config.xml");
+	}
+	
+	public static void SetKeyBinding(GameAction action, Keys key){
+		keyboardMapping[action] = key;
+	}
+	
+	public static Buttons GetButtonBinding(GameAction action){
+		return gamepadMapping[action];
+	}
+	
+	public static Keys GetKeyBinding(GameAction action){
+		return keyboardMapping[action];
+	}
+}
