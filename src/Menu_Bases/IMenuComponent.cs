@@ -4,11 +4,11 @@ public interface IUiElement
 
     void CenterIn(Microsoft.Xna.Framework.Rectangle screenRectangle);
 
-    int Right { get; }
+    int Right();
 
-    int Left { get; }
+    int Left();
 
-    int Top { get; }
+    int Top();
 
-    int Bottom { get; }
+    int Bottom();
 }

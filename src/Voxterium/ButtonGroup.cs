@@ -71,23 +71,23 @@ public sealed class ButtonGroup : IUiElement {
 			 10 + rightArrow.GetWidth();
 		}
 	}
-	public int Left {
-		get {
+	public int Left() {
+		{
 			return leftArrow.Position.X;
 		}
 	}
-	public int Bottom {
-		get {
+	public int Bottom() {
+		{
 			return leftArrow.Position.Y + leftArrow.GetHeight();
 		}
 	}
-	public int Right {
-		get {
+	public int Right() {
+		{
 			return rightArrow.Position.X + rightArrow.GetWidth();
 		}
 	}
-	public int Top {
-		get {
+	public int Top() {
+		{
 			return leftArrow.Position.Y;
 		}
 	}

@@ -14,7 +14,7 @@ internal sealed class OrangeSparkEffect : ParticleEffect
         ParticleSystem.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture21);
     }
 
-    protected override void ConfigureParticles(EmitterSettings particle)
+    protected override void Configure(EmitterSettings particle)
     {
         particle.TypeName = StringTable.Get(1909452386);
         particle.NumberParticles = 1000;
@@ -52,7 +52,7 @@ internal sealed class SmokeEffect : ParticleEffect
         ParticleSystem.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture24);
     }
 
-    protected override void ConfigureParticles(EmitterSettings particle)
+    protected override void Configure(EmitterSettings particle)
     {
         particle.TypeName = StringTable.Get(1909452386);
         particle.NumberParticles = 10000;

@@ -48,23 +48,23 @@ public sealed class VolumeSlider : IUiElement {
 			return label.GetTotalWidth() + this.Spacing + track.GetWidth();
 		}
 	}
-	public int Left {
-		get {
+	public int Left() {
+		{
 			return position.X;
 		}
 	}
-	public int Bottom {
-		get {
+	public int Bottom() {
+		{
 			return position.Y + label.GetHeight();
 		}
 	}
-	public int Right {
-		get {
+	public int Right() {
+		{
 			return track.Position.X + track.GetWidth();
 		}
 	}
-	public int Top {
-		get {
+	public int Top() {
+		{
 			return position.Y;
 		}
 	}

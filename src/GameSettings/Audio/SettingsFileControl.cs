@@ -146,38 +146,38 @@ public static class SettingsFile
     public static void Load()
     {
         // if the settings file is there
-        if (ContentLoader.FileExists(ContentLoader.SaveFolder + StringTable.op(1909444720)))
+        if (ContentLoader.FileExists(ContentLoader.SaveFolder + StringTable.Get(1909444720)))
         {
             // parse out the game settings from the settings file
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(ContentLoader.SaveFolder + StringTable.op(1909444720));
+            doc.Load(ContentLoader.SaveFolder + StringTable.Get(1909444720));
 
             XmlNode docXml = doc.DocumentElement;
-            XmlNode node = docXml.SelectSingleNode(StringTable.op(1909444706));
+            XmlNode node = docXml.SelectSingleNode(StringTable.Get(1909444706));
             if (!Enum.TryParse(node.InnerText, out Resolution)) { Resolution = ScreenResolution.R1024X768; }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444691));
-            IsWindowed = node.InnerText.ToUpper() == StringTable.op(1909442746);
+            node = docXml.SelectSingleNode(StringTable.Get(1909444691));
+            IsWindowed = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444796));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444796));
             PlayerName = node.InnerText.ToUpper();
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444787));
-            SetMusicEnabled(node.InnerText.ToUpper() == StringTable.op(1909442746));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444787));
+            SetMusicEnabled(node.InnerText.ToUpper() == StringTable.Get(1909442746));
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444774));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444774));
             if (!Enum.TryParse(node.InnerText, out AntiAliasing)) { AntiAliasing = AntiAliasing.Off; }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444767));
-            IsLocked = node.InnerText.ToUpper() == StringTable.op(1909442746);
+            node = docXml.SelectSingleNode(StringTable.Get(1909444767));
+            IsLocked = node.InnerText.ToUpper() == StringTable.Get(1909442746);
             if (IsLocked)
             {
                 SetMusicEnabled(false);
             }
 
             // Sound Settings
-            node = docXml.SelectSingleNode(StringTable.op(1909442108));
+            node = docXml.SelectSingleNode(StringTable.Get(1909442108));
             if (!float.TryParse(node.InnerText, out MusicVolume)) { MusicVolume = 0.5f; }
             if (MusicVolume < 1 && MusicVolume != 0 || MusicVolume > 100)
             {
@@ -188,7 +188,7 @@ public static class SettingsFile
                 MusicVolume = MusicVolume / 100;
             }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909440517));
+            node = docXml.SelectSingleNode(StringTable.Get(1909440517));
             if (!float.TryParse(node.InnerText, out SoundVolume)) { SoundVolume = 0.5f; }
             if (SoundVolume < 1 && SoundVolume != 0 || SoundVolume > 100)
             {
@@ -199,10 +199,10 @@ public static class SettingsFile
                 SoundVolume = SoundVolume / 100;
             }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444747));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444747));
             if (!Enum.TryParse(node.InnerText, out ControlScheme)) { ControlScheme = InputDevice.Mouse; }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444857));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444857));
             if (!float.TryParse(node.InnerText, out AmbientVolume)) { AmbientVolume = 0.5f; }
             if (AmbientVolume < 1 && AmbientVolume != 0 || AmbientVolume > 100)
             {
@@ -213,7 +213,7 @@ public static class SettingsFile
                 AmbientVolume = AmbientVolume / 100;
             }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444832));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444832));
             if (!float.TryParse(node.InnerText, out VoiceVolume)) { VoiceVolume = 0.5f; }
             if (VoiceVolume < 1 && VoiceVolume != 0 || VoiceVolume > 100)
             {
@@ -224,7 +224,7 @@ public static class SettingsFile
                 VoiceVolume = VoiceVolume / 100;
             }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444810));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444810));
             if (!float.TryParse(node.InnerText, out UiVolume)) { UiVolume = 0.5f; }
             if (UiVolume < 1 && UiVolume != 0 || UiVolume > 100)
             {
@@ -235,27 +235,27 @@ public static class SettingsFile
                 UiVolume = UiVolume / 100;
             }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444910));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444910));
             if (!Enum.TryParse(node.InnerText, out ParticleDensity)) { ParticleDensity = ParticleAmount.Normal; }
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444894));
+            node = docXml.SelectSingleNode(StringTable.Get(1909444894));
             LanguageCode = node.InnerText.ToUpper();
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444877));
-            ShowTooltips = node.InnerText.ToUpper() == StringTable.op(1909442746);
+            node = docXml.SelectSingleNode(StringTable.Get(1909444877));
+            ShowTooltips = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444986));
-            ShowSubtitles = node.InnerText.ToUpper() == StringTable.op(1909442746);
+            node = docXml.SelectSingleNode(StringTable.Get(1909444986));
+            ShowSubtitles = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444964));
-            AutoSave = node.InnerText.ToUpper() == StringTable.op(1909442746);
+            node = docXml.SelectSingleNode(StringTable.Get(1909444964));
+            AutoSave = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
-            node = docXml.SelectSingleNode(StringTable.op(1909444954));
-            ShowFps = node.InnerText.ToUpper() == StringTable.op(1909442746);
+            node = docXml.SelectSingleNode(StringTable.Get(1909444954));
+            ShowFps = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
             try
             {
-                node = docXml.SelectSingleNode(StringTable.op(1909444936));
+                node = docXml.SelectSingleNode(StringTable.Get(1909444936));
                 if (!Enum.TryParse(node.InnerText, out TransitionSpeed)) { TransitionSpeed = BackgroundSpeed.Fast; }
             }
             catch
@@ -265,7 +265,7 @@ public static class SettingsFile
             }
             try
             {
-                node = docXml.SelectSingleNode(StringTable.op(1909445046));
+                node = docXml.SelectSingleNode(StringTable.Get(1909445046));
                 if (!Enum.TryParse(node.InnerText, out ColorEffect)) { ColorEffect = ColorMode.ColorShift; }
             }
             catch
@@ -337,7 +337,7 @@ public static class SettingsFile
             ParticleDensity = ParticleAmount.Lots;
 
             PlayerName = string.Empty;
-            LanguageCode = StringTable.op(1909445031);
+            LanguageCode = StringTable.Get(1909445031);
             TransitionSpeed = BackgroundSpeed.Fast;
             ColorEffect = ColorMode.ColorShift;
 
@@ -357,119 +357,119 @@ public static class SettingsFile
         }
         XmlDocument doc = new XmlDocument();
 
-        XmlDeclaration dec = doc.CreateXmlDeclaration(StringTable.op(1909444643), StringTable.op(1909444629), null);
+        XmlDeclaration dec = doc.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
         doc.InsertBefore(dec, doc.DocumentElement);
 
-        XmlElement root = doc.CreateElement(StringTable.op(1909445013));
+        XmlElement root = doc.CreateElement(StringTable.Get(1909445013));
         doc.AppendChild(root);
 
-        XmlElement element = doc.CreateElement(StringTable.op(1909444706));
+        XmlElement element = doc.CreateElement(StringTable.Get(1909444706));
         XmlText text = doc.CreateTextNode(Resolution.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444691));
+        element = doc.CreateElement(StringTable.Get(1909444691));
         text = doc.CreateTextNode(IsWindowed.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444796));
+        element = doc.CreateElement(StringTable.Get(1909444796));
         text = doc.CreateTextNode(PlayerName);
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444787));
+        element = doc.CreateElement(StringTable.Get(1909444787));
         text = doc.CreateTextNode(GetMusicEnabled().ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444774));
+        element = doc.CreateElement(StringTable.Get(1909444774));
         text = doc.CreateTextNode(AntiAliasing.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444767));
+        element = doc.CreateElement(StringTable.Get(1909444767));
         text = doc.CreateTextNode(IsLocked.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         // Sound Settings
         int amt = (int)(MusicVolume * 100);
-        element = doc.CreateElement(StringTable.op(1909442108));
+        element = doc.CreateElement(StringTable.Get(1909442108));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         amt = (int)(SoundVolume * 100);
-        element = doc.CreateElement(StringTable.op(1909440517));
+        element = doc.CreateElement(StringTable.Get(1909440517));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444747));
+        element = doc.CreateElement(StringTable.Get(1909444747));
         text = doc.CreateTextNode(ControlScheme.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         amt = (int)(AmbientVolume * 100);
-        element = doc.CreateElement(StringTable.op(1909444857));
+        element = doc.CreateElement(StringTable.Get(1909444857));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         amt = (int)(VoiceVolume * 100);
-        element = doc.CreateElement(StringTable.op(1909444832));
+        element = doc.CreateElement(StringTable.Get(1909444832));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         amt = (int)(UiVolume * 100);
-        element = doc.CreateElement(StringTable.op(1909444810));
+        element = doc.CreateElement(StringTable.Get(1909444810));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444877));
+        element = doc.CreateElement(StringTable.Get(1909444877));
         text = doc.CreateTextNode(ShowTooltips.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444986));
+        element = doc.CreateElement(StringTable.Get(1909444986));
         text = doc.CreateTextNode(ShowSubtitles.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444954));
+        element = doc.CreateElement(StringTable.Get(1909444954));
         text = doc.CreateTextNode(ShowFps.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444964));
+        element = doc.CreateElement(StringTable.Get(1909444964));
         text = doc.CreateTextNode(AutoSave.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444910));
+        element = doc.CreateElement(StringTable.Get(1909444910));
         text = doc.CreateTextNode(ParticleDensity.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444894));
+        element = doc.CreateElement(StringTable.Get(1909444894));
         text = doc.CreateTextNode(LanguageCode);
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909444936));
+        element = doc.CreateElement(StringTable.Get(1909444936));
         text = doc.CreateTextNode(TransitionSpeed.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        element = doc.CreateElement(StringTable.op(1909445046));
+        element = doc.CreateElement(StringTable.Get(1909445046));
         text = doc.CreateTextNode(ColorEffect.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        doc.Save(ContentLoader.SaveFolder + StringTable.op(1909444720));
+        doc.Save(ContentLoader.SaveFolder + StringTable.Get(1909444720));
     }
 
     /// <summary>

@@ -89,13 +89,13 @@ public sealed class OptionSelector : IUiElement
     public int Width
         => this.leftArrow.GetWidth() + 10 + this.items[0].Bounds.Width + 10 + this.rightArrow.GetWidth();
 
-    public int Left => this.leftArrow.Position.X;
+    public int Left() => this.leftArrow.Position.X;
 
-    public int Bottom => this.leftArrow.Position.Y + this.leftArrow.GetHeight();
+    public int Bottom() => this.leftArrow.Position.Y + this.leftArrow.GetHeight();
 
-    public int Right => this.rightArrow.Position.X + this.rightArrow.GetWidth();
+    public int Right() => this.rightArrow.Position.X + this.rightArrow.GetWidth();
 
-    public int Top => this.leftArrow.Position.Y;
+    public int Top() => this.leftArrow.Position.Y;
 
   public void SelectByName(string value)
   {

@@ -18,13 +18,13 @@ public sealed class TextLabel : IUiElement
 
     public int Width => this.label.GetTotalWidth();
 
-    public int Right => this.origin.X + this.label.GetTotalWidth();
+    public int Right() => this.origin.X + this.label.GetTotalWidth();
 
-    public int Left => this.origin.X;
+    public int Left() => this.origin.X;
 
-    public int Top => this.origin.Y;
+    public int Top() => this.origin.Y;
 
-    public int Bottom => this.origin.Y + this.label.GetHeight();
+    public int Bottom() => this.origin.Y + this.label.GetHeight();
 
     public void Update(InputState PlayerInput) => this.label.Update();
 

@@ -5,12 +5,12 @@ internal sealed class DebrisParticles : ParticleEffect
 {
 	public DebrisParticles()
 	{
-		this.ui.Parameters[StringTable.op(1909452396)].SetValue(Renderer.SpriteTexture21);
+		this.ui.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture21);
 	}
 
 	protected override void Configure(EmitterSettings settings)
 	{
-		settings.vm = StringTable.op(1909452386);
+		settings.vm = StringTable.Get(1909452386);
 		settings.vn = 10000;
 		settings.vo = TimeSpan.FromSeconds(1.0);
 		settings.vp = 1f;

@@ -6,12 +6,12 @@ internal sealed class FireParticles : ParticleEffect
 {
 	public FireParticles()
 	{
-		this.ui.Parameters[StringTable.op(1909452396)].SetValue(Renderer.SpriteTexture24);
+		this.ui.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture24);
 	}
 
 	protected override void Configure(EmitterSettings settings)
 	{
-		settings.vm = StringTable.op(1909452386);
+		settings.vm = StringTable.Get(1909452386);
 		settings.vn = 10000;
 		settings.vo = TimeSpan.FromMilliseconds(300.0);
 		settings.vp = 1f;

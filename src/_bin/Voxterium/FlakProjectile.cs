@@ -11,18 +11,18 @@ public sealed class FlakProjectile : Entity2
 		this.burstDistance = Vector3.Distance(Player.arj, Renderer.Camera.bfc()) * 0.5f;
 	}
 
-	public override void __n35186ad88c21df773ddfa8e1(int vertexCount, int indexCount)
+	public override void Draw(int vertexCount, int indexCount)
 	{
 		Matrix identity = Matrix.Identity;
 		identity *= Matrix.CreateScale(Models.jo[this.jz].iy);
 		identity *= Matrix.CreateFromQuaternion(this.kd);
 		identity *= Matrix.CreateTranslation(this.ka);
 		Effect effect = Renderer.Effects[EffectId.ColoredModel];
-		effect.CurrentTechnique = effect.Techniques[StringTable.op(1909440859)];
-		effect.Parameters[StringTable.op(1909440827)].SetValue(Renderer.Camera.bfh());
-		effect.Parameters[StringTable.op(1909440814)].SetValue(Renderer.Camera.bfd());
-		effect.Parameters[StringTable.op(1909440711)].SetValue(identity);
-		effect.Parameters[StringTable.op(1909440839)].SetValue(Models.jo[this.jz].ja.ToVector4());
+		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
+		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.bfh());
+		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.bfd());
+		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.jo[this.jz].ja.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
 			effectPass.Apply();
@@ -30,7 +30,7 @@ public sealed class FlakProjectile : Entity2
 		}
 	}
 
-	public override void __n35186ad88c21df773ddfa8e1(GameTime gameTime, bool paused = false)
+	public override void Update(GameTime gameTime, bool paused = false)
 	{
 		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 		if (!paused)

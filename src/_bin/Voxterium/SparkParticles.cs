@@ -6,12 +6,12 @@ internal sealed class SparkParticles : ParticleEffect
 {
 	public SparkParticles()
 	{
-		this.ui.Parameters[StringTable.op(1909452396)].SetValue(Renderer.SpriteTexture20);
+		this.ui.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture20);
 	}
 
 	protected override void Configure(EmitterSettings settings)
 	{
-		settings.vm = StringTable.op(1909452386);
+		settings.vm = StringTable.Get(1909452386);
 		settings.vn = 100;
 		settings.vo = TimeSpan.FromSeconds(2.0);
 		settings.vp = 1f;

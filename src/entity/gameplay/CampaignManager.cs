@@ -33,22 +33,22 @@ public sealed class CampaignManager
 
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909445487));
+        l.Id = Guid.Parse(StringTable.Get(1909445487));
         HeadLevel = l.Id;
-        l.ParentId = Guid.Parse(StringTable.op(1909445442));
+        l.ParentId = Guid.Parse(StringTable.Get(1909445442));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909445525);
+        l.Title = StringTable.Get(1909445525);
 
-        l.Description = StringTable.op(1909445504) + Environment.NewLine + StringTable.op(1909445595) + Environment.NewLine + StringTable.op(1909447708);
+        l.Description = StringTable.Get(1909445504) + Environment.NewLine + StringTable.Get(1909445595) + Environment.NewLine + StringTable.Get(1909447708);
 
-        l.DisplayTitle = StringTable.op(1909447784);
+        l.DisplayTitle = StringTable.Get(1909447784);
         l.UsesCustomTitle = true;
-        l.CustomTitle = StringTable.op(1909447776) + Environment.NewLine + StringTable.op(1909447759) + Environment.NewLine + StringTable.op(1909447867) + Environment.NewLine + StringTable.op(1909447851) + Environment.NewLine + StringTable.op(1909448127);
+        l.CustomTitle = StringTable.Get(1909447776) + Environment.NewLine + StringTable.Get(1909447759) + Environment.NewLine + StringTable.Get(1909447867) + Environment.NewLine + StringTable.Get(1909447851) + Environment.NewLine + StringTable.Get(1909448127);
 
         l.Controls.aqw[LevelSetting.ReproductionRate] = 500;
         l.Controls.aqw[LevelSetting.Growth] = 50;
@@ -96,19 +96,19 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909445442));
-        l.ParentId = Guid.Parse(StringTable.op(1909448251));
+        l.Id = Guid.Parse(StringTable.Get(1909445442));
+        l.ParentId = Guid.Parse(StringTable.Get(1909448251));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909448206);
+        l.Title = StringTable.Get(1909448206);
 
-        l.Description = StringTable.op(1909448313) + Environment.NewLine + StringTable.op(1909448372);
+        l.Description = StringTable.Get(1909448313) + Environment.NewLine + StringTable.Get(1909448372);
 
-        l.DisplayTitle = StringTable.op(1909448435);
+        l.DisplayTitle = StringTable.Get(1909448435);
         l.UsesCustomTitle = false;
 
         l.Controls.aqw[LevelSetting.ReproductionRate] = 500;
@@ -161,21 +161,21 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909448251));
-        l.ParentId = Guid.Parse(StringTable.op(1909448427));
+        l.Id = Guid.Parse(StringTable.Get(1909448251));
+        l.ParentId = Guid.Parse(StringTable.Get(1909448427));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909448510);
+        l.Title = StringTable.Get(1909448510);
 
-        l.Description = StringTable.op(1909448495) + Environment.NewLine + StringTable.op(1909448459);
+        l.Description = StringTable.Get(1909448495) + Environment.NewLine + StringTable.Get(1909448459);
 
-        l.DisplayTitle = StringTable.op(1909448514);
+        l.DisplayTitle = StringTable.Get(1909448514);
         l.UsesCustomTitle = true;
-        l.CustomTitle = StringTable.op(1909448634) + Environment.NewLine + StringTable.op(1909447759) + Environment.NewLine + StringTable.op(1909447867) + Environment.NewLine + StringTable.op(1909448610) + Environment.NewLine + StringTable.op(1909446843);
+        l.CustomTitle = StringTable.Get(1909448634) + Environment.NewLine + StringTable.Get(1909447759) + Environment.NewLine + StringTable.Get(1909447867) + Environment.NewLine + StringTable.Get(1909448610) + Environment.NewLine + StringTable.Get(1909446843);
 
         l.Controls.aqw[LevelSetting.ReproductionRate] = 600;
         l.Controls.aqw[LevelSetting.Growth] = 65;
@@ -224,19 +224,19 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909448427));
-        l.ParentId = Guid.Parse(StringTable.op(1909446936));
+        l.Id = Guid.Parse(StringTable.Get(1909448427));
+        l.ParentId = Guid.Parse(StringTable.Get(1909446936));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909447027);
+        l.Title = StringTable.Get(1909447027);
 
-        l.Description = StringTable.op(1909447000);
+        l.Description = StringTable.Get(1909447000);
 
-        l.DisplayTitle = StringTable.op(1909447121);
+        l.DisplayTitle = StringTable.Get(1909447121);
         l.UsesCustomTitle = false;
 
         l.Controls.aqw[LevelSetting.ReproductionRate] = 600;
@@ -288,21 +288,21 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909446936));
-        l.ParentId = Guid.Parse(StringTable.op(1909447113));
+        l.Id = Guid.Parse(StringTable.Get(1909446936));
+        l.ParentId = Guid.Parse(StringTable.Get(1909447113));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909447196);
+        l.Title = StringTable.Get(1909447196);
 
-        l.Description = StringTable.op(1909447183) + Environment.NewLine + StringTable.op(1909447257) + Environment.NewLine + StringTable.op(1909447384) + Environment.NewLine;
+        l.Description = StringTable.Get(1909447183) + Environment.NewLine + StringTable.Get(1909447257) + Environment.NewLine + StringTable.Get(1909447384) + Environment.NewLine;
 
-        l.DisplayTitle = StringTable.op(1909447462);
+        l.DisplayTitle = StringTable.Get(1909447462);
         l.UsesCustomTitle = true;
-        l.CustomTitle = StringTable.op(1909447776) + Environment.NewLine + StringTable.op(1909447454) + Environment.NewLine + StringTable.op(1909447867) + Environment.NewLine + StringTable.op(1909447434) + Environment.NewLine + StringTable.op(1909447644);
+        l.CustomTitle = StringTable.Get(1909447776) + Environment.NewLine + StringTable.Get(1909447454) + Environment.NewLine + StringTable.Get(1909447867) + Environment.NewLine + StringTable.Get(1909447434) + Environment.NewLine + StringTable.Get(1909447644);
 
         l.PowerUps.Add(PowerUpType.Throughput);
 
@@ -352,19 +352,19 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909447113));
-        l.ParentId = Guid.Parse(StringTable.op(1909449845));
+        l.Id = Guid.Parse(StringTable.Get(1909447113));
+        l.ParentId = Guid.Parse(StringTable.Get(1909449845));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909449800);
+        l.Title = StringTable.Get(1909449800);
 
-        l.Description = StringTable.op(1909449913);
+        l.Description = StringTable.Get(1909449913);
 
-        l.DisplayTitle = StringTable.op(1909450039);
+        l.DisplayTitle = StringTable.Get(1909450039);
         l.UsesCustomTitle = false;
 
         l.PowerUps.Add(PowerUpType.Throughput);
@@ -416,19 +416,19 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909449845));
-        l.ParentId = Guid.Parse(StringTable.op(1909450031));
+        l.Id = Guid.Parse(StringTable.Get(1909449845));
+        l.ParentId = Guid.Parse(StringTable.Get(1909450031));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909449986);
+        l.Title = StringTable.Get(1909449986);
 
-        l.Description = StringTable.op(1909450094) + Environment.NewLine + StringTable.op(1909450168) + Environment.NewLine;
+        l.Description = StringTable.Get(1909450094) + Environment.NewLine + StringTable.Get(1909450168) + Environment.NewLine;
 
-        l.DisplayTitle = StringTable.op(1909450236);
+        l.DisplayTitle = StringTable.Get(1909450236);
         l.UsesCustomTitle = false;
 
         l.PowerUps.Add(PowerUpType.Throughput);
@@ -487,19 +487,19 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909450031));
-        l.ParentId = Guid.Parse(StringTable.op(1909450228));
+        l.Id = Guid.Parse(StringTable.Get(1909450031));
+        l.ParentId = Guid.Parse(StringTable.Get(1909450228));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909450191);
+        l.Title = StringTable.Get(1909450191);
 
-        l.Description = StringTable.op(1909450297) + Environment.NewLine + Environment.NewLine + StringTable.op(1909450365);
+        l.Description = StringTable.Get(1909450297) + Environment.NewLine + Environment.NewLine + StringTable.Get(1909450365);
 
-        l.DisplayTitle = StringTable.op(1909450318);
+        l.DisplayTitle = StringTable.Get(1909450318);
         l.UsesCustomTitle = false;
 
         l.PowerUps.Add(PowerUpType.Throughput);
@@ -555,21 +555,21 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909450228));
-        l.ParentId = Guid.Parse(StringTable.op(1909450310));
+        l.Id = Guid.Parse(StringTable.Get(1909450228));
+        l.ParentId = Guid.Parse(StringTable.Get(1909450310));
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
 
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909450393);
+        l.Title = StringTable.Get(1909450393);
 
-        l.Description = StringTable.op(1909450369) + Environment.NewLine;
+        l.Description = StringTable.Get(1909450369) + Environment.NewLine;
 
-        l.DisplayTitle = StringTable.op(1909450559);
+        l.DisplayTitle = StringTable.Get(1909450559);
         l.UsesCustomTitle = true;
-        l.CustomTitle = StringTable.op(1909447776) + Environment.NewLine + StringTable.op(1909450551) + Environment.NewLine + StringTable.op(1909447867) + Environment.NewLine + StringTable.op(1909450531) + Environment.NewLine + StringTable.op(1909450569);
+        l.CustomTitle = StringTable.Get(1909447776) + Environment.NewLine + StringTable.Get(1909450551) + Environment.NewLine + StringTable.Get(1909447867) + Environment.NewLine + StringTable.Get(1909450531) + Environment.NewLine + StringTable.Get(1909450569);
 
         l.PowerUps.Add(PowerUpType.Throughput);
         l.PowerUps.Add(PowerUpType.Health);
@@ -622,7 +622,7 @@ public sealed class CampaignManager
         l.Enabled = false;
         l.Visible = false;
 
-        l.Id = Guid.Parse(StringTable.op(1909450310));
+        l.Id = Guid.Parse(StringTable.Get(1909450310));
         l.ParentId = Guid.Empty;
         l.Difficulty = LevelType.Normal;
         l.Mode = GameMode2.Arcade;
@@ -630,13 +630,13 @@ public sealed class CampaignManager
         l.ScoreMode = ScoreCategory.HiScores;
         l.LevelAdvance = LevelProgression.NextLevel;
 
-        l.Title = StringTable.op(1909450627);
+        l.Title = StringTable.Get(1909450627);
 
-        l.Description = StringTable.op(1909450732);
+        l.Description = StringTable.Get(1909450732);
 
-        l.DisplayTitle = StringTable.op(1909448717);
+        l.DisplayTitle = StringTable.Get(1909448717);
         l.UsesCustomTitle = true;
-        l.CustomTitle = StringTable.op(1909447776) + Environment.NewLine + StringTable.op(1909448710) + Environment.NewLine + StringTable.op(1909447867) + Environment.NewLine + StringTable.op(1909448818);
+        l.CustomTitle = StringTable.Get(1909447776) + Environment.NewLine + StringTable.Get(1909448710) + Environment.NewLine + StringTable.Get(1909447867) + Environment.NewLine + StringTable.Get(1909448818);
 
         l.PowerUps.Add(PowerUpType.Kilobyte);
 
@@ -792,17 +792,17 @@ public sealed class CampaignManager
     public void SaveLevelsXml()
     {
         XmlDocument MD = new XmlDocument();
-        XmlDeclaration xmlDeclaration = MD.CreateXmlDeclaration(StringTable.op(1909444643), StringTable.op(1909444629), null);
+        XmlDeclaration xmlDeclaration = MD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
         MD.InsertBefore(xmlDeclaration, MD.DocumentElement);
 
-        XmlElement root = MD.CreateElement(StringTable.op(1909448979));
+        XmlElement root = MD.CreateElement(StringTable.Get(1909448979));
         MD.AppendChild(root);
 
         XmlDocument LD = new XmlDocument();
-        XmlDeclaration xmlDeclaration2 = LD.CreateXmlDeclaration(StringTable.op(1909444643), StringTable.op(1909444629), null);
+        XmlDeclaration xmlDeclaration2 = LD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
         LD.InsertBefore(xmlDeclaration2, LD.DocumentElement);
 
-        XmlElement root2 = LD.CreateElement(StringTable.op(1909448960));
+        XmlElement root2 = LD.CreateElement(StringTable.Get(1909448960));
         LD.AppendChild(root2);
 
         foreach (PlayerProfile L in OrderedLevels)
@@ -811,24 +811,24 @@ public sealed class CampaignManager
             L.WriteBasicFields(LD, root2);
         }
 
-        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.op(1909449072));
-        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.op(1909449067) + LocaleLoader.GetLocaleName() + StringTable.op(1909449059));
+        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
+        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + LocaleLoader.GetLocaleName() + StringTable.Get(1909449059));
     }
     //--------------------------------------------------
     public void ExportLevelsXml(string id)
     {
         XmlDocument MD = new XmlDocument();
-        XmlDeclaration xmlDeclaration = MD.CreateXmlDeclaration(StringTable.op(1909444643), StringTable.op(1909444629), null);
+        XmlDeclaration xmlDeclaration = MD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
         MD.InsertBefore(xmlDeclaration, MD.DocumentElement);
 
-        XmlElement root = MD.CreateElement(StringTable.op(1909448979));
+        XmlElement root = MD.CreateElement(StringTable.Get(1909448979));
         MD.AppendChild(root);
 
         XmlDocument LD = new XmlDocument();
-        XmlDeclaration xmlDeclaration2 = LD.CreateXmlDeclaration(StringTable.op(1909444643), StringTable.op(1909444629), null);
+        XmlDeclaration xmlDeclaration2 = LD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
         LD.InsertBefore(xmlDeclaration2, LD.DocumentElement);
 
-        XmlElement root2 = LD.CreateElement(StringTable.op(1909448960));
+        XmlElement root2 = LD.CreateElement(StringTable.Get(1909448960));
         LD.AppendChild(root2);
 
         foreach (PlayerProfile L in OrderedLevels)
@@ -837,30 +837,30 @@ public sealed class CampaignManager
             L.WriteBasicFields(LD, root2);
         }
 
-        XmlElement videoID = LD.CreateElement(StringTable.op(1909449047));
+        XmlElement videoID = LD.CreateElement(StringTable.Get(1909449047));
         XmlText cdata = LD.CreateTextNode(Summary);
         root2.AppendChild(videoID);
         videoID.AppendChild(cdata);
 
-        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.op(1909449072));
-        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.op(1909449067) + id + StringTable.op(1909449059));
+        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
+        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + id + StringTable.Get(1909449059));
     }
     //--------------------------------------------------
     public void ExportLevelsText()
     {
         List<string> blockData = new List<string>();
 
-        blockData.Add(StringTable.op(1909449149));
+        blockData.Add(StringTable.Get(1909449149));
         foreach (PlayerProfile L in OrderedLevels)
         {
-            blockData.Add(StringTable.op(1909449096));
+            blockData.Add(StringTable.Get(1909449096));
 
             L.ExportLines(blockData);
 
-            blockData.Add(StringTable.op(1909449195));
+            blockData.Add(StringTable.Get(1909449195));
         }
 
-        using (TextWriter writer = new StreamWriter(StringTable.op(1909449159)))
+        using (TextWriter writer = new StreamWriter(StringTable.Get(1909449159)))
         {
             foreach (string line in blockData)
             {

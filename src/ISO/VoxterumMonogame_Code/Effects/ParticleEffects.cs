@@ -10,7 +10,7 @@ internal sealed class SmokeEffect2 : ParticleEffect
         ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture20 );
     }
 
-    protected override void ConfigureParticles( EmitterSettings settings )
+    protected override void Configure( EmitterSettings settings )
     {
         settings.TextureName = StringTable.Get( 1909452386 );
         settings.MaxParticles = 100;
@@ -40,7 +40,7 @@ internal sealed class ExplosionEffect : ParticleEffect
         ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture25 );
     }
 
-    protected override void ConfigureParticles( EmitterSettings settings )
+    protected override void Configure( EmitterSettings settings )
     {
         settings.TextureName = StringTable.Get( 1909452386 );
         settings.MaxParticles = 500;
@@ -70,7 +70,7 @@ internal sealed class SparkEffect : ParticleEffect
         ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture22 );
     }
 
-    protected override void ConfigureParticles( EmitterSettings settings )
+    protected override void Configure( EmitterSettings settings )
     {
         settings.TextureName = StringTable.Get( 1909452386 );
         settings.MaxParticles = 5000;
@@ -100,7 +100,7 @@ internal sealed class DebrisEffect : ParticleEffect
         ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture21 );
     }
 
-    protected override void ConfigureParticles( EmitterSettings settings )
+    protected override void Configure( EmitterSettings settings )
     {
         settings.TextureName = StringTable.Get( 1909452386 );
         settings.MaxParticles = 5000;
@@ -130,7 +130,7 @@ internal sealed class DustEffect : ParticleEffect
         ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture23 );
     }
 
-    protected override void ConfigureParticles( EmitterSettings settings )
+    protected override void Configure( EmitterSettings settings )
     {
         settings.TextureName = StringTable.Get( 1909452386 );
         settings.MaxParticles = 100;

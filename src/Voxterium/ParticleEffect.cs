@@ -1,0 +1,6 @@
+public abstract class ParticleEffect
+{
+	protected virtual void Configure(EmitterSettings settings)
+	{
+	}
+}
