@@ -2,6 +2,29 @@ using Microsoft.Xna.Framework;
 
 public abstract class Entity2
 {
+	public Vector3 position;
+	public Vector3 direction;
+	public Quaternion orientation = Quaternion.Identity;
+	public EntityKind type;
+	public int entityID;
+	public float previousPositions;
+	public bool hasLighting;
+	public bool movingAway;
+	public Vector3 collisionGroup;
+
+	protected Entity2(EntityKind type, Vector3 position, Vector3 direction)
+	{
+		this.type = type;
+		this.position = position;
+		this.direction = direction;
+		this.entityID = SessionManager.Current.Clock.AllocateId();
+	}
+
+	public Vector3 getPosition()
+	{
+		return position;
+	}
+
 	public virtual void Draw(int vertexCount, int indexCount)
 	{
 	}

@@ -77,11 +77,11 @@ public sealed class EntityManager
         {
             if (Renderer.Camera.PowerUps.IsTopSemaphore())
             {
-                obj.Value.update(gameTime, true);
+                obj.Value.Update(gameTime, true);
             }
             else
             {
-                obj.Value.update(gameTime, false);
+                obj.Value.Update(gameTime, false);
             }
         }
 
@@ -106,15 +106,15 @@ public sealed class EntityManager
         //ADD OBJECTS
         foreach (Entity2 obj in PendingAdds)
         {
-            EntitiesById.Add(obj.objectID, obj);
+            EntitiesById.Add(obj.entityID, obj);
             if (obj.type != EntityKind.Trigger)
             {
-                EntitiesByGroup[Models.entityCenter[obj.type].entityFilter].Add(obj.objectID, obj);
+                EntitiesByGroup[Models.modelManager[obj.type].entityFilter].Add(obj.entityID, obj);
             }
             //collision check
             if (obj.type == EntityKind.Hazard || obj.type == EntityKind.PowerUp)
             {
-                CollidableEntities.Add(obj.objectID, obj);
+                CollidableEntities.Add(obj.entityID, obj);
             }
         }
 
@@ -125,18 +125,18 @@ public sealed class EntityManager
     {
         foreach (KeyValuePair<int, Entity2> missileKVP in CollidableEntities)
         {
-            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.getPosition(), Models.entityCenter[missileKVP.Value.type].size);
+            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.getPosition(), Models.modelManager[missileKVP.Value.type].collidableRange);
 
             if (boundingSphere.Intersects(missileBoundSphere))
             {
                 if (missileKVP.Value.type == EntityKind.Hazard)
                 {
-                    Renderer.Overlay.ShowHit(missileKVP.Value.getPosition());
+                    Renderer.Overlay.PlayFlashEffect(missileKVP.Value.getPosition());
                     SessionManager.Current.GetHud().RegisterHit();
                 }
                 else if (missileKVP.Value.type == EntityKind.PowerUp)
                 {
-                    Renderer.Overlay.ShowPickup(missileKVP.Value.getPosition());
+                    Renderer.Overlay.PlayChainEffect(missileKVP.Value.getPosition());
                     SessionManager.Current.GetHud().RegisterPickup();
                 }
                 PendingRemovals.Add(missileKVP.Key);
@@ -150,13 +150,13 @@ public sealed class EntityManager
     {
         foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
         {
-            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[entityFilterDict.Key].vertexBuffer);
-            Renderer.Device.Indices = MeshCache.MeshesByKind[entityFilterDict.Key].indexBuffer;
+            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[entityFilterDict.Key].Vertices);
+            Renderer.Device.Indices = MeshCache.MeshesByKind[entityFilterDict.Key].Indices;
             foreach (KeyValuePair<int, Entity2> obj in entityFilterDict.Value)
             {
-                obj.Value.render(
-                    MeshCache.MeshesByKind[entityFilterDict.Key].primitiveCount,
-                    MeshCache.MeshesByKind[entityFilterDict.Key].vertexOffset);
+                obj.Value.Draw(
+                    MeshCache.MeshesByKind[entityFilterDict.Key].VertexCount,
+                    MeshCache.MeshesByKind[entityFilterDict.Key].IndexCount);
             }
         }
     }

@@ -1,3 +1,16 @@
 public enum AtmosphereState
 {
+	None,
+	Loading,
+	Running,
+	DrizzyPause,
+	Briefing,
+	BriefingIdle,
+	Story,
+	Finished,
+	GameOver,
+	GameOverEntry,
+	Victory,
+	VictoryEntry,
+	Defeat,
 }

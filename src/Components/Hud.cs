@@ -1,3 +1,16 @@
+using Microsoft.Xna.Framework;
+
 public class Hud
 {
+    private Point cursor;
+
+    public void Update(InputState input)
+    {
+        cursor = input.Crosshair;
+    }
+
+    public void Draw()
+    {
+        Renderer.SecondarySpriteBatch.Draw(Renderer.SpriteTexture16, new Vector2(cursor.X, cursor.Y), Color.White);
+    }
 }

@@ -257,7 +257,7 @@ public static class MenuManager
                 }
                 break;
             case AtmosphereState.Defeat:
-                if (SceneManager.GetInput().anx())
+                if (SceneManager.GetInput().IsFireRequested())
                 {
                     if (SessionManager.Current.avc().avw == 0)
                     {
@@ -298,13 +298,13 @@ public static class MenuManager
                 break;
             case AtmosphereState.Victory:
                 confirmPanel.Update();
-                if (SceneManager.GetInput().anx())
+                if (SceneManager.GetInput().IsFireRequested())
                 {
                     SessionManager.AdvanceProgression();
                 }
                 break;
             case AtmosphereState.GameOver:
-                hud.arn(SceneManager.GetInput());
+                hud.Update(SceneManager.GetInput());
                 continueLabel.Update(SceneManager.GetInput());
                 yesButton.Update(SceneManager.GetInput());
                 noButton.Update(SceneManager.GetInput());
@@ -351,7 +351,7 @@ public static class MenuManager
                 if (SessionManager.Current.avc().awg == 0)
                 {
                     DialogBox.LayoutLines();
-                    scoreTitle.ApplyPosition();
+                    scoreTitle.Draw();
                 }
                 else if (activePanel != null)
                 {
@@ -361,7 +361,7 @@ public static class MenuManager
                 {
                     foreach (TextLabel label in labels)
                     {
-                        label.ApplyPosition();
+                        label.Draw();
                     }
                 }
                 break;
@@ -369,7 +369,7 @@ public static class MenuManager
                 confirmPanel.DrawShaded();
                 break;
             case AtmosphereState.GameOver:
-                continueLabel.ApplyPosition();
+                continueLabel.Draw();
                 yesButton.Draw();
                 noButton.Draw();
                 break;
@@ -378,9 +378,9 @@ public static class MenuManager
                 break;
             case AtmosphereState.GameOverEntry:
             case AtmosphereState.VictoryEntry:
-                congratulationsLabel.ApplyPosition();
-                highScoreLabel.ApplyPosition();
-                enterNameLabel.ApplyPosition();
+                congratulationsLabel.Draw();
+                highScoreLabel.Draw();
+                enterNameLabel.Draw();
                 nameField.Draw();
                 break;
             default:
@@ -406,7 +406,7 @@ public static class MenuManager
     {
         if (CurrentState == AtmosphereState.GameOver || CurrentState == AtmosphereState.Victory)
         {
-            hud.arn();
+            hud.Draw();
         }
     }
 
@@ -491,7 +491,7 @@ public static class MenuManager
     {
         LayoutLines();
         BuildConfirmPanel();
-        activePanel = pausePanel;
+        activePanel = confirmPanel;
     }
 
     /// <summary>

@@ -45,7 +45,7 @@ public sealed class SpriteText {
    public void DrawWithPowerUp( Point @pos, Voxterium.Entity.FriendlyWeapons.PowerUpType @typ) {
       Point newPos = @pos;
       foreach (PixelGrid v in views) {
-         v.AnimateColored( newPos, Models.PowerUpColors[@typ], Models.PowerUpColors[Voxterium.Entity.FriendlyWeapons.PowerUpType.None]);
+         v.AnimateColored( newPos, Renderer.GetPowerUpColor(@typ), Renderer.GetPowerUpColor(Voxterium.Entity.FriendlyWeapons.PowerUpType.None));
          newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
       }
    }

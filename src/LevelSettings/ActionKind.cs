@@ -1,3 +1,11 @@
 public enum ActionKind
 {
+  Beam,
+  Bomb,
+  Burst,
+  Spread,
+  Pulse,
+  Missile,
+  Mine,
+  Nova,
 }

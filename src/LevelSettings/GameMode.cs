@@ -1,3 +1,22 @@
 public enum GameMode
 {
+  None,
+  TitleCard,
+  ShipTransitionEntranceInitialize,
+  StartingSong,
+  ShipTransitionEntrance,
+  NormalGame,
+  LevelCleared,
+  ClearingScreen,
+  ShowingResults,
+  EnteringHighScore,
+  DyingReload,
+  Coupling,
+  GameOver,
+  Completed,
+  Won,
+  Intro,
+  Menu,
+  Cinematic,
+  Tutorial,
 }

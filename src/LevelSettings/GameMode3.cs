@@ -1,3 +1,6 @@
 public enum GameMode3
 {
+  Auto,
+  Manual,
+  Default,
 }

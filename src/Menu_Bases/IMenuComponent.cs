@@ -11,4 +11,6 @@ public interface IUiElement
     int Top();
 
     int Bottom();
+
+    void Draw();
 }

@@ -1,3 +1,8 @@
 public enum ScreenKind
 {
+  Intro,
+  Menu,
+  Game,
+  MainMenu,
+  Story,
 }

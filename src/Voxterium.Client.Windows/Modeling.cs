@@ -349,15 +349,15 @@ public static class BlockMeshBuilder {
 	}
 	public static short AddVoxelFacesColored( Chunk chunk, Block block, List<VertexColorTexture> vertices, List<short> indices, short vertexOffset ) {
 		if( block.Type != default( BlockType ) ) {
-			float x = block.Location.GetPosition().X;
-			float y = block.Location.GetPosition().Y;
-			float z = block.Location.GetPosition().Z;
-			BlockType above = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY + 1, block.Location.GetCell().CellZ ) );
-			BlockType below = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY - 1, block.Location.GetCell().CellZ ) );
-			BlockType negativeX = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX - 1, block.Location.GetCell().CellY, block.Location.GetCell().CellZ ) );
-			BlockType positiveX = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX + 1, block.Location.GetCell().CellY, block.Location.GetCell().CellZ ) );
-			BlockType negativeZ = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY, block.Location.GetCell().CellZ - 1 ) );
-			BlockType positiveZ = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY, block.Location.GetCell().CellZ + 1 ) );
+			float x = block.Position.GetCellOrigin().X;
+			float y = block.Position.GetCellOrigin().Y;
+			float z = block.Position.GetCellOrigin().Z;
+			BlockType above = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY + 1, block.Position.ToBlockIndex().CellZ ) );
+			BlockType below = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY - 1, block.Position.ToBlockIndex().CellZ ) );
+			BlockType negativeX = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX - 1, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ ) );
+			BlockType positiveX = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX + 1, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ ) );
+			BlockType negativeZ = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ - 1 ) );
+			BlockType positiveZ = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ + 1 ) );
 			Vector3 backward = Matrix.Identity.Backward;
 			Vector3 forward = Matrix.Identity.Forward;
 			Vector3 up = Matrix.Identity.Up;
@@ -634,15 +634,15 @@ public static class BlockMeshBuilder {
 	}
 	public static short AddVoxelFacesColored( Chunk chunk, Block block, List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		if( block.Type != default( BlockType ) ) {
-			float x = block.Location.GetPosition().X;
-			float y = block.Location.GetPosition().Y;
-			float z = block.Location.GetPosition().Z;
-			BlockType above = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY + 1, block.Location.GetCell().CellZ ) );
-			BlockType below = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY - 1, block.Location.GetCell().CellZ ) );
-			BlockType negativeX = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX - 1, block.Location.GetCell().CellY, block.Location.GetCell().CellZ ) );
-			BlockType positiveX = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX + 1, block.Location.GetCell().CellY, block.Location.GetCell().CellZ ) );
-			BlockType negativeZ = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY, block.Location.GetCell().CellZ - 1 ) );
-			BlockType positiveZ = chunk.GetBlockType( new GridCell( block.Location.GetCell().CellX, block.Location.GetCell().CellY, block.Location.GetCell().CellZ + 1 ) );
+			float x = block.Position.GetCellOrigin().X;
+			float y = block.Position.GetCellOrigin().Y;
+			float z = block.Position.GetCellOrigin().Z;
+			BlockType above = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY + 1, block.Position.ToBlockIndex().CellZ ) );
+			BlockType below = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY - 1, block.Position.ToBlockIndex().CellZ ) );
+			BlockType negativeX = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX - 1, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ ) );
+			BlockType positiveX = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX + 1, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ ) );
+			BlockType negativeZ = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ - 1 ) );
+			BlockType positiveZ = chunk.GetBlockType( new GridCell( block.Position.ToBlockIndex().CellX, block.Position.ToBlockIndex().CellY, block.Position.ToBlockIndex().CellZ + 1 ) );
 			Vector3 backward = Matrix.Identity.Backward;
 			Vector3 forward = Matrix.Identity.Forward;
 			Vector3 up = Matrix.Identity.Up;

@@ -1,3 +1,11 @@
 public enum EffectId
 {
+	Noise,
+	Background,
+	Terrain,
+	Particle,
+	Basic,
+	SolidColor,
+	Textured,
+	Model
 }

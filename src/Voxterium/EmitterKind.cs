@@ -1,3 +1,26 @@
 public enum EmitterKind
 {
+	SparkBurst,
+	Smoke,
+	Beam,
+	RedFlare,
+	SmokeCloud,
+	Sparks,
+	Spark,
+	DustTrail,
+	SmokeTrail,
+	Fire,
+	GlowBurst,
+	PinkMist,
+	PurpleMist,
+	OrangeSpark,
+	Explosion,
+	Debris,
+	Cloud,
+	HeavySmoke,
+	Chain,
+	ChainSpark,
+	Rubble,
+	Dust,
+	Ember
 }

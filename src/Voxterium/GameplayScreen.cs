@@ -14,7 +14,7 @@ public sealed class GameplayScreen : GameScreen
 
     public override void Load()
     {
-        Renderer.Camera.SetTarget(Player.Origin);
+        Renderer.Camera.SetTarget(Player.StartPosition);
         Renderer.Camera.SetDistance(50f);
         Renderer.Camera.SetMode(GameMode.Cinematic);
         Renderer.SetScrollSpeedFromMode();
@@ -28,7 +28,7 @@ public sealed class GameplayScreen : GameScreen
         Rectangle area = new Rectangle(left, top, width, height);
 
         typewriter = new Typewriter(text, area);
-        ring = new RotatingRing(Player.Origin, 6400, 128, 512, 32);
+        ring = new RotatingRing(Player.StartPosition, 6400, 128, 512, 32);
     }
 
     public override void Unload()
@@ -56,7 +56,7 @@ public sealed class GameplayScreen : GameScreen
         Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetDirection()));
         if (SettingsFile.GetMusicEnabled())
         {
-            Renderer.WorldScene.Begin();
+            Renderer.WorldScene.BeginCapture();
         }
         ring.Draw();
         Renderer.MainSpriteBatch.Begin();
@@ -64,7 +64,7 @@ public sealed class GameplayScreen : GameScreen
         Renderer.MainSpriteBatch.End();
         if (SettingsFile.GetMusicEnabled())
         {
-            Renderer.WorldScene.End();
+            Renderer.WorldScene.EndCapture();
         }
         Renderer.DisableDepthTest();
     }

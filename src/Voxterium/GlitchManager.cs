@@ -11,35 +11,35 @@ internal sealed class OrangeSparkEffect : ParticleEffect
     public OrangeSparkEffect()
         : base()
     {
-        ParticleSystem.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture21);
+        effect.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture21);
     }
 
     protected override void Configure(EmitterSettings particle)
     {
-        particle.TypeName = StringTable.Get(1909452386);
-        particle.NumberParticles = 1000;
-        particle.TimeToLive = TimeSpan.FromSeconds(1d);
+        particle.TextureName = StringTable.Get(1909452386);
+        particle.MaxParticles = 1000;
+        particle.Duration = TimeSpan.FromSeconds(1d);
 
-        particle.particleSize = 1f;
+        particle.DurationRandomness = 1f;
 
-        particle.velocityX = 0.5f;
-        particle.velocityXRandom = 1f;
-        particle.velocityY = -0.5f;
-        particle.velocityYRandom = 0.5f;
-        particle.velocityZRandom = 0f;
+        particle.MinHorizontalVelocity = 0.5f;
+        particle.MaxHorizontalVelocity = 1f;
+        particle.MinVerticalVelocity = -0.5f;
+        particle.MaxVerticalVelocity = 0.5f;
+        particle.EndVelocity = 0f;
 
-        particle.startColor = Color.Orange;
-        particle.endColor = Color.White;
+        particle.MinColor = Color.Orange;
+        particle.MaxColor = Color.White;
 
-        particle.startScale = -1f;
-        particle.endScale = 1f;
+        particle.MinRotateSpeed = -1f;
+        particle.MaxRotateSpeed = 1f;
 
-        particle.wind = 1f;
+        particle.MinStartSize = 1f;
 
-        particle.startTransparency = 2f;
-        particle.endTransparency = 2f;
+        particle.MaxStartSize = 2f;
+        particle.MinEndSize = 2f;
 
-        particle.alphaBlendValue = 3f;
+        particle.MaxEndSize = 3f;
 
         particle.BlendState = BlendState.Additive;
     }
@@ -49,35 +49,35 @@ internal sealed class SmokeEffect : ParticleEffect
     public SmokeEffect()
         : base()
     {
-        ParticleSystem.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture24);
+        effect.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture24);
     }
 
     protected override void Configure(EmitterSettings particle)
     {
-        particle.TypeName = StringTable.Get(1909452386);
-        particle.NumberParticles = 10000;
-        particle.TimeToLive = TimeSpan.FromMilliseconds(200d);
+        particle.TextureName = StringTable.Get(1909452386);
+        particle.MaxParticles = 10000;
+        particle.Duration = TimeSpan.FromMilliseconds(200d);
 
-        particle.particleSize = 1f;
+        particle.DurationRandomness = 1f;
 
-        particle.velocityX = 0.1f;
-        particle.velocityXRandom = 0.1f;
-        particle.velocityY = -0.1f;
-        particle.velocityYRandom = 0.1f;
-        particle.velocityZRandom = 0f;
+        particle.MinHorizontalVelocity = 0.1f;
+        particle.MaxHorizontalVelocity = 0.1f;
+        particle.MinVerticalVelocity = -0.1f;
+        particle.MaxVerticalVelocity = 0.1f;
+        particle.EndVelocity = 0f;
 
-        particle.startColor = Renderer.Palette[PaletteSlot.IntroColor];
-        particle.endColor = Color.White;
+        particle.MinColor = Renderer.Palette[PaletteSlot.IntroColor];
+        particle.MaxColor = Color.White;
 
-        particle.startScale = -1f;
-        particle.endScale = 1f;
+        particle.MinRotateSpeed = -1f;
+        particle.MaxRotateSpeed = 1f;
 
-        particle.wind = 2.5f;
+        particle.MinStartSize = 2.5f;
 
-        particle.startTransparency = 3.5f;
-        particle.endTransparency = 0.5f;
+        particle.MaxStartSize = 3.5f;
+        particle.MinEndSize = 0.5f;
 
-        particle.alphaBlendValue = 1f;
+        particle.MaxEndSize = 1f;
 
         particle.BlendState = BlendState.Additive;
     }
@@ -102,7 +102,7 @@ public sealed class RotatingRing
     public void Draw()
     {
         Matrix worldMatrix = Matrix.CreateFromQuaternion(Rotation) * Matrix.CreateTranslation(Position);
-        Effect cubeGlitchEffect = Renderer.Effects[EffectId.BasicEffect];
+        Effect cubeGlitchEffect = Renderer.Effects[EffectId.Basic];
         cubeGlitchEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
         cubeGlitchEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
         cubeGlitchEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
@@ -153,8 +153,8 @@ public sealed class RotatingRing
     public void Update(GameTime gameTime)
     {
         MoveTimer += gameTime.ElapsedGameTime;
-        Renderer.Effects[EffectId.BasicEffect].Parameters[StringTable.Get(1909452300)].SetValue((float)MoveTimer.TotalSeconds);
-        Renderer.Effects[EffectId.BasicEffect].Parameters[StringTable.Get(1909452295)].SetValue(Renderer.Camera.FovValue());
+        Renderer.Effects[EffectId.Basic].Parameters[StringTable.Get(1909452300)].SetValue((float)MoveTimer.TotalSeconds);
+        Renderer.Effects[EffectId.Basic].Parameters[StringTable.Get(1909452295)].SetValue(Renderer.Camera.FovValue());
         float angleYaw = MathHelper.ToRadians(Renderer.ScrollSpeedTarget);
         if (Reverse)
         {

@@ -1,3 +1,6 @@
 public enum HomingMode
 {
+	Normal,
+	Fast,
+	Heavy
 }

@@ -80,14 +80,14 @@ public sealed class ScanBeam
             RasterizerState newRasterizerState = new RasterizerState();
             newRasterizerState.CullMode = CullMode.None;
             Renderer.Device.RasterizerState = newRasterizerState;
-            Effect draw3DEffect = Renderer.Effects[EffectId.NumColArrayEffect];
+            Effect draw3DEffect = Renderer.Effects[EffectId.SolidColor];
             draw3DEffect.CurrentTechnique = draw3DEffect.Techniques[StringTable.Get(1909440898)];
             draw3DEffect.Parameters[StringTable.Get(1909440914)].SetValue(LaserColor.ToVector4());
             draw3DEffect.Parameters[StringTable.Get(1909441001)].SetValue(0.2f);
             draw3DEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
             draw3DEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
-            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[MeshId.LaserRay].VertexBuffer);
-            Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.LaserRay].IndexBuffer;
+            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[MeshId.LaserRay].Vertices);
+            Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.LaserRay].Indices;
             Matrix worldMatrix = Matrix.CreateFromQuaternion(Orientation) * Matrix.CreateTranslation(Position);
             draw3DEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
             foreach (EffectPass p in draw3DEffect.CurrentTechnique.Passes)

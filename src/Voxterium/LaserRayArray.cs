@@ -81,13 +81,13 @@ public sealed class LaserField
     {
         if (Shooting && Lasers.Count > 0)
         {
-            Effect draw3DEffect = Renderer.Effects[EffectId.NumColArrayEffect];
+            Effect draw3DEffect = Renderer.Effects[EffectId.SolidColor];
             draw3DEffect.CurrentTechnique = draw3DEffect.Techniques[StringTable.Get(1909440928)];
             draw3DEffect.Parameters[StringTable.Get(1909440914)].SetValue(ArrayColor.ToVector4());
             draw3DEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
             draw3DEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
-            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[MeshId.Cube].VertexBuffer);
-            Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.Cube].IndexBuffer;
+            Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[MeshId.Cube].Vertices);
+            Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.Cube].Indices;
             Matrix worldMatrix;
             foreach (KeyValuePair<int, PlayerAim> pair in Lasers)
             {

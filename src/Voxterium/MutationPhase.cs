@@ -1,3 +1,7 @@
 public enum MutationPhase
 {
+	Off,
+	Appearing,
+	Holding,
+	Fading
 }

@@ -77,7 +77,7 @@ public sealed class MutationTimer {
 			if (elapsed > TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Settings[LevelSetting.MutationRate])) {
 				elapsed -= TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Settings[LevelSetting.MutationRate]);
 				phase = MutationPhase.Appearing;
-				SessionManager.Current.GetLevel().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Settings[LevelSetting.MaxMutations]));
+				SessionManager.Current.GetCollisions().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Settings[LevelSetting.MaxMutations]));
 				mutationText = new SpriteText(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.MutationOccured], Renderer.BottomRightSlot);
 			}
 			if (phase == MutationPhase.Appearing) {

@@ -121,6 +121,19 @@ public sealed class ParticleManager : IDisposable
         }
     }
 
+    public void Draw()
+    {
+        List<ParticleEffect> systems = new List<ParticleEffect>(PrimaryParticles);
+        systems.AddRange(SecondaryParticles);
+        systems.AddRange(TrailParticles);
+        systems.AddRange(GlowParticles);
+        systems.AddRange(Emitters.Values);
+        foreach (ParticleEffect system in systems)
+        {
+            system.Draw();
+        }
+    }
+
     public void Restart()
     {
         foreach (ParticleEffect system in PrimaryParticles)
@@ -507,7 +520,7 @@ public sealed class ParticleManager : IDisposable
         {
             Vector3 direction = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
             direction.Normalize();
-            ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.None);
+            ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Normal);
             SessionManager.Current.World.AddEntity(projectile);
         }
 
@@ -531,7 +544,7 @@ public sealed class ParticleManager : IDisposable
         {
             Vector3 direction = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
             direction.Normalize();
-            ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Spiral);
+            ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Fast);
             SessionManager.Current.World.AddEntity(projectile);
         }
 
@@ -555,7 +568,7 @@ public sealed class ParticleManager : IDisposable
         {
             Vector3 direction = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
             direction.Normalize();
-            ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Target);
+            ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Heavy);
             SessionManager.Current.World.AddEntity(projectile);
         }
 

@@ -39,7 +39,7 @@ public sealed class VolumeSlider : IUiElement {
 		position = new Point(left, position.Y);
 		track.Position = new Point(position.X + label.GetTotalWidth() + this.Spacing,
 		 position.Y);
-		trackBounds = new Rectangle(track.Position.X - 2,
+		trackBounds = new Rectangle(track.Position.X,
 		 track.Position.Y, track.GetWidth(), knob.GetHeight());
 		ApplyFill();
 	}
@@ -102,7 +102,7 @@ public sealed class VolumeSlider : IUiElement {
 				ApplyFill();
 			}
 			else if (input.IsSecondaryMouseButtonDown()) {
-				if (input.GetPreviousMouse().LeftButton == ButtonState.Pressed) {
+				if ((SettingsFile.ShowSubtitles ? input.GetPreviousMouse().RightButton : input.GetPreviousMouse().LeftButton) == ButtonState.Pressed) {
 					fillOffset = cursor.X - track.Position.X;
 					if (fillOffset > track.GetWidth())
 						fillOffset = track.GetWidth();

@@ -21,15 +21,15 @@ sealed class RedFlareEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 10;
         parameters.MinVerticalVelocity = -8;
         parameters.MaxVerticalVelocity = 8;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Color.Red;
         parameters.MaxColor = Color.Pink;
-        parameters.MinStartSize = -1;
-        parameters.MaxStartSize = 1;
-        parameters.MinEndSize = 0.2f;
-        parameters.MaxEndSize = 0.5f;
-        parameters.MinSizeChangeSpeed = 0.5f;
-        parameters.MaxSizeChangeSpeed = 0.75f;
-        parameters.blendState = BlendState.Additive;
+        parameters.MinRotateSpeed = -1;
+        parameters.MaxRotateSpeed = 1;
+        parameters.MinStartSize = 0.2f;
+        parameters.MaxStartSize = 0.5f;
+        parameters.MinEndSize = 0.5f;
+        parameters.MaxEndSize = 0.75f;
+        parameters.BlendState = BlendState.Additive;
     }
 }

@@ -20,16 +20,16 @@ sealed class CloudEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 10;
         parameters.MinVerticalVelocity = -5.5f;
         parameters.MaxVerticalVelocity = 5.5f;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Renderer.Palette[PaletteSlot.Primary];
         parameters.MaxColor = Renderer.Palette[PaletteSlot.Secondary];
-        parameters.MinStartSize = -1;
-        parameters.MaxStartSize = 1;
-        parameters.MinEndSize = 4.5f;
-        parameters.MaxEndSize = 5.5f;
-        parameters.MinSizeChangeSpeed = 8.5f;
-        parameters.MaxSizeChangeSpeed = 10.5f;
-        parameters.blendState = BlendState.Additive;
+        parameters.MinRotateSpeed = -1;
+        parameters.MaxRotateSpeed = 1;
+        parameters.MinStartSize = 4.5f;
+        parameters.MaxStartSize = 5.5f;
+        parameters.MinEndSize = 8.5f;
+        parameters.MaxEndSize = 10.5f;
+        parameters.BlendState = BlendState.Additive;
     }
 }
 
@@ -50,16 +50,16 @@ sealed class SmokeEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 10;
         parameters.MinVerticalVelocity = -5.5f;
         parameters.MaxVerticalVelocity = 5.5f;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Renderer.Palette[PaletteSlot.Primary];
         parameters.MaxColor = Renderer.Palette[PaletteSlot.Secondary];
-        parameters.MinStartSize = -1;
-        parameters.MaxStartSize = 1;
-        parameters.MinEndSize = 4.5f;
-        parameters.MaxEndSize = 5.5f;
-        parameters.MinSizeChangeSpeed = 8.5f;
-        parameters.MaxSizeChangeSpeed = 10.5f;
-        parameters.blendState = BlendState.Additive;
+        parameters.MinRotateSpeed = -1;
+        parameters.MaxRotateSpeed = 1;
+        parameters.MinStartSize = 4.5f;
+        parameters.MaxStartSize = 5.5f;
+        parameters.MinEndSize = 8.5f;
+        parameters.MaxEndSize = 10.5f;
+        parameters.BlendState = BlendState.Additive;
     }
 }
 
@@ -80,16 +80,16 @@ sealed class DebrisEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 1f;
         parameters.MinVerticalVelocity = 1f;
         parameters.MaxVerticalVelocity = 1f;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Color.Gray;
         parameters.MaxColor = Color.White;
-        parameters.MinStartSize = -1;
-        parameters.MaxStartSize = 1;
-        parameters.MinEndSize = 0.2f;
-        parameters.MaxEndSize = 0.5f;
-        parameters.MinSizeChangeSpeed = 20.5f;
-        parameters.MaxSizeChangeSpeed = 30.5f;
-        parameters.blendState = BlendState.Additive;
+        parameters.MinRotateSpeed = -1;
+        parameters.MaxRotateSpeed = 1;
+        parameters.MinStartSize = 0.2f;
+        parameters.MaxStartSize = 0.5f;
+        parameters.MinEndSize = 20.5f;
+        parameters.MaxEndSize = 30.5f;
+        parameters.BlendState = BlendState.Additive;
     }
 }
 
@@ -111,16 +111,16 @@ sealed class PinkMistEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 0.5f;
         parameters.MinVerticalVelocity = -0.2f;
         parameters.MaxVerticalVelocity = 0.2f;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Renderer.Palette[PaletteSlot.Highlight];
         parameters.MaxColor = Color.Pink;
-        parameters.MinStartSize = -1;
-        parameters.MaxStartSize = 1;
-        parameters.MinEndSize = 0.2f;
-        parameters.MaxEndSize = 0.3f;
-        parameters.MinSizeChangeSpeed = 0.4f;
-        parameters.MaxSizeChangeSpeed = 0.5f;
-        parameters.blendState = BlendState.Additive;
+        parameters.MinRotateSpeed = -1;
+        parameters.MaxRotateSpeed = 1;
+        parameters.MinStartSize = 0.2f;
+        parameters.MaxStartSize = 0.3f;
+        parameters.MinEndSize = 0.4f;
+        parameters.MaxEndSize = 0.5f;
+        parameters.BlendState = BlendState.Additive;
     }
 }
 
@@ -142,16 +142,16 @@ sealed class PurpleMistEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 0.5f;
         parameters.MinVerticalVelocity = -0.2f;
         parameters.MaxVerticalVelocity = 0.2f;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Renderer.Palette[PaletteSlot.Primary];
         parameters.MaxColor = Color.Purple;
-        parameters.MinStartSize = -1;
-        parameters.MaxStartSize = 1;
-        parameters.MinEndSize = 0.2f;
-        parameters.MaxEndSize = 0.3f;
-        parameters.MinSizeChangeSpeed = 0.4f;
-        parameters.MaxSizeChangeSpeed = 0.5f;
-        parameters.blendState = BlendState.Additive;
+        parameters.MinRotateSpeed = -1;
+        parameters.MaxRotateSpeed = 1;
+        parameters.MinStartSize = 0.2f;
+        parameters.MaxStartSize = 0.3f;
+        parameters.MinEndSize = 0.4f;
+        parameters.MaxEndSize = 0.5f;
+        parameters.BlendState = BlendState.Additive;
     }
 }
 
@@ -173,15 +173,15 @@ sealed class EmberEmitter : ParticleEffect
         parameters.MaxHorizontalVelocity = 0f;
         parameters.MinVerticalVelocity = 0.5f;
         parameters.MaxVerticalVelocity = 1f;
-        parameters.Gravity = 0;
+        parameters.EndVelocity = 0;
         parameters.MinColor = Renderer.Palette[PaletteSlot.Warm];
         parameters.MaxColor = Renderer.Palette[PaletteSlot.Hot];
-        parameters.MinStartSize = 0;
-        parameters.MaxStartSize = 0;
-        parameters.MinEndSize = 2.2f;
-        parameters.MaxEndSize = 2.5f;
-        parameters.MinSizeChangeSpeed = 50f;
-        parameters.MaxSizeChangeSpeed = 75f;
-        parameters.blendState = BlendState.AlphaBlend;
+        parameters.MinRotateSpeed = 0;
+        parameters.MaxRotateSpeed = 0;
+        parameters.MinStartSize = 2.2f;
+        parameters.MaxStartSize = 2.5f;
+        parameters.MinEndSize = 50f;
+        parameters.MaxEndSize = 75f;
+        parameters.BlendState = BlendState.AlphaBlend;
     }
 }

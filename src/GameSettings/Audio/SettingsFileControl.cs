@@ -239,7 +239,7 @@ public static class SettingsFile
             if (!Enum.TryParse(node.InnerText, out ParticleDensity)) { ParticleDensity = ParticleAmount.Normal; }
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444894));
-            LanguageCode = node.InnerText.ToUpper();
+            LanguageCode = node.InnerText;
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444877));
             ShowTooltips = node.InnerText.ToUpper() == StringTable.Get(1909442746);

@@ -4,16 +4,16 @@ using Microsoft.Xna.Framework.Graphics;
 
 public static class ContentLoader
 {
-	public static string DataRoot = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\My Games\Voxterium\";
-	public static string ModsFolder = DataRoot + @"User\";
-	public static string SaveFolder = DataRoot + @"Settings\";
-	public static string ScreenshotFolder = DataRoot + @"ScreenShots\";
-	public static string ReplaysFolder = DataRoot + @"Replays\";
+	public static string DataRoot = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/My Games/Voxterium/";
+	public static string ModsFolder = DataRoot + "User/";
+	public static string SaveFolder = DataRoot + "Settings/";
+	public static string ScreenshotFolder = DataRoot + "ScreenShots/";
+	public static string ReplaysFolder = DataRoot + "Replays/";
 	public static string ConfigFile = "config.xml";
-	public static string CacheFolder = DataRoot + @"Cache\";
-	public static string ProfilesFolder = DataRoot + @"Profiles\";
-	public static string BundledFolder = ".\\Content\\Default_Languages\\";
-	public static string LanguageFolder = SaveFolder + @"Languages\";
+	public static string CacheFolder = DataRoot + "Cache/";
+	public static string ProfilesFolder = DataRoot + "Profiles/";
+	public static string BundledFolder = "./Content/Default_Languages/";
+	public static string LanguageFolder = SaveFolder + "Languages/";
 
 	static ContentLoader()
 	{

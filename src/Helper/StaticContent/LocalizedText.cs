@@ -19,7 +19,7 @@ internal static class LocaleLoader
 		TextureCache = new Dictionary<LayoutUnit, Texture2D>();
 		LocaleEntries = new Dictionary<string, MenuEntry>();
 
-		string dir = ContentLoader.LanguageFolder + @"en\Text\en.lang";
+		string dir = ContentLoader.LanguageFolder + "en.lang";
 
 		if (File.Exists(dir))
 		{
@@ -41,12 +41,12 @@ internal static class LocaleLoader
 				if (lang.IsEnabled)
 				{
 					lang.Widget = new PixelGrid(
-						ContentLoader.LoadTexture(ContentLoader.BundledFolder + lang.Label + @"\Text\" + lang.Label + @"_font.png"), Renderer.MidLeftSlot, true
+						ContentLoader.LoadTexture(ContentLoader.BundledFolder + lang.Label + "/Text/" + lang.Label + @"_font.png"), Renderer.MidLeftSlot, true
 					);
 				}
 				else
 				{
-					lang.Widget = new PixelGrid(ContentLoader.LoadTexture(ContentLoader.LanguageFolder + lang.Label + @"\Text\" + lang.Label + @"_font.png"), Renderer.MidLeftSlot, true);
+					lang.Widget = new PixelGrid(ContentLoader.LoadTexture(ContentLoader.LanguageFolder + lang.Label + "/Text/" + lang.Label + @"_font.png"), Renderer.MidLeftSlot, true);
 				}
 
 				LocaleEntries.Add(lang.Label, lang);
@@ -82,15 +82,15 @@ public sealed class LocaleBundle
 		{
 			DefaultGlyph = lang.Widget;
 
-			Glyphs = new BitmapFont(LocaleName, ContentLoader.BundledFolder + LocaleName + @"\Text\");
-			Strings = new LocaleStrings(LocaleName, ContentLoader.BundledFolder + LocaleName + @"\Text\");
+			Glyphs = new BitmapFont(LocaleName, ContentLoader.BundledFolder + LocaleName + "/Text/");
+			Strings = new LocaleStrings(LocaleName, ContentLoader.BundledFolder + LocaleName + "/Text/");
 		}
 		else
 		{
 			DefaultGlyph = lang.Widget;
 
-			Glyphs = new BitmapFont(LocaleName, ContentLoader.LanguageFolder + LocaleName + @"\Text\");
-			Strings = new LocaleStrings(LocaleName, ContentLoader.LanguageFolder + LocaleName + @"\Text\");
+			Glyphs = new BitmapFont(LocaleName, ContentLoader.LanguageFolder + LocaleName + "/Text/");
+			Strings = new LocaleStrings(LocaleName, ContentLoader.LanguageFolder + LocaleName + "/Text/");
 		}
 	}
 };

@@ -35,7 +35,7 @@ public static class SceneManager
     public static void SetClearColor( Color color )
     {
         CurrentScene.PrimaryColor = color;
-        Renderer.Effects[ EffectId.Scene ].Parameters[ StringTable.Get( 1909444472 ) ].SetValue( color.ToVector4() );
+        Renderer.Effects[ EffectId.Background ].Parameters[ StringTable.Get( 1909444472 ) ].SetValue( color.ToVector4() );
     }
 
     public static void Tick( GameTime gameTime )

@@ -49,7 +49,7 @@ public sealed class IntroScreen : GameScreen
         testPrimitives = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
 
         Rectangle screen = new Rectangle( 0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height );
-        int lineHeight = LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * LocaleLoader.ActiveLocale.Font.LineSpacing;
+        int lineHeight = LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * LocaleLoader.ActiveLocale.Glyphs.GlyphHeight;
         int spacing = 20;
         int oneLineTop = screen.Height / 2 - lineHeight / 2;
         int twoLinesTop = screen.Height / 2 - ( lineHeight * 2 + spacing ) / 2;

@@ -41,14 +41,14 @@ public sealed class Section
         {
             for ( int i = 0; i < revealedCount; i++ )
             {
-                elements[ i ].ApplyPosition();
+                elements[ i ].Draw();
             }
             return;
         }
 
         foreach ( TextLabel element in elements )
         {
-            element.ApplyPosition();
+            element.Draw();
         }
     }
 

@@ -157,7 +157,7 @@ public sealed class OptionSelector : IUiElement
     this.SelectedIndex = this.items.Count - 1;
   }
 
-  public void ApplyLayout()
+  public void Draw()
   {
     if (this.hoverRight)
       this.rightArrow.DrawHighlighted();

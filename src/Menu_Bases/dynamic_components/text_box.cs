@@ -38,7 +38,7 @@ public sealed class TextEntryField
     Microsoft.Xna.Framework.Point position = this.origin;
     for (int index = 0; index < s.Length; ++index)
     {
-      LocaleLoader.GetGlyphSprite(s[index]).Draw(position, Renderer.ColorPrimary, Renderer.ColorSecondary);
+      LocaleLoader.GetGlyphSprite(s[index]).AnimateColored(position, Renderer.ColorPrimary, Renderer.ColorSecondary);
       position.X = position.X + (LocaleLoader.GetGlyphSprite(s[index]).GetWidth() + BitmapFont.GetSpacing(Renderer.BottomLeftSlot));
     }
   }

@@ -28,7 +28,7 @@ public sealed class TextLabel : IUiElement
 
     public void Update(InputState PlayerInput) => this.label.Update();
 
-    public void ApplyPosition() => this.label.DrawShaded(this.origin);
+    public void Draw() => this.label.DrawShaded(this.origin);
 
     public void PlaceElement() => this.label.Draw(this.origin);
 }

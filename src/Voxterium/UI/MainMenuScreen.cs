@@ -46,16 +46,16 @@ public sealed class MainMenuScreen : GameScreen
     {
         m_stage = -1;
         SessionManager.Begin(GameMode2.Filming, Guid.Empty, false);
-        Renderer.Camera.SetMode(Player.CurrentMode);
+        Renderer.Camera.SetTarget(Player.StartPosition);
         Renderer.Camera.SetDistance(50f);
         Renderer.Camera.SetMode(GameMode.Intro);
         Renderer.SetScrollSpeedFromMode();
 
         m_hud = new Hud();
         m_lines = new List<Section>();
-        m_map = new RotatingRing(Player.CurrentMode, 6400, 128, 512, 32);
+        m_map = new RotatingRing(Player.StartPosition, 6400, 128, 512, 32);
         var screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
-        var line_hi = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * LocaleLoader.ActiveLocale.Layout.LineSpacing;
+        var line_hi = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * LocaleLoader.ActiveLocale.Glyphs.GlyphHeight;
         var spacer_0 = Renderer.ButtonHeight;
 
         var height_3 = screen.Height / 2 - (line_hi * 2 + spacer_0) / 2;
@@ -190,10 +190,8 @@ public sealed class MainMenuScreen : GameScreen
         text_2 = new TextLabel(StringTable.Get(1909443834), point_2, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
         section.elements.Add(text_1);
         section.elements.Add(text_2);
-        section.elements.Add(text_3);
         m_lines.Add(section);
 
         section = new Section();
@@ -266,7 +264,7 @@ public sealed class MainMenuScreen : GameScreen
             case -1:
                 if (!m_first_shown)
                 {
-                    AudioPlayer.PlayCue(StringTable.Get(1909441741));
+                    AudioPlayer.Play(StringTable.Get(1909441741));
                     m_first_shown = true;
                 }
                 m_presents.Update();
@@ -380,7 +378,7 @@ public sealed class MainMenuScreen : GameScreen
 
         if (SettingsFile.GetMusicEnabled())
         {
-            Renderer.WorldScene.Apply();
+            Renderer.WorldScene.BeginCapture();
         }
 
         if (render_voxels)
@@ -454,7 +452,7 @@ public sealed class MainMenuScreen : GameScreen
 
         if (SettingsFile.GetMusicEnabled())
         {
-            Renderer.WorldScene.Restore();
+            Renderer.WorldScene.EndCapture();
         }
 
         Renderer.DisableDepthTest();
@@ -462,7 +460,7 @@ public sealed class MainMenuScreen : GameScreen
 
     public override void Enter()
     {
-        m_hud.Reset();
+        m_hud.Draw();
     }
 
     public override void Exit()

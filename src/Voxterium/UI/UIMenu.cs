@@ -362,12 +362,12 @@ public sealed class MenuController {
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.GameEffects].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
-        int labelerWidth = _labeledButtons[ButtonType.Save].GetLength() + Renderer.ButtonHeight + _labeledButtons[ButtonType.Back].GetLength();
+        int labelerWidth = _labeledButtons[ButtonType.Save].Width() + Renderer.ButtonHeight + _labeledButtons[ButtonType.Back].Width();
         int labelerStart = _viewportRect.Width / 2 - labelerWidth / 2;
 
         _labeledButtons[ButtonType.GameEffects].CenterIn(_viewportRect);
         _labeledButtons[ButtonType.Save].Position = new Point(labelerStart, _labeledButtons[ButtonType.Save].Position.Y);
-        _labeledButtons[ButtonType.Back].Position = new Point(_labeledButtons[ButtonType.Save].GetRight() + Renderer.ButtonHeight, _labeledButtons[ButtonType.Save].Position.Y);
+        _labeledButtons[ButtonType.Back].Position = new Point(_labeledButtons[ButtonType.Save].Right() + Renderer.ButtonHeight, _labeledButtons[ButtonType.Save].Position.Y);
         _labeledButtons[ButtonType.Save].UpdateBounds();
         _labeledButtons[ButtonType.Back].UpdateBounds();
 
@@ -798,6 +798,7 @@ public sealed class MenuController {
                     case ButtonType.Save:
                         SelectionMenu UI_Language = (SelectionMenu)_toggledButtons[ButtonType.Language];
                         SettingsFile.LanguageCode = UI_Language.GetSelectedName();
+                        SettingsFile.Save();
                         ShowOptions();
                         break;
                     case ButtonType.Back:

@@ -1,3 +1,13 @@
 public enum EntityKind
 {
+	Flak,
+	Missile,
+	PowerUp,
+	Shockwave,
+	Hazard,
+	Trigger,
+	Plasma,
+	KilobyteShot,
+	ThroughputShot,
+	RecursionMissile
 }

@@ -14,15 +14,15 @@ public sealed class FlakProjectile : Entity2
 	public override void Draw(int vertexCount, int indexCount)
 	{
 		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.jo[this.jz].iy);
-		identity *= Matrix.CreateFromQuaternion(this.kd);
-		identity *= Matrix.CreateTranslation(this.ka);
-		Effect effect = Renderer.Effects[EffectId.ColoredModel];
+		identity *= Matrix.CreateScale(Models.modelManager[this.type].scale);
+		identity *= Matrix.CreateFromQuaternion(this.orientation);
+		identity *= Matrix.CreateTranslation(this.position);
+		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.bfh());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.bfd());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
-		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.jo[this.jz].ja.ToVector4());
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
 			effectPass.Apply();
@@ -35,46 +35,46 @@ public sealed class FlakProjectile : Entity2
 		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 		if (!paused)
 		{
-			float yaw = MathHelper.ToRadians(Models.jo[EntityKind.Flak].iz.Y);
-			float pitch = MathHelper.ToRadians(Models.jo[EntityKind.Flak].iz.X);
-			float roll = MathHelper.ToRadians(Models.jo[EntityKind.Flak].iz.Z);
+			float yaw = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.Y);
+			float pitch = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.X);
+			float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.Z);
 			Quaternion quaternion = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
-			Quaternion.Concatenate(ref quaternion, ref this.kd, out this.kd);
+			Quaternion.Concatenate(ref quaternion, ref this.orientation, out this.orientation);
 			float speedModifier = SessionManager.Current.bhd().aqw[LevelSetting.ProjectileSpeedModifier] / 100f;
-			Vector3 previousPosition = this.ka;
-			this.ka += this.kb * (Models.jo[EntityKind.Flak].ix * speedModifier) * elapsed;
-			this.kh = Renderer.Overlay.mz(this.ka, previousPosition, elapsed, this.kh);
+			Vector3 previousPosition = this.position;
+			this.position += this.direction * (Models.modelManager[EntityKind.Flak].speed * speedModifier) * elapsed;
+			this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
 		}
-		BoundingSphere boundingSphere = new BoundingSphere(this.ka, Models.jo[EntityKind.Flak].iv);
+		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
 		if (SessionManager.Current.avc(boundingSphere))
 		{
-			SessionManager.Current.auz.zf(this.jy);
+			SessionManager.Current.auz.QueueRemove(this.entityID);
 			return;
 		}
 		if (boundingSphere.Intersects(Renderer.Camera.bez()))
 		{
-			if (!Renderer.Camera.aev(1, this.ka))
+			if (!Renderer.Camera.aev(1, this.position))
 			{
-				SessionManager.Current.auz.zf(this.jy);
+				SessionManager.Current.auz.QueueRemove(this.entityID);
 				return;
 			}
 		}
 		else if (!paused)
 		{
-			float distance = Vector3.Distance(this.ka, Player.arj);
+			float distance = Vector3.Distance(this.position, Player.arj);
 			if (distance >= this.burstDistance)
 			{
 				int fragmentCount = SessionManager.Current.bhd().aqw[LevelSetting.FlakSplit];
-				Sound2.hg(SoundEffect.FlakBurst);
-				Renderer.Overlay.mt(this.ka);
+				Sound2.Play(SoundEffect.FlakBurst);
+				Renderer.Overlay.EmitPulse(this.position);
 				for (int i = 0; i < fragmentCount; i++)
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
-					Fragment2 fragment = new Fragment2(this.ka, direction, true);
-					SessionManager.Current.auz.zf(fragment);
+					Fragment2 fragment = new Fragment2(this.position, direction, true);
+					SessionManager.Current.auz.QueueAdd(fragment);
 				}
-				SessionManager.Current.auz.zf(this.jy);
+				SessionManager.Current.auz.QueueRemove(this.entityID);
 				return;
 			}
 		}

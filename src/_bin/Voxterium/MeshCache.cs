@@ -11,6 +11,13 @@ public static class MeshCache
 		MeshCache.MeshesByKind = new Dictionary<MeshId, MeshBuffers>();
 		MeshCache.BuildColorMeshes();
 		MeshCache.BuildTexturedMeshes();
+		MeshCache.MeshesByKind.Add(MeshId.Cube, MeshCache.MeshesByKind[MeshId.ColorCubeUnscaled]);
+		MeshCache.MeshesByKind.Add(MeshId.LaserRay, MeshCache.MeshesByKind[MeshId.ColorQuad]);
+		MeshCache.MeshesByKind.Add(MeshId.Missile, MeshCache.MeshesByKind[MeshId.TextureCubeAlt]);
+		MeshCache.MeshesByKind.Add(MeshId.World, MeshCache.MeshesByKind[MeshId.ColorCube]);
+		MeshCache.MeshesByKind.Add(MeshId.SemaphoreDrone, MeshCache.MeshesByKind[MeshId.ColorCubeAlt]);
+		MeshCache.MeshesByKind.Add(MeshId.ProtectOrb, MeshCache.MeshesByKind[MeshId.TextureCubeUnscaled]);
+		MeshCache.MeshesByKind.Add(MeshId.Player, MeshCache.MeshesByKind[MeshId.TextureCube]);
 	}
 
 	public static void BuildTexturedMeshes()

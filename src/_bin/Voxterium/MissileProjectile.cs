@@ -25,15 +25,15 @@ public sealed class MissileProjectile : Entity2
 	public override void Draw(int vertexCount, int indexCount)
 	{
 		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.jo[EntityKind.Missile].iy);
-		identity *= Matrix.CreateFromQuaternion(this.kd);
-		identity *= Matrix.CreateTranslation(this.ka);
-		Effect effect = Renderer.Effects[EffectId.ColoredModel];
+		identity *= Matrix.CreateScale(Models.modelManager[EntityKind.Missile].scale);
+		identity *= Matrix.CreateFromQuaternion(this.orientation);
+		identity *= Matrix.CreateTranslation(this.position);
+		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.bfh());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.bfd());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
-		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.jo[EntityKind.Missile].ja.ToVector4());
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[EntityKind.Missile].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
 			effectPass.Apply();
@@ -46,19 +46,19 @@ public sealed class MissileProjectile : Entity2
 		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 		if (!paused)
 		{
-			float yaw = MathHelper.ToRadians(Models.jo[EntityKind.Missile].iz.Y);
-			float pitch = MathHelper.ToRadians(Models.jo[EntityKind.Missile].iz.X);
-			float roll = MathHelper.ToRadians(Models.jo[EntityKind.Missile].iz.Z);
+			float yaw = MathHelper.ToRadians(Models.modelManager[EntityKind.Missile].offsetOrientation.Y);
+			float pitch = MathHelper.ToRadians(Models.modelManager[EntityKind.Missile].offsetOrientation.X);
+			float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.Missile].offsetOrientation.Z);
 			Quaternion quaternion = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
-			Quaternion.Concatenate(ref quaternion, ref this.kd, out this.kd);
+			Quaternion.Concatenate(ref quaternion, ref this.orientation, out this.orientation);
 		}
 		if (!paused && !this.reachedSplitDistance)
 		{
 			float speedModifier = SessionManager.Current.bhd().aqw[LevelSetting.ProjectileSpeedModifier] / 100f;
-			Vector3 previousPosition = this.ka;
-			this.ka += this.kb * (Models.jo[EntityKind.Missile].ix * speedModifier) * elapsed;
-			this.kh = Renderer.Overlay.mu(this.ka, previousPosition, elapsed, this.kh);
-			float distance = Vector3.Distance(this.ka, Player.arj);
+			Vector3 previousPosition = this.position;
+			this.position += this.direction * (Models.modelManager[EntityKind.Missile].speed * speedModifier) * elapsed;
+			this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+			float distance = Vector3.Distance(this.position, Player.arj);
 			if (distance >= this.splitDistance)
 			{
 				this.reachedSplitDistance = true;
@@ -72,28 +72,28 @@ public sealed class MissileProjectile : Entity2
 			if (this.splitTimer > TimeSpan.FromMilliseconds((double)this.splitDelayMs))
 			{
 				int fragmentCount = SessionManager.Current.bhd().aqw[LevelSetting.NumberOfMissles] / 2;
-				Sound2.hg(SoundEffect.MissileSplit);
+				Sound2.Play(SoundEffect.MissileSplit);
 				for (int i = 0; i < fragmentCount; i++)
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
-					Fragment2 fragment = new Fragment2(this.ka, direction, false);
-					SessionManager.Current.auz.zf(fragment);
+					Fragment2 fragment = new Fragment2(this.position, direction, false);
+					SessionManager.Current.auz.QueueAdd(fragment);
 				}
-				SessionManager.Current.auz.zf(this.jy);
-				Renderer.Overlay.mu(this.ka);
+				SessionManager.Current.auz.QueueRemove(this.entityID);
+				Renderer.Overlay.SpawnRadialBurst(this.position);
 			}
 		}
-		BoundingSphere boundingSphere = new BoundingSphere(this.ka, Models.jo[EntityKind.Missile].iv);
+		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Missile].collidableRange);
 		if (SessionManager.Current.avc(boundingSphere))
 		{
-			SessionManager.Current.auz.zf(this.jy);
+			SessionManager.Current.auz.QueueRemove(this.entityID);
 			return;
 		}
-		if (boundingSphere.Intersects(Renderer.Camera.bez()) && !Renderer.Camera.aev(1, this.ka))
+		if (boundingSphere.Intersects(Renderer.Camera.bez()) && !Renderer.Camera.aev(1, this.position))
 		{
-			SessionManager.Current.auz.zf(this.jy);
-			Renderer.Overlay.mw(this.ka);
+			SessionManager.Current.auz.QueueRemove(this.entityID);
+			Renderer.Overlay.SpawnRadialSpray(this.position);
 		}
 	}
 }

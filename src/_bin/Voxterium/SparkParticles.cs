@@ -6,28 +6,28 @@ internal sealed class SparkParticles : ParticleEffect
 {
 	public SparkParticles()
 	{
-		this.ui.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture20);
+		this.effect.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture20);
 	}
 
 	protected override void Configure(EmitterSettings settings)
 	{
-		settings.vm = StringTable.Get(1909452386);
-		settings.vn = 100;
-		settings.vo = TimeSpan.FromSeconds(2.0);
-		settings.vp = 1f;
-		settings.vr = 20f;
-		settings.vs = 30f;
-		settings.vt = -20f;
-		settings.vu = 20f;
-		settings.vw = 0f;
-		settings.vx = Color.Green;
-		settings.vy = Color.LimeGreen;
-		settings.vz = -1f;
-		settings.wa = 1f;
-		settings.wb = 0.5f;
-		settings.wc = 0.75f;
-		settings.wd = 2f;
-		settings.we = 2.5f;
-		settings.wf = BlendState.Additive;
+		settings.TextureName = StringTable.Get(1909452386);
+		settings.MaxParticles = 100;
+		settings.Duration = TimeSpan.FromSeconds(2.0);
+		settings.DurationRandomness = 1f;
+		settings.MinHorizontalVelocity = 20f;
+		settings.MaxHorizontalVelocity = 30f;
+		settings.MinVerticalVelocity = -20f;
+		settings.MaxVerticalVelocity = 20f;
+		settings.EndVelocity = 0f;
+		settings.MinColor = Color.Green;
+		settings.MaxColor = Color.LimeGreen;
+		settings.MinRotateSpeed = -1f;
+		settings.MaxRotateSpeed = 1f;
+		settings.MinStartSize = 0.5f;
+		settings.MaxStartSize = 0.75f;
+		settings.MinEndSize = 2f;
+		settings.MaxEndSize = 2.5f;
+		settings.BlendState = BlendState.Additive;
 	}
 }

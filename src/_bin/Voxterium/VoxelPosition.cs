@@ -49,13 +49,13 @@ public struct VoxelPosition
 
 	public Vector3 GetCellOrigin()
 	{
-		Vector3 vector = this.Chunk.bea();
+		Vector3 vector = this.Chunk.GetOrigin();
 		return new Vector3(vector.X + (float)this.Block.CellX * RenderSettings.Scale, vector.Y + (float)this.Block.CellY * RenderSettings.Scale, vector.Z - (float)this.Block.CellZ * RenderSettings.Scale);
 	}
 
 	public GridCell ToBlockIndex()
 	{
-		return new GridCell(this.Chunk.pb.CellX * RenderSettings.BaseCount + this.Block.CellX, this.Chunk.pb.CellY * RenderSettings.BaseCount + this.Block.CellY, -this.Chunk.pb.CellZ * RenderSettings.BaseCount + this.Block.CellZ);
+		return new GridCell(this.Chunk.Index.CellX * RenderSettings.BaseCount + this.Block.CellX, this.Chunk.Index.CellY * RenderSettings.BaseCount + this.Block.CellY, -this.Chunk.Index.CellZ * RenderSettings.BaseCount + this.Block.CellZ);
 	}
 
 	public BoundingBox GetBounds()
@@ -68,7 +68,7 @@ public struct VoxelPosition
 
 	public bool IsSameBlock(VoxelPosition other)
 	{
-		return this.Block == other.Block;
+		return this.Chunk == other.Chunk && this.Block == other.Block;
 	}
 
 	public override bool Equals(object obj)

@@ -20,7 +20,7 @@ public sealed class PowerUpPickup : Entity2
         Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
             Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
-        Effect effect = Renderer.Effects[EffectId.PowerUpGlow];
+        Effect effect = Renderer.Effects[EffectId.Noise];
         PowerUpType t = Kind;
         switch (t)
         {
@@ -73,14 +73,14 @@ public sealed class PowerUpPickup : Entity2
         BoundingSphere bEnt = new BoundingSphere(position, Models.modelManager[EntityKind.PowerUp].collidableRange);
         if (SessionManager.Current.CheckEntityCollision(bEnt))
         {
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
         }
 
         if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
         {
             Sound2.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
         }
     }
 

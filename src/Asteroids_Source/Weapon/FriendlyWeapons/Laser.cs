@@ -54,7 +54,7 @@ public sealed class HomingMissile : Entity2
             movingAway = true;
         }
 
-        previousPositions = Renderer.Overlay.AddParticles(position, previous, elapsed, previousPositions);
+        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
         
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
@@ -62,14 +62,14 @@ public sealed class HomingMissile : Entity2
         if (SessionManager.Current.CheckEntityCollision(bEntity, bDrone))
         {
             SessionManager.Current.GetStatistics().AddHit();
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
         } else if (SessionManager.Current.CheckEntityCollision(bEntity))
         {
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
             
-        }else if (SessionManager.Current.entityManager.CheckCollision(bEntity, collisionGroup))
+        }else if (SessionManager.Current.entityManager.TestCollision(bEntity, collisionGroup))
         {
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
         }
         else if (canStray)
         {
@@ -91,7 +91,7 @@ public sealed class HomingMissile : Entity2
         Matrix transform = Matrix.CreateFromQuaternion(camOrientation) * Matrix.CreateTranslation(position);
         hasStrayed = true;
         Sound2.Play(SoundEffect.MissileSplit);
-        Renderer.Overlay.AddSplitBurst(position, direction * Models.modelManager[type].speed * elapsed);
+        Renderer.Overlay.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
 
         if (laserType == 1 || laserType == 2)
         {
@@ -107,7 +107,7 @@ public sealed class HomingMissile : Entity2
     {
         Vector3 childDirection = Vector3.TransformNormal(new Vector3(x, y, -5f), transform);
         childDirection.Normalize();
-        SessionManager.Current.entityManager.AddEntity(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
+        SessionManager.Current.entityManager.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
         SessionManager.Current.GetStatistics().AddShot();
     }
 
@@ -116,7 +116,7 @@ public sealed class HomingMissile : Entity2
         Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[type].scale)
              * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
-        Effect effect = Renderer.Effects[EffectId.PowerUpGlow];
+        Effect effect = Renderer.Effects[EffectId.Noise];
 
         effect.CurrentTechnique = effect.Techniques["LaserEnergy"];;
         effect.Parameters["View"].SetValue(Renderer.Camera.GetView());

@@ -26,7 +26,7 @@ public sealed class ShockwaveProjectile : Entity2
     {
         if (life < 0f)
         {
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
         }
 
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -36,21 +36,21 @@ public sealed class ShockwaveProjectile : Entity2
 
         if (mode == HomingMode.Normal)
         {
-            previousPositions = Renderer.Overlay.AddNormalTrail(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, previousPositions);
         }
         else if (mode == HomingMode.Fast)
         {
-            previousPositions = Renderer.Overlay.AddFastTrail(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Overlay.EmitDustStream(position, previous, elapsed, previousPositions);
         }
         else if (mode == HomingMode.Heavy)
         {
-            previousPositions = Renderer.Overlay.AddHeavyTrail(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Overlay.EmitRingStream(position, previous, elapsed, previousPositions);
         }
 
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         if (SessionManager.Current.CheckEntityCollision(bEntity))
         {
-            SessionManager.Current.entityManager.DestroyEntity(entityID);
+            SessionManager.Current.entityManager.QueueRemove(entityID);
         }
 
         life -= 0.05f;

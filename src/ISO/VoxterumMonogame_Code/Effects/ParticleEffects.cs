@@ -7,7 +7,7 @@ internal sealed class SmokeEffect2 : ParticleEffect
 {
     public SmokeEffect2()
     {
-        ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture20 );
+        effect.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture20 );
     }
 
     protected override void Configure( EmitterSettings settings )
@@ -37,7 +37,7 @@ internal sealed class ExplosionEffect : ParticleEffect
 {
     public ExplosionEffect()
     {
-        ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture25 );
+        effect.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture25 );
     }
 
     protected override void Configure( EmitterSettings settings )
@@ -67,7 +67,7 @@ internal sealed class SparkEffect : ParticleEffect
 {
     public SparkEffect()
     {
-        ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture22 );
+        effect.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture22 );
     }
 
     protected override void Configure( EmitterSettings settings )
@@ -93,11 +93,11 @@ internal sealed class SparkEffect : ParticleEffect
     }
 }
 
-internal sealed class DebrisEffect : ParticleEffect
+internal sealed class DustTrailParticles : ParticleEffect
 {
-    public DebrisEffect()
+    public DustTrailParticles()
     {
-        ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture21 );
+        effect.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture21 );
     }
 
     protected override void Configure( EmitterSettings settings )
@@ -127,7 +127,7 @@ internal sealed class DustEffect : ParticleEffect
 {
     public DustEffect()
     {
-        ContentLibrary.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture23 );
+        effect.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture23 );
     }
 
     protected override void Configure( EmitterSettings settings )

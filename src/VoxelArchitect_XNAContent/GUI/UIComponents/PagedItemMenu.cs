@@ -57,12 +57,12 @@ public sealed class PagedItemMenu
         {
             return;
         }
-        int cc = SessionManager.Catalog.Entries.Count % 8;
+        int cc = SessionManager.Catalog.OrderedLevels.Count % 8;
         if (cc != 0)
         {
             cc = 1;
         }
-        if (page >= SessionManager.Catalog.Entries.Count / 8 + cc)
+        if (page >= SessionManager.Catalog.OrderedLevels.Count / 8 + cc)
         {
             return;
         }
@@ -156,7 +156,7 @@ public sealed class PagedItemMenu
 
     public void Draw()
     {
-        setSelector.ApplyLayout();
+        setSelector.Draw();
         if (nextHovered)
         {
             nextArrow.DrawHighlighted();

@@ -33,7 +33,7 @@ public sealed class BurstShooter
             ShootTimer -= TimeSpan.FromMilliseconds(200);
             Fragment2 F = new Fragment2(Origin, Dir, false);
             Sound2.Play(SoundEffect.NodeShot);
-            SessionManager.Current.Entities.Add(F);
+            SessionManager.Current.Entities.QueueAdd(F);
             ShotCount++;
 
             if (ShotCount > SessionManager.Current.GetSettings().Values[LevelSetting.DirectShots])

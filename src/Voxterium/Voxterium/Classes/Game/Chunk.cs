@@ -364,7 +364,7 @@ public sealed class Chunk : IComparable, IDisposable
         UpdateExposure(DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ());
         MarkNeighborsDirty(DamBlock);
 
-        if (OldType == BlockType.Reproducing)
+        if (OldType == BlockType.Reproducing || OldType == BlockType.Armored || OldType == BlockType.Damaged)
             this._reproducingBlocks.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
 
         if (OldType == BlockType.Bonus)
@@ -377,6 +377,17 @@ public sealed class Chunk : IComparable, IDisposable
             this._world.ScheduleShooterRemoval(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Position);
 
         Tree.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
+    }
+
+    public void Mutate()
+    {
+        if (_activeBlocks.Count == 0) return;
+        Block blk = _activeBlocks[Renderer.Rng.Next(0, _activeBlocks.Count)];
+        if (blk.Type != BlockType.Static && blk.Type != BlockType.Reproducing) return;
+        BlockType next = blk.Type == BlockType.Static ? BlockType.Reproducing : BlockType.Armored;
+        ClearBlock(blk.Position);
+        TrySetBlock(blk.Position, next);
+        _world.MarkChunkDirty(blk);
     }
 
     public void MarkNeighborsDirty(VoxelPosition Block)
@@ -455,11 +466,11 @@ public sealed class Chunk : IComparable, IDisposable
     public void Draw()
     {
         if (this._vertexCount == 0) return;
-        Effect voxelEffect = Renderer.Effects[EffectId.Voxel];
+        Effect voxelEffect = Renderer.Effects[EffectId.Terrain];
 
         voxelEffect.Parameters[StringTable.Get(1909440711)].SetValue(Matrix.Identity);
-        voxelEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetProjectionMatrix());
-        voxelEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetViewMatrix());
+        voxelEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+        voxelEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 
         ChunkCoordinate Key = GetKey();
         if (Vector3.Distance(Key.GetCenter(), Renderer.Camera.GetPosition()) < 120)

@@ -1,3 +1,32 @@
+using System;
+using Microsoft.Xna.Framework;
+
 public class Turret
 {
+    private VoxelPosition _position;
+    private TimeSpan _shootTimer;
+
+    public Turret(VoxelPosition position)
+    {
+        _position = position;
+        _shootTimer = TimeSpan.Zero;
+    }
+
+    public void Update(GameTime gameTime)
+    {
+        _shootTimer += gameTime.ElapsedGameTime;
+        TimeSpan rate = TimeSpan.FromSeconds(SessionManager.Current.GetLevelSettings().Values[LevelSetting.DefenseFireRate]);
+        if (_shootTimer <= rate) return;
+        _shootTimer -= rate;
+        Vector3 origin = _position.GetCellCenter();
+        Vector3 direction = Renderer.Camera.GetPosition() - origin;
+        direction.Normalize();
+        Sound2.Play(SoundEffect.NodeShot);
+        SessionManager.Current.Clock.QueueAdd(new Fragment2(origin, direction, false));
+    }
+
+    public void Destroy()
+    {
+        Renderer.Overlay.EmitPulse(_position.GetCellCenter());
+    }
 }

@@ -85,7 +85,7 @@ public sealed class VoxelWorld : IDisposable
     {
         if (LevelUnit.IsEnabled)
         {
-            SetBlock(new VoxelPosition(LevelUnit.Column, LevelUnit.Lives, LevelUnit.Speed), LevelUnit.Mode);
+            SetBlock(new VoxelPosition(LevelUnit.musicLevel, LevelUnit.Lives, LevelUnit.Speed), LevelUnit.Mode);
             return;
         }
 
@@ -97,11 +97,11 @@ public sealed class VoxelWorld : IDisposable
                 {
                     if (Renderer.Rng.Next(0, LevelUnit.Score) == 1)
                     {
-                        SetBlock(new VoxelPosition(LevelUnit.Column + X, LevelUnit.Lives + Y, LevelUnit.Speed + Z), BlockType.Bonus);
+                        SetBlock(new VoxelPosition(LevelUnit.musicLevel + X, LevelUnit.Lives + Y, LevelUnit.Speed + Z), BlockType.Bonus);
                     }
                     else
                     {
-                        SetBlock(new VoxelPosition(LevelUnit.Column + X, LevelUnit.Lives + Y, LevelUnit.Speed + Z), LevelUnit.Mode);
+                        SetBlock(new VoxelPosition(LevelUnit.musicLevel + X, LevelUnit.Lives + Y, LevelUnit.Speed + Z), LevelUnit.Mode);
                     }
                 }
             }
@@ -156,42 +156,42 @@ public sealed class VoxelWorld : IDisposable
             else if (SessionManager.Current.GetGameMode() == GameMode3.Manual && weaponView.Count > 0)
             {
                 Shake = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)].GetCellCenter();
-                if (SceneManager.GetInput().IsPressed(Keys.F1))
+                if (SceneManager.GetInput().WasKeyPressed(Keys.F1))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
                     _weaponController.Fire(ActionKind.Beam, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F2))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F2))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
                     _weaponController.Fire(ActionKind.Bomb, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F3))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F3))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
                     _weaponController.Fire(ActionKind.Burst, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F4))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F4))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
                     _weaponController.Fire(ActionKind.Spread, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F5))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F5))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
                     _weaponController.Fire(ActionKind.Pulse, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F6))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F6))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
                     _weaponController.Fire(ActionKind.Missile, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F7))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F7))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
                     _weaponController.Fire(ActionKind.Mine, IsFiring, Shake);
                 }
-                else if (SceneManager.GetInput().IsPressed(Keys.F8))
+                else if (SceneManager.GetInput().WasKeyPressed(Keys.F8))
                 {
                     SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
                     _weaponController.Fire(ActionKind.Nova, IsFiring, Shake);
@@ -285,6 +285,13 @@ public sealed class VoxelWorld : IDisposable
         ChunkCoordinate Key = Blk.Position.Chunk;
         if (!this._chunksChanged.ContainsKey(Key))
             this._chunksChanged.Add(Key, this._chunks[Key]);
+    }
+
+    public void Mutate(int count)
+    {
+        List<Chunk> chunks = new List<Chunk>(_chunks.Values);
+        for (int i = 0; i < count && chunks.Count > 0; i++)
+            chunks[Renderer.Rng.Next(0, chunks.Count)].Mutate();
     }
 
     public void SpawnRandomBlocks(VoxelPosition r, int Width, int Height, int Depth)
@@ -406,7 +413,7 @@ public sealed class VoxelWorld : IDisposable
         {
             if (Blk.TakeHit())
             {
-                Renderer.Overlay.SpawnDebris(Blk.Type, CenterSphere.Center);
+                Renderer.Overlay.EmitPickupBurst(Blk.Type, CenterSphere.Center);
                 if (Blk.Type == BlockType.Weapon) Sound2.Play(SoundEffect.ExplodeSpacebrick);
                 if (Blk.Type == BlockType.Bonus)
                 {
@@ -416,7 +423,7 @@ public sealed class VoxelWorld : IDisposable
                         PUT = SessionManager.Current.GetHud().AllPowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetHud().AllPowerUps.Count)];
                         V = Player.Position - Blk.Position.GetCellOrigin();
                         Stash = new PowerUpPickup(Blk.Position.GetCellOrigin(), V, PUT);
-                        SessionManager.Current.Entities.Add(Stash);
+                        SessionManager.Current.Entities.QueueAdd(Stash);
                     }
                     else
                     {
@@ -424,7 +431,7 @@ public sealed class VoxelWorld : IDisposable
                         PUT = SessionManager.Current.GetHud().AllPowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetHud().AllPowerUps.Count)];
                         V = Blk.Position.GetCellOrigin() - Player.Position;
                         Stash = new PowerUpPickup(Blk.Position.GetCellOrigin(), V, PUT);
-                        SessionManager.Current.Entities.Add(Stash);
+                        SessionManager.Current.Entities.QueueAdd(Stash);
                     }
                 }
 

@@ -257,7 +257,7 @@ public sealed class GameModeMenu
                 this.subGameTypes.Draw();
                 break;
             case ButtonType.Arcade:
-                this.hiScoreButtons.ApplyLayout();
+                this.hiScoreButtons.Draw();
                 break;
         }
 

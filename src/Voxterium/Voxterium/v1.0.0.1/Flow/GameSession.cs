@@ -10,7 +10,7 @@ public sealed class GameSession : IDisposable
     private VoxelWorld world;
     private PlayerProfile level;
     private RunStatistics stats;
-    public EntityManager Clock;
+    public EntityManager Entities;
 
     /// <summary>
     /// A percent modifier to be used for leveled campaign
@@ -28,7 +28,7 @@ public sealed class GameSession : IDisposable
     {
         this.level = campaignData;
         this.stats = new RunStatistics(this.level.Controls, this.level.ScoreMode);
-        this.Clock = new EntityManager();
+        this.Entities = new EntityManager();
         this.Timer = new MutationTimer(this.level.Controls.Values[LevelSetting.TimeAllowed]);
     }
 
@@ -43,7 +43,7 @@ public sealed class GameSession : IDisposable
     /// <summary>
     /// Gets the level settings.
     /// </summary>
-    public ControlSettings GetLevelSettings()
+    public ControlSettings GetSettings()
     {
         return this.level.Controls;
     }
@@ -84,7 +84,7 @@ public sealed class GameSession : IDisposable
     /// <summary>
     /// Gets the play state of the level.
     /// </summary>
-    public GameMode3 GetPlayState()
+    public GameMode3 GetGameMode()
     {
         return this.level.ListStyle;
     }
@@ -92,6 +92,7 @@ public sealed class GameSession : IDisposable
     public void ResetTimer()
     {
         this.Timer.Resume();
+        this.stats.IsTiming = true;
     }
 
     /// <summary>
@@ -133,7 +134,7 @@ public sealed class GameSession : IDisposable
     /// </param>
     public void Update(GameTime gameTime)
     {
-        this.Clock.UpdateAll(gameTime);
+        this.Entities.UpdateAll(gameTime);
         this.GetStats().Update(gameTime);
         this.world.Update(gameTime);
         if (this.GetLevel().Mode != GameMode2.CasualHard &&
@@ -145,10 +146,26 @@ public sealed class GameSession : IDisposable
         }
     }
 
-    public void Finish()
+    public void Draw()
     {
         this.world.Draw();
-        this.Clock.DrawAll();
+        this.Entities.DrawAll();
+    }
+
+    public void DrawResults()
+    {
+        int y = Renderer.HudTop;
+        foreach (string text in this.stats.GetStatisticsLines())
+        {
+            TextLine line = new TextLine(text);
+            line.DrawText(new Point(Renderer.Device.Viewport.Width / 2 - line.MeasureWidth() / 2, y));
+            y += line.GetHeight() + BitmapFont.GetSpacing(LayoutUnit.Small) * 4;
+        }
+    }
+
+    public PowerUpStackManager GetPlayer()
+    {
+        return Renderer.Camera.PowerUps;
     }
 
     public void TryStartTimer()
@@ -166,7 +183,7 @@ public sealed class GameSession : IDisposable
         }
     }
 
-    public bool Intersects(BoundingSphere a, BoundingSphere b)
+    public bool CheckEntityCollision(BoundingSphere a, BoundingSphere b)
     {
         return this.GetCollisions().CollectPickups(a, b);
     }
@@ -180,7 +197,7 @@ public sealed class GameSession : IDisposable
     /// <returns>
     /// True or False
     /// </returns>
-    public bool IsInsideArena(BoundingSphere sphere)
+    public bool CheckEntityCollision(BoundingSphere sphere)
     {
         return Player.ViewFrustum.Contains(sphere) != ContainmentType.Contains;
     }

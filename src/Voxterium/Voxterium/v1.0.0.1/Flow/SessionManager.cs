@@ -143,7 +143,7 @@ public static class SessionManager
                 Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
                 break;
             case GameMode.LevelCleared:
-                Current.Clock.ClearAll();
+                Current.Entities.ClearAll();
                 Renderer.Camera.SetState(GameMode.ClearingScreen);
                 break;
             case GameMode.ClearingScreen:

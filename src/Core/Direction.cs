@@ -1,0 +1,11 @@
+public enum Direction {
+   None,
+   North,
+   NorthEast,
+   East,
+   SouthEast,
+   South,
+   SouthWest,
+   West,
+   NorthWest,
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Voxterium.Entity.FriendlyWeapons;
+using XnaSound = Microsoft.Xna.Framework.Audio.SoundEffect;
+
+public enum SoundEffect
+{
+    ButtonHover,
+    MenuHover,
+    Hover,
+    Typing,
+    Explosion,
+    ExplodeSpacebrick,
+    NodeShot,
+    MissileSplit,
+    FlakBurst,
+    WeaponPlasma,
+    WeaponInjection,
+    WeaponCursor
+}
+
+public static class Sound2
+{
+    public static readonly List<SoundEffectInstance> Playing = new List<SoundEffectInstance>();
+    static Dictionary<SoundEffect, XnaSound> effects;
+    static Dictionary<PowerUpType, XnaSound> powerUps;
+    static float volume;
+
+    public static void Load(ContentManager content)
+    {
+        effects = LoadAll<SoundEffect>(content);
+        powerUps = LoadAll<PowerUpType>(content);
+        volume = SettingsFile.SoundVolume;
+    }
+
+    internal static Dictionary<T, XnaSound> LoadAll<T>(ContentManager content) where T : struct, Enum
+    {
+        Dictionary<T, XnaSound> sounds = new Dictionary<T, XnaSound>();
+        foreach (T value in Enum.GetValues<T>())
+        {
+            sounds[value] = FromFile(content, typeof(T).Name + "/" + value);
+        }
+        return sounds;
+    }
+
+    internal static XnaSound FromFile(ContentManager content, string name)
+    {
+        return XnaSound.FromFile(AppContext.BaseDirectory + content.RootDirectory + "/Sounds/" + name + ".wav");
+    }
+
+    public static void Update()
+    {
+        foreach (SoundEffectInstance instance in Playing)
+        {
+            if (instance.State == SoundState.Stopped)
+            {
+                instance.Dispose();
+            }
+        }
+        Playing.RemoveAll(instance => instance.IsDisposed);
+    }
+
+    public static void Play(SoundEffect effect)
+    {
+        Play(effects[effect]);
+    }
+
+    public static void Play(PowerUpType kind)
+    {
+        Play(powerUps[kind]);
+    }
+
+    static void Play(XnaSound sound)
+    {
+        SoundEffectInstance instance = sound.CreateInstance();
+        instance.Volume = volume;
+        instance.Play();
+        Playing.Add(instance);
+    }
+
+    public static void SetVolume(float value)
+    {
+        volume = MathHelper.Clamp(value, 0f, 1f);
+        foreach (SoundEffectInstance instance in Playing)
+        {
+            instance.Volume = volume;
+        }
+    }
+}

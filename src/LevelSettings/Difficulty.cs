@@ -1,0 +1,7 @@
+public enum Difficulty
+{
+  None,
+  Normal,
+  Hard,
+  PlayBack,
+}

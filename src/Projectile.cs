@@ -1,0 +1,60 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+public sealed class Projectile : Entity2
+{
+    private bool friendly;
+
+    public Projectile(EntityKind modelType, Vector3 initPosition, Vector3 initDirection, Quaternion initOrientation, bool friendly)
+        : base(modelType, initPosition, initDirection)
+    {
+        orientation = initOrientation;
+        direction.Normalize();
+        hasLighting = true;
+        this.friendly = friendly;
+    }
+
+    public override void Update(GameTime gameTime, bool onScreen = false)
+    {
+        ModelInfo model = Models.modelManager[type];
+        float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+        Quaternion q = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.offsetOrientation.Y), MathHelper.ToRadians(model.offsetOrientation.X), MathHelper.ToRadians(model.offsetOrientation.Z));
+        Quaternion.Concatenate(ref q, ref orientation, out orientation);
+
+        Vector3 previous = position;
+        position += direction * model.speed * elapsed;
+        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+
+        BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
+        BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
+        if (friendly && SessionManager.Current.Intersects(bEntity, bBlast))
+        {
+            SessionManager.Current.GetStats().RecordShotHit();
+            SessionManager.Current.Clock.QueueRemove(entityID);
+        }
+        else if (SessionManager.Current.IsInsideArena(bEntity) || (friendly && SessionManager.Current.Clock.TestCollision(bEntity, collisionGroup)))
+        {
+            SessionManager.Current.Clock.QueueRemove(entityID);
+        }
+        else if (!friendly && bEntity.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, position))
+        {
+            SessionManager.Current.Clock.QueueRemove(entityID);
+        }
+    }
+
+    public override void Draw(int indexCount, int primCount)
+    {
+        Matrix world = Matrix.CreateScale(Models.modelManager[type].scale) * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
+        Effect effect = Renderer.Effects[EffectId.Noise];
+        effect.CurrentTechnique = effect.Techniques["LaserEnergy"];
+        effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
+        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
+        effect.Parameters["World"].SetValue(world);
+        effect.Parameters["Color"].SetValue(Models.modelManager[type].laserColor.ToVector4());
+        foreach (EffectPass pass in effect.CurrentTechnique.Passes)
+        {
+            pass.Apply();
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+        }
+    }
+}

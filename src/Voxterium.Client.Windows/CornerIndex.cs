@@ -1,0 +1,11 @@
+public enum CornerIndex
+{
+	FrontTopLeft,
+	FrontTopRight,
+	FrontBottomRight,
+	FrontBottomLeft,
+	BackTopLeft,
+	BackTopRight,
+	BackBottomRight,
+	BackBottomLeft
+}

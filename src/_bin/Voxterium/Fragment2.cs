@@ -1,0 +1,55 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+public sealed class Fragment2 : Entity2
+{
+	private bool fromFlak;
+
+	public Fragment2(Vector3 position, Vector3 direction, bool fromFlak) : base(EntityKind.Hazard, position, direction)
+	{
+		this.fromFlak = fromFlak;
+	}
+
+	public override void Draw(int vertexCount, int indexCount)
+	{
+		Matrix world = Matrix.CreateScale(Models.modelManager[this.type].scale) * Matrix.CreateFromQuaternion(this.orientation) * Matrix.CreateTranslation(this.position);
+		Effect effect = Renderer.Effects[EffectId.Model];
+		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
+		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
+		effect.Parameters[StringTable.Get(1909440711)].SetValue(world);
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
+		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
+		{
+			effectPass.Apply();
+			Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
+		}
+	}
+
+	public override void Update(GameTime gameTime, bool paused = false)
+	{
+		ModelInfo model = Models.modelManager[this.type];
+		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+		if (!paused)
+		{
+			Quaternion spin = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.offsetOrientation.Y), MathHelper.ToRadians(model.offsetOrientation.X), MathHelper.ToRadians(model.offsetOrientation.Z));
+			Quaternion.Concatenate(ref spin, ref this.orientation, out this.orientation);
+			float speedModifier = SessionManager.Current.GetLevelSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
+			Vector3 previousPosition = this.position;
+			this.position += this.direction * (model.speed * speedModifier) * elapsed;
+			if (this.fromFlak)
+				this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+			else
+				this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+		}
+		BoundingSphere boundingSphere = new BoundingSphere(this.position, model.collidableRange);
+		if (SessionManager.Current.IsInsideArena(boundingSphere))
+		{
+			SessionManager.Current.Clock.QueueRemove(this.entityID);
+		}
+		else if (boundingSphere.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, this.position))
+		{
+			SessionManager.Current.Clock.QueueRemove(this.entityID);
+		}
+	}
+}

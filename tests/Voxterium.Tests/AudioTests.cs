@@ -1,0 +1,46 @@
+using Microsoft.Xna.Framework.Audio;
+using Xunit;
+
+[Collection("Game")]
+public class AudioTests
+{
+	private readonly GameFixture fixture;
+
+	public AudioTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	[Fact]
+	public void AudioOptionsVolumesReachThePlayingSounds()
+	{
+		fixture.Run(() =>
+		{
+			AudioPlayer.PlaySong(true);
+			AudioPlayer.Play(Track.Menu);
+			Sound2.Play(SoundEffect.Explosion);
+			SettingsFile.MusicVolume = 0.5f;
+			SettingsFile.SoundVolume = 0.25f;
+			((MainMenuScreen2)SceneManager.CurrentScene).screen.ShowAudioOptions();
+			Assert.Equal(0.5f, AudioPlayer.Song.Volume, 0.05f);
+			Assert.Equal(0.25f, Sound2.Playing[Sound2.Playing.Count - 1].Volume, 0.05f);
+		});
+	}
+
+	[Fact]
+	public void MusicKeyStopsAndRestartsTheTrack()
+	{
+		fixture.Run(() =>
+		{
+			AudioPlayer.PlaySong(true);
+			AudioPlayer.Play(Track.Level);
+			AudioPlayer.ToggleMusic();
+			AudioPlayer.Play(Track.Level);
+			Assert.Null(AudioPlayer.Song);
+			AudioPlayer.ToggleMusic();
+			AudioPlayer.Play(Track.Level);
+			Assert.Equal(SoundState.Playing, AudioPlayer.Song.State);
+			Assert.True(AudioPlayer.Song.IsLooped);
+		});
+	}
+}

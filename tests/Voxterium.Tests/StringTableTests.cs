@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using Xunit;
+
+[Collection("Game")]
+public class StringTableTests
+{
+	private readonly GameFixture fixture;
+
+	public StringTableTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	[Fact]
+	public void CampaignChainsTenLevelsNumberedOneToTen()
+	{
+		CampaignManager campaign = new CampaignManager();
+		Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), campaign.OrderedLevels.Select(l => l.DisplayTitle));
+		Assert.Equal(Guid.Empty, campaign.OrderedLevels[9].ParentId);
+	}
+
+	[Fact]
+	public void SettingsSurviveSaveAndLoad()
+	{
+		fixture.Run(() =>
+		{
+			bool showFps = SettingsFile.ShowFps;
+			ScreenResolution resolution = SettingsFile.Resolution;
+			SettingsFile.ShowFps = !showFps;
+			SettingsFile.Resolution = ScreenResolution.R800X600;
+			SettingsFile.Save();
+			SettingsFile.ShowFps = showFps;
+			SettingsFile.Resolution = resolution;
+			SettingsFile.Load();
+			Assert.Equal(!showFps, SettingsFile.ShowFps);
+			Assert.Equal(ScreenResolution.R800X600, SettingsFile.Resolution);
+			SettingsFile.ShowFps = showFps;
+			SettingsFile.Resolution = resolution;
+			SettingsFile.Save();
+		});
+	}
+}
