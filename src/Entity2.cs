@@ -17,7 +17,7 @@ public abstract class Entity2
 		this.type = type;
 		this.position = position;
 		this.direction = direction;
-		this.entityID = SessionManager.Current.Clock.AllocateId();
+		this.entityID = SessionManager.Current.Entities.AllocateId();
 	}
 
 	public Vector3 getPosition()

@@ -132,12 +132,12 @@ public sealed class EntityManager
                 if (missileKVP.Value.type == EntityKind.Hazard)
                 {
                     Renderer.Overlay.PlayFlashEffect(missileKVP.Value.getPosition());
-                    SessionManager.Current.GetHud().RegisterHit();
+                    SessionManager.Current.GetStats().RegisterHit();
                 }
                 else if (missileKVP.Value.type == EntityKind.PowerUp)
                 {
                     Renderer.Overlay.PlayChainEffect(missileKVP.Value.getPosition());
-                    SessionManager.Current.GetHud().RegisterPickup();
+                    SessionManager.Current.GetStats().AddFullBonus();
                 }
                 PendingRemovals.Add(missileKVP.Key);
                 return true;

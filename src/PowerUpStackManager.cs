@@ -11,6 +11,12 @@ public sealed class PowerUpStackManager
     public int MaxHealth;
     public int CurrentHealth;
 
+    public int Damage
+    {
+        get { return MaxHealth - CurrentHealth; }
+        set { CurrentHealth = MaxHealth - value; }
+    }
+
     #region xna attributes
     public PowerUpTray ActiveStack;
     public PowerUpTray ReserveStack;
@@ -161,22 +167,22 @@ public sealed class PowerUpStackManager
             }
         }
 
-		if (SessionManager.Current.GetState().RenderType == RenderType.First)
+		if (SessionManager.Current.GetLevel().ScoreMode == ScoreCategory.HiScores)
 		{
 			textBlockAttributeDescriptionRecursion.SetText(
-                SessionManager.Current.GetHud().GetRecursionText()
+                SessionManager.Current.GetStats().GetRecursionText()
                 );
             textBlockAttributeDescriptionThroughput.SetText(
-                SessionManager.Current.GetHud().GetThroughputText()
+                SessionManager.Current.GetStats().GetThroughputText()
                 );
             textBlockAttributeDescriptionKilobyte.SetText(
-                    SessionManager.Current.GetHud().GetKilobyteText()
+                    SessionManager.Current.GetStats().GetKilobyteText()
                 );
 		}
 		else
 		{
             textBlockAttributeDescriptionKilobyte.SetText(
-                    SessionManager.Current.GetHud().GetKilobyteText()
+                    SessionManager.Current.GetStats().GetKilobyteText()
                 );
         }
         ProgressBar.SetProgress((float)TickTimer.TotalMilliseconds / (float)(StepIntervalMs));
@@ -205,7 +211,7 @@ public sealed class PowerUpStackManager
                     SessionManager.Current.Entities.QueueAdd(
                         new Projectile(EntityKind.Plasma,
                             globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
-                    SessionManager.Current.GetHud().RegisterShot();
+                    SessionManager.Current.GetStats().RegisterShot();
                     return;
                 }
             }
@@ -215,7 +221,7 @@ public sealed class PowerUpStackManager
                 Sound2.Play(SoundEffect.WeaponPlasma);
                 SessionManager.Current.Entities.QueueAdd(
                     new HomingMissile(EntityKind.RecursionMissile, globalFiringVector, playerForward, playerForward, Renderer.Camera.GetOrientation(), 1));
-                SessionManager.Current.GetHud().RegisterShot();
+                SessionManager.Current.GetStats().RegisterShot();
                 return;
             }
             else if (ActiveStack.Items[attributeIndex].Kind == PowerUpType.Kilobyte)
@@ -223,7 +229,7 @@ public sealed class PowerUpStackManager
                 Sound2.Play(SoundEffect.WeaponInjection);
                 SessionManager.Current.Entities.QueueAdd(
                     new Projectile(EntityKind.KilobyteShot, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
-                SessionManager.Current.GetHud().RegisterShot();
+                SessionManager.Current.GetStats().RegisterShot();
                 return;
             }
             else if (ActiveStack.Items[attributeIndex].Kind == PowerUpType.Throughput)
@@ -231,7 +237,7 @@ public sealed class PowerUpStackManager
                 Sound2.Play(SoundEffect.WeaponCursor);
                 SessionManager.Current.Entities.QueueAdd(
                     new Projectile(EntityKind.ThroughputShot, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
-                SessionManager.Current.GetHud().RegisterShot();
+                SessionManager.Current.GetStats().RegisterShot();
                 return;
             }
             else
@@ -239,7 +245,7 @@ public sealed class PowerUpStackManager
                 Sound2.Play(SoundEffect.WeaponPlasma);
                 SessionManager.Current.Entities.QueueAdd(
                     new Projectile(EntityKind.Plasma, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
-                SessionManager.Current.GetHud().RegisterShot();
+                SessionManager.Current.GetStats().RegisterShot();
                 return;
             }
         }
@@ -248,7 +254,7 @@ public sealed class PowerUpStackManager
             Sound2.Play(SoundEffect.WeaponPlasma);
             SessionManager.Current.Entities.QueueAdd(
                 new Projectile(EntityKind.Plasma, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
-            SessionManager.Current.GetHud().RegisterShot();
+            SessionManager.Current.GetStats().RegisterShot();
             return;
         }
     }
@@ -270,7 +276,7 @@ public sealed class PowerUpStackManager
 
     public void Draw()
     {
-        if (Renderer.Camera.Mode == GameMode.Playing)
+        if (Renderer.Camera.State == GameMode.NormalGame)
         {
             cursorOverlay.DrawCursor();
 
@@ -317,7 +323,7 @@ public sealed class PowerUpStackManager
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
-            if (SessionManager.Current.GetState().RenderType == RenderType.First)
+            if (SessionManager.Current.GetLevel().ScoreMode == ScoreCategory.HiScores)
             {
                 textBlockAttributeDescriptionRecursion.DrawText(recursionTextPosition);
                 textBlockAttributeDescriptionThroughput.DrawText(throughputTextPosition);
@@ -329,7 +335,7 @@ public sealed class PowerUpStackManager
     public void ActivatePowerUp(PowerUpType type)
     {
         CameraRig.ReactToPowerUp(type);
-        SessionManager.Current.GetHud().RegisterPowerUp();
+        SessionManager.Current.GetStats().AddHalfBonus();
         PowerUpSlot multiplier;
         switch (type)
         {

@@ -27,18 +27,18 @@ public sealed class Projectile : Entity2
 
         BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
         BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
-        if (friendly && SessionManager.Current.Intersects(bEntity, bBlast))
+        if (friendly && SessionManager.Current.CheckEntityCollision(bEntity, bBlast))
         {
-            SessionManager.Current.GetStats().RecordShotHit();
-            SessionManager.Current.Clock.QueueRemove(entityID);
+            SessionManager.Current.GetStats().RegisterHit();
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
-        else if (SessionManager.Current.IsInsideArena(bEntity) || (friendly && SessionManager.Current.Clock.TestCollision(bEntity, collisionGroup)))
+        else if (SessionManager.Current.CheckEntityCollision(bEntity) || (friendly && SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup)))
         {
-            SessionManager.Current.Clock.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
         else if (!friendly && bEntity.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, position))
         {
-            SessionManager.Current.Clock.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
     }
 

@@ -78,13 +78,13 @@ public static class MenuManager
     {
         isAwaitingChoice = false;
         Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
-        string[] textLines = SessionManager.Current.avc().avz.Split(Environment.NewLine.ToCharArray());
+        string[] textLines = SessionManager.Current.GetLevel().CustomTitle.Split(Environment.NewLine.ToCharArray());
         int width = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 50;
         int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * (textLines.Length + 10);
         int left = screen.Width / 2 - width / 2;
         int top = screen.Height / 2 - height / 2;
         Rectangle bounds = new Rectangle(left, top, width, height);
-        DialogBox = new Typewriter(SessionManager.Current.avc().avz, bounds);
+        DialogBox = new Typewriter(SessionManager.Current.GetLevel().CustomTitle, bounds);
     }
 
     /// <summary>
@@ -95,16 +95,16 @@ public static class MenuManager
         isAwaitingChoice = false;
         Viewport viewport = Renderer.Device.Viewport;
         int x = viewport.Width / 2 - Renderer.SpriteTexture06.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
-        if (SessionManager.Current.avc().awg == 0)
+        if (SessionManager.Current.GetLevel().LevelAdvance == 0)
         {
-            scoreTitle = new TextLabel(SessionManager.Current.avc().awb, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
+            scoreTitle = new TextLabel(SessionManager.Current.GetLevel().Title, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
             labels.Clear();
             Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
             int width = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 50;
             int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 30;
             int top = scoreTitle.Bottom() + Renderer.HudTop;
             int left = screen.Width / 2 - width / 2;
-            string text = SessionManager.Current.avc().awc;
+            string text = SessionManager.Current.GetLevel().Description;
             Rectangle bounds = new Rectangle(left, top, width, height);
             DialogBox = new Typewriter(text, bounds);
             scoreTitle.CenterIn(screen);
@@ -179,7 +179,7 @@ public static class MenuManager
                 return;
             case AtmosphereState.Briefing:
                 isAwaitingChoice = false;
-                scoreTable = ScoreTableCache.GetTableForLevel(SessionManager.Current.avc());
+                scoreTable = ScoreTableCache.GetTableForLevel(SessionManager.Current.GetLevel());
                 ShowScorePanel();
                 nameField.IsSubmitted = false;
                 return;
@@ -192,7 +192,7 @@ public static class MenuManager
                 nameField.IsSubmitted = false;
                 return;
             case AtmosphereState.GameOverEntry:
-                if (!scoreTable.Qualifies(SessionManager.Current.bhe()))
+                if (!scoreTable.Qualifies(SessionManager.Current.GetStats()))
                 {
                     if (isAwaitingChoice)
                     {
@@ -205,7 +205,7 @@ public static class MenuManager
                 BuildNameEntry();
                 return;
             case AtmosphereState.VictoryEntry:
-                if (!scoreTable.Qualifies(SessionManager.Current.bhe()))
+                if (!scoreTable.Qualifies(SessionManager.Current.GetStats()))
                 {
                     if (isAwaitingChoice)
                     {
@@ -250,7 +250,7 @@ public static class MenuManager
                 break;
             case AtmosphereState.Briefing:
             case AtmosphereState.BriefingIdle:
-                if (SessionManager.Current.avc().awg == 0)
+                if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                 {
                     scoreTitle.Update(SceneManager.GetInput());
                     DialogBox.UpdateTyping(gameTime);
@@ -259,7 +259,7 @@ public static class MenuManager
             case AtmosphereState.Defeat:
                 if (SceneManager.GetInput().IsFireRequested())
                 {
-                    if (SessionManager.Current.avc().avw == 0)
+                    if (SessionManager.Current.GetLevel().ScoreMode == 0)
                     {
                         SetState(AtmosphereState.GameOverEntry, false);
                     }
@@ -279,7 +279,7 @@ public static class MenuManager
                 {
                     SettingsFile.PlayerName = nameField.Text();
                     SettingsFile.Save();
-                    scoreTable.Insert(nameField.Text(), SessionManager.Current.bhe());
+                    scoreTable.Insert(nameField.Text(), SessionManager.Current.GetStats());
                     ScoreTableCache.Initialize();
                     if (isAwaitingChoice)
                     {
@@ -310,13 +310,13 @@ public static class MenuManager
                 noButton.Update(SceneManager.GetInput());
                 if (yesButton.CheckClicked())
                 {
-                    if (SessionManager.Current.avc().awg == 0)
+                    if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                     {
                         SessionManager.ReplayLevel();
                     }
                     else
                     {
-                        SessionManager.Current.bhe().azv();
+                        SessionManager.Current.GetStats().ResetRun();
                         SessionManager.AdvanceProgression();
                     }
                 }
@@ -348,7 +348,7 @@ public static class MenuManager
                 break;
             case AtmosphereState.Briefing:
             case AtmosphereState.BriefingIdle:
-                if (SessionManager.Current.avc().awg == 0)
+                if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                 {
                     DialogBox.LayoutLines();
                     scoreTitle.Draw();
@@ -424,10 +424,10 @@ public static class MenuManager
         {
             case AtmosphereState.Briefing:
             case AtmosphereState.BriefingIdle:
-                text = SessionManager.Current.bhe().bho();
+                text = SessionManager.Current.GetStats().GetStatisticsLines();
                 break;
             case AtmosphereState.Loading:
-                text = SessionManager.Current.bhe().bhr();
+                text = SessionManager.Current.GetStats().GetStatusLines();
                 break;
             case AtmosphereState.Victory:
             case AtmosphereState.GameOver:

@@ -53,7 +53,7 @@ public sealed class GameplayScreen : GameScreen
     public override void Draw()
     {
         Renderer.EnableDepthTest();
-        Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetDirection()));
+        Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetLightDirection()));
         if (SettingsFile.GetMusicEnabled())
         {
             Renderer.WorldScene.BeginCapture();

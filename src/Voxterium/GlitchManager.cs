@@ -104,8 +104,8 @@ public sealed class RotatingRing
         Matrix worldMatrix = Matrix.CreateFromQuaternion(Rotation) * Matrix.CreateTranslation(Position);
         Effect cubeGlitchEffect = Renderer.Effects[EffectId.Basic];
         cubeGlitchEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
-        cubeGlitchEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
-        cubeGlitchEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
+        cubeGlitchEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
+        cubeGlitchEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
         if (Reverse)
         {
             cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452273)];

@@ -8,7 +8,7 @@ public sealed class HighScoreEntry : IComparable {
 	public HighScoreEntry(ScoreCategory mode) {
 		Mode = mode;
 		Name = "AAA";
-		if (mode == ScoreCategory.Score) {
+		if (mode == ScoreCategory.HiScores) {
 			Value = 100;
 		}
 		else {
@@ -33,7 +33,7 @@ public sealed class HighScoreEntry : IComparable {
 		}
 		HighScoreEntry other = obj as HighScoreEntry;
 		if (other != null) {
-			if (Mode == ScoreCategory.Score) {
+			if (Mode == ScoreCategory.HiScores) {
 				if (other.Value < Value) {
 					return -1;
 				}

@@ -68,7 +68,7 @@ public sealed class ScanBeam
             }
             Plane laserRayPlane = new Plane(new Vector3(0, 1, 0), 1600);
             laserRayPlane = Plane.Transform(laserRayPlane, Orientation);
-            laserRayPlane.Intersects(Renderer.Camera.FrustumSide());
+            laserRayPlane.Intersects(Renderer.Camera.GetFrustum());
         }
     }
 
@@ -84,8 +84,8 @@ public sealed class ScanBeam
             draw3DEffect.CurrentTechnique = draw3DEffect.Techniques[StringTable.Get(1909440898)];
             draw3DEffect.Parameters[StringTable.Get(1909440914)].SetValue(LaserColor.ToVector4());
             draw3DEffect.Parameters[StringTable.Get(1909441001)].SetValue(0.2f);
-            draw3DEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
-            draw3DEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
+            draw3DEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+            draw3DEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
             Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[MeshId.LaserRay].Vertices);
             Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.LaserRay].Indices;
             Matrix worldMatrix = Matrix.CreateFromQuaternion(Orientation) * Matrix.CreateTranslation(Position);

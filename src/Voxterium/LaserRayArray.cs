@@ -31,8 +31,8 @@ public sealed class LaserField
     {
         Lasers.Clear();
         ArrayColor = Renderer.SecondaryPalette[Renderer.Rng.Next(0, Renderer.SecondaryPalette.Count)];
-        int numberOfLasers = SessionManager.Current.GetConfig().ConfigInts[LevelSetting.NumberOfLasers];
-        int laserRotationSpeed = SessionManager.Current.GetConfig().ConfigInts[LevelSetting.LaserRotationSpeed];
+        int numberOfLasers = SessionManager.Current.GetSettings().Values[LevelSetting.NumberOfLasers];
+        int laserRotationSpeed = SessionManager.Current.GetSettings().Values[LevelSetting.LaserRotationSpeed];
         LaserProportion = 0;
         LaserRayTimer = TimeSpan.Zero;
         Shooting = true;
@@ -84,8 +84,8 @@ public sealed class LaserField
             Effect draw3DEffect = Renderer.Effects[EffectId.SolidColor];
             draw3DEffect.CurrentTechnique = draw3DEffect.Techniques[StringTable.Get(1909440928)];
             draw3DEffect.Parameters[StringTable.Get(1909440914)].SetValue(ArrayColor.ToVector4());
-            draw3DEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.ViewMatrix());
-            draw3DEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.ProjectionMatrix());
+            draw3DEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+            draw3DEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
             Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[MeshId.Cube].Vertices);
             Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.Cube].Indices;
             Matrix worldMatrix;

@@ -68,16 +68,16 @@ public sealed class MutationTimer {
 			if (remainingMilliseconds < 0) {
 				remainingMilliseconds = 0;
 				isMutating = true;
-				Renderer.Camera.ChangeScreen(3, Renderer.Camera.GetCurrentScreen());
+				Renderer.Camera.ChangeScreen(3, Renderer.Camera.State);
 				elapsed = TimeSpan.Zero;
 			}
 		}
 		else {
 			elapsed += gameTime.ElapsedGameTime;
-			if (elapsed > TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Settings[LevelSetting.MutationRate])) {
-				elapsed -= TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Settings[LevelSetting.MutationRate]);
+			if (elapsed > TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MutationRate])) {
+				elapsed -= TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MutationRate]);
 				phase = MutationPhase.Appearing;
-				SessionManager.Current.GetCollisions().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Settings[LevelSetting.MaxMutations]));
+				SessionManager.Current.GetCollisions().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MaxMutations]));
 				mutationText = new SpriteText(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.MutationOccured], Renderer.BottomRightSlot);
 			}
 			if (phase == MutationPhase.Appearing) {

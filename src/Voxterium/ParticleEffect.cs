@@ -41,8 +41,8 @@ public abstract class ParticleEffect : IDisposable
 
 	public void SetCamera()
 	{
-		effect.Parameters["View"].SetValue(Renderer.Camera.ViewMatrix());
-		effect.Parameters["Projection"].SetValue(Renderer.Camera.ProjectionMatrix());
+		effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
+		effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
 		effect.Parameters["World"].SetValue(Matrix.Identity);
 	}
 
@@ -90,7 +90,7 @@ public abstract class ParticleEffect : IDisposable
 			return;
 		}
 		SetCamera();
-		Matrix view = Renderer.Camera.ViewMatrix();
+		Matrix view = Renderer.Camera.GetViewMatrix();
 		Vector3 right = new Vector3(view.M11, view.M21, view.M31);
 		Vector3 up = new Vector3(view.M12, view.M22, view.M32);
 		float duration = (float)settings.Duration.TotalSeconds;

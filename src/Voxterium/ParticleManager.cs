@@ -521,7 +521,7 @@ public sealed class ParticleManager : IDisposable
             Vector3 direction = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
             direction.Normalize();
             ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Normal);
-            SessionManager.Current.World.AddEntity(projectile);
+            SessionManager.Current.Entities.QueueAdd(projectile);
         }
 
         switch (SettingsFile.ParticleDensity)
@@ -545,7 +545,7 @@ public sealed class ParticleManager : IDisposable
             Vector3 direction = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
             direction.Normalize();
             ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Fast);
-            SessionManager.Current.World.AddEntity(projectile);
+            SessionManager.Current.Entities.QueueAdd(projectile);
         }
 
         switch (SettingsFile.ParticleDensity)
@@ -569,7 +569,7 @@ public sealed class ParticleManager : IDisposable
             Vector3 direction = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
             direction.Normalize();
             ShockwaveProjectile projectile = new ShockwaveProjectile(position, direction, HomingMode.Heavy);
-            SessionManager.Current.World.AddEntity(projectile);
+            SessionManager.Current.Entities.QueueAdd(projectile);
         }
 
         switch (SettingsFile.ParticleDensity)

@@ -728,11 +728,11 @@ public static class Renderer
 
 	public static void UpdateLightDirection(Vector3 position)
 	{
-		Microsoft.Xna.Framework.Matrix matrix = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetRotation());
+		Microsoft.Xna.Framework.Matrix matrix = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetOrientation());
 		Microsoft.Xna.Framework.Matrix matrix2 = matrix * Microsoft.Xna.Framework.Matrix.CreateTranslation(Renderer.Camera.GetPosition());
 		Vector3 vector = new Vector3(20f, 20f, 0f);
 		Vector3 vector2 = Vector3.Transform(vector, matrix2);
-		Vector3 vector3 = Player.Position - vector2;
+		Vector3 vector3 = Player.StartPosition - vector2;
 		vector3.Normalize();
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(vector3);

@@ -43,7 +43,7 @@ public sealed class RunStatistics {
 		LastSecondCells = 0;
 		TotalTime = TimeSpan.Zero;
 		SecondTimer = TimeSpan.Zero;
-		SecondCount = 0;
+		ShotsHit = 0;
 		ByteRateSum = 0;
 		IsTiming = false;
 	}
@@ -56,7 +56,7 @@ public sealed class RunStatistics {
 		LastSecondCells = 0;
 		TotalTime = TimeSpan.Zero;
 		SecondTimer = TimeSpan.Zero;
-		SecondCount = 0;
+		ShotsHit = 0;
 		ByteRateSum = 0;
 		TotalScore = 0;
 		IsTiming = false;
@@ -93,7 +93,7 @@ public sealed class RunStatistics {
 	public void AddSecondBonus() {
 		TotalScore += 1000 * bonusMultiplier;
 	}
-	public void RecordCell(BlockType type) {
+	public void RecordDestroyed(BlockType type) {
 		int points = 0;
 		if (type == BlockType.Bonus) {
 			points = 100;
@@ -114,10 +114,10 @@ public sealed class RunStatistics {
 		CellsThisSecond++;
 		CellsDestroyed++;
 	}
-	public void RecordShotHit() {
+	public void RegisterHit() {
 		ShotsHit++;
 	}
-	public void RecordShotFired() {
+	public void RegisterShot() {
 		ShotsFired++;
 	}
 	public List<string> GetStatusLines() {
@@ -132,7 +132,7 @@ public sealed class RunStatistics {
 		);
 		return lines;
 	}
-	public string GetBytesText() {
+	public string GetKilobyteText() {
 		return CurrentBytes.ToString() + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Bytes];
 	}
 	public void CalculateScore() {
@@ -144,14 +144,14 @@ public sealed class RunStatistics {
 		levelBonus += difficultyBonus;
 		TotalScore += levelBonus;
 	}
-	public string GetBytesPerSecondText() {
+	public string GetThroughputText() {
 		if (TotalTime.TotalSeconds == 0) {
 			return "0.00" + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
 		}
 		return ((int) bytesPerSecond).ToString().PadLeft(3)
 		 + "." + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
 	}
-	public string GetBonusText() {
+	public string GetRecursionText() {
 		return LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Bonus] + "x"
 		 + bonusMultiplier.ToString().PadLeft(2);
 	}
@@ -182,7 +182,7 @@ public sealed class RunStatistics {
 		lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.KillEffeciency] + efficiencyText.PadRight(10));
 		lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.DifficultyRating] + ratingText.PadRight(10));
 		lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Blank]);
-		if (category == ScoreCategory.Score) {
+		if (category == ScoreCategory.HiScores) {
 			lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.LevelBaseBonus] + levelBaseBonus.ToString());
 			lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.TimeBonus] + timeBonus.ToString());
 			lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.DifficultyBonus] + difficultyBonus.ToString());

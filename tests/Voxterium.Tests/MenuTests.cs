@@ -16,8 +16,9 @@ public class MenuTests
 		this.fixture = fixture;
 	}
 
-	private static MenuController Menu()
+	private static MenuController TitleMenu()
 	{
+		SceneManager.ResetToTitle();
 		return ((MainMenuScreen2)SceneManager.CurrentScene).screen;
 	}
 
@@ -28,8 +29,9 @@ public class MenuTests
 		{
 			SettingsFile.LanguageCode = "fr";
 			SettingsFile.Save();
-			Menu().ShowLanguageOptions();
-			Menu().HandleButton(ButtonType.Save);
+			MenuController menu = TitleMenu();
+			menu.ShowLanguageOptions();
+			menu.HandleButton(ButtonType.Save);
 			SettingsFile.LanguageCode = null;
 			SettingsFile.Load();
 			Assert.Equal("en", SettingsFile.LanguageCode);
@@ -41,14 +43,15 @@ public class MenuTests
 	{
 		fixture.Run(() =>
 		{
-			Menu().ShowKeyBindings();
-			Menu().HandleButton(ButtonType.Fire);
+			MenuController menu = TitleMenu();
+			menu.ShowKeyBindings();
+			menu.HandleButton(ButtonType.Fire);
 			InputBindings.SetKeyBinding(GameAction.Fire, Keys.F);
-			Menu().HandleButton(ButtonType.Back);
-			Menu().HandleButton(ButtonType.Save);
+			menu.HandleButton(ButtonType.Back);
+			menu.HandleButton(ButtonType.Save);
 			InputBindings.SetKeyBinding(GameAction.Fire, Keys.Space);
-			Menu().ShowKeyBindings();
-			Menu().HandleButton(ButtonType.Back);
+			menu.ShowKeyBindings();
+			menu.HandleButton(ButtonType.Back);
 			Assert.Equal(Keys.F, InputBindings.GetKeyBinding(GameAction.Fire));
 			InputBindings.SetKeyBinding(GameAction.Fire, Keys.Space);
 			InputBindings.SaveBindings();

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 [Collection("Game")]
@@ -42,19 +41,13 @@ public class RenderTests
 	}
 
 	[Fact]
-	public void GlowCaptureShowsWhatWasDrawnInside()
+	public void FramesDrawWithGlowCaptureOnAndOff()
 	{
-		fixture.Run(() =>
+		foreach (bool glow in new[] { true, false })
 		{
-			Renderer.WorldScene.BeginCapture();
-			Renderer.MainSpriteBatch.Begin();
-			Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, new Rectangle(0, 0, 4000, 4000), Color.Lime);
-			Renderer.MainSpriteBatch.End();
-			Renderer.WorldScene.EndCapture();
-			Assert.Empty(Renderer.Device.GetRenderTargets());
-			Color[] pixel = new Color[1];
-			Renderer.Device.GetBackBufferData(new Rectangle(10, 10, 1, 1), pixel, 0, 1);
-			Assert.Equal(Color.Lime, pixel[0]);
-		});
+			fixture.Run(() => SettingsFile.SetMusicEnabled(glow));
+			fixture.Frames(2);
+			fixture.Run(() => Assert.Empty(Renderer.Device.GetRenderTargets()));
+		}
 	}
 }

@@ -82,7 +82,7 @@ public static class StringTable
 		{ 1909444954, "ShowFps" },
 		{ 1909444936, "TransitionSpeed" },
 		{ 1909445046, "ColorEffect" },
-		{ 1909445031, "ENGLISH" },
+		{ 1909445031, "en" },
 		// PlayerProfile XML
 		{ 1909449656, "Level" },
 		{ 1909449428, "Enabled" },

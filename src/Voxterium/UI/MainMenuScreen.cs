@@ -374,7 +374,7 @@ public sealed class MainMenuScreen : GameScreen
     public override void Draw()
     {
         Renderer.EnableDepthTest();
-        Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetLookDirection()));
+        Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetLightDirection()));
 
         if (SettingsFile.GetMusicEnabled())
         {

@@ -83,7 +83,8 @@ public sealed class MenuController {
         ClearButtons();
 
         _labeledButtons.Add(ButtonType.Play, new HoverButton(ButtonType.Play, new Point(Renderer.HudCenterX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.MidLeftSlot));
-        _labeledButtons.Add(ButtonType.Options, new HoverButton(ButtonType.Options, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Play].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Stats, new HoverButton(ButtonType.Stats, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Play].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Options, new HoverButton(ButtonType.Options, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Stats].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Credits, new HoverButton(ButtonType.Credits, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Options].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Exit, new HoverButton(ButtonType.Exit, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Credits].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
 

@@ -8,7 +8,7 @@ public sealed class FlakProjectile : Entity2
 
 	public FlakProjectile(Vector3 position, Vector3 direction) : base(EntityKind.Flak, position, direction)
 	{
-		this.burstDistance = Vector3.Distance(Player.arj, Renderer.Camera.bfc()) * 0.5f;
+		this.burstDistance = Vector3.Distance(Player.StartPosition, Renderer.Camera.GetPosition()) * 0.5f;
 	}
 
 	public override void Draw(int vertexCount, int indexCount)
@@ -19,8 +19,8 @@ public sealed class FlakProjectile : Entity2
 		identity *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
-		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.bfh());
-		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.bfd());
+		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
 		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
@@ -40,31 +40,31 @@ public sealed class FlakProjectile : Entity2
 			float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.Z);
 			Quaternion quaternion = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
 			Quaternion.Concatenate(ref quaternion, ref this.orientation, out this.orientation);
-			float speedModifier = SessionManager.Current.bhd().aqw[LevelSetting.ProjectileSpeedModifier] / 100f;
+			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Flak].speed * speedModifier) * elapsed;
 			this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
-		if (SessionManager.Current.avc(boundingSphere))
+		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
 		{
-			SessionManager.Current.auz.QueueRemove(this.entityID);
+			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			return;
 		}
-		if (boundingSphere.Intersects(Renderer.Camera.bez()))
+		if (boundingSphere.Intersects(Renderer.Camera.GetBoundingSphere()))
 		{
-			if (!Renderer.Camera.aev(1, this.position))
+			if (!Renderer.Camera.ApplyHit(1, this.position))
 			{
-				SessionManager.Current.auz.QueueRemove(this.entityID);
+				SessionManager.Current.Entities.QueueRemove(this.entityID);
 				return;
 			}
 		}
 		else if (!paused)
 		{
-			float distance = Vector3.Distance(this.position, Player.arj);
+			float distance = Vector3.Distance(this.position, Player.StartPosition);
 			if (distance >= this.burstDistance)
 			{
-				int fragmentCount = SessionManager.Current.bhd().aqw[LevelSetting.FlakSplit];
+				int fragmentCount = SessionManager.Current.GetSettings().Values[LevelSetting.FlakSplit];
 				Sound2.Play(SoundEffect.FlakBurst);
 				Renderer.Overlay.EmitPulse(this.position);
 				for (int i = 0; i < fragmentCount; i++)
@@ -72,9 +72,9 @@ public sealed class FlakProjectile : Entity2
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
 					Fragment2 fragment = new Fragment2(this.position, direction, true);
-					SessionManager.Current.auz.QueueAdd(fragment);
+					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
-				SessionManager.Current.auz.QueueRemove(this.entityID);
+				SessionManager.Current.Entities.QueueRemove(this.entityID);
 				return;
 			}
 		}

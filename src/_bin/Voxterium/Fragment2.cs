@@ -34,7 +34,7 @@ public sealed class Fragment2 : Entity2
 		{
 			Quaternion spin = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.offsetOrientation.Y), MathHelper.ToRadians(model.offsetOrientation.X), MathHelper.ToRadians(model.offsetOrientation.Z));
 			Quaternion.Concatenate(ref spin, ref this.orientation, out this.orientation);
-			float speedModifier = SessionManager.Current.GetLevelSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
+			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (model.speed * speedModifier) * elapsed;
 			if (this.fromFlak)
@@ -43,13 +43,13 @@ public sealed class Fragment2 : Entity2
 				this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, model.collidableRange);
-		if (SessionManager.Current.IsInsideArena(boundingSphere))
+		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
 		{
-			SessionManager.Current.Clock.QueueRemove(this.entityID);
+			SessionManager.Current.Entities.QueueRemove(this.entityID);
 		}
 		else if (boundingSphere.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, this.position))
 		{
-			SessionManager.Current.Clock.QueueRemove(this.entityID);
+			SessionManager.Current.Entities.QueueRemove(this.entityID);
 		}
 	}
 }

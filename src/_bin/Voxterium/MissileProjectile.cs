@@ -16,7 +16,7 @@ public sealed class MissileProjectile : Entity2
 
 	public MissileProjectile(Vector3 position, Vector3 direction) : base(EntityKind.Missile, position, direction)
 	{
-		this.splitDistance = (float)Renderer.Rng.Next((int)Renderer.Camera.bfj(), (int)(Renderer.Camera.bff() * 0.75f));
+		this.splitDistance = (float)Renderer.Rng.Next((int)Renderer.Camera.MinDistance, (int)(Renderer.Camera.MaxDistance * 0.75f));
 		this.reachedSplitDistance = false;
 		this.splitArmed = false;
 		this.splitDelayMs = Renderer.Rng.Next(1500, 6500);
@@ -30,8 +30,8 @@ public sealed class MissileProjectile : Entity2
 		identity *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
-		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.bfh());
-		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.bfd());
+		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
 		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[EntityKind.Missile].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
@@ -54,11 +54,11 @@ public sealed class MissileProjectile : Entity2
 		}
 		if (!paused && !this.reachedSplitDistance)
 		{
-			float speedModifier = SessionManager.Current.bhd().aqw[LevelSetting.ProjectileSpeedModifier] / 100f;
+			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Missile].speed * speedModifier) * elapsed;
 			this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
-			float distance = Vector3.Distance(this.position, Player.arj);
+			float distance = Vector3.Distance(this.position, Player.StartPosition);
 			if (distance >= this.splitDistance)
 			{
 				this.reachedSplitDistance = true;
@@ -71,28 +71,28 @@ public sealed class MissileProjectile : Entity2
 			this.splitTimer += gameTime.ElapsedGameTime;
 			if (this.splitTimer > TimeSpan.FromMilliseconds((double)this.splitDelayMs))
 			{
-				int fragmentCount = SessionManager.Current.bhd().aqw[LevelSetting.NumberOfMissles] / 2;
+				int fragmentCount = SessionManager.Current.GetSettings().Values[LevelSetting.NumberOfMissles] / 2;
 				Sound2.Play(SoundEffect.MissileSplit);
 				for (int i = 0; i < fragmentCount; i++)
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
 					Fragment2 fragment = new Fragment2(this.position, direction, false);
-					SessionManager.Current.auz.QueueAdd(fragment);
+					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
-				SessionManager.Current.auz.QueueRemove(this.entityID);
+				SessionManager.Current.Entities.QueueRemove(this.entityID);
 				Renderer.Overlay.SpawnRadialBurst(this.position);
 			}
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Missile].collidableRange);
-		if (SessionManager.Current.avc(boundingSphere))
+		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
 		{
-			SessionManager.Current.auz.QueueRemove(this.entityID);
+			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			return;
 		}
-		if (boundingSphere.Intersects(Renderer.Camera.bez()) && !Renderer.Camera.aev(1, this.position))
+		if (boundingSphere.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, this.position))
 		{
-			SessionManager.Current.auz.QueueRemove(this.entityID);
+			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			Renderer.Overlay.SpawnRadialSpray(this.position);
 		}
 	}

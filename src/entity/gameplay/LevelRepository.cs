@@ -7,7 +7,7 @@ public class LevelRepository
     public LevelRepository()
     {
         CampaignManager campaign = new CampaignManager();
-        Sets.Add(campaign.SaveLocation.Text, campaign);
+        Sets.Add("ARCADE", campaign);
     }
 
     public CampaignManager LoadCampaign()

@@ -45,8 +45,8 @@ public sealed class PowerUpPickup : Entity2
         }
 
         effect.Parameters["Color"].SetValue(Renderer.GetPowerUpColor(Kind).ToVector4());
-        effect.Parameters["View"].SetValue(Renderer.Camera.GetView());
-        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjection());
+        effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
+        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
         effect.Parameters["World"].SetValue(world);
 
         foreach(EffectPass pass in effect.CurrentTechnique.Passes)
@@ -67,20 +67,20 @@ public sealed class PowerUpPickup : Entity2
         Quaternion q = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
         Quaternion.Concatenate(ref q, ref orientation, out orientation);
 
-        float flightSpeed = SessionManager.Current.GetLevel().settings[LevelSetting.PowerUpSpeedModifier] / 100f;
+        float flightSpeed = SessionManager.Current.GetLevel().Controls.Values[LevelSetting.PowerUpSpeedModifier] / 100f;
         position += direction * (Models.modelManager[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
 
         BoundingSphere bEnt = new BoundingSphere(position, Models.modelManager[EntityKind.PowerUp].collidableRange);
         if (SessionManager.Current.CheckEntityCollision(bEnt))
         {
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
+        if (bEnt.Intersects(Renderer.Camera.GetBoundingSphere()))
         {
             Sound2.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
     }
 

@@ -49,7 +49,7 @@ public sealed class HomingMissile : Entity2
         Vector3 previous = position;
         position += direction * Models.modelManager[type].speed * elapsed;
 
-        if (!movingAway && Vector3.Distance(Player.Position, previous) < Vector3.Distance(Player.Position, position))
+        if (!movingAway && Vector3.Distance(Player.StartPosition, previous) < Vector3.Distance(Player.StartPosition, position))
         {
             movingAway = true;
         }
@@ -61,15 +61,15 @@ public sealed class HomingMissile : Entity2
         
         if (SessionManager.Current.CheckEntityCollision(bEntity, bDrone))
         {
-            SessionManager.Current.GetStatistics().AddHit();
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.GetStats().RegisterHit();
+            SessionManager.Current.Entities.QueueRemove(entityID);
         } else if (SessionManager.Current.CheckEntityCollision(bEntity))
         {
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
             
-        }else if (SessionManager.Current.entityManager.TestCollision(bEntity, collisionGroup))
+        }else if (SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup))
         {
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
         else if (canStray)
         {
@@ -107,8 +107,8 @@ public sealed class HomingMissile : Entity2
     {
         Vector3 childDirection = Vector3.TransformNormal(new Vector3(x, y, -5f), transform);
         childDirection.Normalize();
-        SessionManager.Current.entityManager.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
-        SessionManager.Current.GetStatistics().AddShot();
+        SessionManager.Current.Entities.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
+        SessionManager.Current.GetStats().RegisterShot();
     }
 
     public override void Draw(int indexCount, int primCount)
@@ -119,8 +119,8 @@ public sealed class HomingMissile : Entity2
         Effect effect = Renderer.Effects[EffectId.Noise];
 
         effect.CurrentTechnique = effect.Techniques["LaserEnergy"];;
-        effect.Parameters["View"].SetValue(Renderer.Camera.GetView());
-        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjection());
+        effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
+        effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
         effect.Parameters["World"].SetValue(world);
 
         if (laserType == 1)

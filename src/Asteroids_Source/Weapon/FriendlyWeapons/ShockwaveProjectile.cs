@@ -26,7 +26,7 @@ public sealed class ShockwaveProjectile : Entity2
     {
         if (life < 0f)
         {
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
 
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -50,7 +50,7 @@ public sealed class ShockwaveProjectile : Entity2
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         if (SessionManager.Current.CheckEntityCollision(bEntity))
         {
-            SessionManager.Current.entityManager.QueueRemove(entityID);
+            SessionManager.Current.Entities.QueueRemove(entityID);
         }
 
         life -= 0.05f;

@@ -40,12 +40,12 @@ public sealed class GameplayScreen2 : GameScreen
         Renderer.RandomizeColors();
 
         SessionManager.Begin( mode, saveId, false );
-        minimap = new Minimap( SessionManager.Current.GetLevel().Map );
+        minimap = new Minimap( SessionManager.Current.GetLevel().Achievements );
     }
 
     public override void Unload()
     {
-        if ( Renderer.Camera.Mode == GameMode.None )
+        if ( Renderer.Camera.State == GameMode.None )
         {
             AudioPlayer.Play( Track.Idle );
         }
@@ -93,7 +93,7 @@ public sealed class GameplayScreen2 : GameScreen
             AudioPlayer.Play( Track.Level );
         }
 
-        if ( input.IsFireRequested() && Renderer.Camera.Mode == GameMode.GameOver )
+        if ( input.IsFireRequested() && Renderer.Camera.State == GameMode.GameOver )
         {
             SceneManager.ResetToTitle();
             return;
@@ -101,7 +101,7 @@ public sealed class GameplayScreen2 : GameScreen
 
         if ( input.IsActionKeyDown( GameAction.Pause ) )
         {
-            if ( Renderer.Camera.Mode == GameMode.GameOver )
+            if ( Renderer.Camera.State == GameMode.GameOver )
             {
                 SceneManager.ResetToTitle();
                 return;
@@ -127,7 +127,7 @@ public sealed class GameplayScreen2 : GameScreen
         if ( SettingsFile.GetMusicEnabled() )
             Renderer.WorldScene.BeginCapture();
 
-        if ( Renderer.Camera.Mode != GameMode.None )
+        if ( Renderer.Camera.State != GameMode.None )
         {
             ring.Draw();
             SessionManager.Current.Draw();
@@ -138,13 +138,13 @@ public sealed class GameplayScreen2 : GameScreen
         {
             Renderer.MainSpriteBatch.Begin();
 
-            if ( Renderer.Camera.Mode != GameMode.None )
+            if ( Renderer.Camera.State != GameMode.None )
             {
-                Renderer.Camera.Follower.Draw();
+                Renderer.Camera.PowerUps.Draw();
                 CameraRig.Draw();
                 minimap.Draw();
 
-                if ( Renderer.Camera.Mode == GameMode.Completed || Renderer.Camera.Mode == GameMode.Won )
+                if ( Renderer.Camera.State == GameMode.Completed || Renderer.Camera.State == GameMode.Won )
                 {
                     SessionManager.Current.DrawResults();
                 }

@@ -328,7 +328,7 @@ public sealed class Chunk : IComparable, IDisposable
     {
         if (this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type != BlockType.Empty) return false;
 
-        SessionManager.Current.GetStats().TotalBlocks++;
+        SessionManager.Current.GetStats().CurrentBytes++;
 
         this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type = Type;
         UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
@@ -357,7 +357,7 @@ public sealed class Chunk : IComparable, IDisposable
         if (this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type == BlockType.Empty)
             return;
 
-        SessionManager.Current.GetStats().TotalBlocks--;
+        SessionManager.Current.GetStats().CurrentBytes--;
 
         BlockType OldType = this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type;
         this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type = BlockType.Empty;

@@ -49,7 +49,7 @@ public sealed class PlayerAim
         if (AimRay.Intersects(Renderer.Camera.GetBoundingSphere()).HasValue)
         {
             Renderer.Camera.ApplyHit(1, Position);
-            if (SessionManager.Current.GetHud().Mode != GameMode2.Title)
+            if (SessionManager.Current.GetLevel().Mode != GameMode2.Title)
                 Field.ExpiredIds.Add(_id);
         }
     }

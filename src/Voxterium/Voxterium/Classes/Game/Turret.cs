@@ -15,14 +15,14 @@ public class Turret
     public void Update(GameTime gameTime)
     {
         _shootTimer += gameTime.ElapsedGameTime;
-        TimeSpan rate = TimeSpan.FromSeconds(SessionManager.Current.GetLevelSettings().Values[LevelSetting.DefenseFireRate]);
+        TimeSpan rate = TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.DefenseFireRate]);
         if (_shootTimer <= rate) return;
         _shootTimer -= rate;
         Vector3 origin = _position.GetCellCenter();
         Vector3 direction = Renderer.Camera.GetPosition() - origin;
         direction.Normalize();
         Sound2.Play(SoundEffect.NodeShot);
-        SessionManager.Current.Clock.QueueAdd(new Fragment2(origin, direction, false));
+        SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, direction, false));
     }
 
     public void Destroy()

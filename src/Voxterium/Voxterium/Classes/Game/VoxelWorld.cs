@@ -158,42 +158,42 @@ public sealed class VoxelWorld : IDisposable
                 Shake = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)].GetCellCenter();
                 if (SceneManager.GetInput().WasKeyPressed(Keys.F1))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
                     _weaponController.Fire(ActionKind.Beam, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F2))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
                     _weaponController.Fire(ActionKind.Bomb, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F3))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
                     _weaponController.Fire(ActionKind.Burst, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F4))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
                     _weaponController.Fire(ActionKind.Spread, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F5))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
                     _weaponController.Fire(ActionKind.Pulse, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F6))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
                     _weaponController.Fire(ActionKind.Missile, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F7))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
                     _weaponController.Fire(ActionKind.Mine, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F8))
                 {
-                    SessionManager.Current.GetHud().SetAction((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
+                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
                     _weaponController.Fire(ActionKind.Nova, IsFiring, Shake);
                 }
             }
@@ -420,16 +420,16 @@ public sealed class VoxelWorld : IDisposable
                     if (Renderer.Camera.Difficulty == Difficulty.Hard)
                     {
                         RenderSettings.Rng.Next(1, 4);
-                        PUT = SessionManager.Current.GetHud().AllPowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetHud().AllPowerUps.Count)];
-                        V = Player.Position - Blk.Position.GetCellOrigin();
+                        PUT = SessionManager.Current.GetLevel().PowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetLevel().PowerUps.Count)];
+                        V = Player.StartPosition - Blk.Position.GetCellOrigin();
                         Stash = new PowerUpPickup(Blk.Position.GetCellOrigin(), V, PUT);
                         SessionManager.Current.Entities.QueueAdd(Stash);
                     }
                     else
                     {
                         RenderSettings.Rng.Next(1, 6);
-                        PUT = SessionManager.Current.GetHud().AllPowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetHud().AllPowerUps.Count)];
-                        V = Blk.Position.GetCellOrigin() - Player.Position;
+                        PUT = SessionManager.Current.GetLevel().PowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetLevel().PowerUps.Count)];
+                        V = Blk.Position.GetCellOrigin() - Player.StartPosition;
                         Stash = new PowerUpPickup(Blk.Position.GetCellOrigin(), V, PUT);
                         SessionManager.Current.Entities.QueueAdd(Stash);
                     }
@@ -458,7 +458,7 @@ public sealed class VoxelWorld : IDisposable
                 Collisions = Kp.Value.GetConnectivity().Intersect(S);
                 if (Collisions.Count > 0)
                 {
-                    Renderer.Camera.ApplyHit(3, Player.Position);
+                    Renderer.Camera.ApplyHit(3, Player.StartPosition);
                     return;
                 }
             }

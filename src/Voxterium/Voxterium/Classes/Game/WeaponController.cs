@@ -21,7 +21,7 @@ public class WeaponController
         List<ActionKind> kinds = new List<ActionKind>();
         foreach (KeyValuePair<ActionKind, LevelSetting> kv in Switches)
         {
-            if (SessionManager.Current.GetLevelSettings().Values[kv.Value] == 1) kinds.Add(kv.Key);
+            if (SessionManager.Current.GetSettings().Values[kv.Value] == 1) kinds.Add(kv.Key);
         }
         return kinds;
     }
@@ -46,7 +46,7 @@ public class WeaponController
 
     public void Fire(ActionKind kind, bool preview, Vector3 origin)
     {
-        ControlSettings settings = SessionManager.Current.GetLevelSettings();
+        ControlSettings settings = SessionManager.Current.GetSettings();
         if (preview && kind != ActionKind.Beam && kind != ActionKind.Nova) return;
         switch (kind)
         {
@@ -71,19 +71,19 @@ public class WeaponController
                 break;
             case ActionKind.Bomb:
                 for (int i = 0; i < settings.Values[LevelSetting.NumberOfFlak]; i++)
-                    SessionManager.Current.Clock.QueueAdd(new FlakProjectile(origin, Aim(origin, 0.2f)));
+                    SessionManager.Current.Entities.QueueAdd(new FlakProjectile(origin, Aim(origin, 0.2f)));
                 break;
             case ActionKind.Missile:
                 for (int i = 0; i < settings.Values[LevelSetting.NumberOfMissles]; i++)
-                    SessionManager.Current.Clock.QueueAdd(new MissileProjectile(origin, Aim(origin, 1f)));
+                    SessionManager.Current.Entities.QueueAdd(new MissileProjectile(origin, Aim(origin, 1f)));
                 break;
             case ActionKind.Spread:
                 for (int i = 0; i < settings.Values[LevelSetting.BloomBullets]; i++)
-                    SessionManager.Current.Clock.QueueAdd(new Fragment2(origin, Aim(origin, 2f), false));
+                    SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, Aim(origin, 2f), false));
                 break;
             case ActionKind.Mine:
                 for (int i = 0; i < settings.Values[LevelSetting.NumberOfMines]; i++)
-                    SessionManager.Current.Clock.QueueAdd(new Fragment2(origin, Aim(origin, 0.1f), true));
+                    SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, Aim(origin, 0.1f), true));
                 break;
         }
     }

@@ -11,6 +11,11 @@ using Voxterium.GameSettings;
 /// </summary>
 public static class SessionManager
 {
+    private static class StaticText
+    {
+        public const string Missions = "Missions";
+    }
+
     public static GameSession Current;
     public static GameSession Previous;
     public static CameraController SavedStateMachine;
@@ -202,7 +207,7 @@ public static class SessionManager
             case LevelProgression.NextLevel:
                 if (Current.GetLevel().ParentId == Guid.Empty)
                 {
-                    SceneManager.StartLevel(Catalog.Summary);
+                    SceneManager.LoadLevel(Catalog.Summary);
                 }
                 else if (Catalog.LevelsById.ContainsKey(Current.GetLevel().ParentId))
                 {
@@ -258,7 +263,7 @@ public static class SessionManager
         {
             Current.GetCollisions().IsFiring = true;
             Renderer.Camera.IsMenuLevel = true;
-            Renderer.Camera.BackgroundStyle = Difficulty.None;
+            Renderer.Camera.Difficulty = Difficulty.None;
             Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
             Renderer.Camera.TextRenderer.Flip();
             return;
@@ -268,7 +273,7 @@ public static class SessionManager
         {
             Current.GetCollisions().IsFiring = false;
             Renderer.Camera.IsMenuLevel = false;
-            Renderer.Camera.BackgroundStyle = Difficulty.None;
+            Renderer.Camera.Difficulty = Difficulty.None;
             if (campaignData.UsesCustomTitle)
             {
                 Renderer.Camera.SetState(GameMode.TitleCard);
@@ -283,7 +288,7 @@ public static class SessionManager
 
         Current.GetCollisions().IsFiring = false;
         Renderer.Camera.IsMenuLevel = false;
-        Renderer.Camera.BackgroundStyle = Difficulty.PlayBack;
+        Renderer.Camera.Difficulty = Difficulty.PlayBack;
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
         Renderer.Camera.TextRenderer.Flip();
     }

@@ -9,6 +9,11 @@ using Voxterium.GameSettings;
 /// </summary>
 public sealed class ScoreTable
 {
+    private static class StaticText
+    {
+        public const string Type = "Type", Description = "Description", Score = "HighScore", Dot = ".", Quote = "\"", Colon = ":", TimeDigit = "00", MilliSecondDigit = "000";
+    }
+
     private List<HighScoreEntry> scores;
 
     public string DisplayName;
@@ -89,9 +94,9 @@ public sealed class ScoreTable
     public List<string> FormatLines()
     {
         List<string> rank = new List<string>();
-        rank.Add(LocaleLoader.GetStaticTexts()[StaticText.HiScores]);
-        rank.Add(LocaleLoader.GetStaticTexts()[StaticText.Seperator]);
-        rank.Add(LocaleLoader.GetStaticTexts()[StaticText.Blank]);
+        rank.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.HiScores]);
+        rank.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Seperator]);
+        rank.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Blank]);
 
         for (int i = 0; i < scores.Count; i++)
         {
@@ -154,5 +159,17 @@ public sealed class ScoreTable
 
     public void LoadXml(XmlNode node, XmlDocument document)
     {
+        XmlElement table = document.CreateElement("Table");
+        node.AppendChild(table);
+        XmlElement field = document.CreateElement(StaticText.Type);
+        field.InnerText = this.kind.ToString();
+        table.AppendChild(field);
+        field = document.CreateElement(StaticText.Description);
+        field.InnerText = this.Key;
+        table.AppendChild(field);
+        foreach (HighScoreEntry entry in this.scores)
+        {
+            entry.WriteXml(document, table);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml;
 
 /// <summary>
 /// Caches the score tables of the levels and modes
@@ -11,6 +13,16 @@ public static class ScoreTableCache
     public static void ClearCache()
     {
         ScoreTables.Clear();
+        if (File.Exists(ContentLoader.SaveFolder + "scores.xml"))
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(ContentLoader.SaveFolder + "scores.xml");
+            foreach (XmlNode node in document.DocumentElement.ChildNodes)
+            {
+                ScoreTable table = new ScoreTable(node);
+                ScoreTables[table.Key] = table;
+            }
+        }
     }
 
     /// <summary>
@@ -79,5 +91,13 @@ public static class ScoreTableCache
 
     public static void Initialize()
     {
+        XmlDocument document = new XmlDocument();
+        XmlElement root = document.CreateElement("HighScores");
+        document.AppendChild(root);
+        foreach (ScoreTable table in ScoreTables.Values)
+        {
+            table.LoadXml(root, document);
+        }
+        document.Save(ContentLoader.SaveFolder + "scores.xml");
     }
 }

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Xunit;
+
+[Collection("Game")]
+public class LevelStateTests : IDisposable
+{
+	private readonly GameFixture fixture;
+
+	public LevelStateTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	public void Dispose()
+	{
+		fixture.Run(() => SceneManager.ResetToTitle());
+	}
+
+	// Runs the game's update in 0.1 s steps until the camera reaches the state, and returns the states passed.
+	private List<GameMode> RunUntil(GameMode last)
+	{
+		List<GameMode> seen = new List<GameMode>();
+		fixture.Run(() =>
+		{
+			for (int i = 0; i < 1000 && (seen.Count == 0 || seen[seen.Count - 1] != last); i++)
+			{
+				if (seen.Count == 0 || seen[seen.Count - 1] != Renderer.Camera.State)
+				{
+					seen.Add(Renderer.Camera.State);
+				}
+				SceneManager.Tick(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.1)));
+			}
+		});
+		return seen;
+	}
+
+	[Fact]
+	public void ALevelRunsFromItsTitleCardThroughTheResultsToTheNextLevel()
+	{
+		Guid first = Guid.Empty;
+		fixture.Run(() =>
+		{
+			SceneManager.StartLevel(GameMode2.Arcade);
+			first = SessionManager.Current.GetLevel().Id;
+			Assert.Equal(AtmosphereState.Story, MenuManager.CurrentState);
+		});
+		Assert.Equal(new[] { GameMode.TitleCard, GameMode.ShipTransitionEntranceInitialize, GameMode.StartingSong, GameMode.ShipTransitionEntrance, GameMode.NormalGame },
+			RunUntil(GameMode.NormalGame));
+		fixture.Run(() =>
+		{
+			Assert.Equal(AtmosphereState.Running, MenuManager.CurrentState);
+			Assert.True(SessionManager.Current.GetStats().IsTiming);
+			SessionManager.Current.GetStats().CurrentBytes = 0;
+		});
+		Assert.Equal(new[] { GameMode.NormalGame, GameMode.LevelCleared, GameMode.ClearingScreen, GameMode.ShowingResults, GameMode.EnteringHighScore },
+			RunUntil(GameMode.EnteringHighScore));
+		fixture.Run(() =>
+		{
+			Assert.Contains(MenuManager.CurrentState, new[] { AtmosphereState.VictoryEntry, AtmosphereState.Victory });
+			SessionManager.AdvanceProgression();
+			Assert.NotEqual(first, SessionManager.Current.GetLevel().Id);
+			Assert.Equal(GameMode.ShipTransitionEntranceInitialize, Renderer.Camera.State);
+			Assert.Equal(AtmosphereState.Loading, MenuManager.CurrentState);
+		});
+	}
+
+	[Fact]
+	public void TheShipDiesAfterItsHealthIsGoneAndTheDefeatPanelFollows()
+	{
+		fixture.Run(() =>
+		{
+			SceneManager.StartLevel(GameMode2.SurvivalNoob);
+			Assert.True(Renderer.Camera.ApplyHit(1, Player.StartPosition));
+		});
+		RunUntil(GameMode.NormalGame);
+		fixture.Run(() =>
+		{
+			Assert.False(Renderer.Camera.ApplyHit(2, Player.StartPosition));
+			Assert.Equal(GameMode.NormalGame, Renderer.Camera.State);
+			Renderer.Camera.ApplyHit(1, Player.StartPosition);
+			Assert.Equal(GameMode.DyingReload, Renderer.Camera.State);
+			for (int i = 0; i < 40; i++)
+			{
+				SceneManager.Tick(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.1)));
+			}
+			Assert.Equal(AtmosphereState.Defeat, MenuManager.CurrentState);
+		});
+	}
+}

@@ -1,0 +1,104 @@
+using System;
+using Microsoft.Xna.Framework;
+using Voxterium.Entity.FriendlyWeapons;
+using Xunit;
+
+[Collection("Game")]
+public class WorldTests
+{
+	private readonly GameFixture fixture;
+
+	public WorldTests(GameFixture fixture)
+	{
+		this.fixture = fixture;
+	}
+
+	private static GameSession StartLevel(int growth)
+	{
+		SessionManager.Begin(GameMode2.SurvivalNoob, Guid.Empty, false);
+		Renderer.Camera.SetState(GameMode.NormalGame);
+		SessionManager.Current.GetSettings().Values[LevelSetting.Growth] = growth;
+		SessionManager.Current.Update(Frame());
+		return SessionManager.Current;
+	}
+
+	private static GameTime Frame(double milliseconds = 16)
+	{
+		return new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(milliseconds));
+	}
+
+	private static int CountBlocks(VoxelWorld world, BlockType type)
+	{
+		int count = 0;
+		for (int x = 1596; x < 1604; x++)
+			for (int y = 1596; y < 1604; y++)
+				for (int z = -1604; z < -1596; z++)
+					if (world.GetBlockAt(new VoxelPosition(x, y, z)) == type) count++;
+		return count;
+	}
+
+	[Fact]
+	public void WorldGrowsFromItsSpawnBoxByItsRules()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			VoxelWorld world = session.GetCollisions();
+			int tick = session.GetSettings().Values[LevelSetting.ReproductionRate] + 1;
+			Assert.Equal(8, CountBlocks(world, BlockType.Reproducing));
+			for (int i = 0; i < 20; i++) world.Update(Frame(tick));
+			Assert.Equal(8, session.GetStats().CurrentBytes);
+			session.GetSettings().Values[LevelSetting.Growth] = 100;
+			session.GetSettings().Values[LevelSetting.Bonus] = 1;
+			for (int i = 0; i < 20; i++) world.Update(Frame(tick));
+			int grown = session.GetStats().CurrentBytes - 8;
+			Assert.True(grown > 0);
+			Assert.Equal(8, CountBlocks(world, BlockType.Reproducing));
+			Assert.Equal(grown, CountBlocks(world, BlockType.Bonus));
+		});
+	}
+
+	[Fact]
+	public void BlastRemovesBlocksAndAddsTheirScore()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			Vector3 centre = new VoxelPosition(1600, 1600, -1600).GetCellOrigin();
+			session.Entities.QueueAdd(new Projectile(EntityKind.KilobyteShot, centre + new Vector3(0, 0, 8), -Vector3.UnitZ, Quaternion.Identity, true));
+			for (int i = 0; i < 30; i++) session.Update(Frame());
+			Assert.Equal(0, session.GetStats().CurrentBytes);
+			Assert.Equal(8 * 5, session.GetStats().TotalScore);
+			Assert.Equal(1, session.GetStats().ShotsHit);
+		});
+	}
+
+	[Fact]
+	public void EnemyShotReachingThePlayerCostsHealth()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			int health = session.GetPlayer().CurrentHealth;
+			session.Entities.QueueAdd(new Fragment2(Renderer.Camera.GetPosition() + Vector3.UnitX * 3, -Vector3.UnitX, false));
+			for (int i = 0; i < 30; i++) session.Update(Frame());
+			Assert.Equal(health - 1, session.GetPlayer().CurrentHealth);
+		});
+	}
+
+	[Fact]
+	public void PickedUpPowerUpChangesTheProjectileFired()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			session.GetPlayer().FireProjectile(Matrix.Identity);
+			Assert.Equal(EntityKind.Plasma, session.Entities.PendingAdds[session.Entities.PendingAdds.Count - 1].type);
+			session.Entities.QueueAdd(new PowerUpPickup(Renderer.Camera.GetPosition(), Vector3.Zero, PowerUpType.Kilobyte));
+			session.Update(Frame());
+			session.Update(Frame());
+			session.GetPlayer().FireProjectile(Matrix.Identity);
+			Assert.Equal(EntityKind.KilobyteShot, session.Entities.PendingAdds[session.Entities.PendingAdds.Count - 1].type);
+		});
+	}
+}
