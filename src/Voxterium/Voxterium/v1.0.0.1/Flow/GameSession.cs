@@ -168,6 +168,13 @@ public sealed class GameSession : IDisposable
         return Renderer.Camera.PowerUps;
     }
 
+    public RenderType RenderType;
+
+    public GameSession GetState()
+    {
+        return this;
+    }
+
     public void TryStartTimer()
     {
         if (this.GetLevel().Mode != GameMode2.CasualHard &&
