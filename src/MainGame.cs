@@ -16,6 +16,7 @@ public sealed class MainGame : Game
             SettingsFile.Load();
             ExitRequested = false;
             graphics = new GraphicsDeviceManager(this);
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = graphics.PreferMultiSampling ? (SettingsFile.AntiAliasing == AntiAliasing.AA4 ? 4 : 2) : 0;
 
             //settings
             switch (SettingsFile.AntiAliasing)

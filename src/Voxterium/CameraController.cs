@@ -98,6 +98,10 @@ public class CameraController
     /// </summary>
     public void ChangeScreen(int seconds, GameMode next)
     {
+        if (State != GameMode.NormalGame)
+        {
+            return;
+        }
         resumeState = next;
         couplingTime = seconds;
         SetState(GameMode.Coupling);

@@ -96,7 +96,7 @@ public abstract class ParticleEffect : IDisposable
 		float duration = (float)settings.Duration.TotalSeconds;
 		VertexPositionColor[] vertices = new VertexPositionColor[particles.Count * 4];
 		int[] indices = new int[particles.Count * 6];
-		int[] corners = { 0, 1, 2, 0, 2, 3 };
+		int[] corners = { 0, 2, 1, 0, 3, 2 };
 		for (int i = 0; i < particles.Count; i++)
 		{
 			Particle p = particles[i];

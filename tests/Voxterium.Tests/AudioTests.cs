@@ -38,7 +38,6 @@ public class AudioTests
 			AudioPlayer.Play(Track.Level);
 			Assert.Null(AudioPlayer.Song);
 			AudioPlayer.ToggleMusic();
-			AudioPlayer.Play(Track.Level);
 			Assert.Equal(SoundState.Playing, AudioPlayer.Song.State);
 			Assert.True(AudioPlayer.Song.IsLooped);
 		});

@@ -81,9 +81,12 @@ public class LevelStateTests : IDisposable
 			Assert.Equal(GameMode.NormalGame, Renderer.Camera.State);
 			Renderer.Camera.ApplyHit(1, Player.StartPosition);
 			Assert.Equal(GameMode.DyingReload, Renderer.Camera.State);
+			SessionManager.Current.Timer = new MutationTimer(1);
+			SessionManager.Current.ResetTimer();
 			for (int i = 0; i < 40; i++)
 			{
 				SceneManager.Tick(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.1)));
+				Assert.NotEqual(GameMode.Coupling, Renderer.Camera.State);
 			}
 			Assert.Equal(AtmosphereState.Defeat, MenuManager.CurrentState);
 		});

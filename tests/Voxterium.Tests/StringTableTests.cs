@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -30,11 +31,14 @@ public class StringTableTests
 			SettingsFile.ShowFps = !showFps;
 			SettingsFile.Resolution = ScreenResolution.R800X600;
 			SettingsFile.Save();
+			string saved = File.ReadAllText(ContentLoader.SaveFolder + StringTable.Get(1909444720));
 			SettingsFile.ShowFps = showFps;
 			SettingsFile.Resolution = resolution;
 			SettingsFile.Load();
 			Assert.Equal(!showFps, SettingsFile.ShowFps);
 			Assert.Equal(ScreenResolution.R800X600, SettingsFile.Resolution);
+			SettingsFile.Save();
+			Assert.Equal(saved, File.ReadAllText(ContentLoader.SaveFolder + StringTable.Get(1909444720)));
 			SettingsFile.ShowFps = showFps;
 			SettingsFile.Resolution = resolution;
 			SettingsFile.Save();
