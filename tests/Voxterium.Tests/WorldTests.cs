@@ -74,6 +74,22 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void WeaponBlocksChainExplodeAndCountEachBlockOnce()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			VoxelWorld world = session.GetCollisions();
+			for (int x = 1581; x <= 1590; x++) world.SetBlock(new VoxelPosition(x, 1600, -1600), x % 3 == 0 ? BlockType.Weapon : BlockType.Static);
+			world.Update(Frame());
+			BoundingSphere hit = new BoundingSphere(new VoxelPosition(1581, 1600, -1600).GetCellCenter(), 1);
+			world.CollectPickups(hit, hit);
+			Assert.Equal(8, session.GetStats().CurrentBytes);
+			Assert.Equal(10, session.GetStats().CellsDestroyed);
+		});
+	}
+
+	[Fact]
 	public void EnemyShotReachingThePlayerCostsHealth()
 	{
 		fixture.Run(() =>

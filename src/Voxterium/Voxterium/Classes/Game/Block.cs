@@ -16,7 +16,7 @@ public class Block
 
     public bool TakeHit()
     {
-        if (Type != BlockType.Armored) return true;
+        if (Type != BlockType.Armored) return Type != BlockType.Empty;
         Type = BlockType.Damaged;
         return false;
     }
