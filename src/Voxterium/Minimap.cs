@@ -15,11 +15,11 @@ public class Minimap
     public Minimap(List<SettingsRecord> map)
     {
         this.map = map;
+        block = LocaleLoader.TextureCache[Renderer.MiniMapSlot];
     }
 
     public void Update()
     {
-        block = LocaleLoader.TextureCache[Renderer.MiniMapSlot];
         int size = block.Width * 32;
         area = new Rectangle(Renderer.Device.Viewport.Width - size - 10, Renderer.Device.Viewport.Height - size - 10, size, size);
         points.Clear();

@@ -43,6 +43,7 @@ public class LevelStateTests : IDisposable
 		fixture.Run(() =>
 		{
 			SceneManager.StartLevel(GameMode2.Arcade);
+			SceneManager.Render(new GameTime());
 			first = SessionManager.Current.GetLevel().Id;
 			Assert.Equal(AtmosphereState.Story, MenuManager.CurrentState);
 		});
