@@ -3,15 +3,11 @@ using Microsoft.Xna.Framework.Graphics;
 
 public sealed class Projectile : Entity2
 {
-    private bool friendly;
-
     public Projectile(EntityKind modelType, Vector3 initPosition, Vector3 initDirection, Quaternion initOrientation, bool friendly)
         : base(modelType, initPosition, initDirection)
     {
         orientation = initOrientation;
         direction.Normalize();
-        hasLighting = true;
-        this.friendly = friendly;
     }
 
     public override void Update(GameTime gameTime, bool onScreen = false)
@@ -27,16 +23,12 @@ public sealed class Projectile : Entity2
 
         BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
         BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
-        if (friendly && SessionManager.Current.CheckEntityCollision(bEntity, bBlast))
+        if (SessionManager.Current.CheckEntityCollision(bEntity, bBlast))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
-        else if (SessionManager.Current.CheckEntityCollision(bEntity) || (friendly && SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup)))
-        {
-            SessionManager.Current.Entities.QueueRemove(entityID);
-        }
-        else if (!friendly && bEntity.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, position))
+        else if (SessionManager.Current.CheckEntityCollision(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

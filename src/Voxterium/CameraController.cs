@@ -3,9 +3,6 @@ using Microsoft.Xna.Framework;
 using Voxterium.Entity.FriendlyWeapons;
 using Voxterium.Input;
 
-/// <summary>
-/// The player's ship: a camera orbiting the world centre, and the state machine of the level.
-/// </summary>
 public class CameraController
 {
     public GameMode State;
@@ -93,9 +90,6 @@ public class CameraController
         }
     }
 
-    /// <summary>
-    /// Holds the game for some seconds, then goes on in the given state.
-    /// </summary>
     public void ChangeScreen(int seconds, GameMode next)
     {
         if (State != GameMode.NormalGame)
@@ -237,9 +231,6 @@ public class CameraController
         }
     }
 
-    /// <summary>
-    /// Takes a hit; returns true when the ship cannot be hit now.
-    /// </summary>
     public bool ApplyHit(int damage, Vector3 from)
     {
         if (IsMenuLevel || State != GameMode.NormalGame)
@@ -336,6 +327,11 @@ public class CameraController
         return new BoundingSphere(position, 1f);
     }
 
+    public BoundingSphere GetViewFrustum()
+    {
+        return new BoundingSphere(position, currentDistance / 2f);
+    }
+
     public float FovValue()
     {
         return fov;
@@ -346,9 +342,6 @@ public class CameraController
         return State + " " + Difficulty + Environment.NewLine + PowerUps.DescribeStacks();
     }
 
-    /// <summary>
-    /// Whether the player's controls are held (outside normal play).
-    /// </summary>
     public sealed class ControlState
     {
         private CameraController camera;
@@ -364,9 +357,6 @@ public class CameraController
         }
     }
 
-    /// <summary>
-    /// Shows the panels and texts of the current state.
-    /// </summary>
     public sealed class StateText
     {
         private CameraController camera;

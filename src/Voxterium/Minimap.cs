@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-/// <summary>
-/// A top-down map of the arena in the corner: the level's spawns and the ship.
-/// </summary>
 public class Minimap
 {
     private List<SettingsRecord> map;

@@ -1,8 +1,5 @@
 using Microsoft.Xna.Framework;
 
-/// <summary>
-/// The arena the player's ship flies in: its centre and its bounds.
-/// </summary>
 public static class Player
 {
     public static Vector3 StartPosition = new VoxelPosition(1600, 1600, -1600).GetCellCenter();

@@ -1,9 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 
-/// <summary>
-/// Counts the frames drawn each second for the status overlay.
-/// </summary>
 public static class Profiler
 {
     private static int frames;

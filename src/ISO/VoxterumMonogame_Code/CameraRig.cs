@@ -4,9 +4,6 @@ using Microsoft.Xna.Framework;
 
 using Voxterium.Entity.FriendlyWeapons;
 
-/// <summary>
-/// Flashes the screen in the colour of a power-up when it is taken.
-/// </summary>
 public static class CameraRig
 {
     private static Color flashColor;

@@ -76,7 +76,7 @@ public sealed class PowerUpPickup : Entity2
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetBoundingSphere()))
+        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
         {
             Sound2.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);
