@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework;
 
-public class Hud
+public sealed class Hud
 {
     private Point cursor;
 

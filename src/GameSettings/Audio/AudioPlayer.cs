@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using XnaSound = Microsoft.Xna.Framework.Audio.SoundEffect;
@@ -98,7 +97,7 @@ public static class AudioPlayer
 
     public static void SetVolume(float value)
     {
-        volume = MathHelper.Clamp(value, 0f, 1f);
+        volume = value;
         if (Song != null)
         {
             Song.Volume = volume;

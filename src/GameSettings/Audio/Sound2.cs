@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Voxterium.Entity.FriendlyWeapons;
@@ -83,7 +82,7 @@ public static class Sound2
 
     public static void SetVolume(float value)
     {
-        volume = MathHelper.Clamp(value, 0f, 1f);
+        volume = value;
         foreach (SoundEffectInstance instance in Playing)
         {
             instance.Volume = volume;
