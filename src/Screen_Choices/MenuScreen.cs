@@ -16,7 +16,7 @@ public enum MenuScreen
   Credits,
   Help,
   Options,
-  Settings,
+  Settings = Options,
   Control,
   MouseOption,
   KeyboardOption,
