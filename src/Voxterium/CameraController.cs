@@ -34,7 +34,7 @@ public class CameraController
     private Quaternion orientation;
     private Matrix view;
     private Matrix projection;
-    private BoundingFrustum frustum;
+    private BoundingFrustum frustum = new BoundingFrustum(Matrix.Identity);
     private float mouseSensitivity;
     private float padSensitivity;
     private float keySensitivity;
@@ -258,7 +258,7 @@ public class CameraController
         position = target + Vector3.Transform(new Vector3(0f, 0f, currentDistance), orientation);
         view = Matrix.CreateLookAt(position, target, Vector3.Transform(Vector3.Up, orientation));
         projection = Matrix.CreatePerspectiveFieldOfView(fov, Renderer.Device.Viewport.AspectRatio, 0.5f, 20000f);
-        frustum = new BoundingFrustum(view * projection);
+        frustum.Matrix = view * projection;
     }
 
     public void ApplyInputSettings()

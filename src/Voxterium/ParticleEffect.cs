@@ -20,6 +20,8 @@ public abstract class ParticleEffect : IDisposable
 	protected Effect effect;
 	private EmitterSettings settings = new EmitterSettings();
 	private List<Particle> particles = new List<Particle>();
+	private VertexPositionColor[] vertices = new VertexPositionColor[0];
+	private int[] indices = new int[0];
 	private float currentTime;
 
 	protected ParticleEffect()
@@ -94,8 +96,11 @@ public abstract class ParticleEffect : IDisposable
 		Vector3 right = new Vector3(view.M11, view.M21, view.M31);
 		Vector3 up = new Vector3(view.M12, view.M22, view.M32);
 		float duration = (float)settings.Duration.TotalSeconds;
-		VertexPositionColor[] vertices = new VertexPositionColor[particles.Count * 4];
-		int[] indices = new int[particles.Count * 6];
+		if (vertices.Length < particles.Count * 4)
+		{
+			vertices = new VertexPositionColor[particles.Count * 4];
+			indices = new int[particles.Count * 6];
+		}
 		int[] corners = { 0, 2, 1, 0, 3, 2 };
 		for (int i = 0; i < particles.Count; i++)
 		{
@@ -128,7 +133,7 @@ public abstract class ParticleEffect : IDisposable
 		foreach (EffectPass pass in effect.CurrentTechnique.Passes)
 		{
 			pass.Apply();
-			device.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertices, 0, vertices.Length, indices, 0, particles.Count * 2);
+			device.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertices, 0, particles.Count * 4, indices, 0, particles.Count * 2);
 		}
 		device.BlendState = blendState;
 		device.DepthStencilState = depthState;

@@ -123,12 +123,23 @@ public sealed class ParticleManager : IDisposable
 
     public void Draw()
     {
-        List<ParticleEffect> systems = new List<ParticleEffect>(PrimaryParticles);
-        systems.AddRange(SecondaryParticles);
-        systems.AddRange(TrailParticles);
-        systems.AddRange(GlowParticles);
-        systems.AddRange(Emitters.Values);
-        foreach (ParticleEffect system in systems)
+        foreach (ParticleEffect system in PrimaryParticles)
+        {
+            system.Draw();
+        }
+        foreach (ParticleEffect system in SecondaryParticles)
+        {
+            system.Draw();
+        }
+        foreach (ParticleEffect system in TrailParticles)
+        {
+            system.Draw();
+        }
+        foreach (ParticleEffect system in GlowParticles)
+        {
+            system.Draw();
+        }
+        foreach (ParticleEffect system in Emitters.Values)
         {
             system.Draw();
         }
