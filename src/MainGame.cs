@@ -28,7 +28,7 @@ public sealed class MainGame : Game
                     graphics.PreferMultiSampling = true;
                     break;
                 case AntiAliasing.AA4:
-                    graphics.PreferMultiSampling = false;
+                    graphics.PreferMultiSampling = true;
                     break;
             }
             graphics.ApplyChanges();
