@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Voxterium.UI.UIComponents;
+using Voxterium.Input;
 using Xunit;
 
 [Collection("Game")]
@@ -90,6 +92,39 @@ public class LevelStateTests : IDisposable
 				Assert.NotEqual(GameMode.Coupling, Renderer.Camera.State);
 			}
 			Assert.Equal(AtmosphereState.Defeat, MenuManager.CurrentState);
+		});
+	}
+
+	[Fact]
+	public void EscapePausesThePlayAndResumeReturnsToTheSameSession()
+	{
+		fixture.Run(() =>
+		{
+			SceneManager.StartLevel(GameMode2.SurvivalNoob);
+			GameScreen play = SceneManager.CurrentScene;
+			GameSession session = SessionManager.Current;
+			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.Pause));
+			MenuController pause = Assert.IsType<MainMenuScreen2>(SceneManager.CurrentScene).screen;
+			Assert.Equal(MenuScreen.InGameMenu, pause.currentScreen);
+			pause.HandleButton(ButtonType.Resume);
+			Assert.Same(play, SceneManager.CurrentScene);
+			Assert.Same(session, SessionManager.Current);
+		});
+	}
+
+	[Fact]
+	public void InPlaySensitivityKeyRaisesItAndTheSaveKeyWritesIt()
+	{
+		fixture.Run(() =>
+		{
+			SceneManager.StartLevel(GameMode2.SurvivalNoob);
+			SettingsFile.AmbientVolume = 0.5f;
+			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.IncreaseSensitivity));
+			Assert.Equal(0.51f, SettingsFile.AmbientVolume, 0.001f);
+			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.SaveSettings));
+			SettingsFile.AmbientVolume = 0.5f;
+			SettingsFile.Load();
+			Assert.Equal(0.51f, SettingsFile.AmbientVolume, 0.001f);
 		});
 	}
 }

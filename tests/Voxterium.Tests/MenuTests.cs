@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Voxterium.GameSettings;
 using Voxterium.Input;
@@ -77,6 +80,49 @@ public class MenuTests
 			Assert.StartsWith(TestHome.Folder, ContentLoader.LanguageFolder);
 			Assert.True(File.Exists(ContentLoader.LanguageFolder + "en.lang"));
 			Assert.True(LocaleLoader.LocaleEntries["en"].IsEnabled);
+		});
+	}
+
+	[Fact]
+	public void CreditsRollOpensFromTheMainMenuAndBackReturnsToIt()
+	{
+		fixture.Run(() =>
+		{
+			TitleMenu().HandleButton(ButtonType.Credits);
+			MainMenuScreen credits = Assert.IsType<MainMenuScreen>(SceneManager.CurrentScene);
+			HoverButton back = (HoverButton)typeof(MainMenuScreen).GetField("m_back", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(credits);
+			fixture.Click(back.Bounds.Center);
+			Assert.Equal(MenuScreen.MainMenu, Assert.IsType<MainMenuScreen2>(SceneManager.CurrentScene).screen.currentScreen);
+		});
+	}
+
+	[Fact]
+	public void ExitInTheMainMenuEndsTheGame()
+	{
+		fixture.Run(() =>
+		{
+			TitleMenu().HandleButton(ButtonType.Exit);
+			Assert.True(fixture.Game.ExitRequested);
+			fixture.Game.ExitRequested = false;
+		});
+	}
+
+	[Fact]
+	public void GraphicsChoiceIsSavedAndLoadedBack()
+	{
+		fixture.Run(() =>
+		{
+			SettingsFile.AntiAliasing = AntiAliasing.Off;
+			MenuController menu = TitleMenu();
+			menu.ShowGraphicsOptions();
+			IUiElement antiAliasing = ((Dictionary<ButtonType, IUiElement>)typeof(MenuController).GetField("_toggledButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu))[ButtonType.AAOff];
+			fixture.Click(new Point(antiAliasing.Right() - 2, antiAliasing.Top() + 2));
+			menu.HandleButton(ButtonType.Save);
+			SettingsFile.AntiAliasing = AntiAliasing.Off;
+			SettingsFile.Load();
+			Assert.Equal(AntiAliasing.AA2, SettingsFile.AntiAliasing);
+			SettingsFile.AntiAliasing = AntiAliasing.Off;
+			SettingsFile.Save();
 		});
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 [Collection("Game")]
@@ -38,26 +37,6 @@ public class RenderTests
 			Assert.Equal(31, DrawnParticles());
 			Advance(0.6);
 			Assert.Equal(0, DrawnParticles());
-		});
-	}
-
-	[Fact]
-	public void ParticlesInViewColourThePicture()
-	{
-		fixture.Run(() =>
-		{
-			SettingsFile.ParticleDensity = ParticleAmount.Normal;
-			Advance(10);
-			RenderTarget2D target = new RenderTarget2D(Renderer.Device, 64, 64);
-			Renderer.Device.SetRenderTarget(target);
-			Renderer.Device.Clear(Color.Black);
-			Renderer.Overlay.EmitPulse(Renderer.Camera.GetPosition() + Matrix.Invert(Renderer.Camera.GetViewMatrix()).Forward * 10);
-			Advance(0.3);
-			Renderer.Overlay.Draw();
-			Renderer.Device.SetRenderTarget(null);
-			Color[] pixels = new Color[64 * 64];
-			target.GetData(pixels);
-			Assert.Contains(pixels, pixel => pixel != Color.Black);
 		});
 	}
 

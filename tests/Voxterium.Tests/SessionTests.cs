@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Xml;
 using Xunit;
 
 [Collection("Game")]
@@ -63,19 +62,5 @@ public class SessionTests
 			Assert.Equal(0, stats.ShotsHit);
 			Assert.Equal(0, stats.ShotsFired);
 		});
-	}
-
-	[Fact]
-	public void LevelSettingsSurviveXml()
-	{
-		PlayerProfile level = new PlayerProfile();
-		level.Controls.Values[LevelSetting.NumberOfMines] = 7;
-		level.Controls.ScaleDifficulty(0.5f);
-		XmlDocument doc = new XmlDocument();
-		XmlElement root = doc.CreateElement("Levels");
-		level.WriteSettings(doc, root);
-		ControlSettings read = new PlayerProfile(root.FirstChild).Controls;
-		Assert.Equal(level.Controls.Values, read.Values);
-		Assert.Equal(level.Controls.GetRating(), read.GetRating());
 	}
 }

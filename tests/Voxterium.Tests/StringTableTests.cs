@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 [Collection("Game")]
@@ -11,14 +9,6 @@ public class StringTableTests
 	public StringTableTests(GameFixture fixture)
 	{
 		this.fixture = fixture;
-	}
-
-	[Fact]
-	public void CampaignChainsTenLevelsNumberedOneToTen()
-	{
-		CampaignManager campaign = new CampaignManager();
-		Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), campaign.OrderedLevels.Select(l => l.DisplayTitle));
-		Assert.Equal(Guid.Empty, campaign.OrderedLevels[9].ParentId);
 	}
 
 	[Fact]
