@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Voxterium.UI.UIComponents;
 using Voxterium.Input;
+using Voxterium.UI.UIComponents;
 using Xunit;
 
 [Collection("Game")]
