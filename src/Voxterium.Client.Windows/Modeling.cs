@@ -566,22 +566,23 @@ public static class BlockMeshBuilder {
 		vertices.Add( new VertexColor( backRight, Vector3.Up, color ) );
 		vertices.Add( new VertexColor( frontRight, Vector3.Up, color ) );
 		vertices.Add( new VertexColor( frontLeft, Vector3.Up, color ) );
-		indices.Add( 0 );
-		indices.Add( 1 );
-		indices.Add( 2 );
-		indices.Add( 0 );
-		indices.Add( 2 );
-		indices.Add( 3 );
+		indices.Add( vertexOffset );
+		indices.Add( (short)(vertexOffset + 1) );
+		indices.Add( (short)(vertexOffset + 2) );
+		indices.Add( vertexOffset );
+		indices.Add( (short)(vertexOffset + 2) );
+		indices.Add( (short)(vertexOffset + 3) );
 		vertices.Add( new VertexColor( backLeft, Vector3.Down, color ) );
 		vertices.Add( new VertexColor( backRight, Vector3.Down, color ) );
 		vertices.Add( new VertexColor( frontRight, Vector3.Down, color ) );
 		vertices.Add( new VertexColor( frontLeft, Vector3.Down, color ) );
-		indices.Add( 4 );
-		indices.Add( 7 );
-		indices.Add( 6 );
-		indices.Add( 4 );
-		indices.Add( 6 );
-		indices.Add( 5 );
+		indices.Add( (short)(vertexOffset + 4) );
+		indices.Add( (short)(vertexOffset + 7) );
+		indices.Add( (short)(vertexOffset + 6) );
+		indices.Add( (short)(vertexOffset + 4) );
+		indices.Add( (short)(vertexOffset + 6) );
+		indices.Add( (short)(vertexOffset + 5) );
+		vertexOffset = (short)(vertexOffset + 8);
 		return vertexOffset;
 	}
 	public static short AddPyramidColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {

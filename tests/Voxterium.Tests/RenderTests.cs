@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Voxterium.Modeling;
 using Xunit;
 
 [Collection("Game")]
@@ -49,5 +51,17 @@ public class RenderTests
 			fixture.Frames(2);
 			fixture.Run(() => Assert.Empty(Renderer.Device.GetRenderTargets()));
 		}
+	}
+
+	[Fact]
+	public void FlatQuadAfterACubeIndexesItsOwnVertices()
+	{
+		List<VertexColor> vertices = new List<VertexColor>();
+		List<short> indices = new List<short>();
+		short offset = BlockMeshBuilder.AddCubeColored(vertices, indices, 0);
+		int cubeIndices = indices.Count;
+		offset = BlockMeshBuilder.AddFlatQuadColored(vertices, indices, offset);
+		Assert.Equal(vertices.Count, offset);
+		Assert.All(indices.GetRange(cubeIndices, indices.Count - cubeIndices), index => Assert.InRange(index, 8, 15));
 	}
 }
