@@ -20,7 +20,7 @@ public sealed class GameplayScreen : GameScreen
         Renderer.SetScrollSpeedFromMode();
 
         Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
-        string[] lines = text.Split(Environment.NewLine.ToCharArray());
+        string[] lines = text.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
         int width = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 50;
         int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * lines.Length;
         int left = screen.Width / 2 - width / 2;

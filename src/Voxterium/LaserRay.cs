@@ -104,6 +104,7 @@ public sealed class ScanBeam
                 );
             }
             Renderer.Device.RasterizerState = rasterizerState;
+            newRasterizerState.Dispose();
         }
     }
 }

@@ -92,6 +92,22 @@ public sealed class ParticleManager : IDisposable
             kv.Value.Dispose();
         }
         Emitters.Clear();
+        foreach (ParticleEffect system in PrimaryParticles)
+        {
+            system.Dispose();
+        }
+        foreach (ParticleEffect system in SecondaryParticles)
+        {
+            system.Dispose();
+        }
+        foreach (ParticleEffect system in TrailParticles)
+        {
+            system.Dispose();
+        }
+        foreach (ParticleEffect system in GlowParticles)
+        {
+            system.Dispose();
+        }
     }
 
     public void Update(GameTime gameTime)
@@ -339,7 +355,7 @@ public sealed class ParticleManager : IDisposable
                 Vector3 point = Vector3.Lerp(start, end, travelled / length);
                 SecondaryParticles[dustIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
                 dustIndex++;
-                if (dustIndex >= SetHit)
+                if (dustIndex >= HitPoolSize)
                 {
                     dustIndex = 0;
                 }

@@ -136,7 +136,10 @@ public static class Renderer
 			keyValuePair2.Value.Dispose();
 		}
 		Renderer.Effects.Clear();
-		Renderer.WorldScene.Dispose();
+		if (Renderer.WorldScene != null)
+		{
+			Renderer.WorldScene.Dispose();
+		}
 		Renderer.Overlay.Dispose();
 	}
 
@@ -654,7 +657,7 @@ public static class Renderer
 			Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.BackgroundColor.ToVector4());
 		}
 		Renderer.ScrollOffset += Renderer.ScrollSpeed;
-		if (Renderer.ScrollOffset >= 1f)
+		if (Renderer.ScrollOffset >= 1f || Renderer.ScrollOffset <= -1f)
 		{
 			Renderer.ScrollOffset = 0f;
 		}
@@ -748,7 +751,7 @@ public static class Renderer
 		text = text + StringTable.Get(1909453468) + Renderer.Intensity.ToString() + Environment.NewLine;
 		text = text + StringTable.Get(1909453448) + Renderer.InnerRadius.ToString() + Environment.NewLine;
 		text = text + StringTable.Get(1909453556) + Renderer.OuterRadius.ToString() + Environment.NewLine;
-		text = Renderer.ScrollSpeed.ToString();
+		text = text + Renderer.ScrollSpeed.ToString();
 		return text;
 	}
 

@@ -62,10 +62,10 @@ public sealed class IntroScreen : GameScreen
                                           screen.Height / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * Renderer.SpriteTexture03.Height / 2 ),
                                Renderer.SpriteTexture03, LayoutUnit.Large );
 
-        int topHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture01.Height;
+        int topHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture02.Height;
         int bottomHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture04.Height;
 
-        topPanel = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.SpriteTexture01.Width / 2,
+        topPanel = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.SpriteTexture02.Width / 2,
                                               screen.Height / 2 - ( topHeight + bottomHeight + Renderer.PanelPadding ) / 2 ),
                                    Renderer.SpriteTexture02, LayoutUnit.Large );
         bottomPanel = new PlacedGrid( new Point( topPanel.Position.X + topPanel.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[ LayoutUnit.Large ].Width,
