@@ -147,7 +147,7 @@ public sealed class MainGame : Game
                     graphics.PreferredBackBufferHeight = 768;
                     break;
             }
-            graphics.IsFullScreen = SettingsFile.IsWindowed;
+            graphics.IsFullScreen = !SettingsFile.IsWindowed;
             graphics.ApplyChanges();
             
             Renderer.Initialize(GraphicsDevice, graphics, Content);
@@ -160,6 +160,7 @@ public sealed class MainGame : Game
         catch (Exception ex)
         {
             LogError("error loadcontent: " + Environment.NewLine + ex.Message + Environment.NewLine);
+            Exit();
         }
     }
 
@@ -202,7 +203,7 @@ public sealed class MainGame : Game
     {
         ContentLoader.EnsureDirectory(ContentLoader.ReplaysFolder);
         String temp = message + System.Environment.NewLine + System.Environment.StackTrace;
-        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ContentLoader.ReplaysFolder + "error.log"))
+        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ContentLoader.ReplaysFolder + "error.log", true))
         {
             sw.WriteLine(temp);
         }

@@ -105,7 +105,12 @@ public sealed class TextLine
     /// </summary>
     public int MeasureWidth()
     {
-        return text.Length * BitmapFont.GetSpacing(LayoutUnit.Small) - 1 + text.Length * LocaleLoader.GetGlyphSprite(text[0]).GetWidth();
+        int width = 0;
+        for (int i = 0; i < text.Length; i++)
+        {
+            width = width + LocaleLoader.GetGlyphSprite(text[i]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot);
+        }
+        return text.Length > 0 ? width - BitmapFont.GetSpacing(Renderer.CenterSlot) : 0;
     }
 
     /// <summary>
@@ -113,6 +118,6 @@ public sealed class TextLine
     /// </summary>
     public int GetHeight()
     {
-        return LocaleLoader.GetGlyphSprite(text[0]).GetHeight();
+        return LocaleLoader.GetGlyphSprite(text.Length > 0 ? text[0] : ' ').GetHeight();
     }
 }

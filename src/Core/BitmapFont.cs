@@ -18,6 +18,7 @@ public sealed class BitmapFont : IDisposable {
    public int GlyphHeight = 6, GlyphWidth = 5;
    Dictionary<char,Texture2D> characters = new Dictionary<char,Texture2D>();
    Dictionary<char,PixelGrid> m_Masks = new Dictionary<char,PixelGrid>();
+   Dictionary<Texture2D,Point> cells = new Dictionary<Texture2D,Point>();
 
 
 
@@ -223,8 +224,8 @@ public sealed class BitmapFont : IDisposable {
          XmlAttribute row, col;
          row = doc.CreateAttribute("row");
          col = doc.CreateAttribute("column");
-         row.Value = "pos_x";
-         col.Value= "pos_x";
+         row.Value = cells[@c.Value].X.ToString();
+         col.Value= cells[@c.Value].Y.ToString();
          node = doc.CreateElement("character");
          text = doc.CreateTextNode( @c.Key.ToString());
          node.AppendChild( text);
@@ -254,6 +255,7 @@ public sealed class BitmapFont : IDisposable {
       //
       Texture2D tex = new Texture2D( Renderer.Device, GlyphWidth, GlyphHeight);
       tex.SetData( data);
+      cells[tex] = new Point( @row, @col);
       return tex;
    }
    // statics

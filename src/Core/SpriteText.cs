@@ -79,7 +79,11 @@ public sealed class SpriteText {
       }
    }
    public int GetTotalWidth() {
-      return views.Count * BitmapFont.GetSpacing( type)-1 + views.Count * views[0].GetWidth();
+      int width = 0;
+      foreach (PixelGrid v in views) {
+         width += v.GetWidth() + BitmapFont.GetSpacing( type);
+      }
+      return width - BitmapFont.GetSpacing( type);
    }
 
    public int GetHeight() {

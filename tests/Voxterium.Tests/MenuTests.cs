@@ -73,6 +73,36 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TextLinesMeasureAsTheyAreDrawn()
+	{
+		fixture.Run(() =>
+		{
+			int spacing = BitmapFont.GetSpacing(Renderer.CenterSlot);
+			Assert.Equal(LocaleLoader.GetGlyphSprite('A').GetWidth() + spacing + LocaleLoader.GetGlyphSprite('B').GetWidth(), new TextLine("AB").MeasureWidth());
+			Assert.Equal(0, new TextLine(string.Empty).MeasureWidth());
+			Assert.Equal(LocaleLoader.GetGlyphSprite(' ').GetHeight(), new TextLine(string.Empty).GetHeight());
+		});
+	}
+
+	[Fact]
+	public void FontAndTextsSavedToTheLanguageFolderLoadBack()
+	{
+		fixture.Run(() =>
+		{
+			LocaleLoader.ActiveLocale.Glyphs.Save();
+			File.Copy(ContentLoader.BundledFolder + "en/Text/en.png", ContentLoader.LanguageFolder + "en.png", true);
+			BitmapFont font = new BitmapFont("en", ContentLoader.LanguageFolder);
+			Assert.Contains("row=\"1\" column=\"1\">B<", File.ReadAllText(ContentLoader.LanguageFolder + "en.xml"));
+			font.Dispose();
+			LocaleStrings strings = LocaleLoader.ActiveLocale.Strings;
+			strings.SaveLocale();
+			LocaleStrings loaded = new LocaleStrings("en", ContentLoader.LanguageFolder);
+			Assert.Equal(strings.AchievementNames, loaded.AchievementNames);
+			Assert.Equal(strings.AchievementDescriptions, loaded.AchievementDescriptions);
+		});
+	}
+
+	[Fact]
 	public void LanguageListIsFoundOnAFreshHomeFolder()
 	{
 		fixture.Run(() =>
@@ -112,16 +142,22 @@ public class MenuTests
 	{
 		fixture.Run(() =>
 		{
+			Assert.Equal(!SettingsFile.IsWindowed, Renderer.GraphicsManager.IsFullScreen);
 			SettingsFile.AntiAliasing = AntiAliasing.Off;
+			SettingsFile.IsWindowed = false;
 			MenuController menu = TitleMenu();
 			menu.ShowGraphicsOptions();
-			IUiElement antiAliasing = ((Dictionary<ButtonType, IUiElement>)typeof(MenuController).GetField("_toggledButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu))[ButtonType.AAOff];
-			fixture.Click(new Point(antiAliasing.Right() - 2, antiAliasing.Top() + 2));
+			Dictionary<ButtonType, IUiElement> toggled = (Dictionary<ButtonType, IUiElement>)typeof(MenuController).GetField("_toggledButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+			fixture.Click(new Point(toggled[ButtonType.AAOff].Right() - 2, toggled[ButtonType.AAOff].Top() + 2));
+			fixture.Click(new Point(toggled[ButtonType.Fullscreen].Right() - 2, toggled[ButtonType.Fullscreen].Top() + 2));
+			Assert.Equal(ButtonType.Windowed, ((ButtonGroup)toggled[ButtonType.Fullscreen]).SelectedButton());
 			menu.HandleButton(ButtonType.Save);
 			SettingsFile.AntiAliasing = AntiAliasing.Off;
 			SettingsFile.Load();
 			Assert.Equal(AntiAliasing.AA2, SettingsFile.AntiAliasing);
+			Assert.True(SettingsFile.IsWindowed);
 			SettingsFile.AntiAliasing = AntiAliasing.Off;
+			SettingsFile.IsWindowed = false;
 			SettingsFile.Save();
 		});
 	}

@@ -322,7 +322,7 @@ public static class SettingsFile
             SetMusicEnabled(true);
             AntiAliasing = AntiAliasing.Off;
             IsLocked = false;
-            IsWindowed = true;
+            IsWindowed = false;
 
             // sound defaults
             MusicVolume = 0.9f;

@@ -34,8 +34,9 @@ public static class ContentLoader
 
 			foreach (string f in files)
 			{
-				string name = Path.GetFileName(f);
+				string name = Path.GetRelativePath(sourceDir, f);
 
+				Directory.CreateDirectory(Path.GetDirectoryName(targetDir + name));
 				File.Copy(f, targetDir + name);
 			}
 		}
@@ -75,11 +76,11 @@ public static class ContentLoader
 	{
 		// Save results to disk
 
-		string fileName = "Screenshot_" + DateTime.Now.ToString("ddmmyyyyhhmmss");
+		string fileName = "Screenshot_" + DateTime.Now.ToString("ddMMyyyyHHmmss");
 
 		fileName = ScreenshotFolder + fileName + ".png";
 
-		FileStream imgStream = new FileStream(fileName, FileMode.CreateNew);
+		using FileStream imgStream = new FileStream(fileName, FileMode.CreateNew);
 
 		target.SaveAsPng(imgStream, target.Width, target.Height);
 
@@ -103,7 +104,7 @@ public static class ContentLoader
 	{
 		if (FileExists(path))
 		{
-			Stream imgStream = OpenStream(path);
+			using Stream imgStream = OpenStream(path);
 
 			Texture2D retTex = Texture2D.FromStream(
 				Renderer.Device,imgStream

@@ -53,7 +53,7 @@ internal static class LocaleLoader
 			}
 		}
 
-		ActiveLocale = new LocaleBundle(LocaleEntries[SettingsFile.LanguageCode]);
+		ActiveLocale = new LocaleBundle(LocaleEntries.ContainsKey(SettingsFile.LanguageCode) ? LocaleEntries[SettingsFile.LanguageCode] : LocaleEntries[StringTable.Get(1909445031)]);
 	}
 
 	public static string GetLocaleName() { return ActiveLocale.LocaleName; }
@@ -286,7 +286,7 @@ public sealed class LocaleStrings
 			ButtonLabels.Add(ButtonType.Graphics, "Graphics");
 			ButtonLabels.Add(ButtonType.Control, "Control");
 			ButtonLabels.Add(ButtonType.MoveForward, "Move Forward");
-			ButtonLabels.Add(ButtonType.MoveBackward, "Back");
+			ButtonLabels.Add(ButtonType.MoveBackward, "Move Backward");
 			ButtonLabels.Add(ButtonType.MoveLeft, "Move Left");
 			ButtonLabels.Add(ButtonType.MoveRight, "Move Right");
 			ButtonLabels.Add(ButtonType.MoveUp, "Move Up");
@@ -349,6 +349,20 @@ public sealed class LocaleStrings
 				if (!fontChar.Contains(textLine[i]))
 				{
 					fontChar.Add(textLine[i]);
+				}
+			}
+		}
+
+		List<string> achievementTexts = new List<string>(AchievementNames.Values);
+		achievementTexts.AddRange(AchievementDescriptions.Values);
+
+		foreach (string achievementText in achievementTexts)
+		{
+			for (int i = 0; i < achievementText.Length; i++)
+			{
+				if (!fontChar.Contains(achievementText[i]))
+				{
+					fontChar.Add(achievementText[i]);
 				}
 			}
 		}
@@ -424,6 +438,52 @@ public sealed class LocaleStrings
 		xStatics = xDoc.CreateElement("pickups");
 
 		foreach (KeyValuePair<PowerUpType, string> kp in PowerUpLabels)
+		{
+			XmlNode xStatic = xDoc.CreateElement("static");
+
+			XmlNode xStaticId = xDoc.CreateElement("name");
+
+			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
+			xStaticId.AppendChild(statIdText);
+			xStatic.AppendChild(xStaticId);
+
+			xStaticId = xDoc.CreateElement("text");
+
+			statIdText = xDoc.CreateTextNode(kp.Value);
+			xStaticId.AppendChild(statIdText);
+			xStatic.AppendChild(xStaticId);
+
+			xStatics.AppendChild(xStatic);
+		}
+
+		xRoot.AppendChild(xStatics);
+
+		xStatics = xDoc.CreateElement("achievements");
+
+		foreach (KeyValuePair<AchievementType, string> kp in AchievementNames)
+		{
+			XmlNode xStatic = xDoc.CreateElement("static");
+
+			XmlNode xStaticId = xDoc.CreateElement("name");
+
+			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
+			xStaticId.AppendChild(statIdText);
+			xStatic.AppendChild(xStaticId);
+
+			xStaticId = xDoc.CreateElement("text");
+
+			statIdText = xDoc.CreateTextNode(kp.Value);
+			xStaticId.AppendChild(statIdText);
+			xStatic.AppendChild(xStaticId);
+
+			xStatics.AppendChild(xStatic);
+		}
+
+		xRoot.AppendChild(xStatics);
+
+		xStatics = xDoc.CreateElement("achievementHelp");
+
+		foreach (KeyValuePair<AchievementType, string> kp in AchievementDescriptions)
 		{
 			XmlNode xStatic = xDoc.CreateElement("static");
 

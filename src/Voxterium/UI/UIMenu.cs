@@ -315,8 +315,8 @@ public sealed class MenuController {
 
         ButtonGroup UI_Resolution = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), resolutionChoice, selectedValue, Renderer.MidLeftSlot);
 
-        if (SettingsFile.IsWindowed) { selectedValue = 0; }
-        else { selectedValue = 1; }
+        if (SettingsFile.IsWindowed) { selectedValue = 1; }
+        else { selectedValue = 0; }
 
         List<ButtonType> fullscreenChoice = new List<ButtonType>();
         fullscreenChoice.Add(ButtonType.Fullscreen);
@@ -1107,10 +1107,10 @@ public sealed class MenuController {
 
                         switch (UIHex.SelectedIndex) {
                             case 0:
-                                SettingsFile.IsWindowed = true;
+                                SettingsFile.IsWindowed = false;
                                 break;
                             case 1:
-                                SettingsFile.IsWindowed = false;
+                                SettingsFile.IsWindowed = true;
                                 break;
                         }
 

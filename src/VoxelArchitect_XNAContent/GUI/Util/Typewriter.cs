@@ -87,7 +87,7 @@ public sealed class Typewriter
         int charWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 6 + BitmapFont.GetSpacing(Renderer.CenterSlot) * 1;
         int maxChars = area.Width / charWidth;
         string current = string.Empty;
-        string[] paragraphs = source.Split(Environment.NewLine.ToCharArray());
+        string[] paragraphs = source.Split(Environment.NewLine);
         foreach (string paragraph in paragraphs)
         {
             string[] words = paragraph.Split(' ');

@@ -43,7 +43,7 @@ public sealed class SettingsRecord{
 		
 		//parse the mode, falling back to the default one
 		XmlNode mode = system["mouseMode"];
-		if(!Enum.TryParse<BlockType>(mode.InnerText, out this.Mode)){
+		if(mode == null || !Enum.TryParse<BlockType>(mode.InnerText, out this.Mode)){
 			this.Mode = BlockType.Reproducing;
 		}
 	}
