@@ -78,7 +78,7 @@ public static class MenuManager
     {
         isAwaitingChoice = false;
         Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
-        string[] textLines = SessionManager.Current.GetLevel().CustomTitle.Split(Environment.NewLine.ToCharArray());
+        string[] textLines = SessionManager.Current.GetLevel().CustomTitle.Split(Environment.NewLine);
         int width = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 50;
         int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * (textLines.Length + 10);
         int left = screen.Width / 2 - width / 2;
@@ -297,7 +297,6 @@ public static class MenuManager
                 }
                 break;
             case AtmosphereState.Victory:
-                confirmPanel.Update();
                 if (SceneManager.GetInput().IsFireRequested())
                 {
                     SessionManager.AdvanceProgression();
@@ -501,6 +500,6 @@ public static class MenuManager
     {
         LayoutLines();
         BuildTextDialog();
-        activePanel = pausePanel;
+        activePanel = null;
     }
 }

@@ -57,7 +57,7 @@ public sealed class ButtonGroup : IUiElement {
 			);
 		}
 		rightArrow = new PlacedGrid(new Point(
-		 leftArrow.Position.X + 10 + labelWidth + 10,
+		 leftArrow.Position.X + leftArrow.GetWidth() + 10 + labelWidth + 10,
 		 position.Y), Renderer.SpriteTexture12, layout);
 		rightArrowBounds = new Rectangle(rightArrow.Position.X, position.Y,
 		 rightArrow.GetWidth(), rightArrow.GetHeight());
@@ -101,7 +101,7 @@ public sealed class ButtonGroup : IUiElement {
 	}
 	public void CenterIn(Rectangle area) {
 		int halfWidth = Width / 2;
-		int left = area.Width / 2 - halfWidth;
+		int left = area.X + area.Width / 2 - halfWidth;
 		position = new Point(left, leftArrow.Position.Y);
 		leftArrow.Position = position;
 		leftArrowBounds = new Rectangle(position.X, position.Y, leftArrow.GetWidth(),

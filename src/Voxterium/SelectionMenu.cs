@@ -45,7 +45,7 @@ public sealed class SelectionMenu : IUiElement
             rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, pozitie.Y, maxTextWidth, leftButton.GetHeight());
         }
 
-        rightButton = new PlacedGrid(new Point(leftButton.Position.X + 10 + maxTextWidth + 10,pozitie.Y), Renderer.SpriteTexture12, easingType);
+        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,pozitie.Y), Renderer.SpriteTexture12, easingType);
         rightRectangle = new Rectangle(rightButton.Position.X, pozitie.Y, rightButton.GetWidth(), rightButton.GetHeight());
     }
 

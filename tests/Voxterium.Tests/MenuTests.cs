@@ -97,6 +97,21 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ScoresOpenAfterAClickOnMilestones()
+	{
+		fixture.Run(() =>
+		{
+			MenuController menu = TitleMenu();
+			menu.ShowStatsMenu();
+			Dictionary<ButtonType, HoverButton> buttons = (Dictionary<ButtonType, HoverButton>)typeof(MenuController).GetField("_labeledButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+			HoverButton scores = buttons[ButtonType.Scores];
+			fixture.Click(buttons[ButtonType.Milestone].Bounds.Center);
+			fixture.Click(scores.Bounds.Center);
+			Assert.Equal(MenuScreen.HiScores, menu.currentScreen);
+		});
+	}
+
+	[Fact]
 	public void ExitInTheMainMenuEndsTheGame()
 	{
 		fixture.Run(() =>

@@ -37,7 +37,7 @@ public sealed class OptionSelector : IUiElement
     }
     foreach (MenuItem2 item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
-    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
+    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
   }
 
@@ -65,7 +65,7 @@ public sealed class OptionSelector : IUiElement
     }
     foreach (MenuItem2 item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
-    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
+    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
   }
 

@@ -195,7 +195,7 @@ public sealed class MainMenuScreen : GameScreen
         m_lines.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_2);
+        line_p = new Point(0, height_1);
         text_1 = new TextLabel(StringTable.Get(1909443821), line_p, Renderer.MidLeftSlot);
         point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
         text_2 = new TextLabel(StringTable.Get(1909443802), point_2, Renderer.MidLeftSlot);

@@ -844,7 +844,7 @@ public sealed class MenuController {
                         }
                         SettingsFile.Save();
                         Renderer.Camera.ApplyInputSettings();
-                        ShowOptions();
+                        ShowControlSettings();
                         break;
                     case ButtonType.Back:
                         ShowControlSettings();

@@ -82,6 +82,10 @@ public sealed class HoverButton : IUiElement
         {
             IsClicked = true;
         }
+        else
+        {
+            IsClicked = false;
+        }
         label.Update();
     }
 

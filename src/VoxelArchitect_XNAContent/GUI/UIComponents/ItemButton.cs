@@ -35,8 +35,10 @@ public sealed class ItemButton : IUiElement
     {
         int wd = Width() / 2;
         int center = viewport.Width / 2 - wd;
+        TextPosition = new Point(TextPosition.X + center - Position.X, TextPosition.Y);
         Position = new Point(center, Position.Y);
-        Bounds = new Rectangle(Position.X, Position.Y, label.GetTotalWidth(), label.GetHeight());
+        frame.Position = Position;
+        Bounds = new Rectangle(Position.X, Position.Y, frame.GetWidth(), frame.GetHeight());
     }
 
     public int Width()
