@@ -106,7 +106,7 @@ public sealed class PowerUpStackManager
 
         //MOVE ATTRIBUTES
         if (input.WasPrimaryMouseButtonPressed() 
-            || input.IsGamePadActionHeld(GameAction.Push)
+            || input.IsGamePadActionPressed(GameAction.Push)
             || input.WasActionKeyPressed(GameAction.Push) 
             )
         {
@@ -117,7 +117,7 @@ public sealed class PowerUpStackManager
             }
         }
         if (input.WasMiddleMouseButtonPressed()
-            || input.IsGamePadActionHeld(GameAction.Pop)
+            || input.IsGamePadActionPressed(GameAction.Pop)
             || input.WasActionKeyPressed(GameAction.Pop)
             )
         {
@@ -264,7 +264,7 @@ public sealed class PowerUpStackManager
         TickTimer += gameTime.ElapsedGameTime;
         if(TickTimer > TimeSpan.FromMilliseconds(StepIntervalMs))
         {
-            TickTimer -= TimeSpan.FromMilliseconds(StepIntervalMs);
+            TickTimer = TimeSpan.FromTicks(TickTimer.Ticks % TimeSpan.FromMilliseconds(StepIntervalMs).Ticks);
             FireProjectile(playerMatrix);
         }
     }

@@ -241,7 +241,7 @@ public class CameraController
         if (PowerUps.CurrentHealth <= 0)
         {
             SetState(GameMode.DyingReload);
-            MenuManager.SetState(AtmosphereState.Briefing, false);
+            MenuManager.SetState(AtmosphereState.Defeat, false);
         }
         return false;
     }
@@ -325,11 +325,6 @@ public class CameraController
     public BoundingSphere GetBoundingSphere()
     {
         return new BoundingSphere(position, 1f);
-    }
-
-    public BoundingSphere GetViewFrustum()
-    {
-        return new BoundingSphere(position, currentDistance / 2f);
     }
 
     public float FovValue()

@@ -34,15 +34,9 @@ public sealed class HighScoreEntry : IComparable {
 		HighScoreEntry other = obj as HighScoreEntry;
 		if (other != null) {
 			if (Mode == ScoreCategory.HiScores) {
-				if (other.Value < Value) {
-					return -1;
-				}
-				return 1;
+				return other.Value.CompareTo(Value);
 			}
-			if (other.Value > Value) {
-				return -1;
-			}
-			return 1;
+			return Value.CompareTo(other.Value);
 		}
 		return -1;
 	}

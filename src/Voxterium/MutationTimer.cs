@@ -77,7 +77,7 @@ public sealed class MutationTimer {
 			if (elapsed > TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MutationRate])) {
 				elapsed -= TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MutationRate]);
 				phase = MutationPhase.Appearing;
-				SessionManager.Current.GetCollisions().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MaxMutations]));
+				SessionManager.Current.GetCollisions().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MaxMutations] + 1));
 				mutationText = new SpriteText(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.MutationOccured], Renderer.BottomRightSlot);
 			}
 			if (phase == MutationPhase.Appearing) {
@@ -145,7 +145,7 @@ public sealed class MutationTimer {
 		}
 		if (isMutating) {
 			imminentWidth = (imminentText.GetText().Length + 1) *
-			 (LocaleLoader.GetGlyphSprite(percentText.GetText()[0]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot));
+			 (LocaleLoader.GetGlyphSprite(imminentText.GetText()[0]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot));
 			imminentText.DrawTextColored(new Point(screenWidth - imminentWidth - 10, imminentTop), flashFore, flashBack);
 			if (phase != MutationPhase.Off) {
 				screenHeight = Renderer.Device.Viewport.Height;

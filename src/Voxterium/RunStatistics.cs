@@ -148,8 +148,8 @@ public sealed class RunStatistics {
 		if (TotalTime.TotalSeconds == 0) {
 			return "0.00" + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
 		}
-		return ((int) bytesPerSecond).ToString().PadLeft(3)
-		 + "." + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
+		return bytesPerSecond.ToString("0.00").PadLeft(6)
+		 + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
 	}
 	public string GetRecursionText() {
 		return LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Bonus] + "x"

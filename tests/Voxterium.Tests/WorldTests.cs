@@ -55,6 +55,8 @@ public class WorldTests
 			Assert.True(grown > 0);
 			Assert.Equal(8, CountBlocks(world, BlockType.Reproducing));
 			Assert.Equal(grown, CountBlocks(world, BlockType.Bonus));
+			Chunk chunk = new Chunk(world, new ChunkCoordinate(0, 0, 0));
+			Assert.Equal(0, chunk.CompareTo(chunk));
 		});
 	}
 
@@ -99,6 +101,25 @@ public class WorldTests
 			session.Entities.QueueAdd(new Fragment2(Renderer.Camera.GetPosition() + Vector3.UnitX * 3, -Vector3.UnitX, false));
 			for (int i = 0; i < 30; i++) session.Update(Frame());
 			Assert.Equal(health - 1, session.GetPlayer().CurrentHealth);
+			for (int i = 0; i < 2; i++)
+				new PlayerAim(i, Renderer.Camera.GetPosition() - Vector3.UnitZ * 10, new Vector2(0, 90), Quaternion.Identity).UpdateAim(new LaserField(Vector3.Zero), false);
+			Assert.Equal(health - 3, session.GetPlayer().CurrentHealth);
+			Assert.Equal(AtmosphereState.Defeat, MenuManager.CurrentState);
+		});
+	}
+
+	[Fact]
+	public void BurstFiresTheSetNumberOfShots()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			session.GetSettings().Values[LevelSetting.DirectShots] = 2;
+			WeaponController weapons = new WeaponController();
+			weapons.Fire(ActionKind.Burst, false, Vector3.Zero);
+			int queued = session.Entities.PendingAdds.Count;
+			for (int i = 0; i < 10; i++) weapons.Update(Frame(250), false);
+			Assert.Equal(queued + 2, session.Entities.PendingAdds.Count);
 		});
 	}
 
@@ -110,11 +131,34 @@ public class WorldTests
 			GameSession session = StartLevel(0);
 			session.GetPlayer().FireProjectile(Matrix.Identity);
 			Assert.Equal(EntityKind.Plasma, session.Entities.PendingAdds[session.Entities.PendingAdds.Count - 1].type);
+			Vector3 inView = Vector3.Normalize(Player.StartPosition - Renderer.Camera.GetPosition()) * 10;
+			session.Entities.QueueAdd(new PowerUpPickup(Renderer.Camera.GetPosition() + inView, Vector3.Zero, PowerUpType.Throughput));
+			session.Update(Frame());
+			session.Update(Frame());
+			Assert.Empty(session.GetPlayer().ActiveStack.Items);
 			session.Entities.QueueAdd(new PowerUpPickup(Renderer.Camera.GetPosition(), Vector3.Zero, PowerUpType.Kilobyte));
 			session.Update(Frame());
 			session.Update(Frame());
 			session.GetPlayer().FireProjectile(Matrix.Identity);
 			Assert.Equal(EntityKind.KilobyteShot, session.Entities.PendingAdds[session.Entities.PendingAdds.Count - 1].type);
+		});
+	}
+
+	[Fact]
+	public void FastFireLeavesNoBacklogOnceItsSlotIsGone()
+	{
+		fixture.Run(() =>
+		{
+			GameSession session = StartLevel(0);
+			PowerUpStackManager player = session.GetPlayer();
+			player.ActivatePowerUp(PowerUpType.Throughput);
+			player.Update(Frame(), SceneManager.GetInput());
+			for (int i = 0; i < 50; i++) player.UpdateFiring(Matrix.Identity, Frame());
+			player.ActiveStack.RemoveAt(0);
+			player.Update(Frame(), SceneManager.GetInput());
+			int queued = session.Entities.PendingAdds.Count;
+			for (int i = 0; i < 5; i++) player.UpdateFiring(Matrix.Identity, Frame());
+			Assert.Equal(queued, session.Entities.PendingAdds.Count);
 		});
 	}
 }

@@ -129,6 +129,7 @@ public sealed class PlayerProfile
 		subNode = node.SelectSingleNode(StringTable.Get(1909449313));
 		pendingControls = new ControlSettings(subNode);
 		Controls = new ControlSettings(subNode);
+		Spawns = new List<QueuedAction>();
 		Achievements = new List<SettingsRecord>();
 		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
 		foreach (XmlNode dp in dPs)
@@ -205,6 +206,7 @@ public sealed class PlayerProfile
 		subNode = node.SelectSingleNode(StringTable.Get(1909449313));
 		Controls = new ControlSettings(subNode);
 		pendingControls = new ControlSettings(subNode);
+		Spawns = new List<QueuedAction>();
 		Achievements = new List<SettingsRecord>();
 		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
 		foreach (XmlNode dp in dPs)

@@ -702,7 +702,7 @@ public sealed class CampaignManager
 
         if (File.Exists(path))
         {
-            BinaryReader bReader = new BinaryReader(new FileStream(path, FileMode.Open));
+            using BinaryReader bReader = new BinaryReader(new FileStream(path, FileMode.Open));
 
             int listSize = bReader.ReadInt32();
 
@@ -711,8 +711,6 @@ public sealed class CampaignManager
                 byte[] ba = bReader.ReadBytes(16);
                 CompletedLevelIds.Add(new Guid(ba));
             }
-
-            bReader.Close();
         }
 
         foreach (PlayerProfile l in OrderedLevels)
@@ -775,8 +773,8 @@ public sealed class CampaignManager
             File.Delete(path);
         }
 
-        FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
-        BinaryWriter bWriter = new BinaryWriter(fs);
+        using FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
+        using BinaryWriter bWriter = new BinaryWriter(fs);
 
         bWriter.Write(CompletedLevelIds.Count);
 
@@ -784,9 +782,6 @@ public sealed class CampaignManager
         {
             bWriter.Write(l.ToByteArray());
         }
-
-        bWriter.Close();
-        fs.Close();
     }
     //--------------------------------------------------
     public void SaveLevelsXml()

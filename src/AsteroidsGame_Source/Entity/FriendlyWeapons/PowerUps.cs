@@ -74,9 +74,10 @@ public sealed class PowerUpPickup : Entity2
         if (SessionManager.Current.CheckEntityCollision(bEnt))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
+            return;
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
+        if (bEnt.Intersects(Renderer.Camera.GetBoundingSphere()))
         {
             Sound2.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);

@@ -27,6 +27,7 @@ public sealed class ShockwaveProjectile : Entity2
         if (life < 0f)
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
+            return;
         }
 
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;

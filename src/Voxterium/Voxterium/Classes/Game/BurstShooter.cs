@@ -36,7 +36,7 @@ public sealed class BurstShooter
             SessionManager.Current.Entities.QueueAdd(F);
             ShotCount++;
 
-            if (ShotCount > SessionManager.Current.GetSettings().Values[LevelSetting.DirectShots])
+            if (ShotCount >= SessionManager.Current.GetSettings().Values[LevelSetting.DirectShots])
             {
                 IsBurstEnabled = false;
             }

@@ -82,8 +82,7 @@ public sealed class Chunk : IComparable, IDisposable
         Chunk C = Obj as Chunk;
         if (C != null)
         {
-            if (DistanceToPlayer > C.DistanceToPlayer) return -1;
-            else return 1;
+            return C.DistanceToPlayer.CompareTo(DistanceToPlayer);
         }
         return 0;
     }
@@ -141,7 +140,7 @@ public sealed class Chunk : IComparable, IDisposable
                             break;
                     }
 
-                    if (NewPosition != BlockPosition && !_blocksToCreate.ContainsKey(NewPosition) && this._blocks[NewPosition.LocalX(), NewPosition.LocalY(), NewPosition.LocalZ()].Type == BlockType.Empty)
+                    if (NewPosition != BlockPosition && !_blocksToCreate.ContainsKey(NewPosition) && GetBlockType(NewPosition.ToBlockIndex()) == BlockType.Empty)
                     {
                         ShouldBeBonus = false;
 

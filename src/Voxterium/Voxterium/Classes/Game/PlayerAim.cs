@@ -34,7 +34,7 @@ public sealed class PlayerAim
             }
             if (RadianY != 0)
             {
-                Quaternion.CreateFromAxisAngle(ref Renderer.Camera.YAxis, RadianY, out RotationFactor);
+                Quaternion.CreateFromAxisAngle(ref Renderer.Camera.BaseVectorX, RadianY, out RotationFactor);
                 Quaternion.Concatenate(ref Orientation, ref RotationFactor, out Orientation);
             }
         }

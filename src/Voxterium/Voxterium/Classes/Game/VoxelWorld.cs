@@ -146,11 +146,13 @@ public sealed class VoxelWorld : IDisposable
                 {
                     shootTimer -= TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]);
 
-                    if (weaponView.Count == 0) return;
-                    VoxelPosition RemoteBlock = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)];
+                    if (weaponView.Count > 0)
+                    {
+                        VoxelPosition RemoteBlock = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)];
 
-                    Shake = RemoteBlock.GetCellCenter();
-                    _weaponController.Fire(IsFiring, Shake);
+                        Shake = RemoteBlock.GetCellCenter();
+                        _weaponController.Fire(IsFiring, Shake);
+                    }
                 }
             }
             else if (SessionManager.Current.GetGameMode() == GameMode3.Manual && weaponView.Count > 0)

@@ -76,6 +76,7 @@ public static class SessionManager
     /// </summary>
     public static void RestoreSession()
     {
+        Current.Dispose();
         Current = Previous;
         Renderer.Camera = SavedStateMachine;
         Renderer.Camera.Resume();
@@ -195,6 +196,7 @@ public static class SessionManager
             case LevelProgression.Ramp:
                 float difficulty = Current.Difficulty;
                 difficulty += 0.05f;
+                Current.Dispose();
                 SessionManager.StartUpGame(GameMode2.Leveled, difficulty, Guid.Empty);
                 Current.Difficulty = difficulty;
                 Current.GetStats().TotalScore = score;
@@ -245,6 +247,7 @@ public static class SessionManager
     {
         PlayerProfile campaign = Current.GetLevel();
         campaign.RefreshControls();
+        Current.Dispose();
         StartUpGame(campaign);
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
         Renderer.Camera.TextRenderer.Flip();
