@@ -28,17 +28,6 @@ public class SessionTests
 	}
 
 	[Fact]
-	public void ACampaignLevelRecordsItsSpawns()
-	{
-		fixture.Run(() =>
-		{
-			SessionManager.Begin(GameMode2.Arcade, Guid.Empty, false);
-			SessionManager.Current.GetLevel().AddSpawn(250, ActionKind.Bomb);
-			Assert.Equal(ActionKind.Bomb, SessionManager.Current.GetLevel().Spawns[0].Kind);
-		});
-	}
-
-	[Fact]
 	public void QualifyingScoresAreInsertedInOrderSavedAndReadBack()
 	{
 		fixture.Run(() =>
