@@ -327,6 +327,11 @@ public class CameraController
         return new BoundingSphere(position, 1f);
     }
 
+    public BoundingSphere GetViewFrustum()
+    {
+        return new BoundingSphere(position, currentDistance / 2f);
+    }
+
     public float FovValue()
     {
         return fov;

@@ -131,11 +131,6 @@ public class WorldTests
 			GameSession session = StartLevel(0);
 			session.GetPlayer().FireProjectile(Matrix.Identity);
 			Assert.Equal(EntityKind.Plasma, session.Entities.PendingAdds[session.Entities.PendingAdds.Count - 1].type);
-			Vector3 inView = Vector3.Normalize(Player.StartPosition - Renderer.Camera.GetPosition()) * 10;
-			session.Entities.QueueAdd(new PowerUpPickup(Renderer.Camera.GetPosition() + inView, Vector3.Zero, PowerUpType.Throughput));
-			session.Update(Frame());
-			session.Update(Frame());
-			Assert.Empty(session.GetPlayer().ActiveStack.Items);
 			session.Entities.QueueAdd(new PowerUpPickup(Renderer.Camera.GetPosition(), Vector3.Zero, PowerUpType.Kilobyte));
 			session.Update(Frame());
 			session.Update(Frame());

@@ -77,7 +77,7 @@ public sealed class PowerUpPickup : Entity2
             return;
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetBoundingSphere()))
+        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
         {
             Sound2.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);
