@@ -711,6 +711,8 @@ public sealed class CampaignManager
                 byte[] ba = bReader.ReadBytes(16);
                 CompletedLevelIds.Add(new Guid(ba));
             }
+
+            bReader.Close();
         }
 
         foreach (PlayerProfile l in OrderedLevels)
@@ -782,6 +784,9 @@ public sealed class CampaignManager
         {
             bWriter.Write(l.ToByteArray());
         }
+
+        bWriter.Close();
+        fs.Close();
     }
     //--------------------------------------------------
     public void SaveLevelsXml()
