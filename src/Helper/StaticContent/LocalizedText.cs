@@ -458,51 +458,35 @@ public sealed class LocaleStrings
 
 		xRoot.AppendChild(xStatics);
 
-		xStatics = xDoc.CreateElement("achievements");
+		Dictionary<string, Dictionary<AchievementType, string>> achievementSections = new Dictionary<string, Dictionary<AchievementType, string>>();
+		achievementSections.Add("achievements", AchievementNames);
+		achievementSections.Add("achievementHelp", AchievementDescriptions);
 
-		foreach (KeyValuePair<AchievementType, string> kp in AchievementNames)
+		foreach (KeyValuePair<string, Dictionary<AchievementType, string>> section in achievementSections)
 		{
-			XmlNode xStatic = xDoc.CreateElement("static");
+			xStatics = xDoc.CreateElement(section.Key);
 
-			XmlNode xStaticId = xDoc.CreateElement("name");
+			foreach (KeyValuePair<AchievementType, string> kp in section.Value)
+			{
+				XmlNode xStatic = xDoc.CreateElement("static");
 
-			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+				XmlNode xStaticId = xDoc.CreateElement("name");
 
-			xStaticId = xDoc.CreateElement("text");
+				XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
+				xStaticId.AppendChild(statIdText);
+				xStatic.AppendChild(xStaticId);
 
-			statIdText = xDoc.CreateTextNode(kp.Value);
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+				xStaticId = xDoc.CreateElement("text");
 
-			xStatics.AppendChild(xStatic);
+				statIdText = xDoc.CreateTextNode(kp.Value);
+				xStaticId.AppendChild(statIdText);
+				xStatic.AppendChild(xStaticId);
+
+				xStatics.AppendChild(xStatic);
+			}
+
+			xRoot.AppendChild(xStatics);
 		}
-
-		xRoot.AppendChild(xStatics);
-
-		xStatics = xDoc.CreateElement("achievementHelp");
-
-		foreach (KeyValuePair<AchievementType, string> kp in AchievementDescriptions)
-		{
-			XmlNode xStatic = xDoc.CreateElement("static");
-
-			XmlNode xStaticId = xDoc.CreateElement("name");
-
-			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
-
-			xStaticId = xDoc.CreateElement("text");
-
-			statIdText = xDoc.CreateTextNode(kp.Value);
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
-
-			xStatics.AppendChild(xStatic);
-		}
-
-		xRoot.AppendChild(xStatics);
 
 		xDoc.Save(ContentLoader.LanguageFolder + localizationDir + ".txt");
 	}
