@@ -263,11 +263,11 @@ public class CameraController
 
     public void ApplyInputSettings()
     {
-        mouseSensitivity = SettingsFile.AmbientVolume;
-        invertX = SettingsFile.ShowFps;
-        invertY = SettingsFile.AutoSave;
-        padSensitivity = SettingsFile.UiVolume;
-        keySensitivity = SettingsFile.VoiceVolume;
+        mouseSensitivity = SettingsFile.MouseSensitivity;
+        invertX = SettingsFile.InvertX;
+        invertY = SettingsFile.InvertY;
+        padSensitivity = SettingsFile.PadSensitivity;
+        keySensitivity = SettingsFile.KeyboardSensitivity;
     }
 
     public void ResetMouse()

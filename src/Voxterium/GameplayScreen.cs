@@ -54,7 +54,7 @@ public sealed class GameplayScreen : GameScreen
     {
         Renderer.EnableDepthTest();
         Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetLightDirection()));
-        if (SettingsFile.GetMusicEnabled())
+        if (SettingsFile.GetGlowEnabled())
         {
             Renderer.WorldScene.BeginCapture();
         }
@@ -62,7 +62,7 @@ public sealed class GameplayScreen : GameScreen
         Renderer.MainSpriteBatch.Begin();
         typewriter.LayoutLines();
         Renderer.MainSpriteBatch.End();
-        if (SettingsFile.GetMusicEnabled())
+        if (SettingsFile.GetGlowEnabled())
         {
             Renderer.WorldScene.EndCapture();
         }

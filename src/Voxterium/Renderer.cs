@@ -87,12 +87,12 @@ public static class Renderer
 		try
 		{
 			Renderer.WorldScene = new WorldScene();
-			SettingsFile.IsLocked = false;
+			SettingsFile.IsGlowUnsupported = false;
 		}
 		catch
 		{
-			SettingsFile.IsLocked = true;
-			SettingsFile.SetMusicEnabled(false);
+			SettingsFile.IsGlowUnsupported = true;
+			SettingsFile.SetGlowEnabled(false);
 			SettingsFile.Save();
 		}
 		Renderer.Overlay = new ParticleManager();
@@ -615,7 +615,7 @@ public static class Renderer
 		Renderer.NoiseTimer += gameTime.ElapsedGameTime;
 		Renderer.ColorTimer += gameTime.ElapsedGameTime;
 		Renderer.Overlay.Update(gameTime);
-		if (SettingsFile.GetMusicEnabled())
+		if (SettingsFile.GetGlowEnabled())
 		{
 			Renderer.WorldScene.Update(gameTime);
 		}

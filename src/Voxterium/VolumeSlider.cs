@@ -102,7 +102,7 @@ public sealed class VolumeSlider : IUiElement {
 				ApplyFill();
 			}
 			else if (input.IsSecondaryMouseButtonDown()) {
-				if ((SettingsFile.ShowSubtitles ? input.GetPreviousMouse().RightButton : input.GetPreviousMouse().LeftButton) == ButtonState.Pressed) {
+				if ((SettingsFile.FlipMouseButtons ? input.GetPreviousMouse().RightButton : input.GetPreviousMouse().LeftButton) == ButtonState.Pressed) {
 					fillOffset = cursor.X - track.Position.X;
 					if (fillOffset > track.GetWidth())
 						fillOffset = track.GetWidth();

@@ -118,13 +118,13 @@ public class LevelStateTests : IDisposable
 		fixture.Run(() =>
 		{
 			SceneManager.StartLevel(GameMode2.SurvivalNoob);
-			SettingsFile.AmbientVolume = 0.5f;
+			SettingsFile.MouseSensitivity = 0.5f;
 			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.IncreaseSensitivity));
-			Assert.Equal(0.51f, SettingsFile.AmbientVolume, 0.001f);
+			Assert.Equal(0.51f, SettingsFile.MouseSensitivity, 0.001f);
 			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.SaveSettings));
-			SettingsFile.AmbientVolume = 0.5f;
+			SettingsFile.MouseSensitivity = 0.5f;
 			SettingsFile.Load();
-			Assert.Equal(0.51f, SettingsFile.AmbientVolume, 0.001f);
+			Assert.Equal(0.51f, SettingsFile.MouseSensitivity, 0.001f);
 		});
 	}
 }

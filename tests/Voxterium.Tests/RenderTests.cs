@@ -47,7 +47,7 @@ public class RenderTests
 	{
 		foreach (bool glow in new[] { true, false })
 		{
-			fixture.Run(() => SettingsFile.SetMusicEnabled(glow));
+			fixture.Run(() => SettingsFile.SetGlowEnabled(glow));
 			fixture.Frames(2);
 			fixture.Run(() => Assert.Empty(Renderer.Device.GetRenderTargets()));
 		}

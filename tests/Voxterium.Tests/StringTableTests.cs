@@ -16,20 +16,20 @@ public class StringTableTests
 	{
 		fixture.Run(() =>
 		{
-			bool showFps = SettingsFile.ShowFps;
+			bool invertX = SettingsFile.InvertX;
 			ScreenResolution resolution = SettingsFile.Resolution;
-			SettingsFile.ShowFps = !showFps;
+			SettingsFile.InvertX = !invertX;
 			SettingsFile.Resolution = ScreenResolution.R800X600;
 			SettingsFile.Save();
 			string saved = File.ReadAllText(ContentLoader.SaveFolder + StringTable.Get(1909444720));
-			SettingsFile.ShowFps = showFps;
+			SettingsFile.InvertX = invertX;
 			SettingsFile.Resolution = resolution;
 			SettingsFile.Load();
-			Assert.Equal(!showFps, SettingsFile.ShowFps);
+			Assert.Equal(!invertX, SettingsFile.InvertX);
 			Assert.Equal(ScreenResolution.R800X600, SettingsFile.Resolution);
 			SettingsFile.Save();
 			Assert.Equal(saved, File.ReadAllText(ContentLoader.SaveFolder + StringTable.Get(1909444720)));
-			SettingsFile.ShowFps = showFps;
+			SettingsFile.InvertX = invertX;
 			SettingsFile.Resolution = resolution;
 			SettingsFile.Save();
 		});

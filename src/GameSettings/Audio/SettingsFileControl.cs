@@ -23,9 +23,9 @@ public static class SettingsFile
     public static bool IsWindowed;
 
     /// <summary>
-    /// the holder for the music enabled boolean
+    /// the holder for the glow enabled boolean
     /// </summary>
-    private static bool musicEnabled;
+    private static bool glowEnabled;
 
     /// <summary>
     /// the anti aliasing mode
@@ -33,9 +33,9 @@ public static class SettingsFile
     public static AntiAliasing AntiAliasing;
 
     /// <summary>
-    /// whether the music is locked off
+    /// whether the glow is unsupported (then it stays off)
     /// </summary>
-    public static bool IsLocked;
+    public static bool IsGlowUnsupported;
 
     /// <summary>
     /// the music volume
@@ -53,39 +53,39 @@ public static class SettingsFile
     public static InputDevice ControlScheme;
 
     /// <summary>
-    /// the ambient volume
+    /// the mouse sensitivity
     /// </summary>
-    public static float AmbientVolume;
+    public static float MouseSensitivity;
 
     /// <summary>
-    /// the voice volume
+    /// the keyboard sensitivity
     /// </summary>
-    public static float VoiceVolume;
+    public static float KeyboardSensitivity;
 
     /// <summary>
-    /// the interface volume
+    /// the game pad sensitivity
     /// </summary>
-    public static float UiVolume;
+    public static float PadSensitivity;
 
     /// <summary>
-    /// whether to show tooltips
+    /// whether the pad sticks are swapped
     /// </summary>
-    public static bool ShowTooltips;
+    public static bool FlipSticks;
 
     /// <summary>
-    /// whether to show subtitles
+    /// whether the mouse buttons are swapped
     /// </summary>
-    public static bool ShowSubtitles;
+    public static bool FlipMouseButtons;
 
     /// <summary>
-    /// whether to save automatically
+    /// whether the mouse Y axis is inverted
     /// </summary>
-    public static bool AutoSave;
+    public static bool InvertY;
 
     /// <summary>
-    /// whether to show the frame rate
+    /// whether the mouse X axis is inverted
     /// </summary>
-    public static bool ShowFps;
+    public static bool InvertX;
 
     /// <summary>
     /// the amount of particles
@@ -118,26 +118,26 @@ public static class SettingsFile
     public static float ScrollSpeed = 10f;
 
     /// <summary>
-    /// whether the music is enabled
+    /// whether the glow is enabled
     /// </summary>
-    public static bool GetMusicEnabled()
+    public static bool GetGlowEnabled()
     {
-        return musicEnabled;
+        return glowEnabled;
     }
 
     /// <summary>
-    /// Sets whether the music is enabled; it stays off while locked.
+    /// Sets whether the glow is enabled; it stays off while unsupported.
     /// </summary>
     /// <param name="value">
     /// </param>
-    public static void SetMusicEnabled(bool value)
+    public static void SetGlowEnabled(bool value)
     {
-        if (IsLocked)
+        if (IsGlowUnsupported)
         {
-            musicEnabled = false;
+            glowEnabled = false;
             return;
         }
-        musicEnabled = value;
+        glowEnabled = value;
     }
 
     /// <summary>
@@ -164,16 +164,16 @@ public static class SettingsFile
             PlayerName = node.InnerText.ToUpper();
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444787));
-            SetMusicEnabled(node.InnerText.ToUpper() == StringTable.Get(1909442746));
+            SetGlowEnabled(node.InnerText.ToUpper() == StringTable.Get(1909442746));
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444774));
             if (!Enum.TryParse(node.InnerText, out AntiAliasing)) { AntiAliasing = AntiAliasing.Off; }
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444767));
-            IsLocked = node.InnerText.ToUpper() == StringTable.Get(1909442746);
-            if (IsLocked)
+            IsGlowUnsupported = node.InnerText.ToUpper() == StringTable.Get(1909442746);
+            if (IsGlowUnsupported)
             {
-                SetMusicEnabled(false);
+                SetGlowEnabled(false);
             }
 
             // Sound Settings
@@ -203,36 +203,36 @@ public static class SettingsFile
             if (!Enum.TryParse(node.InnerText, out ControlScheme)) { ControlScheme = InputDevice.Mouse; }
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444857));
-            if (!float.TryParse(node.InnerText, out AmbientVolume)) { AmbientVolume = 0.5f; }
-            if (AmbientVolume < 1 && AmbientVolume != 0 || AmbientVolume > 100)
+            if (!float.TryParse(node.InnerText, out MouseSensitivity)) { MouseSensitivity = 0.5f; }
+            if (MouseSensitivity < 1 && MouseSensitivity != 0 || MouseSensitivity > 100)
             {
-                AmbientVolume = 0.5f; // not a 0-100 value
+                MouseSensitivity = 0.5f; // not a 0-100 value
             }
             else
             {
-                AmbientVolume = AmbientVolume / 100;
+                MouseSensitivity = MouseSensitivity / 100;
             }
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444832));
-            if (!float.TryParse(node.InnerText, out VoiceVolume)) { VoiceVolume = 0.5f; }
-            if (VoiceVolume < 1 && VoiceVolume != 0 || VoiceVolume > 100)
+            if (!float.TryParse(node.InnerText, out KeyboardSensitivity)) { KeyboardSensitivity = 0.5f; }
+            if (KeyboardSensitivity < 1 && KeyboardSensitivity != 0 || KeyboardSensitivity > 100)
             {
-                VoiceVolume = 0.5f; // not a 0-100 value
+                KeyboardSensitivity = 0.5f; // not a 0-100 value
             }
             else
             {
-                VoiceVolume = VoiceVolume / 100;
+                KeyboardSensitivity = KeyboardSensitivity / 100;
             }
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444810));
-            if (!float.TryParse(node.InnerText, out UiVolume)) { UiVolume = 0.5f; }
-            if (UiVolume < 1 && UiVolume != 0 || UiVolume > 100)
+            if (!float.TryParse(node.InnerText, out PadSensitivity)) { PadSensitivity = 0.5f; }
+            if (PadSensitivity < 1 && PadSensitivity != 0 || PadSensitivity > 100)
             {
-                UiVolume = 0.5f; // not a 0-100 value
+                PadSensitivity = 0.5f; // not a 0-100 value
             }
             else
             {
-                UiVolume = UiVolume / 100;
+                PadSensitivity = PadSensitivity / 100;
             }
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444910));
@@ -242,16 +242,16 @@ public static class SettingsFile
             LanguageCode = node.InnerText;
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444877));
-            ShowTooltips = node.InnerText.ToUpper() == StringTable.Get(1909442746);
+            FlipSticks = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444986));
-            ShowSubtitles = node.InnerText.ToUpper() == StringTable.Get(1909442746);
+            FlipMouseButtons = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444964));
-            AutoSave = node.InnerText.ToUpper() == StringTable.Get(1909442746);
+            InvertY = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
             node = docXml.SelectSingleNode(StringTable.Get(1909444954));
-            ShowFps = node.InnerText.ToUpper() == StringTable.Get(1909442746);
+            InvertX = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
             try
             {
@@ -319,21 +319,21 @@ public static class SettingsFile
                 default: Resolution = ScreenResolution.R1024X768; break;
             }
 
-            SetMusicEnabled(true);
+            SetGlowEnabled(true);
             AntiAliasing = AntiAliasing.Off;
-            IsLocked = false;
+            IsGlowUnsupported = false;
             IsWindowed = false;
 
             // sound defaults
             MusicVolume = 0.9f;
             SoundVolume = 0.9f;
             ControlScheme = InputDevice.Mouse;
-            ShowSubtitles = false;
-            ShowFps = false;
-            AutoSave = false;
-            AmbientVolume = 0.5f;
-            VoiceVolume = 0.5f;
-            UiVolume = 0.5f;
+            FlipMouseButtons = false;
+            InvertX = false;
+            InvertY = false;
+            MouseSensitivity = 0.5f;
+            KeyboardSensitivity = 0.5f;
+            PadSensitivity = 0.5f;
             ParticleDensity = ParticleAmount.Lots;
 
             PlayerName = string.Empty;
@@ -351,9 +351,9 @@ public static class SettingsFile
     /// </summary>
     public static void Save()
     {
-        if (IsLocked)
+        if (IsGlowUnsupported)
         {
-            SetMusicEnabled(false);
+            SetGlowEnabled(false);
         }
         XmlDocument doc = new XmlDocument();
 
@@ -379,7 +379,7 @@ public static class SettingsFile
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444787));
-        text = doc.CreateTextNode(GetMusicEnabled().ToString());
+        text = doc.CreateTextNode(GetGlowEnabled().ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
@@ -389,7 +389,7 @@ public static class SettingsFile
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444767));
-        text = doc.CreateTextNode(IsLocked.ToString());
+        text = doc.CreateTextNode(IsGlowUnsupported.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
@@ -411,41 +411,41 @@ public static class SettingsFile
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(AmbientVolume * 100);
+        amt = (int)(MouseSensitivity * 100);
         element = doc.CreateElement(StringTable.Get(1909444857));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(VoiceVolume * 100);
+        amt = (int)(KeyboardSensitivity * 100);
         element = doc.CreateElement(StringTable.Get(1909444832));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(UiVolume * 100);
+        amt = (int)(PadSensitivity * 100);
         element = doc.CreateElement(StringTable.Get(1909444810));
         text = doc.CreateTextNode(amt.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444877));
-        text = doc.CreateTextNode(ShowTooltips.ToString());
+        text = doc.CreateTextNode(FlipSticks.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444986));
-        text = doc.CreateTextNode(ShowSubtitles.ToString());
+        text = doc.CreateTextNode(FlipMouseButtons.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444954));
-        text = doc.CreateTextNode(ShowFps.ToString());
+        text = doc.CreateTextNode(InvertX.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444964));
-        text = doc.CreateTextNode(AutoSave.ToString());
+        text = doc.CreateTextNode(InvertY.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
@@ -473,26 +473,26 @@ public static class SettingsFile
     }
 
     /// <summary>
-    /// Increases the ambient volume by 1%
+    /// Increases the mouse sensitivity by 1%
     /// </summary>
-    public static void IncreaseBrightness()
+    public static void IncreaseMouseSensitivity()
     {
-        AmbientVolume += 0.01f;
-        if (AmbientVolume > 1)
+        MouseSensitivity += 0.01f;
+        if (MouseSensitivity > 1)
         {
-            AmbientVolume = 1;
+            MouseSensitivity = 1;
         }
     }
 
     /// <summary>
-    /// Decreases the ambient volume by 1%
+    /// Decreases the mouse sensitivity by 1%
     /// </summary>
-    public static void DecreaseBrightness()
+    public static void DecreaseMouseSensitivity()
     {
-        AmbientVolume -= 0.01f;
-        if (AmbientVolume <= 0) // no hitting 0.
+        MouseSensitivity -= 0.01f;
+        if (MouseSensitivity <= 0) // no hitting 0.
         {
-            AmbientVolume = 0.01f;
+            MouseSensitivity = 0.01f;
         }
     }
 }

@@ -265,7 +265,7 @@ public sealed class IntroScreen : GameScreen
         Renderer.EnableDepthTest();
         Renderer.UpdateLightDirection( Vector3.Normalize( Renderer.Camera.GetLightDirection() ) );
 
-        if ( SettingsFile.GetMusicEnabled() )
+        if ( SettingsFile.GetGlowEnabled() )
             Renderer.WorldScene.BeginCapture();
 
         if ( displayRing )
@@ -333,7 +333,7 @@ public sealed class IntroScreen : GameScreen
             Renderer.MainSpriteBatch.End();
         }
 
-        if ( SettingsFile.GetMusicEnabled() )
+        if ( SettingsFile.GetGlowEnabled() )
             Renderer.WorldScene.EndCapture();
 
         Renderer.DisableDepthTest();

@@ -376,7 +376,7 @@ public sealed class MainMenuScreen : GameScreen
         Renderer.EnableDepthTest();
         Renderer.UpdateLightDirection(Vector3.Normalize(Renderer.Camera.GetLightDirection()));
 
-        if (SettingsFile.GetMusicEnabled())
+        if (SettingsFile.GetGlowEnabled())
         {
             Renderer.WorldScene.BeginCapture();
         }
@@ -450,7 +450,7 @@ public sealed class MainMenuScreen : GameScreen
             Renderer.MainSpriteBatch.End();
         }
 
-        if (SettingsFile.GetMusicEnabled())
+        if (SettingsFile.GetGlowEnabled())
         {
             Renderer.WorldScene.EndCapture();
         }

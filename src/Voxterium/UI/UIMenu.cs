@@ -323,7 +323,7 @@ public sealed class MenuController {
         fullscreenChoice.Add(ButtonType.Windowed);
         ButtonGroup UI_Fullscreen = new ButtonGroup(new Point(0, UI_Resolution.Bottom() + Renderer.ButtonHeight), fullscreenChoice, selectedValue, Renderer.MidLeftSlot);
 
-        if (SettingsFile.GetMusicEnabled()) { selectedValue = 0; }
+        if (SettingsFile.GetGlowEnabled()) { selectedValue = 0; }
         else { selectedValue = 1; }
 
         List<ButtonType> glowChoice = new List<ButtonType>();
@@ -451,14 +451,14 @@ public sealed class MenuController {
     public void ShowMouseSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.AmbientVolume, Renderer.MidLeftSlot);
+        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.MouseSensitivity, Renderer.MidLeftSlot);
         UI_Sensitivity.CenterIn(_viewportRect);
 
         List<ButtonType> shootChoice = new List<ButtonType>();
         shootChoice.Add(ButtonType.NormalButtons);
         shootChoice.Add(ButtonType.FlipButtons);
         int shootValue = 0;
-        if (SettingsFile.ShowSubtitles) { shootValue = 1; }
+        if (SettingsFile.FlipMouseButtons) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
@@ -468,7 +468,7 @@ public sealed class MenuController {
         invertXChoice.Add(ButtonType.NormalX);
         invertXChoice.Add(ButtonType.InvertX);
         shootValue = 0;
-        if (SettingsFile.ShowFps) { shootValue = 1; }
+        if (SettingsFile.InvertX) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Invert_X = new ButtonGroup(new Point(0, UI_Shoot.Bottom() + Renderer.ButtonHeight), invertXChoice, shootValue, Renderer.MidLeftSlot);
@@ -478,7 +478,7 @@ public sealed class MenuController {
         invertYChoice.Add(ButtonType.NormalY);
         invertYChoice.Add(ButtonType.InvertY);
         shootValue = 0;
-        if (SettingsFile.AutoSave) { shootValue = 1; }
+        if (SettingsFile.InvertY) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Invert_Y = new ButtonGroup(new Point(0, UI_Invert_X.Bottom() + Renderer.ButtonHeight), invertYChoice, shootValue, Renderer.MidLeftSlot);
@@ -501,7 +501,7 @@ public sealed class MenuController {
     public void ShowKeyboardSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.VoiceVolume, Renderer.MidLeftSlot);
+        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.KeyboardSensitivity, Renderer.MidLeftSlot);
         UI_Sensitivity.CenterIn(_viewportRect);
 
         _labeledButtons.Add(ButtonType.Bindings, new HoverButton(ButtonType.Bindings, new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
@@ -520,14 +520,14 @@ public sealed class MenuController {
     public void ShowControllerSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.UiVolume, Renderer.MidLeftSlot);
+        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.PadSensitivity, Renderer.MidLeftSlot);
         UI_Sensitivity.CenterIn(_viewportRect);
 
         List<ButtonType> shootChoice = new List<ButtonType>();
         shootChoice.Add(ButtonType.NormalSticks);
         shootChoice.Add(ButtonType.FlipSticks);
         int shootValue = 0;
-        if (SettingsFile.ShowTooltips) { shootValue = 1; }
+        if (SettingsFile.FlipSticks) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
@@ -811,35 +811,35 @@ public sealed class MenuController {
                 switch (button) {
                     case ButtonType.Save:
                         VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
-                        SettingsFile.AmbientVolume = UI_Magnitude.GetFraction();
+                        SettingsFile.MouseSensitivity = UI_Magnitude.GetFraction();
                         ButtonGroup UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.FlipButtons];
                         int shootValue = UI_Switch.SelectedIndex;
                         switch (shootValue) {
                             case 0:
-                                SettingsFile.ShowSubtitles = false;
+                                SettingsFile.FlipMouseButtons = false;
                                 break;
                             case 1:
-                                SettingsFile.ShowSubtitles = true;
+                                SettingsFile.FlipMouseButtons = true;
                                 break;
                         }
                         UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.InvertX];
                         int invertXValue = UI_Switch.SelectedIndex;
                         switch (invertXValue) {
                             case 0:
-                                SettingsFile.ShowFps = false;
+                                SettingsFile.InvertX = false;
                                 break;
                             case 1:
-                                SettingsFile.ShowFps = true;
+                                SettingsFile.InvertX = true;
                                 break;
                         }
                         UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.InvertY];
                         int invertYValue = UI_Switch.SelectedIndex;
                         switch (invertYValue) {
                             case 0:
-                                SettingsFile.AutoSave = false;
+                                SettingsFile.InvertY = false;
                                 break;
                             case 1:
-                                SettingsFile.AutoSave = true;
+                                SettingsFile.InvertY = true;
                                 break;
                         }
                         SettingsFile.Save();
@@ -855,15 +855,15 @@ public sealed class MenuController {
                 switch (button) {
                     case ButtonType.Save:
                         VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
-                        SettingsFile.UiVolume = UI_Magnitude.GetFraction();
+                        SettingsFile.PadSensitivity = UI_Magnitude.GetFraction();
                         ButtonGroup UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.FlipSticks];
                         int shootValue = UI_Switch.SelectedIndex;
                         switch (shootValue) {
                             case 0:
-                                SettingsFile.ShowTooltips = false;
+                                SettingsFile.FlipSticks = false;
                                 break;
                             case 1:
-                                SettingsFile.ShowTooltips = true;
+                                SettingsFile.FlipSticks = true;
                                 break;
                         }
                         SettingsFile.Save();
@@ -879,7 +879,7 @@ public sealed class MenuController {
                 switch (button) {
                     case ButtonType.Save:
                         VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
-                        SettingsFile.VoiceVolume = UI_Magnitude.GetFraction();
+                        SettingsFile.KeyboardSensitivity = UI_Magnitude.GetFraction();
                         SettingsFile.Save();
                         Renderer.Camera.ApplyInputSettings();
                         ShowControlSettings();
@@ -1096,10 +1096,10 @@ public sealed class MenuController {
 
                         switch (UIHex.SelectedIndex) {
                             case 0:
-                                SettingsFile.SetMusicEnabled(true);
+                                SettingsFile.SetGlowEnabled(true);
                                 break;
                             case 1:
-                                SettingsFile.SetMusicEnabled(false);
+                                SettingsFile.SetGlowEnabled(false);
                                 break;
                         }
 

@@ -77,13 +77,13 @@ public sealed class GameplayScreen2 : GameScreen
 
         if ( input.IsActionKeyDown( GameAction.DecreaseSensitivity ) )
         {
-            SettingsFile.DecreaseBrightness();
+            SettingsFile.DecreaseMouseSensitivity();
             Renderer.Camera.ResetMouse();
         }
 
         if ( input.IsActionKeyDown( GameAction.IncreaseSensitivity ) )
         {
-            SettingsFile.IncreaseBrightness();
+            SettingsFile.IncreaseMouseSensitivity();
             Renderer.Camera.ResetMouse();
         }
 
@@ -124,7 +124,7 @@ public sealed class GameplayScreen2 : GameScreen
         Renderer.EnableDepthTest();
         Renderer.UpdateLightDirection( Vector3.Normalize( Renderer.Camera.GetLightDirection() ) );
 
-        if ( SettingsFile.GetMusicEnabled() )
+        if ( SettingsFile.GetGlowEnabled() )
             Renderer.WorldScene.BeginCapture();
 
         if ( Renderer.Camera.State != GameMode.None )
@@ -155,7 +155,7 @@ public sealed class GameplayScreen2 : GameScreen
             Renderer.MainSpriteBatch.End();
         }
 
-        if ( SettingsFile.GetMusicEnabled() )
+        if ( SettingsFile.GetGlowEnabled() )
             Renderer.WorldScene.EndCapture();
 
         Renderer.DisableDepthTest();

@@ -82,7 +82,7 @@ public sealed class MainMenuScreen2 : GameScreen
         Renderer.EnableDepthTest();
         Renderer.UpdateLightDirection( Vector3.Normalize( Renderer.Camera.GetLightDirection() ) );
 
-        if ( SettingsFile.GetMusicEnabled() )
+        if ( SettingsFile.GetGlowEnabled() )
             Renderer.WorldScene.BeginCapture();
 
         // Object in scene
@@ -100,7 +100,7 @@ public sealed class MainMenuScreen2 : GameScreen
             Renderer.MainSpriteBatch.End();
         }
 
-        if ( SettingsFile.GetMusicEnabled() )
+        if ( SettingsFile.GetGlowEnabled() )
             Renderer.WorldScene.EndCapture();
 
         Renderer.DisableDepthTest();

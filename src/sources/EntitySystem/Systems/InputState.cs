@@ -119,7 +119,7 @@ public sealed class InputState{
 	}
 	
 	public Vector2 GetLeftStickPosition(){
-		if (SettingsFile.ShowTooltips){
+		if (SettingsFile.FlipSticks){
 			return GetGamePad().ThumbSticks.Right;
 		}else{
 			return GetGamePad().ThumbSticks.Left;
@@ -127,7 +127,7 @@ public sealed class InputState{
 	}
 	
 	public Vector2 GetRightStickPosition(){
-		if (SettingsFile.ShowTooltips){
+		if (SettingsFile.FlipSticks){
 			return GetGamePad().ThumbSticks.Left;
 		}else{
 			return GetGamePad().ThumbSticks.Right;
@@ -135,7 +135,7 @@ public sealed class InputState{
 	}
 	
 	public bool IsPrimaryButtonDown(){
-		if (SettingsFile.ShowTooltips){
+		if (SettingsFile.FlipSticks){
 			return currentGamepadState.IsButtonDown(Buttons.RightTrigger);
 		}else{
 			return currentGamepadState.IsButtonDown(Buttons.LeftTrigger);
@@ -143,7 +143,7 @@ public sealed class InputState{
 	}
 	
 	public bool IsPrimaryButtonPressed(){
-		if (SettingsFile.ShowTooltips){
+		if (SettingsFile.FlipSticks){
 			return currentGamepadState.IsButtonDown(Buttons.RightTrigger) && previousGamepadState.IsButtonUp(Buttons.RightTrigger);
 		}else{
 			return currentGamepadState.IsButtonDown(Buttons.LeftTrigger) && previousGamepadState.IsButtonUp(Buttons.LeftTrigger);
@@ -173,7 +173,7 @@ public sealed class InputState{
 	}
 	
 	public bool IsPrimaryMouseButtonDown(){
-	  	if (SettingsFile.ShowSubtitles){
+	  	if (SettingsFile.FlipMouseButtons){
 			return currentMouseState.LeftButton == ButtonState.Pressed;
 		}else{
 			return currentMouseState.RightButton == ButtonState.Pressed;				
@@ -181,7 +181,7 @@ public sealed class InputState{
 	}
 	
 	public bool IsSecondaryMouseButtonDown(){
-	  	if (SettingsFile.ShowSubtitles){
+	  	if (SettingsFile.FlipMouseButtons){
 			return currentMouseState.RightButton == ButtonState.Pressed;
 		}else{
 			return currentMouseState.LeftButton == ButtonState.Pressed;				
@@ -193,7 +193,7 @@ public sealed class InputState{
 	}
 
 	public bool WasPrimaryMouseButtonPressed(){
-	  	if (SettingsFile.ShowSubtitles){
+	  	if (SettingsFile.FlipMouseButtons){
 			return currentMouseState.LeftButton == ButtonState.Pressed && previousMouseState.LeftButton == ButtonState.Released;				
 		}else{
 			return currentMouseState.RightButton == ButtonState.Pressed && previousMouseState.RightButton == ButtonState.Released;				
@@ -201,7 +201,7 @@ public sealed class InputState{
 	}
 	
 	public bool WasSecondaryMouseButtonPressed(){
-	  	if (SettingsFile.ShowSubtitles){
+	  	if (SettingsFile.FlipMouseButtons){
 			return currentMouseState.RightButton == ButtonState.Pressed && previousMouseState.RightButton == ButtonState.Released;				
 		}else{
 			return currentMouseState.LeftButton == ButtonState.Pressed && previousMouseState.LeftButton == ButtonState.Released;				
