@@ -151,7 +151,7 @@ public sealed class MainGame : Game
             graphics.ApplyChanges();
             
             Renderer.Initialize(GraphicsDevice, graphics, Content);
-            Sound2.Load(Content);
+            SoundPlayer.Load(Content);
             AudioPlayer.Load(Content);
 
             StatusOverlay.Font = Content.Load<SpriteFont>("smallFont");

@@ -207,7 +207,7 @@ public sealed class PowerUpStackManager
                 }
                 if (attributeIndex < 0)
                 {
-                    Sound2.Play(SoundEffect.WeaponPlasma);
+                    SoundPlayer.Play(Sound.WeaponPlasma);
                     SessionManager.Current.Entities.QueueAdd(
                         new Projectile(EntityKind.Plasma,
                             globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
@@ -218,7 +218,7 @@ public sealed class PowerUpStackManager
 
             if (ActiveStack.Items[attributeIndex].Kind == PowerUpType.Recursion)
             {
-                Sound2.Play(SoundEffect.WeaponPlasma);
+                SoundPlayer.Play(Sound.WeaponPlasma);
                 SessionManager.Current.Entities.QueueAdd(
                     new HomingMissile(EntityKind.RecursionMissile, globalFiringVector, playerForward, playerForward, Renderer.Camera.GetOrientation(), 1));
                 SessionManager.Current.GetStats().RegisterShot();
@@ -226,7 +226,7 @@ public sealed class PowerUpStackManager
             }
             else if (ActiveStack.Items[attributeIndex].Kind == PowerUpType.Kilobyte)
             {
-                Sound2.Play(SoundEffect.WeaponInjection);
+                SoundPlayer.Play(Sound.WeaponInjection);
                 SessionManager.Current.Entities.QueueAdd(
                     new Projectile(EntityKind.KilobyteShot, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
                 SessionManager.Current.GetStats().RegisterShot();
@@ -234,7 +234,7 @@ public sealed class PowerUpStackManager
             }
             else if (ActiveStack.Items[attributeIndex].Kind == PowerUpType.Throughput)
             {
-                Sound2.Play(SoundEffect.WeaponCursor);
+                SoundPlayer.Play(Sound.WeaponCursor);
                 SessionManager.Current.Entities.QueueAdd(
                     new Projectile(EntityKind.ThroughputShot, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
                 SessionManager.Current.GetStats().RegisterShot();
@@ -242,7 +242,7 @@ public sealed class PowerUpStackManager
             }
             else
             {
-                Sound2.Play(SoundEffect.WeaponPlasma);
+                SoundPlayer.Play(Sound.WeaponPlasma);
                 SessionManager.Current.Entities.QueueAdd(
                     new Projectile(EntityKind.Plasma, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
                 SessionManager.Current.GetStats().RegisterShot();
@@ -251,7 +251,7 @@ public sealed class PowerUpStackManager
         }
         else
         {
-            Sound2.Play(SoundEffect.WeaponPlasma);
+            SoundPlayer.Play(Sound.WeaponPlasma);
             SessionManager.Current.Entities.QueueAdd(
                 new Projectile(EntityKind.Plasma, globalFiringVector, playerForward, Renderer.Camera.GetOrientation(), true));
             SessionManager.Current.GetStats().RegisterShot();

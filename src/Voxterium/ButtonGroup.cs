@@ -130,7 +130,7 @@ public sealed class ButtonGroup : IUiElement {
 		leftHovered = cursor.Intersects(leftArrowBounds);
 		if (rightHovered || leftHovered) {
 			if (!hoverSoundPlayed) {
-				Sound2.Play(SoundEffect.MenuHover);
+				SoundPlayer.Play(Sound.MenuHover);
 				hoverSoundPlayed = true;
 			}
 		}

@@ -121,7 +121,7 @@ public sealed class SelectionMenu : IUiElement
         {
             if (!sunetHovering)
             {
-                Sound2.Play(SoundEffect.Hover);
+                SoundPlayer.Play(Sound.Hover);
                 sunetHovering = true;
             }
         }

@@ -78,7 +78,7 @@ public sealed class VolumeSlider : IUiElement {
 			AudioPlayer.SetVolume(GetFraction());
 		}
 		if (Kind == ButtonType.Sound) {
-			Sound2.SetVolume(GetFraction());
+			SoundPlayer.SetVolume(GetFraction());
 		}
 	}
 	public void Update(InputState input) {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using XnaSound = Microsoft.Xna.Framework.Audio.SoundEffect;
 
 public enum Track
 {
@@ -14,19 +13,19 @@ public enum Track
 public static class AudioPlayer
 {
     public static SoundEffectInstance Song;
-    static Dictionary<Track, XnaSound> tracks;
-    static readonly Dictionary<string, XnaSound> cues = new Dictionary<string, XnaSound>();
-    static XnaSound songSound;
+    static Dictionary<Track, SoundEffect> tracks;
+    static readonly Dictionary<string, SoundEffect> cues = new Dictionary<string, SoundEffect>();
+    static SoundEffect songSound;
     static Track current;
     static bool musicOn = true;
     static float volume;
 
     public static void Load(ContentManager content)
     {
-        tracks = Sound2.LoadAll<Track>(content);
+        tracks = SoundPlayer.LoadAll<Track>(content);
         foreach (int id in new[] { 1909441674, 1909441741 })
         {
-            cues[StringTable.Get(id)] = Sound2.FromFile(content, "Cue/" + StringTable.Get(id));
+            cues[StringTable.Get(id)] = SoundPlayer.FromFile(content, "Cue/" + StringTable.Get(id));
         }
         volume = SettingsFile.MusicVolume;
     }
@@ -50,7 +49,7 @@ public static class AudioPlayer
         Start(cues[cue], false);
     }
 
-    static void Start(XnaSound sound, bool loop)
+    static void Start(SoundEffect sound, bool loop)
     {
         if (sound == songSound && Song != null && Song.State == SoundState.Playing)
         {

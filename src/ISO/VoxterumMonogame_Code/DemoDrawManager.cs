@@ -53,7 +53,7 @@ public static class SceneManager
         }
 
         Renderer.Update( gameTime, input );
-        Sound2.Update();
+        SoundPlayer.Update();
         AudioPlayer.Update();
         CurrentScene.Update( gameTime, input );
     }

@@ -119,7 +119,7 @@ public sealed class OptionSelector : IUiElement
     {
       if (!this.hoverSoundPlayed)
       {
-        Sound2.Play(SoundEffect.MenuHover);
+        SoundPlayer.Play(Sound.MenuHover);
         this.hoverSoundPlayed = true;
       }
     }

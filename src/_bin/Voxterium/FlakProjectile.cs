@@ -65,7 +65,7 @@ public sealed class FlakProjectile : Entity2
 			if (distance >= this.burstDistance)
 			{
 				int fragmentCount = SessionManager.Current.GetSettings().Values[LevelSetting.FlakSplit];
-				Sound2.Play(SoundEffect.FlakBurst);
+				SoundPlayer.Play(Sound.FlakBurst);
 				Renderer.Overlay.EmitPulse(this.position);
 				for (int i = 0; i < fragmentCount; i++)
 				{

@@ -72,7 +72,7 @@ public sealed class MissileProjectile : Entity2
 			if (this.splitTimer > TimeSpan.FromMilliseconds((double)this.splitDelayMs))
 			{
 				int fragmentCount = SessionManager.Current.GetSettings().Values[LevelSetting.NumberOfMissles] / 2;
-				Sound2.Play(SoundEffect.MissileSplit);
+				SoundPlayer.Play(Sound.MissileSplit);
 				for (int i = 0; i < fragmentCount; i++)
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));

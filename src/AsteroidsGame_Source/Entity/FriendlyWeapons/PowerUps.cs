@@ -79,7 +79,7 @@ public sealed class PowerUpPickup : Entity2
 
         if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
         {
-            Sound2.Play(Kind);
+            SoundPlayer.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

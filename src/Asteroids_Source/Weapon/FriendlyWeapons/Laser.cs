@@ -90,7 +90,7 @@ public sealed class HomingMissile : Entity2
     {
         Matrix transform = Matrix.CreateFromQuaternion(camOrientation) * Matrix.CreateTranslation(position);
         hasStrayed = true;
-        Sound2.Play(SoundEffect.MissileSplit);
+        SoundPlayer.Play(Sound.MissileSplit);
         Renderer.Overlay.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
 
         if (laserType == 1 || laserType == 2)

@@ -71,7 +71,7 @@ public sealed class HoverButton : IUiElement
         IsHovered = m.Intersects(Bounds) && IsInteractive;
         if (IsHovered && !WasHovered)
         {
-            Sound2.Play(SoundEffect.ButtonHover);
+            SoundPlayer.Play(Sound.ButtonHover);
             WasHovered = true;
         }
         else if (!IsHovered)

@@ -123,7 +123,7 @@ public sealed class PagedItemMenu
         prevHovered = m.Intersects(prevArea);
         if ((nextHovered || prevHovered) && !arrowsHovered)
         {
-            Sound2.Play(SoundEffect.ButtonHover);
+            SoundPlayer.Play(Sound.ButtonHover);
             arrowsHovered = true;
         }
         else if (!nextHovered && !prevHovered)

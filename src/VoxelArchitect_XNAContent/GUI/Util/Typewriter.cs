@@ -47,7 +47,7 @@ public sealed class Typewriter
             if (elapsed > TimeSpan.FromMilliseconds(delayMs))
             {
                 elapsed = elapsed - TimeSpan.FromMilliseconds(delayMs);
-                Sound2.Play(SoundEffect.Typing);
+                SoundPlayer.Play(Sound.Typing);
                 string realText = texts[currentLine];
                 string currentText = lines[currentLine].GetText();
                 if (currentText.Length < realText.Length)

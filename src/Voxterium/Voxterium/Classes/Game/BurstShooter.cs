@@ -32,7 +32,7 @@ public sealed class BurstShooter
             Dir.Normalize();
             ShootTimer -= TimeSpan.FromMilliseconds(200);
             Fragment2 F = new Fragment2(Origin, Dir, false);
-            Sound2.Play(SoundEffect.NodeShot);
+            SoundPlayer.Play(Sound.NodeShot);
             SessionManager.Current.Entities.QueueAdd(F);
             ShotCount++;
 

@@ -21,7 +21,7 @@ public class Turret
         Vector3 origin = _position.GetCellCenter();
         Vector3 direction = Renderer.Camera.GetPosition() - origin;
         direction.Normalize();
-        Sound2.Play(SoundEffect.NodeShot);
+        SoundPlayer.Play(Sound.NodeShot);
         SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, direction, false));
     }
 

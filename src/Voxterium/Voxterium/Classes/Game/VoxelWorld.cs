@@ -409,14 +409,14 @@ public sealed class VoxelWorld : IDisposable
 
         if (HitBlocks.Count == 0) return false;
 
-        Sound2.Play(SoundEffect.Explosion);
+        SoundPlayer.Play(Sound.Explosion);
 
         foreach (Block Blk in HitBlocks)
         {
             if (Blk.TakeHit())
             {
                 Renderer.Overlay.EmitPickupBurst(Blk.Type, CenterSphere.Center);
-                if (Blk.Type == BlockType.Weapon) Sound2.Play(SoundEffect.ExplodeSpacebrick);
+                if (Blk.Type == BlockType.Weapon) SoundPlayer.Play(Sound.ExplodeSpacebrick);
                 if (Blk.Type == BlockType.Bonus)
                 {
                     if (Renderer.Camera.Difficulty == Difficulty.Hard)

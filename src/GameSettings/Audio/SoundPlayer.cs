@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Voxterium.Entity.FriendlyWeapons;
-using XnaSound = Microsoft.Xna.Framework.Audio.SoundEffect;
 
-public enum SoundEffect
+public enum Sound
 {
     ButtonHover,
     MenuHover,
@@ -21,23 +20,23 @@ public enum SoundEffect
     WeaponCursor
 }
 
-public static class Sound2
+public static class SoundPlayer
 {
     public static readonly List<SoundEffectInstance> Playing = new List<SoundEffectInstance>();
-    static Dictionary<SoundEffect, XnaSound> effects;
-    static Dictionary<PowerUpType, XnaSound> powerUps;
+    static Dictionary<Sound, SoundEffect> effects;
+    static Dictionary<PowerUpType, SoundEffect> powerUps;
     static float volume;
 
     public static void Load(ContentManager content)
     {
-        effects = LoadAll<SoundEffect>(content);
+        effects = LoadAll<Sound>(content);
         powerUps = LoadAll<PowerUpType>(content);
         volume = SettingsFile.SoundVolume;
     }
 
-    internal static Dictionary<T, XnaSound> LoadAll<T>(ContentManager content) where T : struct, Enum
+    internal static Dictionary<T, SoundEffect> LoadAll<T>(ContentManager content) where T : struct, Enum
     {
-        Dictionary<T, XnaSound> sounds = new Dictionary<T, XnaSound>();
+        Dictionary<T, SoundEffect> sounds = new Dictionary<T, SoundEffect>();
         foreach (T value in Enum.GetValues<T>())
         {
             sounds[value] = FromFile(content, typeof(T).Name + "/" + value);
@@ -45,9 +44,9 @@ public static class Sound2
         return sounds;
     }
 
-    internal static XnaSound FromFile(ContentManager content, string name)
+    internal static SoundEffect FromFile(ContentManager content, string name)
     {
-        return XnaSound.FromFile(AppContext.BaseDirectory + content.RootDirectory + "/Sounds/" + name + ".wav");
+        return SoundEffect.FromFile(AppContext.BaseDirectory + content.RootDirectory + "/Sounds/" + name + ".wav");
     }
 
     public static void Update()
@@ -62,7 +61,7 @@ public static class Sound2
         Playing.RemoveAll(instance => instance.IsDisposed);
     }
 
-    public static void Play(SoundEffect effect)
+    public static void Play(Sound effect)
     {
         Play(effects[effect]);
     }
@@ -72,7 +71,7 @@ public static class Sound2
         Play(powerUps[kind]);
     }
 
-    static void Play(XnaSound sound)
+    static void Play(SoundEffect sound)
     {
         SoundEffectInstance instance = sound.CreateInstance();
         instance.Volume = volume;
