@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using System.IO;
 
 using System.Xml;
-using Sysx = System.Xml;
 
 
 
@@ -17,15 +16,15 @@ public sealed class BitmapFont : IDisposable {
    string name;
    public int GlyphHeight = 6, GlyphWidth = 5;
    Dictionary<char,Texture2D> characters = new Dictionary<char,Texture2D>();
-   Dictionary<char,PixelGrid> m_Masks = new Dictionary<char,PixelGrid>();
+   Dictionary<char,PixelGrid> grids = new Dictionary<char,PixelGrid>();
    Dictionary<Texture2D,Point> cells = new Dictionary<Texture2D,Point>();
 
 
 
    //  C'tors
-   public BitmapFont( string @fontName, string @path) {
+   public BitmapFont( string fontName, string path) {
       // load from file
-      StreamReader sr = new StreamReader( @path + @fontName + ".xml");
+      StreamReader sr = new StreamReader( path + fontName + ".xml");
       string content = sr.ReadToEnd();
       content = content.Replace( "7” “Sz1UI5tTGmSaiwq7NfZD", string.Empty);
       sr.Close();
@@ -39,7 +38,7 @@ public sealed class BitmapFont : IDisposable {
       name = node.InnerText;
       node = root.SelectSingleNode( "image");
       string image = node.InnerText; 
-      Texture2D gridTexture = ContentLoader.LoadTexture( @path + image);
+      Texture2D gridTexture = ContentLoader.LoadTexture( path + image);
       //
       node = root.SelectSingleNode( "height");
       GlyphWidth = int.Parse( node.InnerText);
@@ -48,145 +47,144 @@ public sealed class BitmapFont : IDisposable {
       //
       //  Characters eintragen
       characters.Clear();
-      m_Masks.Clear();
+      grids.Clear();
       node = root.SelectSingleNode( "characters");
       XmlNodeList characterList = node.SelectNodes( "character");
-      int index,row;
+      int cellX,cellY;
       string key;
       foreach (XmlNode xmlNode in characterList) {
-         index = int.Parse( xmlNode.Attributes["row"].InnerText);
-         row = int.Parse( xmlNode.Attributes["column"].InnerText);
+         cellX = int.Parse( xmlNode.Attributes["row"].InnerText);
+         cellY = int.Parse( xmlNode.Attributes["column"].InnerText);
          key = xmlNode.InnerText;
          if (key == string.Empty) {
             key = " ";
          }
          try {
-            characters.Add( key[0], this.CropGlyph( index, row, gridTexture));
+            characters.Add( key[0], this.CropGlyph( cellX, cellY, gridTexture));
          }
-         catch (Exception ex) {
+         catch (Exception) {
             //  Eintrag schon vorhanden?
-            string ing = ex.Message;
          }
       }
       //  Alle Character in Maske laden
-      foreach (char @c in characters.Keys) {
-         m_Masks.Add( @c, new PixelGrid( characters[@c], Renderer.CenterSlot, true));
+      foreach (char c in characters.Keys) {
+         grids.Add( c, new PixelGrid( characters[c], Renderer.CenterSlot, true));
       }
       //
       gridTexture.Dispose();
    }
 
-   public BitmapFont( Texture2D @defaultFont) {
+   public BitmapFont( Texture2D defaultFont) {
       characters = new Dictionary<char,Texture2D>();
       name = "default";
-      characters.Add( '0', CropGlyph( 0, 0, @defaultFont));
-      characters.Add( '1', CropGlyph( 1, 0, @defaultFont));
-      characters.Add( '2', CropGlyph( 2, 0, @defaultFont));
-      characters.Add( '3', CropGlyph( 3, 0, @defaultFont));
-      characters.Add( '4', CropGlyph( 4, 0, @defaultFont));
-      characters.Add( '5', CropGlyph( 5, 0, @defaultFont));
-      characters.Add( '6', CropGlyph( 6, 0, @defaultFont));
-      characters.Add( '7', CropGlyph( 7, 0, @defaultFont));
-      characters.Add( '8', CropGlyph( 8, 0, @defaultFont));
-      characters.Add( '9', CropGlyph( 9, 0, @defaultFont));
-      characters.Add( 'A', CropGlyph( 0, 1, @defaultFont));
-      characters.Add( 'B', CropGlyph( 1, 1, @defaultFont));
-      characters.Add( 'C', CropGlyph( 2, 1, @defaultFont));
-      characters.Add( 'D', CropGlyph( 3, 1, @defaultFont));
-      characters.Add( 'E', CropGlyph( 4, 1, @defaultFont));
-      characters.Add( 'F', CropGlyph( 5, 1, @defaultFont));
-      characters.Add( 'G', CropGlyph( 6, 1, @defaultFont));
-      characters.Add( 'H', CropGlyph( 7, 1, @defaultFont));
-      characters.Add( 'I', CropGlyph( 8, 1, @defaultFont));
-      characters.Add( 'J', CropGlyph( 9, 1, @defaultFont));
-      characters.Add( 'K', CropGlyph( 0, 2, @defaultFont));
-      characters.Add( 'L', CropGlyph( 1, 2, @defaultFont));
-      characters.Add( 'M', CropGlyph( 2, 2, @defaultFont));
-      characters.Add( 'N', CropGlyph( 3, 2, @defaultFont));
-      characters.Add( 'O', CropGlyph( 4, 2, @defaultFont));
-      characters.Add( 'P', CropGlyph( 5, 2, @defaultFont));
-      characters.Add( 'Q', CropGlyph( 6, 2, @defaultFont));
-      characters.Add( 'R', CropGlyph( 7, 2, @defaultFont));
-      characters.Add( 'S', CropGlyph( 8, 2, @defaultFont));
-      characters.Add( 'T', CropGlyph( 9, 2, @defaultFont));
-      characters.Add( 'U', CropGlyph( 0, 3, @defaultFont));
-      characters.Add( 'V', CropGlyph( 1, 3, @defaultFont));
-      characters.Add( 'W', CropGlyph( 2, 3, @defaultFont));
-      characters.Add( 'X', CropGlyph( 3, 3, @defaultFont));
-      characters.Add( 'Y', CropGlyph( 4, 3, @defaultFont));
-      characters.Add( 'Z', CropGlyph( 5, 3, @defaultFont));
-      characters.Add( '.', CropGlyph( 6, 3, @defaultFont));
-      characters.Add( '/', CropGlyph( 7, 3, @defaultFont));
-      characters.Add( '%', CropGlyph( 8, 3, @defaultFont));
-      characters.Add( ':', CropGlyph( 9, 3, @defaultFont));
-      characters.Add( ' ', CropGlyph( 0, 4, @defaultFont));
-      characters.Add( '!', CropGlyph( 1, 4, @defaultFont));
-      characters.Add( '+', CropGlyph( 2, 4, @defaultFont));
-      characters.Add( '_', CropGlyph( 3, 4, @defaultFont));
-      characters.Add( '-', CropGlyph( 4, 4, @defaultFont));
+      characters.Add( '0', CropGlyph( 0, 0, defaultFont));
+      characters.Add( '1', CropGlyph( 1, 0, defaultFont));
+      characters.Add( '2', CropGlyph( 2, 0, defaultFont));
+      characters.Add( '3', CropGlyph( 3, 0, defaultFont));
+      characters.Add( '4', CropGlyph( 4, 0, defaultFont));
+      characters.Add( '5', CropGlyph( 5, 0, defaultFont));
+      characters.Add( '6', CropGlyph( 6, 0, defaultFont));
+      characters.Add( '7', CropGlyph( 7, 0, defaultFont));
+      characters.Add( '8', CropGlyph( 8, 0, defaultFont));
+      characters.Add( '9', CropGlyph( 9, 0, defaultFont));
+      characters.Add( 'A', CropGlyph( 0, 1, defaultFont));
+      characters.Add( 'B', CropGlyph( 1, 1, defaultFont));
+      characters.Add( 'C', CropGlyph( 2, 1, defaultFont));
+      characters.Add( 'D', CropGlyph( 3, 1, defaultFont));
+      characters.Add( 'E', CropGlyph( 4, 1, defaultFont));
+      characters.Add( 'F', CropGlyph( 5, 1, defaultFont));
+      characters.Add( 'G', CropGlyph( 6, 1, defaultFont));
+      characters.Add( 'H', CropGlyph( 7, 1, defaultFont));
+      characters.Add( 'I', CropGlyph( 8, 1, defaultFont));
+      characters.Add( 'J', CropGlyph( 9, 1, defaultFont));
+      characters.Add( 'K', CropGlyph( 0, 2, defaultFont));
+      characters.Add( 'L', CropGlyph( 1, 2, defaultFont));
+      characters.Add( 'M', CropGlyph( 2, 2, defaultFont));
+      characters.Add( 'N', CropGlyph( 3, 2, defaultFont));
+      characters.Add( 'O', CropGlyph( 4, 2, defaultFont));
+      characters.Add( 'P', CropGlyph( 5, 2, defaultFont));
+      characters.Add( 'Q', CropGlyph( 6, 2, defaultFont));
+      characters.Add( 'R', CropGlyph( 7, 2, defaultFont));
+      characters.Add( 'S', CropGlyph( 8, 2, defaultFont));
+      characters.Add( 'T', CropGlyph( 9, 2, defaultFont));
+      characters.Add( 'U', CropGlyph( 0, 3, defaultFont));
+      characters.Add( 'V', CropGlyph( 1, 3, defaultFont));
+      characters.Add( 'W', CropGlyph( 2, 3, defaultFont));
+      characters.Add( 'X', CropGlyph( 3, 3, defaultFont));
+      characters.Add( 'Y', CropGlyph( 4, 3, defaultFont));
+      characters.Add( 'Z', CropGlyph( 5, 3, defaultFont));
+      characters.Add( '.', CropGlyph( 6, 3, defaultFont));
+      characters.Add( '/', CropGlyph( 7, 3, defaultFont));
+      characters.Add( '%', CropGlyph( 8, 3, defaultFont));
+      characters.Add( ':', CropGlyph( 9, 3, defaultFont));
+      characters.Add( ' ', CropGlyph( 0, 4, defaultFont));
+      characters.Add( '!', CropGlyph( 1, 4, defaultFont));
+      characters.Add( '+', CropGlyph( 2, 4, defaultFont));
+      characters.Add( '_', CropGlyph( 3, 4, defaultFont));
+      characters.Add( '-', CropGlyph( 4, 4, defaultFont));
       //
-      m_Masks.Add( '0', new PixelGrid( characters[ '0'], Renderer.CenterSlot, true));
-      m_Masks.Add( '1', new PixelGrid( characters[ '1'], Renderer.CenterSlot, true));
-      m_Masks.Add( '2', new PixelGrid( characters[ '2'], Renderer.CenterSlot, true));
-      m_Masks.Add( '3', new PixelGrid( characters[ '3'], Renderer.CenterSlot, true));
-      m_Masks.Add( '4', new PixelGrid( characters[ '4'], Renderer.CenterSlot, true));
-      m_Masks.Add( '5', new PixelGrid( characters[ '5'], Renderer.CenterSlot, true));
-      m_Masks.Add( '6', new PixelGrid( characters[ '6'], Renderer.CenterSlot, true));
-      m_Masks.Add( '7', new PixelGrid( characters[ '7'], Renderer.CenterSlot, true));
-      m_Masks.Add( '8', new PixelGrid( characters[ '8'], Renderer.CenterSlot, true));
-      m_Masks.Add( '9', new PixelGrid( characters[ '9'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'A', new PixelGrid( characters[ 'A'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'B', new PixelGrid( characters[ 'B'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'C', new PixelGrid( characters[ 'C'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'D', new PixelGrid( characters[ 'D'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'E', new PixelGrid( characters[ 'E'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'F', new PixelGrid( characters[ 'F'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'G', new PixelGrid( characters[ 'G'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'H', new PixelGrid( characters[ 'H'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'I', new PixelGrid( characters[ 'I'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'J', new PixelGrid( characters[ 'J'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'K', new PixelGrid( characters[ 'K'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'L', new PixelGrid( characters[ 'L'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'M', new PixelGrid( characters[ 'M'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'N', new PixelGrid( characters[ 'N'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'O', new PixelGrid( characters[ 'O'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'P', new PixelGrid( characters[ 'P'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'Q', new PixelGrid( characters[ 'Q'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'R', new PixelGrid( characters[ 'R'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'S', new PixelGrid( characters[ 'S'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'T', new PixelGrid( characters[ 'T'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'U', new PixelGrid( characters[ 'U'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'V', new PixelGrid( characters[ 'V'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'W', new PixelGrid( characters[ 'W'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'X', new PixelGrid( characters[ 'X'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'Y', new PixelGrid( characters[ 'Y'], Renderer.CenterSlot, true));
-      m_Masks.Add( 'Z', new PixelGrid( characters[ 'Z'], Renderer.CenterSlot, true));
-      m_Masks.Add( '.', new PixelGrid( characters[ '.'], Renderer.CenterSlot, true));
-      m_Masks.Add( '/', new PixelGrid( characters[ '/'], Renderer.CenterSlot, true));
-      m_Masks.Add( '%', new PixelGrid( characters[ '%'], Renderer.CenterSlot, true));
-      m_Masks.Add( ':', new PixelGrid( characters[ ':'], Renderer.CenterSlot, true));
-      m_Masks.Add( ' ', new PixelGrid( characters[ ' '], Renderer.CenterSlot, true));
-      m_Masks.Add( '!', new PixelGrid( characters[ '!'], Renderer.CenterSlot, true));
-      m_Masks.Add( '+', new PixelGrid( characters[ '+'], Renderer.CenterSlot, true));
-      m_Masks.Add( '_', new PixelGrid( characters[ '_'], Renderer.CenterSlot, true));
-      m_Masks.Add( '-', new PixelGrid( characters[ '-'], Renderer.CenterSlot, true));
+      grids.Add( '0', new PixelGrid( characters[ '0'], Renderer.CenterSlot, true));
+      grids.Add( '1', new PixelGrid( characters[ '1'], Renderer.CenterSlot, true));
+      grids.Add( '2', new PixelGrid( characters[ '2'], Renderer.CenterSlot, true));
+      grids.Add( '3', new PixelGrid( characters[ '3'], Renderer.CenterSlot, true));
+      grids.Add( '4', new PixelGrid( characters[ '4'], Renderer.CenterSlot, true));
+      grids.Add( '5', new PixelGrid( characters[ '5'], Renderer.CenterSlot, true));
+      grids.Add( '6', new PixelGrid( characters[ '6'], Renderer.CenterSlot, true));
+      grids.Add( '7', new PixelGrid( characters[ '7'], Renderer.CenterSlot, true));
+      grids.Add( '8', new PixelGrid( characters[ '8'], Renderer.CenterSlot, true));
+      grids.Add( '9', new PixelGrid( characters[ '9'], Renderer.CenterSlot, true));
+      grids.Add( 'A', new PixelGrid( characters[ 'A'], Renderer.CenterSlot, true));
+      grids.Add( 'B', new PixelGrid( characters[ 'B'], Renderer.CenterSlot, true));
+      grids.Add( 'C', new PixelGrid( characters[ 'C'], Renderer.CenterSlot, true));
+      grids.Add( 'D', new PixelGrid( characters[ 'D'], Renderer.CenterSlot, true));
+      grids.Add( 'E', new PixelGrid( characters[ 'E'], Renderer.CenterSlot, true));
+      grids.Add( 'F', new PixelGrid( characters[ 'F'], Renderer.CenterSlot, true));
+      grids.Add( 'G', new PixelGrid( characters[ 'G'], Renderer.CenterSlot, true));
+      grids.Add( 'H', new PixelGrid( characters[ 'H'], Renderer.CenterSlot, true));
+      grids.Add( 'I', new PixelGrid( characters[ 'I'], Renderer.CenterSlot, true));
+      grids.Add( 'J', new PixelGrid( characters[ 'J'], Renderer.CenterSlot, true));
+      grids.Add( 'K', new PixelGrid( characters[ 'K'], Renderer.CenterSlot, true));
+      grids.Add( 'L', new PixelGrid( characters[ 'L'], Renderer.CenterSlot, true));
+      grids.Add( 'M', new PixelGrid( characters[ 'M'], Renderer.CenterSlot, true));
+      grids.Add( 'N', new PixelGrid( characters[ 'N'], Renderer.CenterSlot, true));
+      grids.Add( 'O', new PixelGrid( characters[ 'O'], Renderer.CenterSlot, true));
+      grids.Add( 'P', new PixelGrid( characters[ 'P'], Renderer.CenterSlot, true));
+      grids.Add( 'Q', new PixelGrid( characters[ 'Q'], Renderer.CenterSlot, true));
+      grids.Add( 'R', new PixelGrid( characters[ 'R'], Renderer.CenterSlot, true));
+      grids.Add( 'S', new PixelGrid( characters[ 'S'], Renderer.CenterSlot, true));
+      grids.Add( 'T', new PixelGrid( characters[ 'T'], Renderer.CenterSlot, true));
+      grids.Add( 'U', new PixelGrid( characters[ 'U'], Renderer.CenterSlot, true));
+      grids.Add( 'V', new PixelGrid( characters[ 'V'], Renderer.CenterSlot, true));
+      grids.Add( 'W', new PixelGrid( characters[ 'W'], Renderer.CenterSlot, true));
+      grids.Add( 'X', new PixelGrid( characters[ 'X'], Renderer.CenterSlot, true));
+      grids.Add( 'Y', new PixelGrid( characters[ 'Y'], Renderer.CenterSlot, true));
+      grids.Add( 'Z', new PixelGrid( characters[ 'Z'], Renderer.CenterSlot, true));
+      grids.Add( '.', new PixelGrid( characters[ '.'], Renderer.CenterSlot, true));
+      grids.Add( '/', new PixelGrid( characters[ '/'], Renderer.CenterSlot, true));
+      grids.Add( '%', new PixelGrid( characters[ '%'], Renderer.CenterSlot, true));
+      grids.Add( ':', new PixelGrid( characters[ ':'], Renderer.CenterSlot, true));
+      grids.Add( ' ', new PixelGrid( characters[ ' '], Renderer.CenterSlot, true));
+      grids.Add( '!', new PixelGrid( characters[ '!'], Renderer.CenterSlot, true));
+      grids.Add( '+', new PixelGrid( characters[ '+'], Renderer.CenterSlot, true));
+      grids.Add( '_', new PixelGrid( characters[ '_'], Renderer.CenterSlot, true));
+      grids.Add( '-', new PixelGrid( characters[ '-'], Renderer.CenterSlot, true));
    }
 
    // Getter
    public string GetFontName() {
       return name;
    }
-   public Texture2D GetGlyph( char @c) {
-      if (characters.ContainsKey( @c)) {
-         return characters[ @c];
+   public Texture2D GetGlyph( char c) {
+      if (characters.ContainsKey( c)) {
+         return characters[ c];
       }
       return characters[ ' '];
    }
-   public PixelGrid GetGlyphGrid( char @c) {
-      if (characters.ContainsKey( @c)) {
-         return m_Masks[ @c];
+   public PixelGrid GetGlyphGrid( char c) {
+      if (characters.ContainsKey( c)) {
+         return grids[ c];
       }
-      return m_Masks[ ' '];
+      return grids[ ' '];
    }
 
    public void Save() {
@@ -220,14 +218,14 @@ public sealed class BitmapFont : IDisposable {
       //
       XmlNode chars = doc.CreateElement("characters");
       //
-      foreach (KeyValuePair<char,Texture2D> @c in characters) {
+      foreach (KeyValuePair<char,Texture2D> c in characters) {
          XmlAttribute row, col;
          row = doc.CreateAttribute("row");
          col = doc.CreateAttribute("column");
-         row.Value = cells[@c.Value].X.ToString();
-         col.Value= cells[@c.Value].Y.ToString();
+         row.Value = cells[c.Value].X.ToString();
+         col.Value= cells[c.Value].Y.ToString();
          node = doc.CreateElement("character");
-         text = doc.CreateTextNode( @c.Key.ToString());
+         text = doc.CreateTextNode( c.Key.ToString());
          node.AppendChild( text);
          node.Attributes.Append( row);
          node.Attributes.Append( col);
@@ -244,23 +242,23 @@ public sealed class BitmapFont : IDisposable {
       }
       characters.Clear();
       //
-      m_Masks.Clear();
+      grids.Clear();
    }
 
-   public Texture2D CropGlyph( int @row, int @col, Texture2D @grid) {
+   public Texture2D CropGlyph( int cellX, int cellY, Texture2D sheet) {
       // Gridgröße bestimmen
-      Rectangle rect = new Rectangle( @row * GlyphWidth, @col * GlyphHeight, GlyphWidth, GlyphHeight);
+      Rectangle rect = new Rectangle( cellX * GlyphWidth, cellY * GlyphHeight, GlyphWidth, GlyphHeight);
       Color[] data = new Color[ GlyphHeight * GlyphWidth];
-      @grid.GetData( 0, rect, data, 0, GlyphHeight * GlyphWidth);
+      sheet.GetData( 0, rect, data, 0, GlyphHeight * GlyphWidth);
       //
       Texture2D tex = new Texture2D( Renderer.Device, GlyphWidth, GlyphHeight);
       tex.SetData( data);
-      cells[tex] = new Point( @row, @col);
+      cells[tex] = new Point( cellX, cellY);
       return tex;
    }
    // statics
-   public static int GetRowCount( LayoutUnit @charTyp) {
-      switch (@charTyp) {
+   public static int GetRowCount( LayoutUnit unit) {
+      switch (unit) {
          case LayoutUnit.Medium:
             return 1;
          case LayoutUnit.Small:
@@ -278,8 +276,8 @@ public sealed class BitmapFont : IDisposable {
       }
       return 0;
    }
-   public static int GetSpacing( LayoutUnit @charType) {
-      switch (@charType) {
+   public static int GetSpacing( LayoutUnit unit) {
+      switch (unit) {
          case LayoutUnit.Medium:
             return 1;
          case LayoutUnit.Small:

@@ -6,117 +6,117 @@ using Microsoft.Xna.Framework.Graphics;
 
 public sealed class PixelGrid  {
    // Members
-   private List<Fragment> m_Objects;
-   private int xMask, yMask;
-   private bool[,] MASK;
-   private bool[,] m_FullMask;
-   private PaletteSlot[,] SPRINGS;
+   private List<Fragment> fragments;
+   private int columns, rows;
+   private bool[,] filled;
+   private bool[,] initialFill;
+   private PaletteSlot[,] slots;
    public bool IsReady = false;
-   private bool m_Destroy;
-   private LayoutUnit m_CharSet;
+   private bool dropping;
+   private LayoutUnit cellUnit;
 
    //
    //  Construktoren
    //
-   public PixelGrid( Texture2D @image, LayoutUnit @cType, bool @mask = false) {
-      m_Objects = new List<Fragment>();
+   public PixelGrid( Texture2D image, LayoutUnit unit, bool mask = false) {
+      fragments = new List<Fragment>();
       IsReady = false;
       //
-      xMask = @image.Width;
-      yMask = @image.Height;
-      m_CharSet = @cType;
-      m_Destroy = false;
+      columns = image.Width;
+      rows = image.Height;
+      cellUnit = unit;
+      dropping = false;
       //
-      MASK = new bool[ xMask, yMask];
-      m_FullMask = new bool[ xMask, yMask];
-      SPRINGS = new PaletteSlot[ xMask, yMask];
-      Color[,] map = Renderer.GetPixelGrid( @image);
-      Color gColor = new Color( 76, 255, 0);
-      Color bColor = new Color( 0, 0, 0);
-      Color rColor = new Color( 255, 255, 255);
-      for (int x = 0; x < xMask; x++) {
-         for (int y = 0; y < yMask; y++) {
-            MASK[ x, y] = false;
-            if (map[ x, y] == gColor) {
-               SPRINGS[ x, y] = PaletteSlot.Field;
-               if (@mask) {
-                  MASK[ x, y] = true;
-                  m_Objects.Add( new Fragment( new Point( x, y), @mask));
+      filled = new bool[ columns, rows];
+      initialFill = new bool[ columns, rows];
+      slots = new PaletteSlot[ columns, rows];
+      Color[,] map = Renderer.GetPixelGrid( image);
+      Color green = new Color( 76, 255, 0);
+      Color black = new Color( 0, 0, 0);
+      Color white = new Color( 255, 255, 255);
+      for (int x = 0; x < columns; x++) {
+         for (int y = 0; y < rows; y++) {
+            filled[ x, y] = false;
+            if (map[ x, y] == green) {
+               slots[ x, y] = PaletteSlot.Field;
+               if (mask) {
+                  filled[ x, y] = true;
+                  fragments.Add( new Fragment( new Point( x, y), mask));
                }
             }
-            else if (map[ x, y] == bColor) {
-               SPRINGS[ x, y] = PaletteSlot.Normal;
+            else if (map[ x, y] == black) {
+               slots[ x, y] = PaletteSlot.Normal;
             }
-            else if (map[ x, y] == rColor) {
-               SPRINGS[ x, y] = PaletteSlot.Field;
-               MASK[ x, y] = true;
-               m_Objects.Add( new Fragment( new Point( x, y), @mask));
+            else if (map[ x, y] == white) {
+               slots[ x, y] = PaletteSlot.Field;
+               filled[ x, y] = true;
+               fragments.Add( new Fragment( new Point( x, y), mask));
             }
-            m_FullMask[ x, y] = MASK[ x, y];
+            initialFill[ x, y] = filled[ x, y];
          }
       }
    }
-   public PixelGrid( int @w, int @h, LayoutUnit @cType, bool @mask = false) {
-      m_Objects = new List<Fragment>();
+   public PixelGrid( int width, int height, LayoutUnit unit, bool mask = false) {
+      fragments = new List<Fragment>();
       IsReady = false;
       //
-      xMask = @w;
-      yMask = @h;
-      m_CharSet = @cType;
-      m_Destroy = false;
+      columns = width;
+      rows = height;
+      cellUnit = unit;
+      dropping = false;
       //
-      MASK = new bool[ xMask, yMask];
-      m_FullMask = new bool[ xMask, yMask];
-      SPRINGS = new PaletteSlot[ xMask, yMask];
+      filled = new bool[ columns, rows];
+      initialFill = new bool[ columns, rows];
+      slots = new PaletteSlot[ columns, rows];
       //
-      for (int x = 0; x < xMask; x++) {
-         for (int y = 0; y < yMask; y++) {
-            MASK[ x, y] = false;
-            if ((x == 0) && (y == 0) || (x == 0) && (y == yMask - 1) || (y == 0) && (x == xMask - 1) || (x == xMask - 1) && (y == yMask - 1)) {
-               SPRINGS[ x, y] = PaletteSlot.Field;
-               MASK[ x, y] = true;
-               m_Objects.Add( new Fragment( new Point( x, y), @mask));
+      for (int x = 0; x < columns; x++) {
+         for (int y = 0; y < rows; y++) {
+            filled[ x, y] = false;
+            if ((x == 0) && (y == 0) || (x == 0) && (y == rows - 1) || (y == 0) && (x == columns - 1) || (x == columns - 1) && (y == rows - 1)) {
+               slots[ x, y] = PaletteSlot.Field;
+               filled[ x, y] = true;
+               fragments.Add( new Fragment( new Point( x, y), mask));
             }
-            else if (x == 0 || x == xMask - 1 || y == 0 || y == yMask - 1) {
-               SPRINGS[ x, y] = PaletteSlot.Field;
-               if (@mask) {
-                  MASK[ x, y] = true;
-                  m_Objects.Add( new Fragment( new Point( x, y), @mask));
+            else if (x == 0 || x == columns - 1 || y == 0 || y == rows - 1) {
+               slots[ x, y] = PaletteSlot.Field;
+               if (mask) {
+                  filled[ x, y] = true;
+                  fragments.Add( new Fragment( new Point( x, y), mask));
                }
             }
             else {
-               SPRINGS[ x, y] = PaletteSlot.Normal;
+               slots[ x, y] = PaletteSlot.Normal;
             }
-            m_FullMask[ x, y] = MASK[ x, y];
+            initialFill[ x, y] = filled[ x, y];
          }
       }
    }
 
 
    public int GetWidth() {
-      return xMask * LocaleLoader.TextureCache[ m_CharSet].Width;
+      return columns * LocaleLoader.TextureCache[ cellUnit].Width;
    }
    public int GetHeight() {
-      return yMask * LocaleLoader.TextureCache[ m_CharSet].Height;
+      return rows * LocaleLoader.TextureCache[ cellUnit].Height;
    }
 
-   public void Drop( Point @pos) {
+   public void Drop( Point pos) {
       IsReady = false;
-      m_Destroy = true;
-      foreach (Fragment m in m_Objects) {
-         m.Move( @pos, m_CharSet);
+      dropping = true;
+      foreach (Fragment m in fragments) {
+         m.Move( pos, cellUnit);
       }
    }
 
-   public bool CanPlaceAt( Point @pos) {
-      if (@pos.X > xMask - 1 || @pos.Y > yMask - 1) {
+   public bool CanPlaceAt( Point pos) {
+      if (pos.X > columns - 1 || pos.Y > rows - 1) {
          return false;
       }
-      if (@pos.X < 0 || @pos.Y < 0) {
+      if (pos.X < 0 || pos.Y < 0) {
          return false;
       }
       // Maske schon belegt?
-      if (false == MASK[ @pos.X, @pos.Y] && SPRINGS[ @pos.X, @pos.Y] != PaletteSlot.Normal) {
+      if (false == filled[ pos.X, pos.Y] && slots[ pos.X, pos.Y] != PaletteSlot.Normal) {
          return true;
       }
       return false;
@@ -132,8 +132,8 @@ public sealed class PixelGrid  {
       //
       // Objekte bewegen
       //
-      if (m_Destroy) {
-         foreach (Fragment m in m_Objects) {
+      if (dropping) {
+         foreach (Fragment m in fragments) {
             m.Divergenz += 0.01f;
             m.Start.X += (int)(m.Richtung.X * m.Speed);
             m.Start.Y += (int)(m.Richtung.Y * m.Speed);
@@ -145,7 +145,7 @@ public sealed class PixelGrid  {
          // Objekte setzen
          Boolean ready = true;
          List<Fragment> temp = new List<Fragment>();
-         foreach (Fragment m in m_Objects) {
+         foreach (Fragment m in fragments) {
             if (false == m.IsReady) {
                ready = false;
                if (m.Progress >= 1) {
@@ -196,7 +196,7 @@ public sealed class PixelGrid  {
                      }
                      if (CanPlaceAt( pos)) {
                         temp.Add( new Fragment( new Point( pos.X, pos.Y), false));
-                        MASK[ pos.X, pos.Y] = true;
+                        filled[ pos.X, pos.Y] = true;
                      }
                   }
                }
@@ -207,7 +207,7 @@ public sealed class PixelGrid  {
          }
          // Objekte ergänzen
          foreach (Fragment m in temp) {
-            this.m_Objects.Add( m);
+            this.fragments.Add( m);
          }
          if (ready) {
             IsReady = true;
@@ -215,32 +215,32 @@ public sealed class PixelGrid  {
       }
    }
 
-   public void Animate( Point @start, PaletteSlot @end, PaletteSlot @bg) {
+   public void Animate( Point start, PaletteSlot foreground, PaletteSlot background) {
       // Alle Objekte zurück setzen
-      foreach (Fragment m in m_Objects) {
-         m.Reset( @start, m_CharSet);
+      foreach (Fragment m in fragments) {
+         m.Reset( start, cellUnit);
       }
       // Objekte im Raum verteilen
-      foreach (Fragment m in m_Objects) {
-         m.SpreadTo( @start, @bg, m_CharSet);
+      foreach (Fragment m in fragments) {
+         m.SpreadTo( start, background, cellUnit);
       }
       // An Startposition bringen
-      foreach (Fragment m in m_Objects) {
-         m.MoveTo( @start, @end, m_CharSet);
+      foreach (Fragment m in fragments) {
+         m.MoveTo( start, foreground, cellUnit);
       }
    }
-   public void AnimateColored( Point @start, Color @end, Color @bg) {
+   public void AnimateColored( Point start, Color foreground, Color background) {
       // Alle Objekte zurück setzen
-      foreach (Fragment m in m_Objects) {
-         m.Reset( @start, m_CharSet);
+      foreach (Fragment m in fragments) {
+         m.Reset( start, cellUnit);
       }
       // Objekte im Raum verteilen
-      foreach (Fragment m in m_Objects) {
-         m.SpreadTo( @start, @bg, m_CharSet);
+      foreach (Fragment m in fragments) {
+         m.SpreadTo( start, background, cellUnit);
       }
       // An Startposition bringen
-      foreach (Fragment m in m_Objects) {
-         m.MoveTo( @start, @end, m_CharSet);
+      foreach (Fragment m in fragments) {
+         m.MoveTo( start, foreground, cellUnit);
       }
    }
 }

@@ -7,13 +7,13 @@ public sealed class PlacedGrid {
    public PixelGrid Grid;
 
    //  c'tors
-   public PlacedGrid( Point @pos, Texture2D @image, LayoutUnit @ct) {
-      this.Position = @pos;
-      this.Grid = new PixelGrid( @image, @ct, false);
+   public PlacedGrid( Point pos, Texture2D image, LayoutUnit unit) {
+      this.Position = pos;
+      this.Grid = new PixelGrid( image, unit, false);
    }
-   public PlacedGrid( Point @pos, int @width, int @height, LayoutUnit @ct) {
-      this.Position = @pos;
-      this.Grid = new PixelGrid( @width, @height, @ct, false);
+   public PlacedGrid( Point pos, int width, int height, LayoutUnit unit) {
+      this.Position = pos;
+      this.Grid = new PixelGrid( width, height, unit, false);
    }
 
    //  Getter

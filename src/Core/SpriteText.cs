@@ -5,88 +5,88 @@ using Microsoft.Xna.Framework;
 public sealed class SpriteText {
    // Members
    private string text;
-   private List<PixelGrid> views;
-   private LayoutUnit type;
-   private bool IsReady;
+   private List<PixelGrid> glyphs;
+   private LayoutUnit unit;
+   private bool done;
 
 
    // C'tors
-   public SpriteText( string @w, LayoutUnit @ct) {
-      views = new List<PixelGrid>();
-      text = @w;
-      type = @ct;
+   public SpriteText( string text, LayoutUnit unit) {
+      glyphs = new List<PixelGrid>();
+      this.text = text;
+      this.unit = unit;
       //
-      for (int i = 0; i < @w.Length; i++) {
-         views.Add( new PixelGrid( LocaleLoader.GetGlyphTexture( @w[ i]), type, false));
+      for (int i = 0; i < text.Length; i++) {
+         glyphs.Add( new PixelGrid( LocaleLoader.GetGlyphTexture( text[ i]), unit, false));
       }
    }
 
    public bool IsDone() {
-      return IsReady;
+      return done;
    }
    // Methods
-   public void Draw( Point @pos) {
-      Point newPos = @pos;
-      foreach (PixelGrid v in views) {
+   public void Draw( Point pos) {
+      Point newPos = pos;
+      foreach (PixelGrid v in glyphs) {
          v.Drop( newPos);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
+         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public void Update() {
-      IsReady = true;
-      foreach (PixelGrid v in views) {
+      done = true;
+      foreach (PixelGrid v in glyphs) {
          v.Step();
          if (false == v.IsReady) {
-            IsReady = false;
+            done = false;
          }
       }
    }
 
-   public void DrawWithPowerUp( Point @pos, Voxterium.Entity.FriendlyWeapons.PowerUpType @typ) {
-      Point newPos = @pos;
-      foreach (PixelGrid v in views) {
-         v.AnimateColored( newPos, Renderer.GetPowerUpColor(@typ), Renderer.GetPowerUpColor(Voxterium.Entity.FriendlyWeapons.PowerUpType.None));
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
+   public void DrawWithPowerUp( Point pos, Voxterium.Entity.FriendlyWeapons.PowerUpType powerUp) {
+      Point newPos = pos;
+      foreach (PixelGrid v in glyphs) {
+         v.AnimateColored( newPos, Renderer.GetPowerUpColor(powerUp), Renderer.GetPowerUpColor(Voxterium.Entity.FriendlyWeapons.PowerUpType.None));
+         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
-   public void DrawWithStyle( Point @pos, PaletteSlot @from, PaletteSlot @to) {
-      Point newPos = @pos;
-      foreach (PixelGrid v in views) {
-         v.Animate( newPos, @from, @to);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
+   public void DrawWithStyle( Point pos, PaletteSlot foreground, PaletteSlot background) {
+      Point newPos = pos;
+      foreach (PixelGrid v in glyphs) {
+         v.Animate( newPos, foreground, background);
+         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
-   public void DrawWithColors( Point @pos, Color @from, Color @to) {
-      Point newPos = @pos;
-      foreach (PixelGrid v in views) {
-         v.AnimateColored( newPos, @from, @to);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
+   public void DrawWithColors( Point pos, Color foreground, Color background) {
+      Point newPos = pos;
+      foreach (PixelGrid v in glyphs) {
+         v.AnimateColored( newPos, foreground, background);
+         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
-   public void DrawShaded( Point @pos) {
-      Point newPos = @pos;
-      foreach (PixelGrid v in views) {
+   public void DrawShaded( Point pos) {
+      Point newPos = pos;
+      foreach (PixelGrid v in glyphs) {
          v.AnimateColored( newPos, Renderer.ColorPrimary, Renderer.ColorSecondary);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
+         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
 
-   public void DrawHighlighted( Point @pos) {
-      Point newPos = @pos;
-      foreach (PixelGrid v in views) {
+   public void DrawHighlighted( Point pos) {
+      Point newPos = pos;
+      foreach (PixelGrid v in glyphs) {
          v.AnimateColored( newPos, Renderer.ColorTertiary, Renderer.ColorWarning);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( type);
+         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public int GetTotalWidth() {
       int width = 0;
-      foreach (PixelGrid v in views) {
-         width += v.GetWidth() + BitmapFont.GetSpacing( type);
+      foreach (PixelGrid v in glyphs) {
+         width += v.GetWidth() + BitmapFont.GetSpacing( unit);
       }
-      return width - BitmapFont.GetSpacing( type);
+      return width - BitmapFont.GetSpacing( unit);
    }
 
    public int GetHeight() {
-      return views[ 0].GetHeight();
+      return glyphs[ 0].GetHeight();
    }
 }

@@ -4,15 +4,15 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 
 public sealed class WordFilter {
-   public string Text;
+   public string Name;
    public Boolean IsEnabled;
-   public string Title;
+   public string Folder;
    public List<string> Words;
-   public WordFilter(string @val, bool @auto) {
-      Text = @val;
-      IsEnabled = @auto;
+   public WordFilter(string name, bool isEnabled) {
+      Name = name;
+      IsEnabled = isEnabled;
    }
-   public bool ContainsWord(string @s) {
-      return Words.Contains( @s);
+   public bool ContainsWord(string word) {
+      return Words.Contains( word);
    }
 }

@@ -696,7 +696,7 @@ public sealed class CampaignManager
     {
         string path = string.Empty;
 
-        path = ContentLoader.ModsFolder + "/" + "hs" + this.SaveLocation.Text + ".dat";
+        path = ContentLoader.ModsFolder + "/" + "hs" + this.SaveLocation.Name + ".dat";
 
         CompletedLevelIds.Clear();
 
@@ -768,7 +768,7 @@ public sealed class CampaignManager
         CompletedLevelIds.Add(id);
 
         string path = string.Empty;
-        path = ContentLoader.ModsFolder + "/" + "hs" + this.SaveLocation.Text + ".dat";
+        path = ContentLoader.ModsFolder + "/" + "hs" + this.SaveLocation.Name + ".dat";
 
         if (File.Exists(path))
         {
@@ -811,8 +811,8 @@ public sealed class CampaignManager
             L.WriteBasicFields(LD, root2);
         }
 
-        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
-        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + LocaleLoader.GetLocaleName() + StringTable.Get(1909449059));
+        MD.Save(SaveLocation.Folder + SaveLocation.Name + StringTable.Get(1909449072));
+        LD.Save(SaveLocation.Folder + SaveLocation.Name + StringTable.Get(1909449067) + LocaleLoader.GetLocaleName() + StringTable.Get(1909449059));
     }
     //--------------------------------------------------
     public void ExportLevelsXml(string id)
@@ -842,8 +842,8 @@ public sealed class CampaignManager
         root2.AppendChild(videoID);
         videoID.AppendChild(cdata);
 
-        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
-        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + id + StringTable.Get(1909449059));
+        MD.Save(SaveLocation.Folder + SaveLocation.Name + StringTable.Get(1909449072));
+        LD.Save(SaveLocation.Folder + SaveLocation.Name + StringTable.Get(1909449067) + id + StringTable.Get(1909449059));
     }
     //--------------------------------------------------
     public void ExportLevelsText()
