@@ -22,7 +22,7 @@ public class Minimap
         points.Clear();
         foreach (SettingsRecord spawn in map)
         {
-            points.Add(ToMap(new VoxelPosition(spawn.musicLevel, spawn.Lives, spawn.Speed).GetCellCenter()));
+            points.Add(ToMap(new VoxelPosition(spawn.CenterX, spawn.CenterY, spawn.CenterZ).GetCellCenter()));
         }
         points.Add(ToMap(Renderer.Camera.GetPosition()));
     }

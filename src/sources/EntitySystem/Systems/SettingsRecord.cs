@@ -3,62 +3,62 @@ using System.Collections.Generic;
 using System.Xml;
 
 public sealed class SettingsRecord{
-	public int musicLevel;
-	public int Lives;
-	public int Speed;
-	public int Range;
-	public int Cooldown;
-	public int Power;
-	public BlockType Mode;
-	public int Score;
-	public bool IsEnabled;
+	public int CenterX;
+	public int CenterY;
+	public int CenterZ;
+	public int HalfDepth;
+	public int HalfWidth;
+	public int HalfHeight;
+	public BlockType Block;
+	public int BonusOdds;
+	public bool IsSingleBlock;
 	
 	
-	public SettingsRecord(int newMusicLevel, int newLives, int newSpeed, int newCooldown, int newRange, int newPower, BlockType newMode, int newScore, bool newIsEnabled){
-		musicLevel = newMusicLevel;
-		Lives = newLives;
-		Speed = newSpeed;
-		Cooldown = newCooldown;
-		Range = newRange;
-		Power = newPower;
-		Mode = newMode;
-		Score = newScore;
-		IsEnabled = newIsEnabled;
+	public SettingsRecord(int centerX, int centerY, int centerZ, int halfWidth, int halfDepth, int halfHeight, BlockType block, int bonusOdds, bool isSingleBlock){
+		CenterX = centerX;
+		CenterY = centerY;
+		CenterZ = centerZ;
+		HalfWidth = halfWidth;
+		HalfDepth = halfDepth;
+		HalfHeight = halfHeight;
+		Block = block;
+		BonusOdds = bonusOdds;
+		IsSingleBlock = isSingleBlock;
 	}
 	
 	public SettingsRecord(XmlNode system){
-		musicLevel = Int32.Parse(system["musicLevel"].InnerText);
-		Lives = Int32.Parse(system["effectsLevel"].InnerText);
-		Speed = Int32.Parse(system["soundsLevel"].InnerText);
-		Range = Int32.Parse(system["volumeStep"].InnerText);
-		Cooldown = Int32.Parse(system["sensivity"].InnerText);
-		Power = Int32.Parse(system["sensivityStep"].InnerText);
-		Score = Int32.Parse(system["version"].InnerText);
+		CenterX = Int32.Parse(system["musicLevel"].InnerText);
+		CenterY = Int32.Parse(system["effectsLevel"].InnerText);
+		CenterZ = Int32.Parse(system["soundsLevel"].InnerText);
+		HalfDepth = Int32.Parse(system["volumeStep"].InnerText);
+		HalfWidth = Int32.Parse(system["sensivity"].InnerText);
+		HalfHeight = Int32.Parse(system["sensivityStep"].InnerText);
+		BonusOdds = Int32.Parse(system["version"].InnerText);
 		
 		try{
-			IsEnabled = system["cheatMode"].InnerText == "True";
+			IsSingleBlock = system["cheatMode"].InnerText == "True";
 		}catch{
-			IsEnabled = false;		
+			IsSingleBlock = false;		
 		}
 		
 		//parse the mode, falling back to the default one
 		XmlNode mode = system["mouseMode"];
-		if(mode == null || !Enum.TryParse<BlockType>(mode.InnerText, out this.Mode)){
-			this.Mode = BlockType.Reproducing;
+		if(mode == null || !Enum.TryParse<BlockType>(mode.InnerText, out this.Block)){
+			this.Block = BlockType.Reproducing;
 		}
 	}
 	
 	public void AddSummaryLine(List<String> stringList){
 		stringList.Add("<IOLevel>"
-										+musicLevel+";"
-										+Lives+";"
-										+Speed+";"
-										+Cooldown+";"
-										+Range+";"
-										+Power+";"
-										+Mode+";"
-										+Score+";"
-										+IsEnabled
+										+CenterX+";"
+										+CenterY+";"
+										+CenterZ+";"
+										+HalfWidth+";"
+										+HalfDepth+";"
+										+HalfHeight+";"
+										+Block+";"
+										+BonusOdds+";"
+										+IsSingleBlock
 										+"</IOLevel>"
 										);		
 	}
@@ -67,47 +67,47 @@ public sealed class SettingsRecord{
 		XmlElement systems = document.CreateElement("IOset");
 		
 		XmlElement data = document.CreateElement("musicLevel");
-		XmlText text = document.CreateTextNode(musicLevel.ToString());
+		XmlText text = document.CreateTextNode(CenterX.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 
 		data = document.CreateElement("effectsLevel");
-		text = document.CreateTextNode(Lives.ToString());
+		text = document.CreateTextNode(CenterY.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 		
 		data = document.CreateElement("soundsLevel");
-		text = document.CreateTextNode(Speed.ToString());
+		text = document.CreateTextNode(CenterZ.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 
 		data = document.CreateElement("sensivity");
-		text = document.CreateTextNode(Cooldown.ToString());
+		text = document.CreateTextNode(HalfWidth.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 		
 		data = document.CreateElement("volumeStep");
-		text = document.CreateTextNode(Range.ToString());
+		text = document.CreateTextNode(HalfDepth.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 		
 		data = document.CreateElement("sensivityStep");
-		text = document.CreateTextNode(Power.ToString());
+		text = document.CreateTextNode(HalfHeight.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 
 		data = document.CreateElement("version");
-		text = document.CreateTextNode(Score.ToString());
+		text = document.CreateTextNode(BonusOdds.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);		
 		
 		data = document.CreateElement("cheatMode");
-		text = document.CreateTextNode(IsEnabled.ToString());
+		text = document.CreateTextNode(IsSingleBlock.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);		
 		
 		data = document.CreateElement("mouseMode");
-		text = document.CreateTextNode(Mode.ToString());
+		text = document.CreateTextNode(Block.ToString());
 		systems.AppendChild(data);
 		data.AppendChild(text);
 

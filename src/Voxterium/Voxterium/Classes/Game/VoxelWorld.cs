@@ -83,25 +83,25 @@ public sealed class VoxelWorld : IDisposable
 
     public void SpawnFromSpec(SettingsRecord LevelUnit)
     {
-        if (LevelUnit.IsEnabled)
+        if (LevelUnit.IsSingleBlock)
         {
-            SetBlock(new VoxelPosition(LevelUnit.musicLevel, LevelUnit.Lives, LevelUnit.Speed), LevelUnit.Mode);
+            SetBlock(new VoxelPosition(LevelUnit.CenterX, LevelUnit.CenterY, LevelUnit.CenterZ), LevelUnit.Block);
             return;
         }
 
-        for (int X = -LevelUnit.Cooldown; X < LevelUnit.Cooldown; X++)
+        for (int X = -LevelUnit.HalfWidth; X < LevelUnit.HalfWidth; X++)
         {
-            for (int Y = -LevelUnit.Power; Y < LevelUnit.Power; Y++)
+            for (int Y = -LevelUnit.HalfHeight; Y < LevelUnit.HalfHeight; Y++)
             {
-                for (int Z = -LevelUnit.Range; Z < LevelUnit.Range; Z++)
+                for (int Z = -LevelUnit.HalfDepth; Z < LevelUnit.HalfDepth; Z++)
                 {
-                    if (Renderer.Rng.Next(0, LevelUnit.Score) == 1)
+                    if (Renderer.Rng.Next(0, LevelUnit.BonusOdds) == 1)
                     {
-                        SetBlock(new VoxelPosition(LevelUnit.musicLevel + X, LevelUnit.Lives + Y, LevelUnit.Speed + Z), BlockType.Bonus);
+                        SetBlock(new VoxelPosition(LevelUnit.CenterX + X, LevelUnit.CenterY + Y, LevelUnit.CenterZ + Z), BlockType.Bonus);
                     }
                     else
                     {
-                        SetBlock(new VoxelPosition(LevelUnit.musicLevel + X, LevelUnit.Lives + Y, LevelUnit.Speed + Z), LevelUnit.Mode);
+                        SetBlock(new VoxelPosition(LevelUnit.CenterX + X, LevelUnit.CenterY + Y, LevelUnit.CenterZ + Z), LevelUnit.Block);
                     }
                 }
             }
