@@ -19,22 +19,22 @@ internal static class LocaleLoader
 		TextureCache = new Dictionary<LayoutUnit, Texture2D>();
 		LocaleEntries = new Dictionary<string, MenuEntry>();
 
-		string dir = ContentLoader.LanguageFolder + "en.lang";
+		string languageListPath = ContentLoader.LanguageFolder + "en.lang";
 
-		if (File.Exists(dir))
+		if (File.Exists(languageListPath))
 		{
-			StreamReader tr = new StreamReader(dir);
-			string xDocString = tr.ReadToEnd();
+			StreamReader tr = new StreamReader(languageListPath);
+			string xmlText = tr.ReadToEnd();
 			tr.Close();
 
 			XmlDocument xdoc = new XmlDocument();
 			xdoc.XmlResolver = null;
-			xdoc.LoadXml(xDocString);
+			xdoc.LoadXml(xmlText);
 
 			XmlNode root = xdoc.DocumentElement;
-			XmlNodeList nodeKids = root.SelectNodes("language");
+			XmlNodeList languageNodes = root.SelectNodes("language");
 
-			foreach (XmlNode l in nodeKids)
+			foreach (XmlNode l in languageNodes)
 			{
 				MenuEntry lang = new MenuEntry(l["name"].InnerText, l["render"].InnerText.ToUpper() == "TRUE");
 
@@ -70,7 +70,7 @@ internal static class LocaleLoader
 public sealed class LocaleBundle
 {
 	public string LocaleName;
-	public PixelGrid DefaultGlyph;
+	public PixelGrid PickerImage;
 	public BitmapFont Glyphs;
 	public LocaleStrings Strings;
 
@@ -80,14 +80,14 @@ public sealed class LocaleBundle
 
 		if (lang.IsEnabled)
 		{
-			DefaultGlyph = lang.Widget;
+			PickerImage = lang.Widget;
 
 			Glyphs = new BitmapFont(LocaleName, ContentLoader.BundledFolder + LocaleName + "/Text/");
 			Strings = new LocaleStrings(LocaleName, ContentLoader.BundledFolder + LocaleName + "/Text/");
 		}
 		else
 		{
-			DefaultGlyph = lang.Widget;
+			PickerImage = lang.Widget;
 
 			Glyphs = new BitmapFont(LocaleName, ContentLoader.LanguageFolder + LocaleName + "/Text/");
 			Strings = new LocaleStrings(LocaleName, ContentLoader.LanguageFolder + LocaleName + "/Text/");
@@ -97,7 +97,7 @@ public sealed class LocaleBundle
 
 public sealed class LocaleStrings
 {
-	private string localizationDir;
+	private string localeName;
 
 	public Dictionary<StaticText, string> StaticTexts = new Dictionary<StaticText, string>();
 	public Dictionary<ButtonType, string> ButtonLabels = new Dictionary<ButtonType, string>();
@@ -105,22 +105,22 @@ public sealed class LocaleStrings
 	public Dictionary<AchievementType, string> AchievementNames = new Dictionary<AchievementType, string>();
 	public Dictionary<AchievementType, string> AchievementDescriptions = new Dictionary<AchievementType, string>();
 
-	public LocaleStrings(string locDir, string imgDir)
+	public LocaleStrings(string name, string folder)
 	{
-		localizationDir = locDir;
+		localeName = name;
 
-		if (ContentLoader.FileExists(imgDir + localizationDir + ".txt"))
+		if (ContentLoader.FileExists(folder + localeName + ".txt"))
 		{
-			StreamReader tr = new StreamReader(imgDir + localizationDir + ".txt");
-			String xDocString = tr.ReadToEnd();
+			StreamReader tr = new StreamReader(folder + localeName + ".txt");
+			String xmlText = tr.ReadToEnd();
 
-			xDocString = xDocString.Replace("\xef\xbb\xbf","");
+			xmlText = xmlText.Replace("\xef\xbb\xbf","");
 
 			tr.Close();
 
 			XmlDocument xdoc = new XmlDocument();
 			xdoc.XmlResolver = null;
-			xdoc.LoadXml(xDocString);
+			xdoc.LoadXml(xmlText);
 
 			XmlNode root = xdoc.DocumentElement;
 
@@ -130,76 +130,76 @@ public sealed class LocaleStrings
 			PowerUpLabels.Clear();
 			StaticTexts.Clear();
 
-			XmlNode statTextNode = root.SelectSingleNode("statics");
-			XmlNodeList statTextList = statTextNode.SelectNodes("static");
+			XmlNode sectionNode = root.SelectSingleNode("statics");
+			XmlNodeList entryNodes = sectionNode.SelectNodes("static");
 
-			foreach (XmlNode errorNode in statTextList)
+			foreach (XmlNode entryNode in entryNodes)
 			{
-				StaticText statText = (StaticText)Enum.Parse(typeof(StaticText), errorNode["name"].InnerText);
-				string errorText = errorNode["text"].InnerText;
+				StaticText key = (StaticText)Enum.Parse(typeof(StaticText), entryNode["name"].InnerText);
+				string entryText = entryNode["text"].InnerText;
 
-				if (errorText == string.Empty)
+				if (entryText == string.Empty)
 				{
-					errorText = " "; ;
+					entryText = " "; ;
 				}
 
-				StaticTexts.Add(statText, errorText);
+				StaticTexts.Add(key, entryText);
 			}
 
 			// Buttons
 
-			statTextNode = root.SelectSingleNode("buttons");
-			statTextList = statTextNode.SelectNodes("static");
+			sectionNode = root.SelectSingleNode("buttons");
+			entryNodes = sectionNode.SelectNodes("static");
 
-			foreach (XmlNode errorNode in statTextList)
+			foreach (XmlNode entryNode in entryNodes)
 			{
-				ButtonType statText = (ButtonType)Enum.Parse(typeof(ButtonType), errorNode["name"].InnerText);
+				ButtonType key = (ButtonType)Enum.Parse(typeof(ButtonType), entryNode["name"].InnerText);
 
-				string errorText = errorNode["text"].InnerText;
+				string entryText = entryNode["text"].InnerText;
 
-				ButtonLabels.Add(statText, errorText);
+				ButtonLabels.Add(key, entryText);
 			}
 
 			// Pickups
 
-			statTextNode = root.SelectSingleNode("pickups");
-			statTextList = statTextNode.SelectNodes("static");
+			sectionNode = root.SelectSingleNode("pickups");
+			entryNodes = sectionNode.SelectNodes("static");
 
-			foreach (XmlNode errorNode in statTextList)
+			foreach (XmlNode entryNode in entryNodes)
 			{
-				PowerUpType statText = (PowerUpType)Enum.Parse(typeof(PowerUpType), errorNode["name"].InnerText);
+				PowerUpType key = (PowerUpType)Enum.Parse(typeof(PowerUpType), entryNode["name"].InnerText);
 
-				string errorText = errorNode["text"].InnerText;
+				string entryText = entryNode["text"].InnerText;
 
-				PowerUpLabels.Add(statText, errorText);
+				PowerUpLabels.Add(key, entryText);
 			}
 
 			// Achievements
 
-			statTextNode = root.SelectSingleNode("achievements");
-			statTextList = statTextNode.SelectNodes("static");
+			sectionNode = root.SelectSingleNode("achievements");
+			entryNodes = sectionNode.SelectNodes("static");
 
-			foreach (XmlNode errorNode in statTextList)
+			foreach (XmlNode entryNode in entryNodes)
 			{
-				AchievementType errorType = (AchievementType)Enum.Parse(typeof(AchievementType), errorNode["name"].InnerText);
+				AchievementType achievement = (AchievementType)Enum.Parse(typeof(AchievementType), entryNode["name"].InnerText);
 
-				string errorText = errorNode["text"].InnerText;
+				string entryText = entryNode["text"].InnerText;
 
-				AchievementNames.Add(errorType, errorText);
+				AchievementNames.Add(achievement, entryText);
 			}
 
 			// AchievementHelp
 
-			statTextNode = root.SelectSingleNode("achievementHelp");
-			statTextList = statTextNode.SelectNodes("static");
+			sectionNode = root.SelectSingleNode("achievementHelp");
+			entryNodes = sectionNode.SelectNodes("static");
 
-			foreach (XmlNode errorNode in statTextList)
+			foreach (XmlNode entryNode in entryNodes)
 			{
-				AchievementType errorType = (AchievementType)Enum.Parse(typeof(AchievementType), errorNode["name"].InnerText);
+				AchievementType achievement = (AchievementType)Enum.Parse(typeof(AchievementType), entryNode["name"].InnerText);
 
-				string errorText = errorNode["text"].InnerText;
+				string entryText = entryNode["text"].InnerText;
 
-				AchievementDescriptions.Add(errorType, errorText);
+				AchievementDescriptions.Add(achievement, entryText);
 			}
 		}
 		else
@@ -367,7 +367,7 @@ public sealed class LocaleStrings
 			}
 		}
 
-		using (TextWriter tw = new StreamWriter(ContentLoader.LanguageFolder + localizationDir + "_chars.txt"))
+		using (TextWriter tw = new StreamWriter(ContentLoader.LanguageFolder + localeName + "_chars.txt"))
 		{
 			foreach (char s in fontChar)
 			{
@@ -488,7 +488,7 @@ public sealed class LocaleStrings
 			xRoot.AppendChild(xStatics);
 		}
 
-		xDoc.Save(ContentLoader.LanguageFolder + localizationDir + ".txt");
+		xDoc.Save(ContentLoader.LanguageFolder + localeName + ".txt");
 	}
 
 }
