@@ -202,10 +202,9 @@ public sealed class MainGame : Game
     public void LogError(String message)
     {
         ContentLoader.EnsureDirectory(ContentLoader.ReplaysFolder);
-        String temp = message + System.Environment.NewLine + System.Environment.StackTrace;
         using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ContentLoader.ReplaysFolder + "error.log", true))
         {
-            sw.WriteLine(temp);
+            sw.WriteLine(message + System.Environment.NewLine + System.Environment.StackTrace);
         }
     }
 }

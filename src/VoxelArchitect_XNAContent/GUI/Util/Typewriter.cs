@@ -84,7 +84,7 @@ public sealed class Typewriter
 
     private void SplitText(string source)
     {
-        int charWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 6 + BitmapFont.GetSpacing(Renderer.CenterSlot) * 1;
+        int charWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 6 + BitmapFont.GetSpacing(Renderer.CenterSlot);
         int maxChars = area.Width / charWidth;
         string current = string.Empty;
         string[] paragraphs = source.Split(Environment.NewLine);

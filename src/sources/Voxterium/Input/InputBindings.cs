@@ -16,10 +16,10 @@ public static class InputBindings{
 		keyboardMapping.Clear();
 		gamepadMapping.Clear();
 		
-		if(ContentLoader.FileExists(ContentLoader.SaveFolder+"config.xml")){
+		if(ContentLoader.FileExists(ContentLoader.SaveFolder+ContentLoader.ConfigFile)){
 			XmlDocument document=new XmlDocument();
 			document.XmlResolver = null;
-			document.Load(ContentLoader.SaveFolder+"config.xml");
+			document.Load(ContentLoader.SaveFolder+ContentLoader.ConfigFile);
 			XmlNode root = document.DocumentElement;
 		
 			//load keyboard configuration
@@ -109,7 +109,7 @@ public static class InputBindings{
 			xmlroot.AppendChild(prof);
 		}
 		
-		document.Save(ContentLoader.SaveFolder+"config.xml");
+		document.Save(ContentLoader.SaveFolder+ContentLoader.ConfigFile);
 	}
 	
 	public static void SetKeyBinding(GameAction action, Keys key){
