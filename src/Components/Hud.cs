@@ -6,7 +6,7 @@ public sealed class Hud
 
     public void Update(InputState input)
     {
-        cursor = input.Crosshair;
+        cursor = input.CursorPosition;
     }
 
     public void Draw()

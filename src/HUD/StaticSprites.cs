@@ -13,8 +13,8 @@ public sealed class CursorOverlay
 		// the crosshair
 		Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture15
 			, new Rectangle(
-				SceneManager.GetInput().Crosshair.X - Renderer.SpriteTexture15.Width / 2,
-				SceneManager.GetInput().Crosshair.Y - Renderer.SpriteTexture15.Height / 2,
+				SceneManager.GetInput().CursorPosition.X - Renderer.SpriteTexture15.Width / 2,
+				SceneManager.GetInput().CursorPosition.Y - Renderer.SpriteTexture15.Height / 2,
 				Renderer.SpriteTexture15.Width,
 				Renderer.SpriteTexture15.Height),
 				new Color((float)Color.White.R, (float)Color.White.G, (float)Color.White.B, 0.5f));

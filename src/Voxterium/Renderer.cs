@@ -579,7 +579,7 @@ public static class Renderer
 
 	public static void SetScrollSpeedFromMode()
 	{
-		switch (SettingsFile.TransitionSpeed)
+		switch (SettingsFile.BackgroundSpeed)
 		{
 		case BackgroundSpeed.Stop:
 			Renderer.ScrollSpeed = 0f;

@@ -100,7 +100,7 @@ public static class SettingsFile
     /// <summary>
     /// the background speed
     /// </summary>
-    public static BackgroundSpeed TransitionSpeed;
+    public static BackgroundSpeed BackgroundSpeed;
 
     /// <summary>
     /// the code of the current language
@@ -256,12 +256,12 @@ public static class SettingsFile
             try
             {
                 node = docXml.SelectSingleNode(StringTable.Get(1909444936));
-                if (!Enum.TryParse(node.InnerText, out TransitionSpeed)) { TransitionSpeed = BackgroundSpeed.Fast; }
+                if (!Enum.TryParse(node.InnerText, out BackgroundSpeed)) { BackgroundSpeed = BackgroundSpeed.Fast; }
             }
             catch
             {
                 // assume fast is wanted if the settings are off
-                TransitionSpeed = BackgroundSpeed.Fast;
+                BackgroundSpeed = BackgroundSpeed.Fast;
             }
             try
             {
@@ -338,7 +338,7 @@ public static class SettingsFile
 
             PlayerName = string.Empty;
             LanguageCode = StringTable.Get(1909445031);
-            TransitionSpeed = BackgroundSpeed.Fast;
+            BackgroundSpeed = BackgroundSpeed.Fast;
             ColorEffect = ColorMode.ColorShift;
 
             // write to the settings file
@@ -460,7 +460,7 @@ public static class SettingsFile
         element.AppendChild(text);
 
         element = doc.CreateElement(StringTable.Get(1909444936));
-        text = doc.CreateTextNode(TransitionSpeed.ToString());
+        text = doc.CreateTextNode(BackgroundSpeed.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 

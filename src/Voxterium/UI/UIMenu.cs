@@ -403,7 +403,7 @@ public sealed class MenuController {
         UI_Particles.CenterIn(_viewportRect);
         _toggledButtons.Add(ButtonType.NormalParticles, UI_Particles);
 
-        switch (SettingsFile.TransitionSpeed) {
+        switch (SettingsFile.BackgroundSpeed) {
             case BackgroundSpeed.Stop:
                 selectedValue = 0;
                 break;
@@ -1006,13 +1006,13 @@ public sealed class MenuController {
                         int starFieldStop = UI_Radio.SelectedIndex;
                         switch (starFieldStop) {
                             case 0:
-                                SettingsFile.TransitionSpeed = BackgroundSpeed.Stop;
+                                SettingsFile.BackgroundSpeed = BackgroundSpeed.Stop;
                                 break;
                             case 1:
-                                SettingsFile.TransitionSpeed = BackgroundSpeed.Slow;
+                                SettingsFile.BackgroundSpeed = BackgroundSpeed.Slow;
                                 break;
                             case 2:
-                                SettingsFile.TransitionSpeed = BackgroundSpeed.Fast;
+                                SettingsFile.BackgroundSpeed = BackgroundSpeed.Fast;
                                 break;
                         }
                         UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.ColorShiftOn];

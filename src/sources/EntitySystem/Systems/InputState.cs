@@ -6,7 +6,7 @@ using Voxterium.Input;
 
 public sealed class InputState{
 	public Point ScreenCenter;
-	public Point Crosshair => new Point(currentMouseState.X, currentMouseState.Y);
+	public Point CursorPosition => new Point(currentMouseState.X, currentMouseState.Y);
 	
 	//Input states
 	private GamePadState currentGamepadState, previousGamepadState;
