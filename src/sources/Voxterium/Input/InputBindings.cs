@@ -23,24 +23,24 @@ public static class InputBindings{
 			XmlNode root = document.DocumentElement;
 		
 			//load keyboard configuration
-			XmlNode profile = root.SelectSingleNode("keyboardConfig");
-			XmlNodeList profileKeys = profile.SelectNodes("key");
+			XmlNode section = root.SelectSingleNode("keyboardConfig");
+			XmlNodeList entries = section.SelectNodes("key");
 		
-			foreach (XmlNode profileKey in profileKeys)
+			foreach (XmlNode entry in entries)
 			{
-				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), profileKey["action"].InnerText);
-				Keys key = (Keys)Enum.Parse(typeof(Keys), profileKey["value"].InnerText);
+				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), entry["action"].InnerText);
+				Keys key = (Keys)Enum.Parse(typeof(Keys), entry["value"].InnerText);
 				keyboardMapping.Add(action, key);
 			}
 			
 			//load gamepad configuration
-			profile = root.SelectSingleNode("gamepadConfig");
-			profileKeys = profile.SelectNodes("key");
+			section = root.SelectSingleNode("gamepadConfig");
+			entries = section.SelectNodes("key");
 		
-			foreach (XmlNode profileKey in profileKeys)
+			foreach (XmlNode entry in entries)
 			{
-				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), profileKey["action"].InnerText);
-				Buttons key = (Buttons)Enum.Parse(typeof(Buttons), profileKey["value"].InnerText);
+				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), entry["action"].InnerText);
+				Buttons key = (Buttons)Enum.Parse(typeof(Buttons), entry["value"].InnerText);
 				gamepadMapping.Add(action, key);
 			}
 		}else{
@@ -71,42 +71,42 @@ public static class InputBindings{
 		XmlDeclaration dec = document.CreateXmlDeclaration("1.0", "UTF-8", null);
 		document.InsertBefore(dec, document.DocumentElement);
 		
-		XmlElement xmltop = document.CreateElement("settings");
-		document.AppendChild(xmltop);
-		XmlElement xmlroot = document.CreateElement("keyboardConfig");
-		xmltop.AppendChild(xmlroot);
+		XmlElement root = document.CreateElement("settings");
+		document.AppendChild(root);
+		XmlElement section = document.CreateElement("keyboardConfig");
+		root.AppendChild(section);
 	
-		foreach(KeyValuePair<GameAction, Keys> p in keyboardMapping){
-			XmlElement prof = document.CreateElement("key");
+		foreach(KeyValuePair<GameAction, Keys> binding in keyboardMapping){
+			XmlElement entry = document.CreateElement("key");
 			
 			XmlElement data = document.CreateElement("action");
-			XmlText text = document.CreateTextNode(p.Key.ToString());
-			prof.AppendChild(data);
+			XmlText text = document.CreateTextNode(binding.Key.ToString());
+			entry.AppendChild(data);
 			data.AppendChild(text);
 			
 			data = document.CreateElement("value");
-			text = document.CreateTextNode(p.Value.ToString());
-			prof.AppendChild(data);
+			text = document.CreateTextNode(binding.Value.ToString());
+			entry.AppendChild(data);
 			data.AppendChild(text);
-			xmlroot.AppendChild(prof);
+			section.AppendChild(entry);
 		}
 		
-		xmlroot = document.CreateElement("gamepadConfig");
-		xmltop.AppendChild(xmlroot);
+		section = document.CreateElement("gamepadConfig");
+		root.AppendChild(section);
 		
-		foreach(KeyValuePair<GameAction, Buttons> p in gamepadMapping){
-			XmlElement prof = document.CreateElement("key");
+		foreach(KeyValuePair<GameAction, Buttons> binding in gamepadMapping){
+			XmlElement entry = document.CreateElement("key");
 			
 			XmlElement data = document.CreateElement("action");
-			XmlText text = document.CreateTextNode(p.Key.ToString());
-			prof.AppendChild(data);
+			XmlText text = document.CreateTextNode(binding.Key.ToString());
+			entry.AppendChild(data);
 			data.AppendChild(text);
 			
 			data = document.CreateElement("value");
-			text = document.CreateTextNode(p.Value.ToString());
-			prof.AppendChild(data);
+			text = document.CreateTextNode(binding.Value.ToString());
+			entry.AppendChild(data);
 			data.AppendChild(text);
-			xmlroot.AppendChild(prof);
+			section.AppendChild(entry);
 		}
 		
 		document.Save(ContentLoader.SaveFolder+ContentLoader.ConfigFile);
