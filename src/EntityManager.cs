@@ -9,23 +9,23 @@ public sealed class EntityManager
 
     public Dictionary<
             MeshId,
-            Dictionary<int, Entity2>>
-            EntitiesByGroup = new Dictionary<MeshId, Dictionary<int, Entity2>>();
+            Dictionary<int, Entity>>
+            EntitiesByGroup = new Dictionary<MeshId, Dictionary<int, Entity>>();
 
-    public Dictionary<int, Entity2> EntitiesById = new Dictionary<int, Entity2>();
+    public Dictionary<int, Entity> EntitiesById = new Dictionary<int, Entity>();
     
     public List<int> PendingRemovals = new List<int>();
-    public List<Entity2> PendingAdds = new List<Entity2>();
+    public List<Entity> PendingAdds = new List<Entity>();
 
-    public Dictionary<int, Entity2> CollidableEntities = new Dictionary<int, Entity2>();
+    public Dictionary<int, Entity> CollidableEntities = new Dictionary<int, Entity>();
 
     public EntityManager()
     {
-        EntitiesByGroup.Add(MeshId.Missile, new Dictionary<int, Entity2>());
-        EntitiesByGroup.Add(MeshId.World, new Dictionary<int, Entity2>());
-        EntitiesByGroup.Add(MeshId.SemaphoreDrone, new Dictionary<int, Entity2>());
-        EntitiesByGroup.Add(MeshId.ProtectOrb, new Dictionary<int, Entity2>());
-        EntitiesByGroup.Add(MeshId.Player, new Dictionary<int, Entity2>());
+        EntitiesByGroup.Add(MeshId.Missile, new Dictionary<int, Entity>());
+        EntitiesByGroup.Add(MeshId.World, new Dictionary<int, Entity>());
+        EntitiesByGroup.Add(MeshId.SemaphoreDrone, new Dictionary<int, Entity>());
+        EntitiesByGroup.Add(MeshId.ProtectOrb, new Dictionary<int, Entity>());
+        EntitiesByGroup.Add(MeshId.Player, new Dictionary<int, Entity>());
     }
 
     public int AllocateId()
@@ -37,7 +37,7 @@ public sealed class EntityManager
     public int CountHazards()
     {
         int returnCount = 0;
-        foreach(KeyValuePair<int,Entity2> entityKeyValue in CollidableEntities)
+        foreach(KeyValuePair<int,Entity> entityKeyValue in CollidableEntities)
         {
             if (entityKeyValue.Value.type == EntityKind.Hazard)
             {
@@ -55,13 +55,13 @@ public sealed class EntityManager
         PendingAdds.Clear();
         CollidableEntities.Clear();
 
-        foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
+        foreach (KeyValuePair<MeshId, Dictionary<int, Entity>> entityFilterDict in EntitiesByGroup)
         {
             entityFilterDict.Value.Clear();
         }
     }
 
-    public void QueueAdd(Entity2 obj)
+    public void QueueAdd(Entity obj)
     {
         PendingAdds.Add(obj);
     }
@@ -73,7 +73,7 @@ public sealed class EntityManager
 
     public void UpdateAll(GameTime gameTime)
     {
-        foreach (KeyValuePair<int, Entity2> obj in EntitiesById)
+        foreach (KeyValuePair<int, Entity> obj in EntitiesById)
         {
             if (Renderer.Camera.PowerUps.IsTopSemaphore())
             {
@@ -89,7 +89,7 @@ public sealed class EntityManager
         foreach (int deleteID in PendingRemovals)
         {
             EntitiesById.Remove(deleteID);
-            foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
+            foreach (KeyValuePair<MeshId, Dictionary<int, Entity>> entityFilterDict in EntitiesByGroup)
             {
                 if (entityFilterDict.Value.ContainsKey(deleteID))
                 {
@@ -104,7 +104,7 @@ public sealed class EntityManager
         PendingRemovals.Clear();
 
         //ADD OBJECTS
-        foreach (Entity2 obj in PendingAdds)
+        foreach (Entity obj in PendingAdds)
         {
             EntitiesById.Add(obj.entityID, obj);
             if (obj.type != EntityKind.Trigger)
@@ -123,20 +123,20 @@ public sealed class EntityManager
 
     public bool TestCollision(BoundingSphere boundingSphere, Vector3 vel)
     {
-        foreach (KeyValuePair<int, Entity2> missileKVP in CollidableEntities)
+        foreach (KeyValuePair<int, Entity> missileKVP in CollidableEntities)
         {
-            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.getPosition(), Models.modelManager[missileKVP.Value.type].collidableRange);
+            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.GetPosition(), Models.modelManager[missileKVP.Value.type].collidableRange);
 
             if (boundingSphere.Intersects(missileBoundSphere))
             {
                 if (missileKVP.Value.type == EntityKind.Hazard)
                 {
-                    Renderer.Overlay.PlayFlashEffect(missileKVP.Value.getPosition());
+                    Renderer.Overlay.PlayFlashEffect(missileKVP.Value.GetPosition());
                     SessionManager.Current.GetStats().RegisterHit();
                 }
                 else if (missileKVP.Value.type == EntityKind.PowerUp)
                 {
-                    Renderer.Overlay.PlayChainEffect(missileKVP.Value.getPosition());
+                    Renderer.Overlay.PlayChainEffect(missileKVP.Value.GetPosition());
                     SessionManager.Current.GetStats().AddFullBonus();
                 }
                 PendingRemovals.Add(missileKVP.Key);
@@ -148,11 +148,11 @@ public sealed class EntityManager
 
     public void DrawAll()
     {
-        foreach (KeyValuePair<MeshId, Dictionary<int, Entity2>> entityFilterDict in EntitiesByGroup)
+        foreach (KeyValuePair<MeshId, Dictionary<int, Entity>> entityFilterDict in EntitiesByGroup)
         {
             Renderer.Device.SetVertexBuffer(MeshCache.MeshesByKind[entityFilterDict.Key].Vertices);
             Renderer.Device.Indices = MeshCache.MeshesByKind[entityFilterDict.Key].Indices;
-            foreach (KeyValuePair<int, Entity2> obj in entityFilterDict.Value)
+            foreach (KeyValuePair<int, Entity> obj in entityFilterDict.Value)
             {
                 obj.Value.Draw(
                     MeshCache.MeshesByKind[entityFilterDict.Key].VertexCount,

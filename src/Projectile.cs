@@ -1,7 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class Projectile : Entity2
+public sealed class Projectile : Entity
 {
     public Projectile(EntityKind modelType, Vector3 initPosition, Vector3 initDirection, Quaternion initOrientation, bool friendly)
         : base(modelType, initPosition, initDirection)
@@ -19,7 +19,7 @@ public sealed class Projectile : Entity2
 
         Vector3 previous = position;
         position += direction * model.speed * elapsed;
-        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+        trailLeftover = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
 
         BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
         BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
@@ -28,7 +28,7 @@ public sealed class Projectile : Entity2
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
-        else if (SessionManager.Current.CheckEntityCollision(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup))
+        else if (SessionManager.Current.CheckEntityCollision(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class FlakProjectile : Entity2
+public sealed class FlakProjectile : Entity
 {
 	private float burstDistance;
 
@@ -43,7 +43,7 @@ public sealed class FlakProjectile : Entity2
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Flak].speed * speedModifier) * elapsed;
-			this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+			this.trailLeftover = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.trailLeftover);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
 		if (SessionManager.Current.CheckEntityCollision(boundingSphere))

@@ -1,7 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class Fragment2 : Entity2
+public sealed class Fragment2 : Entity
 {
 	private bool fromFlak;
 
@@ -38,9 +38,9 @@ public sealed class Fragment2 : Entity2
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (model.speed * speedModifier) * elapsed;
 			if (this.fromFlak)
-				this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+				this.trailLeftover = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.trailLeftover);
 			else
-				this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+				this.trailLeftover = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.trailLeftover);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, model.collidableRange);
 		if (SessionManager.Current.CheckEntityCollision(boundingSphere))

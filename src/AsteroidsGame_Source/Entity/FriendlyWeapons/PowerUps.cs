@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Voxterium.Entity.FriendlyWeapons;
 
-public sealed class PowerUpPickup : Entity2
+public sealed class PowerUpPickup : Entity
 {
     protected Color Tint;
 

@@ -3,7 +3,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class HomingMissile : Entity2
+public sealed class HomingMissile : Entity
 {
     private Vector3 original;
     private Vector3 travelDirection;
@@ -54,7 +54,7 @@ public sealed class HomingMissile : Entity2
             movingAway = true;
         }
 
-        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+        trailLeftover = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
         
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
@@ -67,7 +67,7 @@ public sealed class HomingMissile : Entity2
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             
-        }else if (SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup))
+        }else if (SessionManager.Current.Entities.TestCollision(bEntity, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

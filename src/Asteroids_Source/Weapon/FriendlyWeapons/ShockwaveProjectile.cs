@@ -3,7 +3,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class ShockwaveProjectile : Entity2
+public sealed class ShockwaveProjectile : Entity
 {
     private float life;
     private HomingMode mode;
@@ -37,15 +37,15 @@ public sealed class ShockwaveProjectile : Entity2
 
         if (mode == HomingMode.Normal)
         {
-            previousPositions = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, previousPositions);
+            trailLeftover = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, trailLeftover);
         }
         else if (mode == HomingMode.Fast)
         {
-            previousPositions = Renderer.Overlay.EmitDustStream(position, previous, elapsed, previousPositions);
+            trailLeftover = Renderer.Overlay.EmitDustStream(position, previous, elapsed, trailLeftover);
         }
         else if (mode == HomingMode.Heavy)
         {
-            previousPositions = Renderer.Overlay.EmitRingStream(position, previous, elapsed, previousPositions);
+            trailLeftover = Renderer.Overlay.EmitRingStream(position, previous, elapsed, trailLeftover);
         }
 
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);

@@ -1,18 +1,18 @@
 using Microsoft.Xna.Framework;
 
-public abstract class Entity2
+public abstract class Entity
 {
 	public Vector3 position;
 	public Vector3 direction;
 	public Quaternion orientation = Quaternion.Identity;
 	public EntityKind type;
 	public int entityID;
-	public float previousPositions;
+	public float trailLeftover;
 	public bool hasLighting;
 	public bool movingAway;
-	public Vector3 collisionGroup;
+	public Vector3 velocity;
 
-	protected Entity2(EntityKind type, Vector3 position, Vector3 direction)
+	protected Entity(EntityKind type, Vector3 position, Vector3 direction)
 	{
 		this.type = type;
 		this.position = position;
@@ -20,7 +20,7 @@ public abstract class Entity2
 		this.entityID = SessionManager.Current.Entities.AllocateId();
 	}
 
-	public Vector3 getPosition()
+	public Vector3 GetPosition()
 	{
 		return position;
 	}
