@@ -98,7 +98,7 @@ public class WorldTests
 		{
 			GameSession session = StartLevel(0);
 			int health = session.GetPlayer().CurrentHealth;
-			session.Entities.QueueAdd(new Fragment2(Renderer.Camera.GetPosition() + Vector3.UnitX * 3, -Vector3.UnitX, false));
+			session.Entities.QueueAdd(new EnemyBullet(Renderer.Camera.GetPosition() + Vector3.UnitX * 3, -Vector3.UnitX, false));
 			for (int i = 0; i < 30; i++) session.Update(Frame());
 			Assert.Equal(health - 1, session.GetPlayer().CurrentHealth);
 			for (int i = 0; i < 2; i++)

@@ -25,7 +25,7 @@ public sealed class PlayerProfile
 		Mode = GameMode2.Arcade;
 		Difficulty = LevelType.Normal;
 		LevelAdvance = LevelProgression.NextLevel;
-		ListStyle = GameMode3.Auto;
+		FireMode = FireMode.Auto;
 		PowerUps = new List<PowerUpType>();
 		Controls = new ControlSettings();
 		pendingControls = new ControlSettings();
@@ -35,7 +35,7 @@ public sealed class PlayerProfile
 
 	public PlayerProfile(XmlNode node, bool isFriend)
 	{
-		ListStyle = GameMode3.Auto;
+		FireMode = FireMode.Auto;
 		XmlNode subNode = node.SelectSingleNode(StringTable.Get(1909449428));
 		Enabled = subNode.InnerText == StringTable.Get(1909445246);
 		subNode = node.SelectSingleNode(StringTable.Get(1909449413));
@@ -140,7 +140,7 @@ public sealed class PlayerProfile
 
 	public PlayerProfile(XmlNode node)
 	{
-		ListStyle = GameMode3.Auto;
+		FireMode = FireMode.Auto;
 		XmlNode subNode = node.SelectSingleNode(StringTable.Get(1909449428));
 		Enabled = subNode.InnerText == StringTable.Get(1909445246);
 		subNode = node.SelectSingleNode(StringTable.Get(1909449413));
@@ -426,7 +426,7 @@ public sealed class PlayerProfile
 
 	public GameMode2 Mode;
 
-	public GameMode3 ListStyle;
+	public FireMode FireMode;
 
 	public ControlSettings Controls;
 

@@ -71,7 +71,7 @@ public sealed class FlakProjectile : Entity
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
-					Fragment2 fragment = new Fragment2(this.position, direction, true);
+					EnemyBullet fragment = new EnemyBullet(this.position, direction, true);
 					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
 				SessionManager.Current.Entities.QueueRemove(this.entityID);

@@ -77,7 +77,7 @@ public sealed class MissileProjectile : Entity
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
-					Fragment2 fragment = new Fragment2(this.position, direction, false);
+					EnemyBullet fragment = new EnemyBullet(this.position, direction, false);
 					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
 				SessionManager.Current.Entities.QueueRemove(this.entityID);

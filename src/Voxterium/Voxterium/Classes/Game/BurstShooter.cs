@@ -31,7 +31,7 @@ public sealed class BurstShooter
             Vector3 Dir = Renderer.Camera.GetPosition() - Origin;
             Dir.Normalize();
             ShootTimer -= TimeSpan.FromMilliseconds(200);
-            Fragment2 F = new Fragment2(Origin, Dir, false);
+            EnemyBullet F = new EnemyBullet(Origin, Dir, false);
             Sound2.Play(SoundEffect.NodeShot);
             SessionManager.Current.Entities.QueueAdd(F);
             ShotCount++;

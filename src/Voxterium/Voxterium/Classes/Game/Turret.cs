@@ -22,7 +22,7 @@ public class Turret
         Vector3 direction = Renderer.Camera.GetPosition() - origin;
         direction.Normalize();
         Sound2.Play(SoundEffect.NodeShot);
-        SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, direction, false));
+        SessionManager.Current.Entities.QueueAdd(new EnemyBullet(origin, direction, false));
     }
 
     public void Destroy()

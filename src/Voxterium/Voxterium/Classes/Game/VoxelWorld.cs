@@ -128,7 +128,7 @@ public sealed class VoxelWorld : IDisposable
 
         if (Renderer.Camera.Controls.IsPaused())
         {
-            if (SessionManager.Current.GetGameMode() != GameMode3.Manual && shootTimer > TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]))
+            if (SessionManager.Current.GetFireMode() != FireMode.Manual && shootTimer > TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]))
                 shootTimer -= TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]);
 
             if (_updateTimer > TimeSpan.FromMilliseconds(SessionManager.Current.GetSettings().Values[LevelSetting.ReproductionRate]))
@@ -137,7 +137,7 @@ public sealed class VoxelWorld : IDisposable
         else
         {
             Vector3 Shake;
-            if (SessionManager.Current.GetGameMode() == GameMode3.Auto)
+            if (SessionManager.Current.GetFireMode() == FireMode.Auto)
             {
                 foreach (KeyValuePair<VoxelPosition, Turret> Kp in weaponRoids)
                     Kp.Value.Update(GameTime);
@@ -155,7 +155,7 @@ public sealed class VoxelWorld : IDisposable
                     }
                 }
             }
-            else if (SessionManager.Current.GetGameMode() == GameMode3.Manual && weaponView.Count > 0)
+            else if (SessionManager.Current.GetFireMode() == FireMode.Manual && weaponView.Count > 0)
             {
                 Shake = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)].GetCellCenter();
                 if (SceneManager.GetInput().WasKeyPressed(Keys.F1))

@@ -79,11 +79,11 @@ public class WeaponController
                 break;
             case ActionKind.Spread:
                 for (int i = 0; i < settings.Values[LevelSetting.BloomBullets]; i++)
-                    SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, Aim(origin, 2f), false));
+                    SessionManager.Current.Entities.QueueAdd(new EnemyBullet(origin, Aim(origin, 2f), false));
                 break;
             case ActionKind.Mine:
                 for (int i = 0; i < settings.Values[LevelSetting.NumberOfMines]; i++)
-                    SessionManager.Current.Entities.QueueAdd(new Fragment2(origin, Aim(origin, 0.1f), true));
+                    SessionManager.Current.Entities.QueueAdd(new EnemyBullet(origin, Aim(origin, 0.1f), true));
                 break;
         }
     }

@@ -82,11 +82,11 @@ public sealed class GameSession : IDisposable
     }
 
     /// <summary>
-    /// Gets the play state of the level.
+    /// Gets the fire mode of the level.
     /// </summary>
-    public GameMode3 GetGameMode()
+    public FireMode GetFireMode()
     {
-        return this.level.ListStyle;
+        return this.level.FireMode;
     }
 
     public void ResetTimer()

@@ -335,7 +335,7 @@ public static class SessionManager
             level.Controls.Values[LevelSetting.ReproductionRate] = 100;
             level.Controls.Values[LevelSetting.Bonus] = 20;
             spawn = new SettingsRecord(1600, 1600, -1600, 1, 1, 1, BlockType.Reproducing, 0, true);
-            level.ListStyle = GameMode3.Default;
+            level.FireMode = FireMode.Default;
             level.Achievements.Add(spawn);
         }
         else if (conType == GameMode2.Bonus)

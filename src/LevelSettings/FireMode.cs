@@ -1,4 +1,4 @@
-public enum GameMode3
+public enum FireMode
 {
   Auto,
   Manual,

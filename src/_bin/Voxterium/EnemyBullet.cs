@@ -1,11 +1,11 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class Fragment2 : Entity
+public sealed class EnemyBullet : Entity
 {
 	private bool fromFlak;
 
-	public Fragment2(Vector3 position, Vector3 direction, bool fromFlak) : base(EntityKind.Hazard, position, direction)
+	public EnemyBullet(Vector3 position, Vector3 direction, bool fromFlak) : base(EntityKind.Hazard, position, direction)
 	{
 		this.fromFlak = fromFlak;
 	}
