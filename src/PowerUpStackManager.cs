@@ -167,7 +167,7 @@ public sealed class PowerUpStackManager
             }
         }
 
-		if (SessionManager.Current.GetState().RenderType == RenderType.First)
+		if (SessionManager.Current.RenderType == RenderType.First)
 		{
 			textBlockAttributeDescriptionRecursion.SetText(
                 SessionManager.Current.GetStats().GetRecursionText()
@@ -323,7 +323,7 @@ public sealed class PowerUpStackManager
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
-            if (SessionManager.Current.GetState().RenderType == RenderType.First)
+            if (SessionManager.Current.RenderType == RenderType.First)
             {
                 textBlockAttributeDescriptionRecursion.DrawText(recursionTextPosition);
                 textBlockAttributeDescriptionThroughput.DrawText(throughputTextPosition);

@@ -23,12 +23,12 @@ public sealed class Projectile : Entity
 
         BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
         BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
-        if (SessionManager.Current.CheckEntityCollision(bEntity, bBlast))
+        if (SessionManager.Current.BlastBlocks(bEntity, bBlast))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
-        else if (SessionManager.Current.CheckEntityCollision(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, velocity))
+        else if (SessionManager.Current.IsOutsideArena(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

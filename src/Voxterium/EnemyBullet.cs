@@ -43,7 +43,7 @@ public sealed class EnemyBullet : Entity
 				this.trailLeftover = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.trailLeftover);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, model.collidableRange);
-		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
+		if (SessionManager.Current.IsOutsideArena(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
 		}

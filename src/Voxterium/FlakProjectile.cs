@@ -46,7 +46,7 @@ public sealed class FlakProjectile : Entity
 			this.trailLeftover = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.trailLeftover);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
-		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
+		if (SessionManager.Current.IsOutsideArena(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			return;

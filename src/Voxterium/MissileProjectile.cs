@@ -85,7 +85,7 @@ public sealed class MissileProjectile : Entity
 			}
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Missile].collidableRange);
-		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
+		if (SessionManager.Current.IsOutsideArena(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			return;

@@ -77,7 +77,7 @@ public sealed class MutationTimer {
 			if (elapsed > TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MutationRate])) {
 				elapsed -= TimeSpan.FromSeconds(SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MutationRate]);
 				phase = MutationPhase.Appearing;
-				SessionManager.Current.GetCollisions().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MaxMutations] + 1));
+				SessionManager.Current.GetWorld().Mutate(Renderer.Rng.Next(1, SessionManager.Current.GetLevel().Controls.Values[LevelSetting.MaxMutations] + 1));
 				mutationText = new SpriteText(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.MutationOccured], Renderer.BottomRightSlot);
 			}
 			if (phase == MutationPhase.Appearing) {

@@ -85,7 +85,7 @@ public class LevelStateTests : IDisposable
 			Renderer.Camera.ApplyHit(1, Player.StartPosition);
 			Assert.Equal(GameMode.DyingReload, Renderer.Camera.State);
 			SessionManager.Current.Timer = new MutationTimer(1);
-			SessionManager.Current.ResetTimer();
+			SessionManager.Current.StartTimer();
 			for (int i = 0; i < 40; i++)
 			{
 				SceneManager.Tick(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.1)));

@@ -43,7 +43,7 @@ public class WorldTests
 		fixture.Run(() =>
 		{
 			GameSession session = StartLevel(0);
-			VoxelWorld world = session.GetCollisions();
+			VoxelWorld world = session.GetWorld();
 			int tick = session.GetSettings().Values[LevelSetting.ReproductionRate] + 1;
 			Assert.Equal(8, CountBlocks(world, BlockType.Reproducing));
 			for (int i = 0; i < 20; i++) world.Update(Frame(tick));
@@ -81,11 +81,11 @@ public class WorldTests
 		fixture.Run(() =>
 		{
 			GameSession session = StartLevel(0);
-			VoxelWorld world = session.GetCollisions();
+			VoxelWorld world = session.GetWorld();
 			for (int x = 1581; x <= 1590; x++) world.SetBlock(new VoxelPosition(x, 1600, -1600), x % 3 == 0 ? BlockType.Weapon : BlockType.Static);
 			world.Update(Frame());
 			BoundingSphere hit = new BoundingSphere(new VoxelPosition(1581, 1600, -1600).GetCellCenter(), 1);
-			world.CollectPickups(hit, hit);
+			world.BlastBlocks(hit, hit);
 			Assert.Equal(8, session.GetStats().CurrentBytes);
 			Assert.Equal(10, session.GetStats().CellsDestroyed);
 		});

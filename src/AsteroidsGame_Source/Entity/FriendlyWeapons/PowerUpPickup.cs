@@ -71,7 +71,7 @@ public sealed class PowerUpPickup : Entity
         position += direction * (Models.modelManager[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
 
         BoundingSphere bEnt = new BoundingSphere(position, Models.modelManager[EntityKind.PowerUp].collidableRange);
-        if (SessionManager.Current.CheckEntityCollision(bEnt))
+        if (SessionManager.Current.IsOutsideArena(bEnt))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             return;

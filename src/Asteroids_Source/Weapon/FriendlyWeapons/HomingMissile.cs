@@ -59,11 +59,11 @@ public sealed class HomingMissile : Entity
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
         
-        if (SessionManager.Current.CheckEntityCollision(bEntity, bDrone))
+        if (SessionManager.Current.BlastBlocks(bEntity, bDrone))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
-        } else if (SessionManager.Current.CheckEntityCollision(bEntity))
+        } else if (SessionManager.Current.IsOutsideArena(bEntity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             

@@ -49,7 +49,7 @@ public sealed class ShockwaveProjectile : Entity
         }
 
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
-        if (SessionManager.Current.CheckEntityCollision(bEntity))
+        if (SessionManager.Current.IsOutsideArena(bEntity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

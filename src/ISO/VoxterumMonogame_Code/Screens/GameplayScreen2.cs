@@ -143,7 +143,7 @@ public sealed class GameplayScreen2 : GameScreen
                 Renderer.Camera.PowerUps.Draw();
                 CameraRig.Draw();
                 minimap.Draw();
-                SessionManager.Current.TryStartTimer();
+                SessionManager.Current.DrawTimer();
 
                 if ( Renderer.Camera.State == GameMode.Completed || Renderer.Camera.State == GameMode.Won )
                 {

@@ -59,7 +59,7 @@ public sealed class GameSession : IDisposable
     /// <summary>
     /// Gets the world.
     /// </summary>
-    public VoxelWorld GetCollisions()
+    public VoxelWorld GetWorld()
     {
         return this.world;
     }
@@ -67,10 +67,10 @@ public sealed class GameSession : IDisposable
     /// <summary>
     /// Sets the world.
     /// </summary>
-    /// <param name="collisions">The world.</param>
-    public void SetCollisions(VoxelWorld collisions)
+    /// <param name="world">The world.</param>
+    public void SetWorld(VoxelWorld world)
     {
-        this.world = collisions;
+        this.world = world;
     }
 
     /// <summary>
@@ -89,7 +89,7 @@ public sealed class GameSession : IDisposable
         return this.level.FireMode;
     }
 
-    public void ResetTimer()
+    public void StartTimer()
     {
         this.Timer.Resume();
         this.stats.IsTiming = true;
@@ -102,13 +102,13 @@ public sealed class GameSession : IDisposable
     {
         this.world.Dispose();
         this.GetStats().ResetStats();
-        this.ResetCollisions();
+        this.ResetWorld();
     }
 
     /// <summary>
     /// Rebuilds the world from the level's spawns.
     /// </summary>
-    public void ResetCollisions()
+    public void ResetWorld()
     {
         this.world = new VoxelWorld();
         foreach (SettingsRecord spec in this.level.Achievements)
@@ -170,12 +170,7 @@ public sealed class GameSession : IDisposable
 
     public RenderType RenderType;
 
-    public GameSession GetState()
-    {
-        return this;
-    }
-
-    public void TryStartTimer()
+    public void DrawTimer()
     {
         if (this.GetLevel().Mode != GameMode2.CasualHard &&
             this.GetLevel().Mode != GameMode2.CasualHardCore &&
@@ -190,9 +185,9 @@ public sealed class GameSession : IDisposable
         }
     }
 
-    public bool CheckEntityCollision(BoundingSphere a, BoundingSphere b)
+    public bool BlastBlocks(BoundingSphere hitSphere, BoundingSphere blastSphere)
     {
-        return this.GetCollisions().CollectPickups(a, b);
+        return this.GetWorld().BlastBlocks(hitSphere, blastSphere);
     }
 
     /// <summary>
@@ -204,7 +199,7 @@ public sealed class GameSession : IDisposable
     /// <returns>
     /// True or False
     /// </returns>
-    public bool CheckEntityCollision(BoundingSphere sphere)
+    public bool IsOutsideArena(BoundingSphere sphere)
     {
         return Player.ViewFrustum.Contains(sphere) != ContainmentType.Contains;
     }

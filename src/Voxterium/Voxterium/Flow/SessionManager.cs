@@ -177,7 +177,7 @@ public static class SessionManager
                 break;
             case GameMode.ShipTransitionEntrance:
                 Renderer.Camera.SetState(GameMode.NormalGame);
-                Current.ResetTimer();
+                Current.StartTimer();
                 break;
             default:
                 break;
@@ -260,11 +260,11 @@ public static class SessionManager
     private static void StartUpGame(PlayerProfile campaignData)
     {
         Current = new GameSession(campaignData);
-        Current.ResetCollisions();
+        Current.ResetWorld();
 
         if (campaignData.Difficulty == LevelType.Title)
         {
-            Current.GetCollisions().IsFiring = true;
+            Current.GetWorld().IsFiring = true;
             Renderer.Camera.IsMenuLevel = true;
             Renderer.Camera.Difficulty = Difficulty.None;
             Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
@@ -274,7 +274,7 @@ public static class SessionManager
 
         if (campaignData.Difficulty == LevelType.Normal)
         {
-            Current.GetCollisions().IsFiring = false;
+            Current.GetWorld().IsFiring = false;
             Renderer.Camera.IsMenuLevel = false;
             Renderer.Camera.Difficulty = Difficulty.None;
             if (campaignData.UsesCustomTitle)
@@ -289,7 +289,7 @@ public static class SessionManager
             return;
         }
 
-        Current.GetCollisions().IsFiring = false;
+        Current.GetWorld().IsFiring = false;
         Renderer.Camera.IsMenuLevel = false;
         Renderer.Camera.Difficulty = Difficulty.PlayBack;
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);

@@ -68,7 +68,7 @@ public sealed class VoxelWorld : IDisposable
     public void ScheduleShooterRemoval(VoxelPosition r)
     {
         removeWeaponRoids.Add(r);
-        CollectPickups(new BoundingSphere(r.GetCellCenter(), 1), new BoundingSphere(r.GetCellCenter(), 3));
+        BlastBlocks(new BoundingSphere(r.GetCellCenter(), 1), new BoundingSphere(r.GetCellCenter(), 3));
     }
 
     public void RemoveScheduledShooters()
@@ -367,7 +367,7 @@ public sealed class VoxelWorld : IDisposable
         }
     }
 
-    public bool CollectPickups(BoundingSphere CenterSphere, BoundingSphere Sphere)
+    public bool BlastBlocks(BoundingSphere CenterSphere, BoundingSphere Sphere)
     {
         List<Block> HitBlocks = new List<Block>();
         bool Remove = false;
