@@ -1,8 +1,8 @@
 public sealed class QueuedAction {
-	public int Priority;
+	public int Time;
 	public ActionKind Kind;
-	public QueuedAction(int priority, ActionKind kind) {
-		Priority = priority;
+	public QueuedAction(int time, ActionKind kind) {
+		Time = time;
 		Kind = kind;
 	}
 }

@@ -29,8 +29,8 @@ public sealed class PlayerProfile
 		PowerUps = new List<PowerUpType>();
 		Controls = new ControlSettings();
 		pendingControls = new ControlSettings();
-		Spawns = new List<QueuedAction>();
-		Achievements = new List<SettingsRecord>();
+		RecordedAttacks = new List<QueuedAction>();
+		SpawnSpecs = new List<SettingsRecord>();
 	}
 
 	public PlayerProfile(XmlNode node, bool isFriend)
@@ -129,12 +129,12 @@ public sealed class PlayerProfile
 		subNode = node.SelectSingleNode(StringTable.Get(1909449313));
 		pendingControls = new ControlSettings(subNode);
 		Controls = new ControlSettings(subNode);
-		Spawns = new List<QueuedAction>();
-		Achievements = new List<SettingsRecord>();
+		RecordedAttacks = new List<QueuedAction>();
+		SpawnSpecs = new List<SettingsRecord>();
 		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
 		foreach (XmlNode dp in dPs)
 		{
-			Achievements.Add(new SettingsRecord(dp));
+			SpawnSpecs.Add(new SettingsRecord(dp));
 		}
 	}
 
@@ -206,18 +206,18 @@ public sealed class PlayerProfile
 		subNode = node.SelectSingleNode(StringTable.Get(1909449313));
 		Controls = new ControlSettings(subNode);
 		pendingControls = new ControlSettings(subNode);
-		Spawns = new List<QueuedAction>();
-		Achievements = new List<SettingsRecord>();
+		RecordedAttacks = new List<QueuedAction>();
+		SpawnSpecs = new List<SettingsRecord>();
 		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
 		foreach (XmlNode dp in dPs)
 		{
-			Achievements.Add(new SettingsRecord(dp));
+			SpawnSpecs.Add(new SettingsRecord(dp));
 		}
 	}
 
-	public void AddSpawn(int level, ActionKind state)
+	public void RecordAttack(int time, ActionKind kind)
 	{
-		Spawns.Add(new QueuedAction(level, state));
+		RecordedAttacks.Add(new QueuedAction(time, kind));
 	}
 
 	/// <summary>
@@ -343,7 +343,7 @@ public sealed class PlayerProfile
 		}
 		userNode.AppendChild(element);
 		Controls.WriteXml(doc, userNode);
-		foreach (SettingsRecord dp in Achievements)
+		foreach (SettingsRecord dp in SpawnSpecs)
 		{
 			dp.AppendXmlElement(doc, userNode);
 		}
@@ -392,7 +392,7 @@ public sealed class PlayerProfile
 			list.Add(StringTable.Get(1909452131) + powerup.ToString() + StringTable.Get(1909452208));
 		}
 		Controls.ExportLines(list);
-		foreach (SettingsRecord dp in Achievements)
+		foreach (SettingsRecord dp in SpawnSpecs)
 		{
 			dp.AddSummaryLine(list);
 		}
@@ -434,11 +434,11 @@ public sealed class PlayerProfile
 
 	public List<PowerUpType> PowerUps;
 
-	public List<SettingsRecord> Achievements;
+	public List<SettingsRecord> SpawnSpecs;
 
 	public string Comment;
 
 	public string Note;
 
-	public List<QueuedAction> Spawns;
+	public List<QueuedAction> RecordedAttacks;
 }

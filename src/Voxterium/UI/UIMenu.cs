@@ -631,7 +631,7 @@ public sealed class MenuController {
     }
 
     public void ShowPauseMenu() {
-        if (SessionManager.IsStashed && SessionManager.SavedStateMachine.State == GameMode.Tutorial) {
+        if (SessionManager.IsStashed && SessionManager.StashedCamera.State == GameMode.Tutorial) {
             SceneManager.ResetToTitle();
             return;
         }

@@ -86,7 +86,7 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 3, 3, 3, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 3, 3, 3, BlockType.Static, 0, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -147,11 +147,11 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 0;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 0;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 2, BlockType.Static, 0, false));
-        l.Achievements.Add(new SettingsRecord(1612, 1600, -1612, 2, 2, 2, BlockType.Static, 0, false));
-        l.Achievements.Add(new SettingsRecord(1612, 1600, -1588, 2, 2, 2, BlockType.Static, 0, false));
-        l.Achievements.Add(new SettingsRecord(1588, 1600, -1588, 2, 2, 2, BlockType.Static, 0, false));
-        l.Achievements.Add(new SettingsRecord(1588, 1600, -1612, 2, 2, 2, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 2, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1612, 1600, -1612, 2, 2, 2, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1612, 1600, -1588, 2, 2, 2, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1588, 1600, -1588, 2, 2, 2, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1588, 1600, -1612, 2, 2, 2, BlockType.Static, 0, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -213,8 +213,8 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 4, 2, 2, BlockType.Reproducing, 0, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 5, 3, 3, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 4, 2, 2, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 5, 3, 3, BlockType.Static, 0, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -275,10 +275,10 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1605, -1600, 2, 1, 1, BlockType.Reproducing, 0, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 2, BlockType.Reproducing, 0, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1595, -1600, 2, 1, 1, BlockType.Reproducing, 0, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 1, 3, 7, BlockType.Static, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1605, -1600, 2, 1, 1, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 2, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1595, -1600, 2, 1, 1, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 1, 3, 7, BlockType.Static, 0, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -342,7 +342,7 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 10, 10, 2, BlockType.Static, 50, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 10, 10, 2, BlockType.Static, 50, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -405,8 +405,8 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 10, 10, 2, BlockType.Static, 50, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 8, 10, BlockType.Static, 50, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 10, 10, 2, BlockType.Static, 50, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 8, 10, BlockType.Static, 50, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -469,15 +469,15 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1610, 1610, -1610, 2, 2, 2, BlockType.Reproducing, 70, false));
-        l.Achievements.Add(new SettingsRecord(1610, 1610, -1590, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1610, 1590, -1590, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1610, 1590, -1610, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1590, 1610, -1590, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1590, 1610, -1610, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1590, 1590, -1610, 2, 2, 2, BlockType.Static, 70, false));
-        l.Achievements.Add(new SettingsRecord(1590, 1590, -1590, 2, 2, 2, BlockType.Reproducing, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1610, 1610, -1610, 2, 2, 2, BlockType.Reproducing, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1610, 1610, -1590, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1610, 1590, -1590, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1610, 1590, -1610, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1590, 1610, -1590, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1590, 1610, -1610, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1590, 1590, -1610, 2, 2, 2, BlockType.Static, 70, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1590, 1590, -1590, 2, 2, 2, BlockType.Reproducing, 70, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -540,12 +540,12 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 3, 3, 1, BlockType.Reproducing, 200, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1612, -1600, 8, 8, 1, BlockType.Static, 150, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1588, -1600, 8, 8, 1, BlockType.Static, 150, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 1, 1, 12, BlockType.Static, 150, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1586, -1600, 1, 1, 1, BlockType.Reproducing, 0, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1614, -1600, 1, 1, 1, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 3, 3, 1, BlockType.Reproducing, 200, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1612, -1600, 8, 8, 1, BlockType.Static, 150, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1588, -1600, 8, 8, 1, BlockType.Static, 150, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 1, 1, 12, BlockType.Static, 150, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1586, -1600, 1, 1, 1, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1614, -1600, 1, 1, 1, BlockType.Reproducing, 0, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -610,9 +610,9 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 5, BlockType.Reproducing, 90, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 5, 2, BlockType.Reproducing, 0, false));
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 2, 7, 7, BlockType.Static, 100, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 2, 5, BlockType.Reproducing, 90, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 5, 2, BlockType.Reproducing, 0, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 2, 7, 7, BlockType.Static, 100, false));
 
         LevelsById.Add(l.Id, l);
         #endregion
@@ -676,7 +676,7 @@ public sealed class CampaignManager
         l.Controls.Values[LevelSetting.DefenseChance] = 100;
         l.Controls.Values[LevelSetting.DefenseFireRate] = 5;
 
-        l.Achievements.Add(new SettingsRecord(1600, 1600, -1600, 14, 4, 4, BlockType.Static, 200, false));
+        l.SpawnSpecs.Add(new SettingsRecord(1600, 1600, -1600, 14, 4, 4, BlockType.Static, 200, false));
 
         LevelsById.Add(l.Id, l);
         #endregion

@@ -29,7 +29,7 @@ public sealed class GameplayScreen2 : GameScreen
     public override void Load()
     {
         ScoreTableCache.ClearCache();
-        SessionManager.SoundBank = this;
+        SessionManager.PlayScreen = this;
 
         ring = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
 
@@ -40,7 +40,7 @@ public sealed class GameplayScreen2 : GameScreen
         Renderer.RandomizeColors();
 
         SessionManager.Begin( mode, saveId, false );
-        minimap = new Minimap( SessionManager.Current.GetLevel().Achievements );
+        minimap = new Minimap( SessionManager.Current.GetLevel().SpawnSpecs );
     }
 
     public override void Unload()

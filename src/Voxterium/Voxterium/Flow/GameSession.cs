@@ -111,7 +111,7 @@ public sealed class GameSession : IDisposable
     public void ResetWorld()
     {
         this.world = new VoxelWorld();
-        foreach (SettingsRecord spec in this.level.Achievements)
+        foreach (SettingsRecord spec in this.level.SpawnSpecs)
         {
             this.world.SpawnFromSpec(spec);
         }

@@ -11,19 +11,19 @@ using Voxterium.GameSettings;
 /// </summary>
 public static class SessionManager
 {
-    private static class StaticText
+    private static class CatalogNames
     {
         public const string Missions = "Missions";
     }
 
     public static GameSession Current;
     public static GameSession Previous;
-    public static CameraController SavedStateMachine;
+    public static CameraController StashedCamera;
     public static bool IsStashed;
     public static CampaignManager Catalog;
     public static LevelRepository Repository;
     public static GameMode2 CurrentMode;
-    public static GameplayScreen2 SoundBank;
+    public static GameplayScreen2 PlayScreen;
 
     /// <summary>
     /// Initializes static members of the <see cref="SessionManager"/> class.
@@ -33,14 +33,14 @@ public static class SessionManager
         SessionManager.IsStashed = false;
         SessionManager.Repository = new LevelRepository();
 
-        LoadCatalog(StaticText.Missions);
+        LoadCatalog(CatalogNames.Missions);
     }
 
     /// <summary>
     /// Loads the campaigns.
     /// </summary>
-    /// <param name="recreationPath">The recreation path.</param>
-    public static void LoadCatalog(string recreationPath)
+    /// <param name="catalogName">The catalog name.</param>
+    public static void LoadCatalog(string catalogName)
     {
         Catalog = Repository.LoadCampaign();
     }
@@ -78,7 +78,7 @@ public static class SessionManager
     {
         Current.Dispose();
         Current = Previous;
-        Renderer.Camera = SavedStateMachine;
+        Renderer.Camera = StashedCamera;
         Renderer.Camera.Resume();
         IsStashed = false;
     }
@@ -86,18 +86,18 @@ public static class SessionManager
     /// <summary>
     /// Starts up game.
     /// </summary>
-    /// <param name="campaignTypes">The campaign types.</param>
-    /// <param name="selection">The selection.</param>
-    /// <param name="muteCurrent">Whether the current game is kept to return to.</param>
-    public static void Begin(GameMode2 campaignTypes, Guid selection, bool muteCurrent)
+    /// <param name="mode">The mode.</param>
+    /// <param name="levelId">The level to start, or Guid.Empty.</param>
+    /// <param name="stashCurrent">Whether the current game is kept to return to.</param>
+    public static void Begin(GameMode2 mode, Guid levelId, bool stashCurrent)
     {
         if (Current != null)
         {
-            if (muteCurrent)
+            if (stashCurrent)
             {
                 SessionManager.IsStashed = true;
                 Previous = Current;
-                SavedStateMachine = Renderer.Camera;
+                StashedCamera = Renderer.Camera;
                 Renderer.Camera = new CameraController();
             }
             else
@@ -110,8 +110,8 @@ public static class SessionManager
                 }
             }
         }
-        SessionManager.CurrentMode = campaignTypes;
-        SessionManager.StartUpGame(campaignTypes, 0f, selection);
+        SessionManager.CurrentMode = mode;
+        SessionManager.StartUpGame(mode, 0f, levelId);
     }
 
     /// <summary>
@@ -256,13 +256,13 @@ public static class SessionManager
     /// <summary>
     /// Starts up game.
     /// </summary>
-    /// <param name="campaignData">The campaign data.</param>
-    private static void StartUpGame(PlayerProfile campaignData)
+    /// <param name="level">The level.</param>
+    private static void StartUpGame(PlayerProfile level)
     {
-        Current = new GameSession(campaignData);
+        Current = new GameSession(level);
         Current.ResetWorld();
 
-        if (campaignData.Difficulty == LevelType.Title)
+        if (level.Difficulty == LevelType.Title)
         {
             Current.GetWorld().IsFiring = true;
             Renderer.Camera.IsMenuLevel = true;
@@ -272,12 +272,12 @@ public static class SessionManager
             return;
         }
 
-        if (campaignData.Difficulty == LevelType.Normal)
+        if (level.Difficulty == LevelType.Normal)
         {
             Current.GetWorld().IsFiring = false;
             Renderer.Camera.IsMenuLevel = false;
             Renderer.Camera.Difficulty = Difficulty.None;
-            if (campaignData.UsesCustomTitle)
+            if (level.UsesCustomTitle)
             {
                 Renderer.Camera.SetState(GameMode.TitleCard);
             }
@@ -299,15 +299,15 @@ public static class SessionManager
     /// <summary>
     /// Builds the level of a mode and starts it.
     /// </summary>
-    /// <param name="conType">The mode.</param>
+    /// <param name="mode">The mode.</param>
     /// <param name="difficulty">The difficulty.</param>
-    /// <param name="campaignGuid">The campaign GUID.</param>
-    private static void StartUpGame(GameMode2 conType, float difficulty, Guid campaignGuid)
+    /// <param name="levelId">The level to start, or Guid.Empty.</param>
+    private static void StartUpGame(GameMode2 mode, float difficulty, Guid levelId)
     {
         PlayerProfile level = new PlayerProfile();
         SettingsRecord spawn;
 
-        if (conType == GameMode2.Title)
+        if (mode == GameMode2.Title)
         {
             level.ParentId = Guid.Empty;
             level.Difficulty = LevelType.Title;
@@ -323,9 +323,9 @@ public static class SessionManager
             level.Controls.Values[LevelSetting.Bonus] = 50;
             level.Controls.Values[LevelSetting.Growth] = 75;
             spawn = new SettingsRecord(1600, 1600, -1600, 1, 1, 1, BlockType.Reproducing, 0, false);
-            level.Achievements.Add(spawn);
+            level.SpawnSpecs.Add(spawn);
         }
-        else if (conType == GameMode2.Filming)
+        else if (mode == GameMode2.Filming)
         {
             level.ParentId = Guid.Empty;
             level.Difficulty = LevelType.Title;
@@ -336,9 +336,9 @@ public static class SessionManager
             level.Controls.Values[LevelSetting.Bonus] = 20;
             spawn = new SettingsRecord(1600, 1600, -1600, 1, 1, 1, BlockType.Reproducing, 0, true);
             level.FireMode = FireMode.Default;
-            level.Achievements.Add(spawn);
+            level.SpawnSpecs.Add(spawn);
         }
-        else if (conType == GameMode2.Bonus)
+        else if (mode == GameMode2.Bonus)
         {
             level.ScoreMode = ScoreCategory.HiScores;
             level.Mode = GameMode2.Bonus;
@@ -347,16 +347,16 @@ public static class SessionManager
             level.LevelAdvance = LevelProgression.Static;
             level.Controls.ScaleDifficulty(0.9f);
             spawn = new SettingsRecord(1600, 1600, -1600, 1, 1, 1, BlockType.Reproducing, 0, false);
-            level.Achievements.Add(spawn);
+            level.SpawnSpecs.Add(spawn);
         }
-        else if (conType == GameMode2.CasualNoob || conType == GameMode2.CasualNormal)
+        else if (mode == GameMode2.CasualNoob || mode == GameMode2.CasualNormal)
         {
             // casual modes run without enemy weapons and are scored by time
             level.ParentId = Guid.Empty;
             level.LevelAdvance = LevelProgression.Static;
             level.ScoreMode = ScoreCategory.Time;
-            level.Mode = conType;
-            level.Controls.ScaleDifficulty(conType == GameMode2.CasualNoob ? 0.35f : 0.7f);
+            level.Mode = mode;
+            level.Controls.ScaleDifficulty(mode == GameMode2.CasualNoob ? 0.35f : 0.7f);
             level.Controls.Values[LevelSetting.AAGunsActive] = 0;
             level.Controls.Values[LevelSetting.BloomActive] = 0;
             level.Controls.Values[LevelSetting.FlakActive] = 0;
@@ -371,14 +371,14 @@ public static class SessionManager
             level.PowerUps.Add(PowerUpType.Recursion);
             level.PowerUps.Add(PowerUpType.Throughput);
             spawn = new SettingsRecord(1600, 1600, -1600, 1, 1, 1, BlockType.Reproducing, 0, false);
-            level.Achievements.Add(spawn);
+            level.SpawnSpecs.Add(spawn);
         }
-        else if (conType == GameMode2.SurvivalNoob || conType == GameMode2.SurvivalNormal)
+        else if (mode == GameMode2.SurvivalNoob || mode == GameMode2.SurvivalNormal)
         {
             // survival modes share the power ups and differ in scaling and time
-            bool easy = conType == GameMode2.SurvivalNoob;
+            bool easy = mode == GameMode2.SurvivalNoob;
             level.ScoreMode = ScoreCategory.HiScores;
-            level.Mode = conType;
+            level.Mode = mode;
             level.ParentId = Guid.Empty;
             level.LevelAdvance = LevelProgression.Static;
             level.Controls.ScaleDifficulty(easy ? 0.25f : 0.5f);
@@ -399,15 +399,15 @@ public static class SessionManager
                 level.Controls.Values[LevelSetting.ArmoredBlocks] = 0;
             }
             spawn = new SettingsRecord(1600, 1600, -1600, 1, 1, 1, BlockType.Reproducing, 0, false);
-            level.Achievements.Add(spawn);
+            level.SpawnSpecs.Add(spawn);
         }
-        else if (conType == GameMode2.Arcade)
+        else if (mode == GameMode2.Arcade)
         {
-            LoadCatalog(StaticText.Missions);
+            LoadCatalog(CatalogNames.Missions);
             level = Catalog.OrderedLevels[0];
-            if (campaignGuid != Guid.Empty)
+            if (levelId != Guid.Empty)
             {
-                level = Catalog.LevelsById[campaignGuid];
+                level = Catalog.LevelsById[levelId];
             }
         }
 

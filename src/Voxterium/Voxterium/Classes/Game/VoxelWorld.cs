@@ -160,42 +160,42 @@ public sealed class VoxelWorld : IDisposable
                 Shake = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)].GetCellCenter();
                 if (SceneManager.GetInput().WasKeyPressed(Keys.F1))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
                     _weaponController.Fire(ActionKind.Beam, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F2))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
                     _weaponController.Fire(ActionKind.Bomb, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F3))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
                     _weaponController.Fire(ActionKind.Burst, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F4))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
                     _weaponController.Fire(ActionKind.Spread, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F5))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
                     _weaponController.Fire(ActionKind.Pulse, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F6))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
                     _weaponController.Fire(ActionKind.Missile, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F7))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
                     _weaponController.Fire(ActionKind.Mine, IsFiring, Shake);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F8))
                 {
-                    SessionManager.Current.GetLevel().AddSpawn((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
+                    SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
                     _weaponController.Fire(ActionKind.Nova, IsFiring, Shake);
                 }
             }

@@ -9,7 +9,7 @@ using Voxterium.GameSettings;
 /// </summary>
 public sealed class ScoreTable
 {
-    private static class StaticText
+    private static class ScoreStrings
     {
         public const string Type = "Type", Description = "Description", Score = "HighScore", Dot = ".", Quote = "\"", Colon = ":", TimeDigit = "00", MilliSecondDigit = "000";
     }
@@ -19,7 +19,7 @@ public sealed class ScoreTable
     public string DisplayName;
     public string SourceKey;
     public string Key;
-    public ScoreCategory kind;
+    public ScoreCategory Kind;
 
     /// <summary>
     /// Loads the high scores
@@ -29,22 +29,22 @@ public sealed class ScoreTable
     {
         this.scores = new List<HighScoreEntry>();
 
-        XmlNode tempNode = node.SelectSingleNode(StaticText.Type);
+        XmlNode tempNode = node.SelectSingleNode(ScoreStrings.Type);
 
-        if (!System.Enum.TryParse(tempNode.InnerText, out this.kind))
+        if (!System.Enum.TryParse(tempNode.InnerText, out this.Kind))
         {
-            this.kind = ScoreCategory.HiScores;
+            this.Kind = ScoreCategory.HiScores;
         }
 
-        tempNode = node.SelectSingleNode(StaticText.Description);
+        tempNode = node.SelectSingleNode(ScoreStrings.Description);
 
         this.Key = tempNode.InnerText;
 
-        XmlNodeList siblings = node.SelectNodes(StaticText.Score);
+        XmlNodeList siblings = node.SelectNodes(ScoreStrings.Score);
 
         foreach (XmlNode child in siblings)
         {
-            scores.Add(new HighScoreEntry(child, this.kind));
+            scores.Add(new HighScoreEntry(child, this.Kind));
         }
     }
 
@@ -58,37 +58,37 @@ public sealed class ScoreTable
         {
             Key = item.Mode.ToString();
         }
-        kind = item.ScoreMode;
+        Kind = item.ScoreMode;
 
         scores = new List<HighScoreEntry>();
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
     }
 
     public ScoreTable(string description, ScoreCategory type)
     {
         Key = description;
-        kind = type;
+        Kind = type;
 
         scores = new List<HighScoreEntry>();
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
-        scores.Add(new HighScoreEntry(kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Kind));
     }
 
     public List<string> FormatLines()
@@ -101,21 +101,21 @@ public sealed class ScoreTable
         for (int i = 0; i < scores.Count; i++)
         {
             int index = i + 1;
-            string indexString = index.ToString().PadLeft(3) + StaticText.Dot;
+            string indexString = index.ToString().PadLeft(3) + ScoreStrings.Dot;
             indexString = indexString.PadLeft(5);
-            string name = scores[i].Name.PadLeft(10) + StaticText.Dot;
+            string name = scores[i].Name.PadLeft(10) + ScoreStrings.Dot;
             string score = string.Empty;
 
-            if (kind == ScoreCategory.HiScores)
+            if (Kind == ScoreCategory.HiScores)
             {
                 score = scores[i].Value.ToString().PadLeft(15);
             }
             else
             {
                 System.TimeSpan ts = System.TimeSpan.FromMilliseconds(scores[i].Value);
-                score = StaticText.Quote + ts.Minutes.ToString().PadLeft(2, '0')
-                                          + StaticText.Colon + ts.Seconds.ToString(StaticText.TimeDigit)
-                                          + StaticText.Colon + ts.Milliseconds.ToString(StaticText.MilliSecondDigit);
+                score = ScoreStrings.Quote + ts.Minutes.ToString().PadLeft(2, '0')
+                                          + ScoreStrings.Colon + ts.Seconds.ToString(ScoreStrings.TimeDigit)
+                                          + ScoreStrings.Colon + ts.Milliseconds.ToString(ScoreStrings.MilliSecondDigit);
             }
 
             rank.Add(indexString + name + score);
@@ -126,7 +126,7 @@ public sealed class ScoreTable
 
     public bool Qualifies(RunStatistics result)
     {
-        if (kind == ScoreCategory.HiScores)
+        if (Kind == ScoreCategory.HiScores)
         {
             if (result.TotalScore > scores[scores.Count - 1].Value)
             {
@@ -145,26 +145,26 @@ public sealed class ScoreTable
 
     public void Insert(string name, RunStatistics result)
     {
-        if (kind == ScoreCategory.HiScores)
+        if (Kind == ScoreCategory.HiScores)
         {
-            scores.Add(new HighScoreEntry(name, result.TotalScore, kind));
+            scores.Add(new HighScoreEntry(name, result.TotalScore, Kind));
         }
         else
         {
-            scores.Add(new HighScoreEntry(name, (int)result.TotalTime.TotalMilliseconds, kind));
+            scores.Add(new HighScoreEntry(name, (int)result.TotalTime.TotalMilliseconds, Kind));
         }
         scores.Sort();
         scores.RemoveAt(scores.Count - 1);
     }
 
-    public void LoadXml(XmlNode node, XmlDocument document)
+    public void WriteXml(XmlNode node, XmlDocument document)
     {
         XmlElement table = document.CreateElement("Table");
         node.AppendChild(table);
-        XmlElement field = document.CreateElement(StaticText.Type);
-        field.InnerText = this.kind.ToString();
+        XmlElement field = document.CreateElement(ScoreStrings.Type);
+        field.InnerText = this.Kind.ToString();
         table.AppendChild(field);
-        field = document.CreateElement(StaticText.Description);
+        field = document.CreateElement(ScoreStrings.Description);
         field.InnerText = this.Key;
         table.AppendChild(field);
         foreach (HighScoreEntry entry in this.scores)

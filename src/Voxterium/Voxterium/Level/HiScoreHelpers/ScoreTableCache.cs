@@ -96,7 +96,7 @@ public static class ScoreTableCache
         document.AppendChild(root);
         foreach (ScoreTable table in ScoreTables.Values)
         {
-            table.LoadXml(root, document);
+            table.WriteXml(root, document);
         }
         document.Save(ContentLoader.SaveFolder + "scores.xml");
     }
