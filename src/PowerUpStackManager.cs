@@ -170,19 +170,19 @@ public sealed class PowerUpStackManager
 		if (SessionManager.Current.RenderType == RenderType.First)
 		{
 			textBlockAttributeDescriptionRecursion.SetText(
-                SessionManager.Current.GetStats().GetRecursionText()
+                SessionManager.Current.GetStats().GetBonusText()
                 );
             textBlockAttributeDescriptionThroughput.SetText(
-                SessionManager.Current.GetStats().GetThroughputText()
+                SessionManager.Current.GetStats().GetBytesPerSecondText()
                 );
             textBlockAttributeDescriptionKilobyte.SetText(
-                    SessionManager.Current.GetStats().GetKilobyteText()
+                    SessionManager.Current.GetStats().GetBytesText()
                 );
 		}
 		else
 		{
             textBlockAttributeDescriptionKilobyte.SetText(
-                    SessionManager.Current.GetStats().GetKilobyteText()
+                    SessionManager.Current.GetStats().GetBytesText()
                 );
         }
         ProgressBar.SetProgress((float)TickTimer.TotalMilliseconds / (float)(StepIntervalMs));

@@ -14,7 +14,7 @@ public sealed class RunStatistics {
 	public TimeSpan SecondTimer;
 	public int ByteRateSum;
 	public int SecondCount;
-	public ControlSettings Difficulty;
+	public ControlSettings Settings;
 	public int TotalScore;
 	int levelBaseBonus;
 	int timeBonus;
@@ -27,7 +27,7 @@ public sealed class RunStatistics {
 	ScoreCategory category;
 	public RunStatistics(ControlSettings settings, ScoreCategory scoreCategory) {
 		category = scoreCategory;
-		Difficulty = settings;
+		Settings = settings;
 		ResetStats();
 		IsTiming = false;
 	}
@@ -90,9 +90,6 @@ public sealed class RunStatistics {
 	public void AddHalfBonus() {
 		TotalScore += 500 * bonusMultiplier;
 	}
-	public void AddSecondBonus() {
-		TotalScore += 1000 * bonusMultiplier;
-	}
 	public void RecordDestroyed(BlockType type) {
 		int points = 0;
 		if (type == BlockType.Bonus) {
@@ -122,7 +119,7 @@ public sealed class RunStatistics {
 	}
 	public List<string> GetStatusLines() {
 		string rating =
-		 (((float) Difficulty.GetRating()) * 100.0f)
+		 (Settings.GetRating() * 100.0f)
 		.ToString("0.00") + "%";
 		List<string> lines = new List<string>();
 		lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.ThreatSize]
@@ -132,26 +129,26 @@ public sealed class RunStatistics {
 		);
 		return lines;
 	}
-	public string GetKilobyteText() {
+	public string GetBytesText() {
 		return CurrentBytes.ToString() + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Bytes];
 	}
 	public void CalculateScore() {
 		levelBaseBonus = CellsDestroyed * 10;
-		timeBonus = (int) (((float) SessionManager.Current.Timer.progress) * 100000.0f);
-		difficultyFactor = 1.0f + Difficulty.GetRating();
+		timeBonus = (int) (SessionManager.Current.Timer.progress * 100000.0f);
+		difficultyFactor = 1.0f + Settings.GetRating();
 		levelBonus = levelBaseBonus + timeBonus;
 		difficultyBonus = (int) (((float) levelBonus) * difficultyFactor);
 		levelBonus += difficultyBonus;
 		TotalScore += levelBonus;
 	}
-	public string GetThroughputText() {
+	public string GetBytesPerSecondText() {
 		if (TotalTime.TotalSeconds == 0) {
 			return "0.00" + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
 		}
 		return bytesPerSecond.ToString("0.00").PadLeft(6)
 		 + LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.BPS];
 	}
-	public string GetRecursionText() {
+	public string GetBonusText() {
 		return LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.Bonus] + "x"
 		 + bonusMultiplier.ToString().PadLeft(2);
 	}
@@ -171,7 +168,7 @@ public sealed class RunStatistics {
 		string rateText = cellsPerSecond.ToString("0.00");
 		string hitRateText = hitRate.ToString("0.00") + "%";
 		string efficiencyText = killEfficiency.ToString("0.00") + "%";
-		string ratingText = (((float) Difficulty.GetRating()) * 100.0f).ToString("0.00") + "%";
+		string ratingText = (Settings.GetRating() * 100.0f).ToString("0.00") + "%";
 		List<string> lines = new List<string>();
 		lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.CellsDestroyed] + cellsText.PadRight(10));
 		lines.Add(LocaleLoader.GetStaticTexts()[Voxterium.GameSettings.StaticText.TotalTime] + timeText.PadRight(10));
