@@ -21,15 +21,15 @@ public sealed class PowerUpStackManager
     public PowerUpTray ActiveStack;
     public PowerUpTray ReserveStack;
     public ProgressBar ProgressBar;
-    private TextLine textBlockAttributeDescriptionRecursion;
-    private TextLine textBlockAttributeDescriptionThroughput;
-    private TextLine textBlockAttributeDescriptionKilobyte;
-    private Point recursionTextPosition;
-    private Point throughputTextPosition;
-    private Point kilobyteTextPosition;
-    private Rectangle recursionRect;
-    private Rectangle throughputRect;
-    private Rectangle kilobyteRect;
+    private TextLine bonusText;
+    private TextLine bytesPerSecondText;
+    private TextLine bytesText;
+    private Point bonusTextPosition;
+    private Point bytesPerSecondTextPosition;
+    private Point bytesTextPosition;
+    private Rectangle middleHealthRect;
+    private Rectangle leftHealthRect;
+    private Rectangle rightHealthRect;
     #endregion
 
     public TimeSpan TickTimer;
@@ -49,33 +49,33 @@ public sealed class PowerUpStackManager
         MaxHealth = 3;
         CurrentHealth = MaxHealth;
 
-        int intAttritbuteBoxSides = Renderer.SpriteTexture18.Width;
-        int intHealthBarWidth = Renderer.Device.Viewport.Width / 2 + intAttritbuteBoxSides / 2 / 2 + intAttritbuteBoxSides / 2 + 10 +
-            intAttritbuteBoxSides / 2 - ( Renderer.Device.Viewport.Width / 2 - intAttritbuteBoxSides/2/2 - intAttritbuteBoxSides - 10);
-        int intHealthBarXPos = Renderer.Device.Viewport.Width/2 - intHealthBarWidth / 2;
-        Rectangle healthBarRect = new Rectangle(intHealthBarXPos, Renderer.Device.Viewport.Height - 20,
-            intHealthBarWidth , 10);
-        ProgressBar = new ProgressBar(healthBarRect);
-        recursionRect = new Rectangle(Renderer.Device.Viewport.Width / 2 - intAttritbuteBoxSides / 2/2, healthBarRect.Top - intAttritbuteBoxSides / 2 - 10, intAttritbuteBoxSides / 2, intAttritbuteBoxSides / 2);
-        throughputRect = new Rectangle(Renderer.Device.Viewport.Width / 2 - intAttritbuteBoxSides / 2 / 2 - intAttritbuteBoxSides - 10, healthBarRect.Top - intAttritbuteBoxSides / 2 - 10, intAttritbuteBoxSides / 2, intAttritbuteBoxSides / 2);
-        kilobyteRect = new Rectangle(Renderer.Device.Viewport.Width / 2 + intAttritbuteBoxSides / 2 / 2 + intAttritbuteBoxSides / 2 + 10, healthBarRect.Top - intAttritbuteBoxSides / 2 - 10, intAttritbuteBoxSides / 2, intAttritbuteBoxSides / 2);
+        int healthBoxSize = Renderer.SpriteTexture18.Width;
+        int fireBarWidth = Renderer.Device.Viewport.Width / 2 + healthBoxSize / 2 / 2 + healthBoxSize / 2 + 10 +
+            healthBoxSize / 2 - ( Renderer.Device.Viewport.Width / 2 - healthBoxSize/2/2 - healthBoxSize - 10);
+        int fireBarX = Renderer.Device.Viewport.Width/2 - fireBarWidth / 2;
+        Rectangle fireBarRect = new Rectangle(fireBarX, Renderer.Device.Viewport.Height - 20,
+            fireBarWidth , 10);
+        ProgressBar = new ProgressBar(fireBarRect);
+        middleHealthRect = new Rectangle(Renderer.Device.Viewport.Width / 2 - healthBoxSize / 2/2, fireBarRect.Top - healthBoxSize / 2 - 10, healthBoxSize / 2, healthBoxSize / 2);
+        leftHealthRect = new Rectangle(Renderer.Device.Viewport.Width / 2 - healthBoxSize / 2 / 2 - healthBoxSize - 10, fireBarRect.Top - healthBoxSize / 2 - 10, healthBoxSize / 2, healthBoxSize / 2);
+        rightHealthRect = new Rectangle(Renderer.Device.Viewport.Width / 2 + healthBoxSize / 2 / 2 + healthBoxSize / 2 + 10, fireBarRect.Top - healthBoxSize / 2 - 10, healthBoxSize / 2, healthBoxSize / 2);
 
-        textBlockAttributeDescriptionRecursion = new TextLine("recursion");
-        textBlockAttributeDescriptionThroughput = new TextLine("recursion");
-        textBlockAttributeDescriptionKilobyte = new TextLine("recursion");
+        bonusText = new TextLine("recursion");
+        bytesPerSecondText = new TextLine("recursion");
+        bytesText = new TextLine("recursion");
 
-        int xPos = throughputRect.X - 10 - ( LocaleLoader.GetGlyphSprite(textBlockAttributeDescriptionRecursion.GetText()[0]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot) ) * 8;
-        int yPos = Renderer.Device.Viewport.Height - (LocaleLoader.GetGlyphSprite(textBlockAttributeDescriptionRecursion.GetText()[0]).GetHeight() + 10) * 2;
-        recursionTextPosition = new Point(xPos, yPos);
+        int xPos = leftHealthRect.X - 10 - ( LocaleLoader.GetGlyphSprite(bonusText.GetText()[0]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot) ) * 8;
+        int yPos = Renderer.Device.Viewport.Height - (LocaleLoader.GetGlyphSprite(bonusText.GetText()[0]).GetHeight() + 10) * 2;
+        bonusTextPosition = new Point(xPos, yPos);
 
-        xPos = throughputRect.X - 10 - (LocaleLoader.GetGlyphSprite(textBlockAttributeDescriptionRecursion.GetText()[0]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot)) * 12;
-        yPos = Renderer.Device.Viewport.Height - (LocaleLoader.GetGlyphSprite(textBlockAttributeDescriptionRecursion.GetText()[0]).GetHeight() + 10) ;
-        throughputTextPosition = new Point(xPos, yPos);
+        xPos = leftHealthRect.X - 10 - (LocaleLoader.GetGlyphSprite(bonusText.GetText()[0]).GetWidth() + BitmapFont.GetSpacing(Renderer.CenterSlot)) * 12;
+        yPos = Renderer.Device.Viewport.Height - (LocaleLoader.GetGlyphSprite(bonusText.GetText()[0]).GetHeight() + 10) ;
+        bytesPerSecondTextPosition = new Point(xPos, yPos);
 
         //kilobyte
-        xPos = kilobyteRect.X + kilobyteRect.Width + LocaleLoader.GetGlyphSprite(textBlockAttributeDescriptionRecursion.GetText()[0]).GetWidth()*2;
-        yPos = Renderer.Device.Viewport.Height - (LocaleLoader.GetGlyphSprite(textBlockAttributeDescriptionRecursion.GetText()[0]).GetHeight() + 10);
-        kilobyteTextPosition = new Point(xPos, yPos);
+        xPos = rightHealthRect.X + rightHealthRect.Width + LocaleLoader.GetGlyphSprite(bonusText.GetText()[0]).GetWidth()*2;
+        yPos = Renderer.Device.Viewport.Height - (LocaleLoader.GetGlyphSprite(bonusText.GetText()[0]).GetHeight() + 10);
+        bytesTextPosition = new Point(xPos, yPos);
     }
 
     public void Reset()
@@ -169,19 +169,19 @@ public sealed class PowerUpStackManager
 
 		if (SessionManager.Current.RenderType == RenderType.First)
 		{
-			textBlockAttributeDescriptionRecursion.SetText(
+			bonusText.SetText(
                 SessionManager.Current.GetStats().GetBonusText()
                 );
-            textBlockAttributeDescriptionThroughput.SetText(
+            bytesPerSecondText.SetText(
                 SessionManager.Current.GetStats().GetBytesPerSecondText()
                 );
-            textBlockAttributeDescriptionKilobyte.SetText(
+            bytesText.SetText(
                     SessionManager.Current.GetStats().GetBytesText()
                 );
 		}
 		else
 		{
-            textBlockAttributeDescriptionKilobyte.SetText(
+            bytesText.SetText(
                     SessionManager.Current.GetStats().GetBytesText()
                 );
         }
@@ -287,48 +287,48 @@ public sealed class PowerUpStackManager
             if (CurrentHealth > 2)
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.NoiseFrame, kilobyteRect,
+                    Renderer.NoiseFrame, rightHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOn]);
             }
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, kilobyteRect,
+                    Renderer.SpriteTexture18, rightHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
             if (CurrentHealth > 1)
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.NoiseFrame, recursionRect,
+                    Renderer.NoiseFrame, middleHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOn]);
             }
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, recursionRect,
+                    Renderer.SpriteTexture18, middleHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
             if (CurrentHealth > 0)
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.NoiseFrame, throughputRect,
+                    Renderer.NoiseFrame, leftHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOn]);
             }
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, throughputRect,
+                    Renderer.SpriteTexture18, leftHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
             if (SessionManager.Current.RenderType == RenderType.First)
             {
-                textBlockAttributeDescriptionRecursion.DrawText(recursionTextPosition);
-                textBlockAttributeDescriptionThroughput.DrawText(throughputTextPosition);
+                bonusText.DrawText(bonusTextPosition);
+                bytesPerSecondText.DrawText(bytesPerSecondTextPosition);
             }
-            textBlockAttributeDescriptionKilobyte.DrawText(kilobyteTextPosition);
+            bytesText.DrawText(bytesTextPosition);
         }
     }
 
@@ -336,24 +336,24 @@ public sealed class PowerUpStackManager
     {
         CameraRig.ReactToPowerUp(type);
         SessionManager.Current.GetStats().AddHalfBonus();
-        PowerUpSlot multiplier;
+        PowerUpSlot slot;
         switch (type)
         {
             case PowerUpType.Recursion:
-                multiplier = new PowerUpSlot(ActiveStack, PowerUpType.Recursion, 15000);
-                ActiveStack.Add(multiplier);
+                slot = new PowerUpSlot(ActiveStack, PowerUpType.Recursion, 15000);
+                ActiveStack.Add(slot);
                 break;
             case PowerUpType.Throughput:
-                multiplier = new PowerUpSlot(ActiveStack, PowerUpType.Throughput, 15000);
-                ActiveStack.Add(multiplier);
+                slot = new PowerUpSlot(ActiveStack, PowerUpType.Throughput, 15000);
+                ActiveStack.Add(slot);
                 break;
             case PowerUpType.Kilobyte:
-                multiplier = new PowerUpSlot(ActiveStack, PowerUpType.Kilobyte, 10000);
-                ActiveStack.Add(multiplier);
+                slot = new PowerUpSlot(ActiveStack, PowerUpType.Kilobyte, 10000);
+                ActiveStack.Add(slot);
                 break;
             case PowerUpType.Semaphore:
-                multiplier = new PowerUpSlot(ActiveStack, PowerUpType.Semaphore, 10000);
-                ActiveStack.Add(multiplier);
+                slot = new PowerUpSlot(ActiveStack, PowerUpType.Semaphore, 10000);
+                ActiveStack.Add(slot);
                 break;
             case PowerUpType.Health:
                 if (CurrentHealth < MaxHealth)

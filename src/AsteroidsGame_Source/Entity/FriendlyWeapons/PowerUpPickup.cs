@@ -8,21 +8,20 @@ public sealed class PowerUpPickup : Entity
 
     //Just a quick hack to allow differentiation when collected
     public PowerUpType Kind;
-    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType pPowerUpType) 
+    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType type) 
         : base(EntityKind.PowerUp, initPosition, initDirection)
     {
-        Kind = pPowerUpType;
+        Kind = type;
         hasLighting = true;
     }
 
     public override void Draw(int indexCount, int primCount)
     {
-        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
+        Matrix world = Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
             Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
         Effect effect = Renderer.Effects[EffectId.Noise];
-        PowerUpType t = Kind;
-        switch (t)
+        switch (Kind)
         {
             case PowerUpType.Health:
                 effect.CurrentTechnique = effect.Techniques["FullHealth"];

@@ -12,7 +12,7 @@ public sealed class PowerUpSlot
     public int Duration;
     public PowerUpType Kind;
 
-    private PowerUpTray pList;
+    private PowerUpTray tray;
     private Rectangle bounds;
 
     public Vector2 position;
@@ -23,15 +23,15 @@ public sealed class PowerUpSlot
     {
         this.Remaining = duration;
         this.Kind = type;
-        this.pList = owner;
+        this.tray = owner;
         this.Duration = duration;
         this.Remaining = duration;
     }
     
     public void Draw()
     {
-        int coverWidth = (int)((1 - Progress) * pList.BarMaxWidth);
-        Rectangle bCover = new Rectangle(bounds.X + pList.TextOffset, bounds.Y + 10,
+        int coverWidth = (int)((1 - Progress) * tray.BarMaxWidth);
+        Rectangle bCover = new Rectangle(bounds.X + tray.TextOffset, bounds.Y + 10,
             coverWidth, 12);
 
         Renderer.MainSpriteBatch.Draw(Renderer.GetPowerUpIcon(Kind), bounds, Renderer.GetPowerUpColor(Kind));
@@ -54,14 +54,14 @@ public sealed class PowerUpSlot
             Vector2 dir = new Vector2(0, 1);
             if (!moveDown) { dir.Y = -1f; }
 
-            position += dir * pList.SlideSpeed;
+            position += dir * tray.SlideSpeed;
 
-            if (Vector2.Distance(position, targetPosition) <= pList.SlideSpeed * 2)
+            if (Vector2.Distance(position, targetPosition) <= tray.SlideSpeed * 2)
             {
                 position = targetPosition;
             }
 
-            bounds = new Rectangle((int)position.X, (int)position.Y, pList.SlotWidth, pList.SlotHeight);
+            bounds = new Rectangle((int)position.X, (int)position.Y, tray.SlotWidth, tray.SlotHeight);
         }
     }
 }

@@ -8,13 +8,13 @@ public sealed class ShockwaveProjectile : Entity
     private float life;
     private HomingMode mode;
 
-    public ShockwaveProjectile(Vector3 initPosition, Vector3 initDirection, HomingMode pMode)
+    public ShockwaveProjectile(Vector3 initPosition, Vector3 initDirection, HomingMode homingMode)
         : base(EntityKind.Shockwave, initPosition, initDirection)
     {
         orientation = Quaternion.Identity;
         direction.Normalize();
         hasLighting = true;
-        mode = pMode;
+        mode = homingMode;
         life = 1f;
     }
 
