@@ -90,7 +90,7 @@ public class CameraController
         }
     }
 
-    public void ChangeScreen(int seconds, GameMode next)
+    public void StartCoupling(int seconds, GameMode next)
     {
         if (State != GameMode.NormalGame)
         {
@@ -327,7 +327,7 @@ public class CameraController
         return new BoundingSphere(position, 1f);
     }
 
-    public BoundingSphere GetViewFrustum()
+    public BoundingSphere GetPickupSphere()
     {
         return new BoundingSphere(position, currentDistance / 2f);
     }

@@ -29,7 +29,7 @@ public class Minimap
 
     private Point ToMap(Vector3 position)
     {
-        Vector3 offset = (position - Player.StartPosition) * (area.Width / 2f / Player.ViewFrustum.Radius);
+        Vector3 offset = (position - Player.StartPosition) * (area.Width / 2f / Player.ArenaSphere.Radius);
         return new Point(area.Center.X + (int)offset.X, area.Center.Y + (int)offset.Z);
     }
 

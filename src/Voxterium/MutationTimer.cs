@@ -68,7 +68,7 @@ public sealed class MutationTimer {
 			if (remainingMilliseconds < 0) {
 				remainingMilliseconds = 0;
 				isMutating = true;
-				Renderer.Camera.ChangeScreen(3, Renderer.Camera.State);
+				Renderer.Camera.StartCoupling(3, Renderer.Camera.State);
 				elapsed = TimeSpan.Zero;
 			}
 		}

@@ -76,7 +76,7 @@ public sealed class PowerUpPickup : Entity
             return;
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
+        if (bEnt.Intersects(Renderer.Camera.GetPickupSphere()))
         {
             Sound2.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);

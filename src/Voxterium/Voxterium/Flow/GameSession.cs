@@ -201,6 +201,6 @@ public sealed class GameSession : IDisposable
     /// </returns>
     public bool IsOutsideArena(BoundingSphere sphere)
     {
-        return Player.ViewFrustum.Contains(sphere) != ContainmentType.Contains;
+        return Player.ArenaSphere.Contains(sphere) != ContainmentType.Contains;
     }
 }

@@ -319,7 +319,7 @@ public sealed class VoxelWorld : IDisposable
 
     public void SetBlock(VoxelPosition r, BlockType Type)
     {
-        if (!Player.RegionExists(r.Chunk)) return;
+        if (!Player.IsInArena(r.Chunk)) return;
 
         Chunk chunk = null;
         List<VoxelPosition> ToBeAdded = new List<VoxelPosition>();
