@@ -3,11 +3,11 @@ using Microsoft.Xna.Framework.Graphics;
 
 public sealed class EnemyBullet : Entity
 {
-	private bool fromFlak;
+	private bool glowTrail;
 
-	public EnemyBullet(Vector3 position, Vector3 direction, bool fromFlak) : base(EntityKind.Hazard, position, direction)
+	public EnemyBullet(Vector3 position, Vector3 direction, bool glowTrail) : base(EntityKind.Hazard, position, direction)
 	{
-		this.fromFlak = fromFlak;
+		this.glowTrail = glowTrail;
 	}
 
 	public override void Draw(int vertexCount, int indexCount)
@@ -37,7 +37,7 @@ public sealed class EnemyBullet : Entity
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (model.speed * speedModifier) * elapsed;
-			if (this.fromFlak)
+			if (this.glowTrail)
 				this.trailLeftover = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.trailLeftover);
 			else
 				this.trailLeftover = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.trailLeftover);

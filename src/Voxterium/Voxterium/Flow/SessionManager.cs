@@ -264,7 +264,7 @@ public static class SessionManager
 
         if (level.Difficulty == LevelType.Title)
         {
-            Current.GetWorld().IsFiring = true;
+            Current.GetWorld().IsMenuLevel = true;
             Renderer.Camera.IsMenuLevel = true;
             Renderer.Camera.Difficulty = Difficulty.None;
             Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
@@ -274,7 +274,7 @@ public static class SessionManager
 
         if (level.Difficulty == LevelType.Normal)
         {
-            Current.GetWorld().IsFiring = false;
+            Current.GetWorld().IsMenuLevel = false;
             Renderer.Camera.IsMenuLevel = false;
             Renderer.Camera.Difficulty = Difficulty.None;
             if (level.UsesCustomTitle)
@@ -289,7 +289,7 @@ public static class SessionManager
             return;
         }
 
-        Current.GetWorld().IsFiring = false;
+        Current.GetWorld().IsMenuLevel = false;
         Renderer.Camera.IsMenuLevel = false;
         Renderer.Camera.Difficulty = Difficulty.PlayBack;
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);

@@ -31,9 +31,9 @@ public sealed class BurstShooter
             Vector3 Dir = Renderer.Camera.GetPosition() - Origin;
             Dir.Normalize();
             ShootTimer -= TimeSpan.FromMilliseconds(200);
-            EnemyBullet F = new EnemyBullet(Origin, Dir, false);
+            EnemyBullet bullet = new EnemyBullet(Origin, Dir, false);
             Sound2.Play(SoundEffect.NodeShot);
-            SessionManager.Current.Entities.QueueAdd(F);
+            SessionManager.Current.Entities.QueueAdd(bullet);
             ShotCount++;
 
             if (ShotCount >= SessionManager.Current.GetSettings().Values[LevelSetting.DirectShots])

@@ -11,9 +11,9 @@ public sealed class VoxelWorld : IDisposable
     private Dictionary<ChunkCoordinate, Chunk> _chunksChanged;
     private List<Chunk> _sortedChunks;
 
-    private List<VoxelPosition> weaponView;
-    private Dictionary<VoxelPosition, Turret> weaponRoids;
-    private List<VoxelPosition> removeWeaponRoids;
+    private List<VoxelPosition> weaponTargets;
+    private Dictionary<VoxelPosition, Turret> turrets;
+    private List<VoxelPosition> turretsToRemove;
 
     private List<ChunkCoordinate> _activeRegions;
     private TimeSpan _updateTimer;
@@ -22,12 +22,12 @@ public sealed class VoxelWorld : IDisposable
 
     private TimeSpan shootTimer;
     private WeaponController _weaponController;
-    public bool IsFiring;
+    public bool IsMenuLevel;
 
     public VoxelWorld()
     {
-        weaponRoids = new Dictionary<VoxelPosition, Turret>();
-        removeWeaponRoids = new List<VoxelPosition>();
+        turrets = new Dictionary<VoxelPosition, Turret>();
+        turretsToRemove = new List<VoxelPosition>();
         _activeRegions = new List<ChunkCoordinate>();
 
         _chunks = new Dictionary<ChunkCoordinate, Chunk>();
@@ -39,9 +39,9 @@ public sealed class VoxelWorld : IDisposable
         _updateTimer = TimeSpan.Zero;
         shootTimer = TimeSpan.Zero;
 
-        IsFiring = false;
+        IsMenuLevel = false;
 
-        weaponView = new List<VoxelPosition>();
+        weaponTargets = new List<VoxelPosition>();
         _weaponController = new WeaponController();
     }
 
@@ -52,33 +52,33 @@ public sealed class VoxelWorld : IDisposable
 
     public void AddTarget(VoxelPosition r)
     {
-        weaponView.Add(r);
+        weaponTargets.Add(r);
     }
 
     public void RemoveTarget(VoxelPosition r)
     {
-        weaponView.Remove(r);
+        weaponTargets.Remove(r);
     }
 
     public void AddShooter(VoxelPosition r)
     {
-        weaponRoids.Add(r, new Turret(r));
+        turrets.Add(r, new Turret(r));
     }
 
     public void ScheduleShooterRemoval(VoxelPosition r)
     {
-        removeWeaponRoids.Add(r);
+        turretsToRemove.Add(r);
         BlastBlocks(new BoundingSphere(r.GetCellCenter(), 1), new BoundingSphere(r.GetCellCenter(), 3));
     }
 
     public void RemoveScheduledShooters()
     {
-        foreach (VoxelPosition r in removeWeaponRoids)
+        foreach (VoxelPosition r in turretsToRemove)
         {
-            weaponRoids[r].Destroy();
-            weaponRoids.Remove(r);
+            turrets[r].Destroy();
+            turrets.Remove(r);
         }
-        removeWeaponRoids.Clear();
+        turretsToRemove.Clear();
     }
 
     public void SpawnFromSpec(SettingsRecord LevelUnit)
@@ -136,67 +136,67 @@ public sealed class VoxelWorld : IDisposable
         }
         else
         {
-            Vector3 Shake;
+            Vector3 Target;
             if (SessionManager.Current.GetFireMode() == FireMode.Auto)
             {
-                foreach (KeyValuePair<VoxelPosition, Turret> Kp in weaponRoids)
+                foreach (KeyValuePair<VoxelPosition, Turret> Kp in turrets)
                     Kp.Value.Update(GameTime);
 
-                if (shootTimer > TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]) && _weaponController.GetAmmo() > 0)
+                if (shootTimer > TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]) && _weaponController.CountActiveKinds() > 0)
                 {
                     shootTimer -= TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]);
 
-                    if (weaponView.Count > 0)
+                    if (weaponTargets.Count > 0)
                     {
-                        VoxelPosition RemoteBlock = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)];
+                        VoxelPosition TargetBlock = weaponTargets[RenderSettings.Rng.Next(0, weaponTargets.Count)];
 
-                        Shake = RemoteBlock.GetCellCenter();
-                        _weaponController.Fire(IsFiring, Shake);
+                        Target = TargetBlock.GetCellCenter();
+                        _weaponController.Fire(IsMenuLevel, Target);
                     }
                 }
             }
-            else if (SessionManager.Current.GetFireMode() == FireMode.Manual && weaponView.Count > 0)
+            else if (SessionManager.Current.GetFireMode() == FireMode.Manual && weaponTargets.Count > 0)
             {
-                Shake = weaponView[RenderSettings.Rng.Next(0, weaponView.Count)].GetCellCenter();
+                Target = weaponTargets[RenderSettings.Rng.Next(0, weaponTargets.Count)].GetCellCenter();
                 if (SceneManager.GetInput().WasKeyPressed(Keys.F1))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
-                    _weaponController.Fire(ActionKind.Beam, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Beam, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F2))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
-                    _weaponController.Fire(ActionKind.Bomb, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Bomb, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F3))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
-                    _weaponController.Fire(ActionKind.Burst, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Burst, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F4))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
-                    _weaponController.Fire(ActionKind.Spread, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Spread, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F5))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
-                    _weaponController.Fire(ActionKind.Pulse, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Pulse, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F6))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
-                    _weaponController.Fire(ActionKind.Missile, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Missile, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F7))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
-                    _weaponController.Fire(ActionKind.Mine, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Mine, IsMenuLevel, Target);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F8))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
-                    _weaponController.Fire(ActionKind.Nova, IsFiring, Shake);
+                    _weaponController.Fire(ActionKind.Nova, IsMenuLevel, Target);
                 }
             }
 
@@ -228,13 +228,13 @@ public sealed class VoxelWorld : IDisposable
 
     public void Draw()
     {
-        _weaponController.BeginDraw();
+        _weaponController.DrawLasers();
         foreach (Chunk Chnk in _sortedChunks)
         {
             if (Renderer.Camera.GetFrustum().Intersects(Chnk.GetBounds()))
                 Chnk.Draw();
         }
-        _weaponController.EndDraw();
+        _weaponController.DrawBeams();
     }
 
     public BlockType GetBlockAt(VoxelPosition Block)

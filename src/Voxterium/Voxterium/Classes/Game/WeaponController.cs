@@ -26,7 +26,7 @@ public class WeaponController
         return kinds;
     }
 
-    public int GetAmmo()
+    public int CountActiveKinds()
     {
         return GetActiveKinds().Count;
     }
@@ -97,12 +97,12 @@ public class WeaponController
         return direction;
     }
 
-    public void BeginDraw()
+    public void DrawLasers()
     {
         _lasers.Draw();
     }
 
-    public void EndDraw()
+    public void DrawBeams()
     {
         foreach (ScanBeam beam in _beams) beam.Draw();
     }
