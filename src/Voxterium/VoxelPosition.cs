@@ -41,9 +41,9 @@ public struct VoxelPosition
 	public Vector3 GetCellCenter()
 	{
 		Vector3 vector = this.GetCellOrigin();
-		vector.X += (float)RenderSettings.Scale / 2f;
-		vector.Y += (float)RenderSettings.Scale / 2f;
-		vector.Z -= (float)RenderSettings.Scale / 2f;
+		vector.X += RenderSettings.Scale / 2f;
+		vector.Y += RenderSettings.Scale / 2f;
+		vector.Z -= RenderSettings.Scale / 2f;
 		return vector;
 	}
 
@@ -62,7 +62,7 @@ public struct VoxelPosition
 	{
 		System.Collections.Generic.List<Vector3> list = new System.Collections.Generic.List<Vector3>();
 		list.Add(this.GetCellOrigin());
-		list.Add(new Vector3(this.GetCellOrigin().X + (float)RenderSettings.Scale, this.GetCellOrigin().Y + (float)RenderSettings.Scale, this.GetCellOrigin().Z - (float)RenderSettings.Scale));
+		list.Add(new Vector3(this.GetCellOrigin().X + RenderSettings.Scale, this.GetCellOrigin().Y + RenderSettings.Scale, this.GetCellOrigin().Z - RenderSettings.Scale));
 		return BoundingBox.CreateFromPoints(list);
 	}
 

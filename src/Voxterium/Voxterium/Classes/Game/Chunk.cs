@@ -48,7 +48,7 @@ public sealed class Chunk : IComparable, IDisposable
     private DynamicVertexBuffer _vertexBuffer;
     private DynamicIndexBuffer _indexBuffer;
 
-    private VisibilityGraph Tree;
+    private VisibilityGraph _visibility;
 
     /// <summary>
     /// Initializes a new voxel chunk
@@ -71,10 +71,10 @@ public sealed class Chunk : IComparable, IDisposable
                 for (int z = 0; z < RenderSettings.BaseCount; z++)
                     this._blocks[x, y, z] = new Block(BlockType.Empty, new VoxelPosition(this._region, x, y, z));
 
-        Tree = new VisibilityGraph(_region.GetBoundingBox());
+        _visibility = new VisibilityGraph(_region.GetBoundingBox());
     }
 
-    public VisibilityGraph GetConnectivity() { return Tree; }
+    public VisibilityGraph GetVisibilityGraph() { return _visibility; }
 
     public int CompareTo(object Obj)
     {
@@ -97,13 +97,13 @@ public sealed class Chunk : IComparable, IDisposable
         DistanceToPlayer = Vector3.Distance(GetKey().GetCenter(), Renderer.Camera.GetPosition());
         if (_reproducingBlocks.Count == 0) return;
 
-        float Border = ((_activeBlocks.Count / 256f) * 100f);
-        int BorderRounded = (int)Border;
-        if (BorderRounded >= SessionManager.Current.GetSettings().Values[LevelSetting.Growth]) return;
+        float FillPercent = ((_activeBlocks.Count / 256f) * 100f);
+        int FillPercentRounded = (int)FillPercent;
+        if (FillPercentRounded >= SessionManager.Current.GetSettings().Values[LevelSetting.Growth]) return;
 
         int RandomBlockIndex, Rand;
         VoxelPosition BlockPosition, NewPosition;
-        bool ShouldBeBonus;
+        bool TypeChosen;
         int DirectionShift;
 
         foreach (Block blk in _reproducingBlocks)
@@ -142,7 +142,7 @@ public sealed class Chunk : IComparable, IDisposable
 
                     if (NewPosition != BlockPosition && !_blocksToCreate.ContainsKey(NewPosition) && GetBlockType(NewPosition.ToBlockIndex()) == BlockType.Empty)
                     {
-                        ShouldBeBonus = false;
+                        TypeChosen = false;
 
                         // Bonus Block Setup.
                         Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.Bonus]);
@@ -152,42 +152,42 @@ public sealed class Chunk : IComparable, IDisposable
                         if (Rand == 0)
                         {
                             _blocksToCreate.Add(NewPosition, BlockType.Bonus);
-                            ShouldBeBonus = true;
+                            TypeChosen = true;
                         }
 
                         // Armored and damaged blocks do not spawn new armored blocks by chance.
-                        if (blk.Type != BlockType.Armored && blk.Type != BlockType.Damaged && SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredBlocks] == 1 && !ShouldBeBonus)
+                        if (blk.Type != BlockType.Armored && blk.Type != BlockType.Damaged && SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredBlocks] == 1 && !TypeChosen)
                         {
                             Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredChance]);
                             if (Rand == 0)
                             {
                                 _blocksToCreate.Add(NewPosition, BlockType.Armored);
-                                ShouldBeBonus = true;
+                                TypeChosen = true;
                             }
                         }
 
                         // Weapon Block Setup.
-                        if (SessionManager.Current.GetSettings().Values[LevelSetting.DefenseBlocks] == 1 && !ShouldBeBonus)
+                        if (SessionManager.Current.GetSettings().Values[LevelSetting.DefenseBlocks] == 1 && !TypeChosen)
                         {
                             Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.DefenseChance]);
                             if (Rand == 0)
                             {
                                 _blocksToCreate.Add(NewPosition, BlockType.Weapon);
-                                ShouldBeBonus = true;
+                                TypeChosen = true;
                             }
                         }
 
                         // Armored and damaged blocks spread armored blocks.
                         if (blk.Type == BlockType.Armored || blk.Type == BlockType.Damaged)
                         {
-                            if (!ShouldBeBonus)
+                            if (!TypeChosen)
                             {
                                 _blocksToCreate.Add(NewPosition, BlockType.Armored);
-                                ShouldBeBonus = true;
+                                TypeChosen = true;
                                 continue;
                             }
                         }
-                        if (!ShouldBeBonus)
+                        if (!TypeChosen)
                             _blocksToCreate.Add(NewPosition, BlockType.Reproducing);
                     }
                 }
@@ -205,28 +205,28 @@ public sealed class Chunk : IComparable, IDisposable
 
     public List<VoxelPosition> GetNeighbors(VoxelPosition r)
     {
-        List<VoxelPosition> Pairs = new List<VoxelPosition>();
+        List<VoxelPosition> Neighbors = new List<VoxelPosition>();
         GridCell BlockIndex = r.ToBlockIndex();
 
         if (r.LocalX() == 0)
-            Pairs.Add(new VoxelPosition(BlockIndex.CellX - 1, BlockIndex.CellY, BlockIndex.CellZ));
+            Neighbors.Add(new VoxelPosition(BlockIndex.CellX - 1, BlockIndex.CellY, BlockIndex.CellZ));
 
         if (r.LocalX() == RenderSettings.BaseCount - 1)
-            Pairs.Add(new VoxelPosition(BlockIndex.CellX + 1, BlockIndex.CellY, BlockIndex.CellZ));
+            Neighbors.Add(new VoxelPosition(BlockIndex.CellX + 1, BlockIndex.CellY, BlockIndex.CellZ));
 
         if (r.LocalZ() == 0)
-            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ - 1));
+            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ - 1));
 
         if (r.LocalZ() == RenderSettings.BaseCount - 1)
-            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ + 1));
+            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ + 1));
 
         if (r.LocalY() == 0)
-            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY - 1, BlockIndex.CellZ));
+            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY - 1, BlockIndex.CellZ));
 
         if (r.LocalY() == RenderSettings.BaseCount - 1)
-            Pairs.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY + 1, BlockIndex.CellZ));
+            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY + 1, BlockIndex.CellZ));
 
-        return Pairs;
+        return Neighbors;
     }
 
     /// <summary>
@@ -345,37 +345,37 @@ public sealed class Chunk : IComparable, IDisposable
         else if (Type == BlockType.Weapon)
             this._world.AddShooter(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
 
-        Tree.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+        _visibility.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
 
         return true;
     }
 
-    public void ClearBlock(VoxelPosition DamBlock)
+    public void ClearBlock(VoxelPosition Block)
     {
         // Only remove block if the block exists and is not empty.
-        if (this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type == BlockType.Empty)
+        if (this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type == BlockType.Empty)
             return;
 
         SessionManager.Current.GetStats().CurrentBytes--;
 
-        BlockType OldType = this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type;
-        this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Type = BlockType.Empty;
-        UpdateExposure(DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ());
-        MarkNeighborsDirty(DamBlock);
+        BlockType OldType = this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type;
+        this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type = BlockType.Empty;
+        UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
+        MarkNeighborsDirty(Block);
 
         if (OldType == BlockType.Reproducing || OldType == BlockType.Armored || OldType == BlockType.Damaged)
-            this._reproducingBlocks.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
+            this._reproducingBlocks.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
 
         if (OldType == BlockType.Bonus)
         {
-            this._bonusBlocks.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
-            this._world.RemoveTarget(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Position);
+            this._bonusBlocks.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+            this._world.RemoveTarget(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
         }
 
         if (OldType == BlockType.Weapon)
-            this._world.ScheduleShooterRemoval(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()].Position);
+            this._world.ScheduleShooterRemoval(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
 
-        Tree.Remove(this._blocks[DamBlock.LocalX(), DamBlock.LocalY(), DamBlock.LocalZ()]);
+        _visibility.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
     }
 
     public void Mutate()

@@ -382,7 +382,7 @@ public sealed class VoxelWorld : IDisposable
             BoundingBox Box = Kp.Value.GetBounds();
             if (Box.Contains(CenterSphere) != ContainmentType.Disjoint)
             {
-                Blocks = Kp.Value.GetConnectivity().Intersect(CenterSphere);
+                Blocks = Kp.Value.GetVisibilityGraph().Intersect(CenterSphere);
                 if (Blocks.Count > 0)
                 {
                     Remove = true;
@@ -397,7 +397,7 @@ public sealed class VoxelWorld : IDisposable
             {
                 if (Kp.Value.GetBounds().Contains(Sphere) != ContainmentType.Disjoint)
                 {
-                    NearbyBlocks = Kp.Value.GetConnectivity().Intersect(Sphere);
+                    NearbyBlocks = Kp.Value.GetVisibilityGraph().Intersect(Sphere);
                     foreach (Block Blk in NearbyBlocks)
                     {
                         if (!HitBlocks.Contains(Blk))
@@ -457,7 +457,7 @@ public sealed class VoxelWorld : IDisposable
         {
             if (S.Intersects(Kp.Value.GetBounds()))
             {
-                Collisions = Kp.Value.GetConnectivity().Intersect(S);
+                Collisions = Kp.Value.GetVisibilityGraph().Intersect(S);
                 if (Collisions.Count > 0)
                 {
                     Renderer.Camera.ApplyHit(3, Player.StartPosition);
