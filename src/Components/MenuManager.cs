@@ -280,7 +280,7 @@ public static class MenuManager
                     SettingsFile.PlayerName = nameField.Text();
                     SettingsFile.Save();
                     scoreTable.Insert(nameField.Text(), SessionManager.Current.GetStats());
-                    ScoreTableCache.Initialize();
+                    ScoreTableCache.Save();
                     if (isAwaitingChoice)
                     {
                         ShowConfirmPanel();

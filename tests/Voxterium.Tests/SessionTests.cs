@@ -32,7 +32,7 @@ public class SessionTests
 	{
 		fixture.Run(() =>
 		{
-			ScoreTableCache.ClearCache();
+			ScoreTableCache.Load();
 			ScoreTable table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHard, Guid.Empty);
 			RunStatistics run = new RunStatistics(new ControlSettings(), ScoreCategory.HiScores);
 			run.TotalScore = 150;
@@ -40,8 +40,8 @@ public class SessionTests
 			run.TotalScore = 5000;
 			Assert.True(table.Qualifies(run));
 			table.Insert("ACE", run);
-			ScoreTableCache.Initialize();
-			ScoreTableCache.ClearCache();
+			ScoreTableCache.Save();
+			ScoreTableCache.Load();
 			List<string> lines = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHard, Guid.Empty).FormatLines();
 			Assert.Contains("ACE", lines[3]);
 			Assert.Contains("5000", lines[3]);

@@ -103,7 +103,7 @@ public sealed class MenuController {
 
     public void ShowScores() {
         ClearButtons();
-        ScoreTableCache.ClearCache();
+        ScoreTableCache.Load();
         _ui_Credits = new GameModeMenu(new Point(0, _topBar.Position.Y));
 
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _ui_Credits.GetListBottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));

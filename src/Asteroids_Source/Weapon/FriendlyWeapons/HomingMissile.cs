@@ -12,12 +12,12 @@ public sealed class HomingMissile : Entity
     private bool canStray;
     private bool hasStrayed;
 
-    private int laserType; 
+    private int generation; 
 
     public float HomingRadius = 10f;
     public float SplitDistance = 40f;
 
-    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int laserMod): base(modelType, initPosition, Vector3.Zero)
+    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int generation): base(modelType, initPosition, Vector3.Zero)
     {
         orientation = camOrientation;
         this.camOrientation = camOrientation;
@@ -25,7 +25,7 @@ public sealed class HomingMissile : Entity
         original = initPosition;
 
         travelDirection = laserDir;
-        laserType = laserMod;
+        this.generation = generation;
         camDirection = camDir;
         direction = travelDirection;
         canStray = true;
@@ -93,9 +93,9 @@ public sealed class HomingMissile : Entity
         Sound2.Play(SoundEffect.MissileSplit);
         Renderer.Overlay.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
 
-        if (laserType == 1 || laserType == 2)
+        if (generation == 1 || generation == 2)
         {
-            float spread = laserType == 1 ? 2f : 1f;
+            float spread = generation == 1 ? 2f : 1f;
             SpawnChild(transform, -spread, -1f);
             SpawnChild(transform, spread, -1f);
             SpawnChild(transform, -spread, 1f);
@@ -107,31 +107,31 @@ public sealed class HomingMissile : Entity
     {
         Vector3 childDirection = Vector3.TransformNormal(new Vector3(x, y, -5f), transform);
         childDirection.Normalize();
-        SessionManager.Current.Entities.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
+        SessionManager.Current.Entities.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, generation + 1));
         SessionManager.Current.GetStats().RegisterShot();
     }
 
     public override void Draw(int indexCount, int primCount)
     {
-        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[type].scale)
+        Matrix world = Matrix.CreateScale(Models.modelManager[type].scale)
              * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
         Effect effect = Renderer.Effects[EffectId.Noise];
 
-        effect.CurrentTechnique = effect.Techniques["LaserEnergy"];;
+        effect.CurrentTechnique = effect.Techniques["LaserEnergy"];
         effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
         effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
         effect.Parameters["World"].SetValue(world);
 
-        if (laserType == 1)
+        if (generation == 1)
         {
             effect.Parameters["Color"].SetValue(Models.modelManager[type].laserColor.ToVector4());
         }
-        else if (laserType == 2)
+        else if (generation == 2)
         {
             effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.25f).ToVector4());
         }
-        else if (laserType == 3)
+        else if (generation == 3)
         {
             effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.5f).ToVector4());
         }

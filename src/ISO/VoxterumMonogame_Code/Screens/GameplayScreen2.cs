@@ -28,7 +28,7 @@ public sealed class GameplayScreen2 : GameScreen
 
     public override void Load()
     {
-        ScoreTableCache.ClearCache();
+        ScoreTableCache.Load();
         SessionManager.PlayScreen = this;
 
         ring = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );

@@ -10,7 +10,7 @@ public static class ScoreTableCache
 {
     public static Dictionary<string, ScoreTable> ScoreTables = new Dictionary<string, ScoreTable>();
 
-    public static void ClearCache()
+    public static void Load()
     {
         ScoreTables.Clear();
         if (File.Exists(ContentLoader.SaveFolder + "scores.xml"))
@@ -46,35 +46,35 @@ public static class ScoreTableCache
         }
 
         // Create the high score object
-        ScoreTable newScore = new ScoreTable(campaignLevel);
-        ScoreTables.Add(key, newScore);
-        return newScore;
+        ScoreTable table = new ScoreTable(campaignLevel);
+        ScoreTables.Add(key, table);
+        return table;
     }
 
     /// <summary>
     /// Selects the HiScores of a mode
     /// </summary>
-    /// <param name="type">The mode.</param>
-    /// <param name="guid">The level id for arcade levels.</param>
+    /// <param name="mode">The mode.</param>
+    /// <param name="levelId">The level id for arcade levels.</param>
     /// <returns>The score table.</returns>
-    public static ScoreTable GetTableForMode(GameMode2 type, Guid guid)
+    public static ScoreTable GetTableForMode(GameMode2 mode, Guid levelId)
     {
-        string key = type.ToString();
+        string key = mode.ToString();
 
         // Style of High Scores
-        ScoreCategory statType = ScoreCategory.HiScores;
+        ScoreCategory category = ScoreCategory.HiScores;
 
-        if (type == GameMode2.Arcade)
+        if (mode == GameMode2.Arcade)
         {
-            key = guid.ToString();
+            key = levelId.ToString();
         }
 
-        if (type == GameMode2.CasualHard ||
-            type == GameMode2.CasualHardCore ||
-            type == GameMode2.CasualNormal ||
-            type == GameMode2.CasualNoob)
+        if (mode == GameMode2.CasualHard ||
+            mode == GameMode2.CasualHardCore ||
+            mode == GameMode2.CasualNormal ||
+            mode == GameMode2.CasualNoob)
         {
-            statType = ScoreCategory.Time;
+            category = ScoreCategory.Time;
         }
 
         // if it already is loaded no reason to reload it
@@ -84,12 +84,12 @@ public static class ScoreTableCache
         }
 
         // Create the high score object
-        ScoreTable newScore = new ScoreTable(key, statType);
-        ScoreTables.Add(key, newScore);
-        return newScore;
+        ScoreTable table = new ScoreTable(key, category);
+        ScoreTables.Add(key, table);
+        return table;
     }
 
-    public static void Initialize()
+    public static void Save()
     {
         XmlDocument document = new XmlDocument();
         XmlElement root = document.CreateElement("HighScores");
