@@ -66,9 +66,9 @@ public sealed class EntityManager
         PendingAdds.Add(obj);
     }
 
-    public void QueueRemove(int objeID)
+    public void QueueRemove(int entityId)
     {
-        PendingRemovals.Add(objeID);
+        PendingRemovals.Add(entityId);
     }
 
     public void UpdateAll(GameTime gameTime)
@@ -123,23 +123,23 @@ public sealed class EntityManager
 
     public bool TestCollision(BoundingSphere boundingSphere, Vector3 vel)
     {
-        foreach (KeyValuePair<int, Entity> missileKVP in CollidableEntities)
+        foreach (KeyValuePair<int, Entity> collidable in CollidableEntities)
         {
-            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.GetPosition(), Models.modelManager[missileKVP.Value.type].collidableRange);
+            BoundingSphere collidableSphere = new BoundingSphere(collidable.Value.GetPosition(), Models.modelManager[collidable.Value.type].collidableRange);
 
-            if (boundingSphere.Intersects(missileBoundSphere))
+            if (boundingSphere.Intersects(collidableSphere))
             {
-                if (missileKVP.Value.type == EntityKind.Hazard)
+                if (collidable.Value.type == EntityKind.Hazard)
                 {
-                    Renderer.Overlay.PlayFlashEffect(missileKVP.Value.GetPosition());
+                    Renderer.Overlay.PlayFlashEffect(collidable.Value.GetPosition());
                     SessionManager.Current.GetStats().RegisterHit();
                 }
-                else if (missileKVP.Value.type == EntityKind.PowerUp)
+                else if (collidable.Value.type == EntityKind.PowerUp)
                 {
-                    Renderer.Overlay.PlayChainEffect(missileKVP.Value.GetPosition());
+                    Renderer.Overlay.PlayChainEffect(collidable.Value.GetPosition());
                     SessionManager.Current.GetStats().AddFullBonus();
                 }
-                PendingRemovals.Add(missileKVP.Key);
+                PendingRemovals.Add(collidable.Key);
                 return true;
             }
         }

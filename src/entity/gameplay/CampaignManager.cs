@@ -791,59 +791,59 @@ public sealed class CampaignManager
     //--------------------------------------------------
     public void SaveLevelsXml()
     {
-        XmlDocument MD = new XmlDocument();
-        XmlDeclaration xmlDeclaration = MD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
-        MD.InsertBefore(xmlDeclaration, MD.DocumentElement);
+        XmlDocument levelsDocument = new XmlDocument();
+        XmlDeclaration xmlDeclaration = levelsDocument.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
+        levelsDocument.InsertBefore(xmlDeclaration, levelsDocument.DocumentElement);
 
-        XmlElement root = MD.CreateElement(StringTable.Get(1909448979));
-        MD.AppendChild(root);
+        XmlElement root = levelsDocument.CreateElement(StringTable.Get(1909448979));
+        levelsDocument.AppendChild(root);
 
-        XmlDocument LD = new XmlDocument();
-        XmlDeclaration xmlDeclaration2 = LD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
-        LD.InsertBefore(xmlDeclaration2, LD.DocumentElement);
+        XmlDocument textsDocument = new XmlDocument();
+        XmlDeclaration xmlDeclaration2 = textsDocument.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
+        textsDocument.InsertBefore(xmlDeclaration2, textsDocument.DocumentElement);
 
-        XmlElement root2 = LD.CreateElement(StringTable.Get(1909448960));
-        LD.AppendChild(root2);
+        XmlElement root2 = textsDocument.CreateElement(StringTable.Get(1909448960));
+        textsDocument.AppendChild(root2);
 
         foreach (PlayerProfile L in OrderedLevels)
         {
-            L.WriteSettings(MD, root);
-            L.WriteBasicFields(LD, root2);
+            L.WriteSettings(levelsDocument, root);
+            L.WriteBasicFields(textsDocument, root2);
         }
 
-        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
-        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + LocaleLoader.GetLocaleName() + StringTable.Get(1909449059));
+        levelsDocument.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
+        textsDocument.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + LocaleLoader.GetLocaleName() + StringTable.Get(1909449059));
     }
     //--------------------------------------------------
     public void ExportLevelsXml(string id)
     {
-        XmlDocument MD = new XmlDocument();
-        XmlDeclaration xmlDeclaration = MD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
-        MD.InsertBefore(xmlDeclaration, MD.DocumentElement);
+        XmlDocument levelsDocument = new XmlDocument();
+        XmlDeclaration xmlDeclaration = levelsDocument.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
+        levelsDocument.InsertBefore(xmlDeclaration, levelsDocument.DocumentElement);
 
-        XmlElement root = MD.CreateElement(StringTable.Get(1909448979));
-        MD.AppendChild(root);
+        XmlElement root = levelsDocument.CreateElement(StringTable.Get(1909448979));
+        levelsDocument.AppendChild(root);
 
-        XmlDocument LD = new XmlDocument();
-        XmlDeclaration xmlDeclaration2 = LD.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
-        LD.InsertBefore(xmlDeclaration2, LD.DocumentElement);
+        XmlDocument textsDocument = new XmlDocument();
+        XmlDeclaration xmlDeclaration2 = textsDocument.CreateXmlDeclaration(StringTable.Get(1909444643), StringTable.Get(1909444629), null);
+        textsDocument.InsertBefore(xmlDeclaration2, textsDocument.DocumentElement);
 
-        XmlElement root2 = LD.CreateElement(StringTable.Get(1909448960));
-        LD.AppendChild(root2);
+        XmlElement root2 = textsDocument.CreateElement(StringTable.Get(1909448960));
+        textsDocument.AppendChild(root2);
 
         foreach (PlayerProfile L in OrderedLevels)
         {
-            L.WriteSettings(MD, root);
-            L.WriteBasicFields(LD, root2);
+            L.WriteSettings(levelsDocument, root);
+            L.WriteBasicFields(textsDocument, root2);
         }
 
-        XmlElement videoID = LD.CreateElement(StringTable.Get(1909449047));
-        XmlText cdata = LD.CreateTextNode(Summary);
-        root2.AppendChild(videoID);
-        videoID.AppendChild(cdata);
+        XmlElement summaryElement = textsDocument.CreateElement(StringTable.Get(1909449047));
+        XmlText summaryText = textsDocument.CreateTextNode(Summary);
+        root2.AppendChild(summaryElement);
+        summaryElement.AppendChild(summaryText);
 
-        MD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
-        LD.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + id + StringTable.Get(1909449059));
+        levelsDocument.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449072));
+        textsDocument.Save(SaveLocation.Title + SaveLocation.Text + StringTable.Get(1909449067) + id + StringTable.Get(1909449059));
     }
     //--------------------------------------------------
     public void ExportLevelsText()
