@@ -9,8 +9,6 @@ public class CameraController
     public bool IsMenuLevel;
     public Difficulty Difficulty;
     public PowerUpStackManager PowerUps;
-    public ControlState Controls;
-    public StateText TextRenderer;
     public Vector3 YAxis = Vector3.Up;
     public Vector3 BaseVectorX = Vector3.Right;
     public Vector3 BaseVectorZ = Vector3.Backward;
@@ -45,8 +43,6 @@ public class CameraController
     {
         State = GameMode.None;
         PowerUps = new PowerUpStackManager();
-        Controls = new ControlState(this);
-        TextRenderer = new StateText(this);
         target = Player.StartPosition;
         distance = 50f;
         currentDistance = distance;
@@ -342,33 +338,13 @@ public class CameraController
         return State + " " + Difficulty + Environment.NewLine + PowerUps.DescribeStacks();
     }
 
-    public sealed class ControlState
+    public bool IsOutOfPlay()
     {
-        private CameraController camera;
-
-        public ControlState(CameraController camera)
-        {
-            this.camera = camera;
-        }
-
-        public bool IsPaused()
-        {
-            return camera.State != GameMode.NormalGame;
-        }
+        return State != GameMode.NormalGame;
     }
 
-    public sealed class StateText
+    public void RefreshMenuState()
     {
-        private CameraController camera;
-
-        public StateText(CameraController camera)
-        {
-            this.camera = camera;
-        }
-
-        public void Flip()
-        {
-            MenuManager.SetState(camera.GetAtmosphere(), true);
-        }
+        MenuManager.SetState(GetAtmosphere(), true);
     }
 }

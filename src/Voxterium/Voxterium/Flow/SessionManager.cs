@@ -227,7 +227,7 @@ public static class SessionManager
                 break;
         }
 
-        Renderer.Camera.TextRenderer.Flip();
+        Renderer.Camera.RefreshMenuState();
     }
 
     /// <summary>
@@ -237,7 +237,7 @@ public static class SessionManager
     {
         Current.GetStats().ResetRun();
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
-        Renderer.Camera.TextRenderer.Flip();
+        Renderer.Camera.RefreshMenuState();
     }
 
     /// <summary>
@@ -250,7 +250,7 @@ public static class SessionManager
         Current.Dispose();
         StartUpGame(campaign);
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
-        Renderer.Camera.TextRenderer.Flip();
+        Renderer.Camera.RefreshMenuState();
     }
 
     /// <summary>
@@ -268,7 +268,7 @@ public static class SessionManager
             Renderer.Camera.IsMenuLevel = true;
             Renderer.Camera.Difficulty = Difficulty.None;
             Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
-            Renderer.Camera.TextRenderer.Flip();
+            Renderer.Camera.RefreshMenuState();
             return;
         }
 
@@ -285,7 +285,7 @@ public static class SessionManager
             {
                 Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
             }
-            Renderer.Camera.TextRenderer.Flip();
+            Renderer.Camera.RefreshMenuState();
             return;
         }
 
@@ -293,7 +293,7 @@ public static class SessionManager
         Renderer.Camera.IsMenuLevel = false;
         Renderer.Camera.Difficulty = Difficulty.PlayBack;
         Renderer.Camera.SetState(GameMode.ShipTransitionEntranceInitialize);
-        Renderer.Camera.TextRenderer.Flip();
+        Renderer.Camera.RefreshMenuState();
     }
 
     /// <summary>

@@ -121,12 +121,12 @@ public sealed class VoxelWorld : IDisposable
     {
         CheckPlayerProximity();
         _updateTimer += GameTime.ElapsedGameTime;
-        _weaponController.Update(GameTime, Renderer.Camera.Controls.IsPaused());
+        _weaponController.Update(GameTime, Renderer.Camera.IsOutOfPlay());
 
         if (Renderer.Camera.Difficulty == Difficulty.Normal)
             shootTimer += GameTime.ElapsedGameTime;
 
-        if (Renderer.Camera.Controls.IsPaused())
+        if (Renderer.Camera.IsOutOfPlay())
         {
             if (SessionManager.Current.GetFireMode() != FireMode.Manual && shootTimer > TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]))
                 shootTimer -= TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]);
