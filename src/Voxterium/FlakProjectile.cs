@@ -13,15 +13,15 @@ public sealed class FlakProjectile : Entity
 
 	public override void Draw(int vertexCount, int indexCount)
 	{
-		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.modelManager[this.type].scale);
-		identity *= Matrix.CreateFromQuaternion(this.orientation);
-		identity *= Matrix.CreateTranslation(this.position);
+		Matrix world = Matrix.Identity;
+		world *= Matrix.CreateScale(Models.modelManager[this.type].scale);
+		world *= Matrix.CreateFromQuaternion(this.orientation);
+		world *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
-		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
+		effect.Parameters[StringTable.Get(1909440711)].SetValue(world);
 		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{

@@ -33,7 +33,7 @@ public sealed class PlayerProfile
 		SpawnSpecs = new List<SettingsRecord>();
 	}
 
-	public PlayerProfile(XmlNode node, bool isFriend)
+	public PlayerProfile(XmlNode node, bool withTexts)
 	{
 		FireMode = FireMode.Auto;
 		XmlNode subNode = node.SelectSingleNode(StringTable.Get(1909449428));
@@ -131,10 +131,10 @@ public sealed class PlayerProfile
 		Controls = new ControlSettings(subNode);
 		RecordedAttacks = new List<QueuedAction>();
 		SpawnSpecs = new List<SettingsRecord>();
-		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
-		foreach (XmlNode dp in dPs)
+		XmlNodeList spawnNodes = node.SelectNodes(StringTable.Get(1909445263));
+		foreach (XmlNode spawnNode in spawnNodes)
 		{
-			SpawnSpecs.Add(new SettingsRecord(dp));
+			SpawnSpecs.Add(new SettingsRecord(spawnNode));
 		}
 	}
 
@@ -208,10 +208,10 @@ public sealed class PlayerProfile
 		pendingControls = new ControlSettings(subNode);
 		RecordedAttacks = new List<QueuedAction>();
 		SpawnSpecs = new List<SettingsRecord>();
-		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
-		foreach (XmlNode dp in dPs)
+		XmlNodeList spawnNodes = node.SelectNodes(StringTable.Get(1909445263));
+		foreach (XmlNode spawnNode in spawnNodes)
 		{
-			SpawnSpecs.Add(new SettingsRecord(dp));
+			SpawnSpecs.Add(new SettingsRecord(spawnNode));
 		}
 	}
 
@@ -343,9 +343,9 @@ public sealed class PlayerProfile
 		}
 		userNode.AppendChild(element);
 		Controls.WriteXml(doc, userNode);
-		foreach (SettingsRecord dp in SpawnSpecs)
+		foreach (SettingsRecord spec in SpawnSpecs)
 		{
-			dp.AppendXmlElement(doc, userNode);
+			spec.AppendXmlElement(doc, userNode);
 		}
 	}
 
@@ -392,9 +392,9 @@ public sealed class PlayerProfile
 			list.Add(StringTable.Get(1909452131) + powerup.ToString() + StringTable.Get(1909452208));
 		}
 		Controls.ExportLines(list);
-		foreach (SettingsRecord dp in SpawnSpecs)
+		foreach (SettingsRecord spec in SpawnSpecs)
 		{
-			dp.AddSummaryLine(list);
+			spec.AddSummaryLine(list);
 		}
 	}
 
