@@ -4,12 +4,12 @@ using Microsoft.Xna.Framework;
 public static class RenderSettings
 {
     public static float Scale = 1.0f;
-    public static int BaseCount = 16;
+    public static int ChunkSize = 16;
     public static int SegmentCount = 16;
     public static System.Random Rng = new System.Random();
 
-    public static float GetScaledCount()
+    public static float GetChunkWorldSize()
     {
-        return BaseCount * Scale;
+        return ChunkSize * Scale;
     }
 }

@@ -14,7 +14,7 @@ public struct VoxelPosition
 
 	public VoxelPosition(int x, int y, int z)
 	{
-		int count = RenderSettings.BaseCount;
+		int count = RenderSettings.ChunkSize;
 		int cellX = (x + count) % count;
 		int cellY = (y + count) % count;
 		int cellZ = (z + count) % count;
@@ -55,7 +55,7 @@ public struct VoxelPosition
 
 	public GridCell ToBlockIndex()
 	{
-		return new GridCell(this.Chunk.Index.CellX * RenderSettings.BaseCount + this.Block.CellX, this.Chunk.Index.CellY * RenderSettings.BaseCount + this.Block.CellY, -this.Chunk.Index.CellZ * RenderSettings.BaseCount + this.Block.CellZ);
+		return new GridCell(this.Chunk.Index.CellX * RenderSettings.ChunkSize + this.Block.CellX, this.Chunk.Index.CellY * RenderSettings.ChunkSize + this.Block.CellY, -this.Chunk.Index.CellZ * RenderSettings.ChunkSize + this.Block.CellZ);
 	}
 
 	public BoundingBox GetBounds()

@@ -65,10 +65,10 @@ public sealed class Chunk : IComparable, IDisposable
         this._bonusBlocks = new List<Block>();
         this._reproducingBlocks = new List<Block>();
 
-        this._blocks = new Block[RenderSettings.BaseCount, RenderSettings.BaseCount, RenderSettings.BaseCount];
-        for (int x = 0; x < RenderSettings.BaseCount; x++)
-            for (int y = 0; y < RenderSettings.BaseCount; y++)
-                for (int z = 0; z < RenderSettings.BaseCount; z++)
+        this._blocks = new Block[RenderSettings.ChunkSize, RenderSettings.ChunkSize, RenderSettings.ChunkSize];
+        for (int x = 0; x < RenderSettings.ChunkSize; x++)
+            for (int y = 0; y < RenderSettings.ChunkSize; y++)
+                for (int z = 0; z < RenderSettings.ChunkSize; z++)
                     this._blocks[x, y, z] = new Block(BlockType.Empty, new VoxelPosition(this._region, x, y, z));
 
         _visibility = new VisibilityGraph(_region.GetBoundingBox());
@@ -211,19 +211,19 @@ public sealed class Chunk : IComparable, IDisposable
         if (r.LocalX() == 0)
             Neighbors.Add(new VoxelPosition(BlockIndex.CellX - 1, BlockIndex.CellY, BlockIndex.CellZ));
 
-        if (r.LocalX() == RenderSettings.BaseCount - 1)
+        if (r.LocalX() == RenderSettings.ChunkSize - 1)
             Neighbors.Add(new VoxelPosition(BlockIndex.CellX + 1, BlockIndex.CellY, BlockIndex.CellZ));
 
         if (r.LocalZ() == 0)
             Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ - 1));
 
-        if (r.LocalZ() == RenderSettings.BaseCount - 1)
+        if (r.LocalZ() == RenderSettings.ChunkSize - 1)
             Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ + 1));
 
         if (r.LocalY() == 0)
             Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY - 1, BlockIndex.CellZ));
 
-        if (r.LocalY() == RenderSettings.BaseCount - 1)
+        if (r.LocalY() == RenderSettings.ChunkSize - 1)
             Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY + 1, BlockIndex.CellZ));
 
         return Neighbors;

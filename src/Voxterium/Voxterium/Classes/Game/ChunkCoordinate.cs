@@ -11,19 +11,19 @@ public struct ChunkCoordinate
 
     public Vector3 GetOrigin()
     {
-        float size = RenderSettings.GetScaledCount();
+        float size = RenderSettings.GetChunkWorldSize();
         return new Vector3(Index.CellX, Index.CellY, Index.CellZ) * size;
     }
 
     public Vector3 GetCenter()
     {
-        float half = RenderSettings.GetScaledCount() / 2f;
+        float half = RenderSettings.GetChunkWorldSize() / 2f;
         return GetOrigin() + new Vector3(half, half, -half);
     }
 
     public BoundingBox GetBoundingBox()
     {
-        float size = RenderSettings.GetScaledCount();
+        float size = RenderSettings.GetChunkWorldSize();
         Vector3 origin = GetOrigin();
         return new BoundingBox(new Vector3(origin.X, origin.Y, origin.Z - size), new Vector3(origin.X + size, origin.Y + size, origin.Z));
     }

@@ -13,9 +13,9 @@ public struct GridCell
 
     public void WrapNegativeCoordinates()
     {
-        if (CellX < 0) CellX += RenderSettings.BaseCount;
-        if (CellY < 0) CellY += RenderSettings.BaseCount;
-        if (CellZ < 0) CellZ += RenderSettings.BaseCount;
+        if (CellX < 0) CellX += RenderSettings.ChunkSize;
+        if (CellY < 0) CellY += RenderSettings.ChunkSize;
+        if (CellZ < 0) CellZ += RenderSettings.ChunkSize;
     }
 
     public bool IsSameCell(GridCell Index)
