@@ -10,7 +10,7 @@ public sealed class Projectile : Entity
         direction.Normalize();
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         ModelInfo model = Models.modelManager[type];
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -34,7 +34,7 @@ public sealed class Projectile : Entity
         }
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
         Matrix world = Matrix.CreateScale(Models.modelManager[type].scale) * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
         Effect effect = Renderer.Effects[EffectId.Noise];
@@ -46,7 +46,7 @@ public sealed class Projectile : Entity
         foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
         }
     }
 }

@@ -15,7 +15,7 @@ public sealed class PowerUpPickup : Entity
         hasLighting = true;
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
         Matrix world = Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
             Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
@@ -51,11 +51,11 @@ public sealed class PowerUpPickup : Entity
         foreach(EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
         }
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 

@@ -35,7 +35,7 @@ public sealed class HomingMissile : Entity
         hasLighting = true;
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
@@ -111,7 +111,7 @@ public sealed class HomingMissile : Entity
         SessionManager.Current.GetStats().RegisterShot();
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
         Matrix world = Matrix.CreateScale(Models.modelManager[type].scale)
              * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
@@ -139,7 +139,7 @@ public sealed class HomingMissile : Entity
         foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
         }
     }
 }

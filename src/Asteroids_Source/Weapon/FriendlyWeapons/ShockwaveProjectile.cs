@@ -18,11 +18,11 @@ public sealed class ShockwaveProjectile : Entity
         life = 1f;
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         if (life < 0f)
         {
