@@ -730,7 +730,7 @@ public sealed class CampaignManager
         OrderedLevels[0].Visible = false;
     }
     //--------------------------------------------------
-    public int GetPageCount()
+    public int GetLastPageIndex()
     {
         return (CompletedLevelIds.Count - 1) / 8;
     }

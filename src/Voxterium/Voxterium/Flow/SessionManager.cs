@@ -64,11 +64,11 @@ public static class SessionManager
     }
 
     /// <summary>
-    /// Gets the number of level pages.
+    /// Gets the index of the last page with completed levels.
     /// </summary>
-    public static int GetLevelCount()
+    public static int GetLastPageIndex()
     {
-        return Catalog.GetPageCount();
+        return Catalog.GetLastPageIndex();
     }
 
     /// <summary>
