@@ -4,24 +4,24 @@ using System.Xml;
 public sealed class HighScoreEntry : IComparable {
 	public string Name;
 	public int Value;
-	public ScoreCategory Mode;
-	public HighScoreEntry(ScoreCategory mode) {
-		Mode = mode;
+	public ScoreCategory Category;
+	public HighScoreEntry(ScoreCategory category) {
+		Category = category;
 		Name = "AAA";
-		if (mode == ScoreCategory.HiScores) {
+		if (category == ScoreCategory.HiScores) {
 			Value = 100;
 		}
 		else {
 			Value = 300000;
 		}
 	}
-	public HighScoreEntry(string name, int value, ScoreCategory mode) {
-		Mode = mode;
+	public HighScoreEntry(string name, int value, ScoreCategory category) {
+		Category = category;
 		Name = name;
 		Value = value;
 	}
-	public HighScoreEntry(XmlNode node, ScoreCategory mode) {
-		Mode = mode;
+	public HighScoreEntry(XmlNode node, ScoreCategory category) {
+		Category = category;
 		XmlNode child = node["name"];
 		Name = child.InnerText;
 		child = node["score"];
@@ -33,7 +33,7 @@ public sealed class HighScoreEntry : IComparable {
 		}
 		HighScoreEntry other = obj as HighScoreEntry;
 		if (other != null) {
-			if (Mode == ScoreCategory.HiScores) {
+			if (Category == ScoreCategory.HiScores) {
 				return other.Value.CompareTo(Value);
 			}
 			return Value.CompareTo(other.Value);
