@@ -328,7 +328,7 @@ public class CameraController
         return new BoundingSphere(position, currentDistance / 2f);
     }
 
-    public float FovValue()
+    public float GetFov()
     {
         return fov;
     }

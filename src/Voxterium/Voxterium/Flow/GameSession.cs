@@ -191,7 +191,7 @@ public sealed class GameSession : IDisposable
     }
 
     /// <summary>
-    /// Determines whether the sphere is not fully inside the view.
+    /// Determines whether the sphere is not fully inside the arena.
     /// </summary>
     /// <param name="sphere">
     /// The sphere.
