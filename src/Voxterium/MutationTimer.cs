@@ -9,7 +9,7 @@ public sealed class MutationTimer {
 	bool paused;
 	int remainingMilliseconds;
 	int totalMilliseconds;
-	public float progress;
+	public float RemainingFraction;
 	TextLine quarantineText;
 	TextLine percentText;
 	TextLine imminentText;
@@ -59,11 +59,11 @@ public sealed class MutationTimer {
 		if (!isMutating) {
 			elapsed += gameTime.ElapsedGameTime;
 			remainingMilliseconds = totalMilliseconds - ((int) elapsed.TotalMilliseconds);
-			progress = 1 - (((float) elapsed.TotalMilliseconds) / ((float) totalMilliseconds));
-			if (progress < 0) {
-				progress = 0;
+			RemainingFraction = 1 - (((float) elapsed.TotalMilliseconds) / ((float) totalMilliseconds));
+			if (RemainingFraction < 0) {
+				RemainingFraction = 0;
 			}
-			int percent = (int) (progress * 100.0f);
+			int percent = (int) (RemainingFraction * 100.0f);
 			percentText.SetText(percent.ToString() + "%");
 			if (remainingMilliseconds < 0) {
 				remainingMilliseconds = 0;
@@ -131,11 +131,11 @@ public sealed class MutationTimer {
 		imminentTop = percentTop + percentTop + 20;
 		flashBack = Color.Lerp(Renderer.Palette[PaletteSlot.NightBlue], Renderer.Palette[PaletteSlot.Grey], pulse);
 		flashFore = Color.Lerp(Renderer.Palette[PaletteSlot.Yellow], Renderer.Palette[PaletteSlot.Red], pulse);
-		if (progress > 0.5f) {
+		if (RemainingFraction > 0.5f) {
 			quarantineText.DrawTextStyled(new Point(screenWidth - quarantineWidth - 10, 10), PaletteSlot.White, PaletteSlot.NightBlue);
 			percentText.DrawTextStyled(new Point(screenWidth - percentWidth - 10, percentTop), PaletteSlot.White, PaletteSlot.NightBlue);
 		}
-		else if (progress > 0.25f) {
+		else if (RemainingFraction > 0.25f) {
 			quarantineText.DrawTextStyled(new Point(screenWidth - quarantineWidth - 10, 10), PaletteSlot.NightBlue, PaletteSlot.Orange);
 			percentText.DrawTextStyled(new Point(screenWidth - percentWidth - 10, percentTop), PaletteSlot.NightBlue, PaletteSlot.Orange);
 		}

@@ -134,7 +134,7 @@ public sealed class RunStatistics {
 	}
 	public void CalculateScore() {
 		levelBaseBonus = CellsDestroyed * 10;
-		timeBonus = (int) (SessionManager.Current.Timer.progress * 100000.0f);
+		timeBonus = (int) (SessionManager.Current.Timer.RemainingFraction * 100000.0f);
 		difficultyFactor = 1.0f + Settings.GetRating();
 		levelBonus = levelBaseBonus + timeBonus;
 		difficultyBonus = (int) (((float) levelBonus) * difficultyFactor);
