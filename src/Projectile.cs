@@ -1,7 +1,7 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class Projectile : Entity2
+public sealed class Projectile : Entity
 {
     public Projectile(EntityKind modelType, Vector3 initPosition, Vector3 initDirection, Quaternion initOrientation, bool friendly)
         : base(modelType, initPosition, initDirection)
@@ -10,7 +10,7 @@ public sealed class Projectile : Entity2
         direction.Normalize();
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         ModelInfo model = Models.modelManager[type];
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -19,22 +19,22 @@ public sealed class Projectile : Entity2
 
         Vector3 previous = position;
         position += direction * model.speed * elapsed;
-        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+        trailLeftover = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
 
         BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
         BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
-        if (SessionManager.Current.CheckEntityCollision(bEntity, bBlast))
+        if (SessionManager.Current.BlastBlocks(bEntity, bBlast))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
-        else if (SessionManager.Current.CheckEntityCollision(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup))
+        else if (SessionManager.Current.IsOutsideArena(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
         Matrix world = Matrix.CreateScale(Models.modelManager[type].scale) * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
         Effect effect = Renderer.Effects[EffectId.Noise];
@@ -46,7 +46,7 @@ public sealed class Projectile : Entity2
         foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
         }
     }
 }

@@ -103,7 +103,7 @@ public sealed class MenuController {
 
     public void ShowScores() {
         ClearButtons();
-        ScoreTableCache.ClearCache();
+        ScoreTableCache.Load();
         _ui_Credits = new GameModeMenu(new Point(0, _topBar.Position.Y));
 
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _ui_Credits.GetListBottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
@@ -631,7 +631,7 @@ public sealed class MenuController {
     }
 
     public void ShowPauseMenu() {
-        if (SessionManager.IsStashed && SessionManager.SavedStateMachine.State == GameMode.Tutorial) {
+        if (SessionManager.IsStashed && SessionManager.StashedCamera.State == GameMode.Tutorial) {
             SceneManager.ResetToTitle();
             return;
         }

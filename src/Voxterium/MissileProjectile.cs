@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class MissileProjectile : Entity2
+public sealed class MissileProjectile : Entity
 {
 	private float splitDistance;
 
@@ -24,15 +24,15 @@ public sealed class MissileProjectile : Entity2
 
 	public override void Draw(int vertexCount, int indexCount)
 	{
-		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.modelManager[EntityKind.Missile].scale);
-		identity *= Matrix.CreateFromQuaternion(this.orientation);
-		identity *= Matrix.CreateTranslation(this.position);
+		Matrix world = Matrix.Identity;
+		world *= Matrix.CreateScale(Models.modelManager[EntityKind.Missile].scale);
+		world *= Matrix.CreateFromQuaternion(this.orientation);
+		world *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
-		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
+		effect.Parameters[StringTable.Get(1909440711)].SetValue(world);
 		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[EntityKind.Missile].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
@@ -57,7 +57,7 @@ public sealed class MissileProjectile : Entity2
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Missile].speed * speedModifier) * elapsed;
-			this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+			this.trailLeftover = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.trailLeftover);
 			float distance = Vector3.Distance(this.position, Player.StartPosition);
 			if (distance >= this.splitDistance)
 			{
@@ -77,7 +77,7 @@ public sealed class MissileProjectile : Entity2
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
-					Fragment2 fragment = new Fragment2(this.position, direction, false);
+					EnemyBullet fragment = new EnemyBullet(this.position, direction, false);
 					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
 				SessionManager.Current.Entities.QueueRemove(this.entityID);
@@ -85,7 +85,7 @@ public sealed class MissileProjectile : Entity2
 			}
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Missile].collidableRange);
-		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
+		if (SessionManager.Current.IsOutsideArena(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			return;

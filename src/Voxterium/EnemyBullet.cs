@@ -1,13 +1,13 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class Fragment2 : Entity2
+public sealed class EnemyBullet : Entity
 {
-	private bool fromFlak;
+	private bool glowTrail;
 
-	public Fragment2(Vector3 position, Vector3 direction, bool fromFlak) : base(EntityKind.Hazard, position, direction)
+	public EnemyBullet(Vector3 position, Vector3 direction, bool glowTrail) : base(EntityKind.Hazard, position, direction)
 	{
-		this.fromFlak = fromFlak;
+		this.glowTrail = glowTrail;
 	}
 
 	public override void Draw(int vertexCount, int indexCount)
@@ -37,13 +37,13 @@ public sealed class Fragment2 : Entity2
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (model.speed * speedModifier) * elapsed;
-			if (this.fromFlak)
-				this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+			if (this.glowTrail)
+				this.trailLeftover = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.trailLeftover);
 			else
-				this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+				this.trailLeftover = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.trailLeftover);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, model.collidableRange);
-		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
+		if (SessionManager.Current.IsOutsideArena(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
 		}
