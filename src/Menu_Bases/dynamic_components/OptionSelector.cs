@@ -2,7 +2,7 @@ public sealed class OptionSelector : IUiElement
 {
     public int SelectedIndex;
     private Microsoft.Xna.Framework.Point origin;
-    private System.Collections.Generic.List<MenuItem2> items;
+    private System.Collections.Generic.List<OptionItem> items;
     private PlacedGrid leftArrow;
     private Microsoft.Xna.Framework.Rectangle leftBounds;
     private PlacedGrid rightArrow;
@@ -22,7 +22,7 @@ public sealed class OptionSelector : IUiElement
   {
     this.origin = position;
     this.Changed = false;
-    this.items = new System.Collections.Generic.List<MenuItem2>();
+    this.items = new System.Collections.Generic.List<OptionItem>();
     this.layout = content;
     this.SelectedIndex = selection;
     this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
@@ -33,9 +33,9 @@ public sealed class OptionSelector : IUiElement
       if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
         this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
       Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new MenuItem2(keyValuePair.Key, keyValuePair.Value, bounds));
+      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds));
     }
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
     this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
@@ -50,7 +50,7 @@ public sealed class OptionSelector : IUiElement
   {
     this.Changed = false;
     this.origin = position;
-    this.items = new System.Collections.Generic.List<MenuItem2>();
+    this.items = new System.Collections.Generic.List<OptionItem>();
     this.layout = content;
     this.SelectedIndex = selection;
     this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
@@ -61,9 +61,9 @@ public sealed class OptionSelector : IUiElement
       if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
         this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
       Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new MenuItem2(keyValuePair.Key, keyValuePair.Value, bounds, idReference[keyValuePair.Key]));
+      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds, idReference[keyValuePair.Key]));
     }
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
     this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
@@ -80,7 +80,7 @@ public sealed class OptionSelector : IUiElement
     this.origin = new Microsoft.Xna.Framework.Point(x, this.leftArrow.Position.Y);
     this.leftArrow.Position = this.origin;
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, item.Label.GetHeight());
     this.rightArrow.Position = new Microsoft.Xna.Framework.Point(this.items[0].Bounds.X + this.maxLabelWidth + 10, this.origin.Y);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
@@ -137,7 +137,7 @@ public sealed class OptionSelector : IUiElement
     }
     this.rightArrow.Update();
     this.leftArrow.Update();
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Label.Update();
   }
 

@@ -1,18 +1,18 @@
 using Microsoft.Xna.Framework;
 using System;
 
-public sealed class MenuItem2 {
+public sealed class OptionItem {
 	public string Caption;
 	public SpriteText Label;
 	public Rectangle Bounds;
 	public Guid Id;
-	public MenuItem2(string caption, SpriteText label, Rectangle bounds) {
+	public OptionItem(string caption, SpriteText label, Rectangle bounds) {
 		Caption = caption;
 		Label = label;
 		Bounds = bounds;
 		Id = Guid.Empty;
 	}
-	public MenuItem2(string caption, SpriteText label, Rectangle bounds, Guid id) {
+	public OptionItem(string caption, SpriteText label, Rectangle bounds, Guid id) {
 		Caption = caption;
 		Label = label;
 		Bounds = bounds;
