@@ -1284,7 +1284,7 @@ public sealed class MenuController {
             _newsUpdateTextUI.LayoutLines();
         }
         if (currentScreen == MenuScreen.HiScores) {
-            _ui_Credits.PositionScoreLines();
+            _ui_Credits.Draw();
         }
         if (currentScreen == MenuScreen.ArcadeMode) {
             _arcadeSelector.Draw();

@@ -6,34 +6,34 @@ using Microsoft.Xna.Framework;
 using Voxterium.UI.UIComponents;
 
 /// <summary>
-/// Manages the UI flow for selecting levels
+/// Browses the high-score tables by game mode and level
 /// </summary>
 public sealed class GameModeMenu
 {
     private ButtonGroup gameTypes;
     private ButtonGroup subGameTypes;
-    private OptionSelector hiScoreButtons;
-    private List<TextLine> textBoxes;
-    private Point orgin;
+    private OptionSelector levelSelector;
+    private List<TextLine> scoreLines;
+    private Point origin;
     private Rectangle boundingBox;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="GameModeMenu"/> class.
     /// </summary>
     /// <param name="origin">
-    /// The orgin.
+    /// The origin.
     /// </param>
     public GameModeMenu(Point origin)
     {
-        this.textBoxes = new List<TextLine>();
+        this.scoreLines = new List<TextLine>();
 
-        this.orgin = origin;
+        this.origin = origin;
         List<ButtonType> types = new List<ButtonType>();
         types.Add(ButtonType.Arcade);
         types.Add(ButtonType.Survival);
         types.Add(ButtonType.Casual);
 
-        this.gameTypes = new ButtonGroup(this.orgin, types, 0, Renderer.MidLeftSlot);
+        this.gameTypes = new ButtonGroup(this.origin, types, 0, Renderer.MidLeftSlot);
 
         this.gameTypes.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
 
@@ -88,8 +88,8 @@ public sealed class GameModeMenu
                     tempBoxes.Add(level.DisplayTitle, new SpriteText(level.DisplayTitle, Renderer.MidLeftSlot));
                     guids.Add(level.DisplayTitle, level.Id);
                 }
-                this.hiScoreButtons = new OptionSelector(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempBoxes, guids, 0, Renderer.MidLeftSlot);
-                this.hiScoreButtons.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
+                this.levelSelector = new OptionSelector(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempBoxes, guids, 0, Renderer.MidLeftSlot);
+                this.levelSelector.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
                 break;
         }
 
@@ -163,25 +163,25 @@ public sealed class GameModeMenu
                 }
                 break;
             case ButtonType.Arcade:
-                id = this.hiScoreButtons.SelectedId();
+                id = this.levelSelector.SelectedId();
                 hiScore = ScoreTableCache.GetTableForMode(GameMode2.Arcade, id);
                 break;
             default:
                 hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
                 break;
         }
-        this.textBoxes.Clear();
+        this.scoreLines.Clear();
         middle = Renderer.Device.Viewport.Width;
         strings = hiScore.FormatLines();
         foreach (string s in strings)
         {
-            this.textBoxes.Add(new TextLine(s));
+            this.scoreLines.Add(new TextLine(s));
         }
 
         width = 0;
         totalHeight = 0;
 
-        foreach (TextLine tb in this.textBoxes)
+        foreach (TextLine tb in this.scoreLines)
         {
             if (tb.MeasureWidth() > width)
             {
@@ -195,7 +195,7 @@ public sealed class GameModeMenu
 
         if (topChoice == ButtonType.Arcade)
         {
-            topY = this.hiScoreButtons.Bottom() + Renderer.ButtonHeight;
+            topY = this.levelSelector.Bottom() + Renderer.ButtonHeight;
         }
         else
         {
@@ -233,8 +233,8 @@ public sealed class GameModeMenu
                 }
                 break;
             case ButtonType.Arcade:
-                this.hiScoreButtons.Update(input);
-                if (this.hiScoreButtons.Changed)
+                this.levelSelector.Update(input);
+                if (this.levelSelector.Changed)
                 {
                     this.RefreshScoreLines();
                 }
@@ -243,9 +243,9 @@ public sealed class GameModeMenu
     }
 
     /// <summary>
-    /// Draws the buttons and places the score lines.
+    /// Draws the buttons and the score lines.
     /// </summary>
-    public void PositionScoreLines()
+    public void Draw()
     {
         this.gameTypes.Draw();
         ButtonType gameType = this.gameTypes.SelectedButton();
@@ -257,12 +257,12 @@ public sealed class GameModeMenu
                 this.subGameTypes.Draw();
                 break;
             case ButtonType.Arcade:
-                this.hiScoreButtons.Draw();
+                this.levelSelector.Draw();
                 break;
         }
 
         int lineTop = this.boundingBox.Y;
-        foreach (TextLine line in this.textBoxes)
+        foreach (TextLine line in this.scoreLines)
         {
             line.DrawText(new Point(this.boundingBox.X, lineTop));
             lineTop += line.GetHeight() + BitmapFont.GetSpacing(LayoutUnit.TextSpace) * 4;
