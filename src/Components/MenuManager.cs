@@ -28,7 +28,7 @@ public static class MenuManager
     /// </summary>
     public static Typewriter DialogBox;
 
-    private static Hud hud = new Hud();
+    private static Hud pointer = new Hud();
     private static TextEntryField nameField = new TextEntryField(Point.Zero, 10);
 
     /// <summary>
@@ -47,7 +47,7 @@ public static class MenuManager
     /// <summary>
     /// Whether the dialog box has finished typing.
     /// </summary>
-    public static bool IsDialogVisible()
+    public static bool IsDialogComplete()
     {
         return DialogBox.IsComplete;
     }
@@ -303,7 +303,7 @@ public static class MenuManager
                 }
                 break;
             case AtmosphereState.GameOver:
-                hud.Update(SceneManager.GetInput());
+                pointer.Update(SceneManager.GetInput());
                 continueLabel.Update(SceneManager.GetInput());
                 yesButton.Update(SceneManager.GetInput());
                 noButton.Update(SceneManager.GetInput());
@@ -399,13 +399,13 @@ public static class MenuManager
     }
 
     /// <summary>
-    /// Updates the particles of the hud on the end screens.
+    /// Draws the mouse pointer on the end screens.
     /// </summary>
-    public static void UpdateParticles()
+    public static void DrawPointer()
     {
         if (CurrentState == AtmosphereState.GameOver || CurrentState == AtmosphereState.Victory)
         {
-            hud.Draw();
+            pointer.Draw();
         }
     }
 

@@ -157,7 +157,7 @@ public class CameraController
 
     private void UpdateState(float seconds)
     {
-        if (State == GameMode.TitleCard && !MenuManager.IsDialogVisible())
+        if (State == GameMode.TitleCard && !MenuManager.IsDialogComplete())
         {
             return;
         }

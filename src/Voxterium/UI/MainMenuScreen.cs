@@ -7,7 +7,7 @@ public sealed class MainMenuScreen : GameScreen
 {
     private List<Section> m_lines;
     private RotatingRing m_map;
-    private Hud m_hud;
+    private Hud m_pointer;
 
     private PlacedGrid m_presents;
     private PlacedGrid m_voxterium;
@@ -51,7 +51,7 @@ public sealed class MainMenuScreen : GameScreen
         Renderer.Camera.SetMode(GameMode.Intro);
         Renderer.SetScrollSpeedFromMode();
 
-        m_hud = new Hud();
+        m_pointer = new Hud();
         m_lines = new List<Section>();
         m_map = new RotatingRing(Player.StartPosition, 6400, 128, 512, 32);
         var screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
@@ -239,7 +239,7 @@ public sealed class MainMenuScreen : GameScreen
 
     public override void Update(GameTime gameTime, InputState input)
     {
-        m_hud.Update(input);
+        m_pointer.Update(input);
         m_map.Update(gameTime);
 
         m_back.Update(input);
@@ -460,7 +460,7 @@ public sealed class MainMenuScreen : GameScreen
 
     public override void Enter()
     {
-        m_hud.Draw();
+        m_pointer.Draw();
     }
 
     public override void Exit()

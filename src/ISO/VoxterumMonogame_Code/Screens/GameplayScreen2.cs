@@ -163,7 +163,7 @@ public sealed class GameplayScreen2 : GameScreen
 
     public override void Enter()
     {
-        MenuManager.UpdateParticles();
+        MenuManager.DrawPointer();
     }
 
     public override void Exit()
