@@ -162,7 +162,7 @@ public class MenuTests
 			SettingsFile.IsWindowed = false;
 			MenuController menu = TitleMenu();
 			menu.ShowGraphicsOptions();
-			Dictionary<ButtonType, IUiElement> toggled = (Dictionary<ButtonType, IUiElement>)typeof(MenuController).GetField("_toggledButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
+			Dictionary<ButtonType, IUiElement> toggled = (Dictionary<ButtonType, IUiElement>)typeof(MenuController).GetField("_controls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu);
 			fixture.Click(new Point(toggled[ButtonType.AAOff].Right() - 2, toggled[ButtonType.AAOff].Top() + 2));
 			fixture.Click(new Point(toggled[ButtonType.Fullscreen].Right() - 2, toggled[ButtonType.Fullscreen].Top() + 2));
 			Assert.Equal(ButtonType.Windowed, ((ButtonGroup)toggled[ButtonType.Fullscreen]).SelectedButton());

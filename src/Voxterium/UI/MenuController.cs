@@ -13,34 +13,34 @@ using Voxterium.UI.UIComponents;
 
 public sealed class MenuController {
     private Dictionary<ButtonType, HoverButton> _labeledButtons;
-    private Dictionary<ButtonType, IUiElement> _toggledButtons;
-    private List<IUiElement> _textButtons;
+    private Dictionary<ButtonType, IUiElement> _controls;
+    private List<IUiElement> _textLabels;
     public MenuScreen currentScreen;
     private PlacedGrid _topBar;
     private PlacedGrid _botBar;
-    private PlacedGrid _bgTopBarUI;
-    private bool _nonStartMenu;
+    private PlacedGrid _logo;
+    private bool _logoDropped;
     private SpriteText _versionLabel;
     public bool inGame;
     private Rectangle _viewportRect;
     private Typewriter _introText;
-    private Typewriter _newsUpdateTextUI;
-    private GameAction _buttonBinding;
+    private Typewriter _creditsText;
+    private GameAction _actionToBind;
     private PagedItemMenu _arcadeSelector;
-    private GameModeMenu _ui_Credits;
+    private GameModeMenu _scoreBrowser;
 
-    public MenuController(bool inGameMenu) {
+    public MenuController(bool isFirstStart) {
         _versionLabel = new SpriteText(GameText.Labels[LabelText.VersionNumberString] + GameConstants.VersionNumber, LayoutUnit.Default);
 
-        _toggledButtons = new Dictionary<ButtonType, IUiElement>();
+        _controls = new Dictionary<ButtonType, IUiElement>();
         _labeledButtons = new Dictionary<ButtonType, HoverButton>();
-        _textButtons = new List<IUiElement>();
+        _textLabels = new List<IUiElement>();
         _viewportRect = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
 
         currentScreen = MenuScreen.MainMenu;
         _topBar = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.TopLeftSlot].Width * Renderer.SpriteTexture01.Width / 2, Renderer.PanelWidth), Renderer.SpriteTexture01, Renderer.TopLeftSlot);
         _botBar = new PlacedGrid(new Point(_topBar.Position.X + _topBar.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[Renderer.TopRightSlot].Width, _topBar.Position.Y + _topBar.GetHeight() + Renderer.PanelPadding), Renderer.SpriteTexture04, Renderer.TopRightSlot);
-        _bgTopBarUI = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.SpriteTexture03.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidRightSlot);
+        _logo = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.SpriteTexture03.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidRightSlot);
         inGame = false;
 
         int modWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 10;
@@ -52,7 +52,7 @@ public sealed class MenuController {
 
         _introText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.IntroString], newsRect);
 
-        if (inGameMenu) {
+        if (isFirstStart) {
             ShowLogo();
             return;
         }
@@ -64,12 +64,7 @@ public sealed class MenuController {
         ShowOptions();
     }
 
-    public void ShowLogoFadeIn() {
-        ClearButtons();
-        currentScreen = MenuScreen.Intro;
-    }
-
-    public void ShowLogoFadeOut() {
+    public void ShowIntroText() {
         ClearButtons();
         currentScreen = MenuScreen.IntroSlideIn;
     }
@@ -104,9 +99,9 @@ public sealed class MenuController {
     public void ShowScores() {
         ClearButtons();
         ScoreTableCache.ClearCache();
-        _ui_Credits = new GameModeMenu(new Point(0, _topBar.Position.Y));
+        _scoreBrowser = new GameModeMenu(new Point(0, _topBar.Position.Y));
 
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _ui_Credits.GetListBottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _scoreBrowser.GetListBottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
 
         currentScreen = MenuScreen.HiScores;
@@ -117,7 +112,7 @@ public sealed class MenuController {
 
         Point textPosition = new Point(_topBar.Position.X, _botBar.Position.Y + _botBar.GetHeight() + Renderer.ButtonHeight);
         Rectangle textRectangle = new Rectangle(textPosition.X, textPosition.Y, _topBar.GetWidth(), LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * 6 * 6);
-        _newsUpdateTextUI = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.CreditsString], textRectangle);
+        _creditsText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.CreditsString], textRectangle);
 
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, textRectangle.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
@@ -125,17 +120,17 @@ public sealed class MenuController {
         currentScreen = MenuScreen.Credits;
     }
 
-    public void ShowGraphicsMenu() {
+    public void ShowGraphicsNotice() {
         ClearButtons();
 
-        _textButtons.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics1], new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.TopRightSlot));
-        _textButtons.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics2], new Point(0, _textButtons[0].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
-        _textButtons.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics3], new Point(0, _textButtons[1].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
-        foreach (IUiElement textLine in _textButtons) {
+        _textLabels.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics1], new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.TopRightSlot));
+        _textLabels.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics2], new Point(0, _textLabels[0].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
+        _textLabels.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics3], new Point(0, _textLabels[1].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
+        foreach (IUiElement textLine in _textLabels) {
             textLine.CenterIn(_viewportRect);
         }
 
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _textButtons[2].Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _textLabels[2].Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
 
         currentScreen = MenuScreen.GraphicsNotice;
@@ -204,8 +199,8 @@ public sealed class MenuController {
         UI_Music.CenterIn(_viewportRect);
         UI_Sound.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Music, UI_Music);
-        _toggledButtons.Add(ButtonType.Sound, UI_Sound);
+        _controls.Add(ButtonType.Music, UI_Music);
+        _controls.Add(ButtonType.Sound, UI_Sound);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Sound.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -229,7 +224,7 @@ public sealed class MenuController {
         _UI_Language.CenterIn(_viewportRect);
         _UI_Language.SelectOption(SettingsFile.LanguageCode);
 
-        _toggledButtons.Add(ButtonType.Language, _UI_Language);
+        _controls.Add(ButtonType.Language, _UI_Language);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _UI_Language.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -354,10 +349,10 @@ public sealed class MenuController {
         UI_Fullscreen.CenterIn(_viewportRect);
         UI_AntiAliasing.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Resolution, UI_Resolution);
-        _toggledButtons.Add(ButtonType.Fullscreen, UI_Fullscreen);
-        _toggledButtons.Add(ButtonType.GlowOn, UI_Glow);
-        _toggledButtons.Add(ButtonType.AAOff, UI_AntiAliasing);
+        _controls.Add(ButtonType.Resolution, UI_Resolution);
+        _controls.Add(ButtonType.Fullscreen, UI_Fullscreen);
+        _controls.Add(ButtonType.GlowOn, UI_Glow);
+        _controls.Add(ButtonType.AAOff, UI_AntiAliasing);
 
         _labeledButtons.Add(ButtonType.GameEffects, new HoverButton(ButtonType.GameEffects, new Point(Renderer.HudCenterX, UI_AntiAliasing.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.GameEffects].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
@@ -401,7 +396,7 @@ public sealed class MenuController {
         particleChoice.Add(ButtonType.LotsOfParticles);
         ButtonGroup UI_Particles = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), particleChoice, selectedValue, Renderer.MidLeftSlot);
         UI_Particles.CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.NormalParticles, UI_Particles);
+        _controls.Add(ButtonType.NormalParticles, UI_Particles);
 
         switch (SettingsFile.TransitionSpeed) {
             case BackgroundSpeed.Stop:
@@ -421,7 +416,7 @@ public sealed class MenuController {
         backgroundChoice.Add(ButtonType.BackgroundFast);
         ButtonGroup UI_Background = new ButtonGroup(new Point(0, UI_Particles.Bottom() + Renderer.ButtonHeight), backgroundChoice, selectedValue, Renderer.MidLeftSlot);
         UI_Background.CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.BackgroundStop, UI_Background);
+        _controls.Add(ButtonType.BackgroundStop, UI_Background);
 
         switch (SettingsFile.ColorEffect) {
             case ColorMode.StaticColor:
@@ -437,7 +432,7 @@ public sealed class MenuController {
         colorChoice.Add(ButtonType.ColorShiftOn);
         ButtonGroup UI_ColorShift = new ButtonGroup(new Point(0, UI_Background.Bottom() + Renderer.ButtonHeight), colorChoice, selectedValue, Renderer.MidLeftSlot);
         UI_ColorShift.CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.ColorShiftOn, UI_ColorShift);
+        _controls.Add(ButtonType.ColorShiftOn, UI_ColorShift);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_ColorShift.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -484,10 +479,10 @@ public sealed class MenuController {
         ButtonGroup UI_Invert_Y = new ButtonGroup(new Point(0, UI_Invert_X.Bottom() + Renderer.ButtonHeight), invertYChoice, shootValue, Renderer.MidLeftSlot);
         UI_Invert_Y.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Sensitivity, UI_Sensitivity);
-        _toggledButtons.Add(ButtonType.FlipButtons, UI_Shoot);
-        _toggledButtons.Add(ButtonType.InvertX, UI_Invert_X);
-        _toggledButtons.Add(ButtonType.InvertY, UI_Invert_Y);
+        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _controls.Add(ButtonType.FlipButtons, UI_Shoot);
+        _controls.Add(ButtonType.InvertX, UI_Invert_X);
+        _controls.Add(ButtonType.InvertY, UI_Invert_Y);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Invert_Y.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -505,7 +500,7 @@ public sealed class MenuController {
         UI_Sensitivity.CenterIn(_viewportRect);
 
         _labeledButtons.Add(ButtonType.Bindings, new HoverButton(ButtonType.Bindings, new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
-        _toggledButtons.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Bindings].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -533,8 +528,8 @@ public sealed class MenuController {
         ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
         UI_Shoot.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Sensitivity, UI_Sensitivity);
-        _toggledButtons.Add(ButtonType.FlipSticks, UI_Shoot);
+        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _controls.Add(ButtonType.FlipSticks, UI_Shoot);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Shoot.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -603,15 +598,15 @@ public sealed class MenuController {
         _labeledButtons.Add(ButtonType.Push, BTN_Push);
         _labeledButtons.Add(ButtonType.Pop, BTN_Pop);
 
-        _toggledButtons.Add(ButtonType.MoveLeft, KEY_MoveLeft);
-        _toggledButtons.Add(ButtonType.MoveRight, KEY_MoveRight);
-        _toggledButtons.Add(ButtonType.MoveUp, KEY_MoveUp);
-        _toggledButtons.Add(ButtonType.MoveDown, KEY_MoveDown);
-        _toggledButtons.Add(ButtonType.MoveForward, KEY_MoveForward);
-        _toggledButtons.Add(ButtonType.MoveBackward, KEY_MoveBackward);
-        _toggledButtons.Add(ButtonType.Fire, KEY_Fire);
-        _toggledButtons.Add(ButtonType.Push, KEY_Push);
-        _toggledButtons.Add(ButtonType.Pop, KEY_Pop);
+        _controls.Add(ButtonType.MoveLeft, KEY_MoveLeft);
+        _controls.Add(ButtonType.MoveRight, KEY_MoveRight);
+        _controls.Add(ButtonType.MoveUp, KEY_MoveUp);
+        _controls.Add(ButtonType.MoveDown, KEY_MoveDown);
+        _controls.Add(ButtonType.MoveForward, KEY_MoveForward);
+        _controls.Add(ButtonType.MoveBackward, KEY_MoveBackward);
+        _controls.Add(ButtonType.Fire, KEY_Fire);
+        _controls.Add(ButtonType.Push, KEY_Push);
+        _controls.Add(ButtonType.Pop, KEY_Pop);
 
         currentScreen = MenuScreen.CustomKeys;
     }
@@ -619,13 +614,13 @@ public sealed class MenuController {
     public void BeginBinding(GameAction buttonBind) {
         ClearButtons();
 
-        _buttonBinding = buttonBind;
+        _actionToBind = buttonBind;
         LabelButton KEY_Binder = new LabelButton(ButtonType.BindKey, new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.MidLeftSlot);
         KEY_Binder.CenterIn(_viewportRect);
 
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(0, KEY_Binder.Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.BindKey, KEY_Binder);
+        _controls.Add(ButtonType.BindKey, KEY_Binder);
 
         currentScreen = MenuScreen.BindKey;
     }
@@ -661,9 +656,9 @@ public sealed class MenuController {
     }
 
     public void ClearButtons() {
-        _toggledButtons.Clear();
+        _controls.Clear();
         _labeledButtons.Clear();
-        _textButtons.Clear();
+        _textLabels.Clear();
     }
 
     public void HandleButton(ButtonType button) {
@@ -797,7 +792,7 @@ public sealed class MenuController {
             case MenuScreen.Language:
                 switch (button) {
                     case ButtonType.Save:
-                        SelectionMenu UI_Language = (SelectionMenu)_toggledButtons[ButtonType.Language];
+                        SelectionMenu UI_Language = (SelectionMenu)_controls[ButtonType.Language];
                         SettingsFile.LanguageCode = UI_Language.GetSelectedName();
                         SettingsFile.Save();
                         ShowOptions();
@@ -810,9 +805,9 @@ public sealed class MenuController {
             case MenuScreen.MouseOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
+                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sensitivity];
                         SettingsFile.AmbientVolume = UI_Magnitude.GetFraction();
-                        ButtonGroup UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.FlipButtons];
+                        ButtonGroup UI_Switch = (ButtonGroup)_controls[ButtonType.FlipButtons];
                         int shootValue = UI_Switch.SelectedIndex;
                         switch (shootValue) {
                             case 0:
@@ -822,7 +817,7 @@ public sealed class MenuController {
                                 SettingsFile.ShowSubtitles = true;
                                 break;
                         }
-                        UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.InvertX];
+                        UI_Switch = (ButtonGroup)_controls[ButtonType.InvertX];
                         int invertXValue = UI_Switch.SelectedIndex;
                         switch (invertXValue) {
                             case 0:
@@ -832,7 +827,7 @@ public sealed class MenuController {
                                 SettingsFile.ShowFps = true;
                                 break;
                         }
-                        UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.InvertY];
+                        UI_Switch = (ButtonGroup)_controls[ButtonType.InvertY];
                         int invertYValue = UI_Switch.SelectedIndex;
                         switch (invertYValue) {
                             case 0:
@@ -854,9 +849,9 @@ public sealed class MenuController {
             case MenuScreen.ControllerOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
+                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sensitivity];
                         SettingsFile.UiVolume = UI_Magnitude.GetFraction();
-                        ButtonGroup UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.FlipSticks];
+                        ButtonGroup UI_Switch = (ButtonGroup)_controls[ButtonType.FlipSticks];
                         int shootValue = UI_Switch.SelectedIndex;
                         switch (shootValue) {
                             case 0:
@@ -878,7 +873,7 @@ public sealed class MenuController {
             case MenuScreen.KeyboardOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
+                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sensitivity];
                         SettingsFile.VoiceVolume = UI_Magnitude.GetFraction();
                         SettingsFile.Save();
                         Renderer.Camera.ApplyInputSettings();
@@ -958,7 +953,7 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Music];
+                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Music];
                         if (UI_Magnitude.GetFraction() < 0.1f) {
                             AudioPlayer.PlaySong(false);
                             AudioPlayer.StopSong();
@@ -968,7 +963,7 @@ public sealed class MenuController {
                             SettingsFile.MusicVolume = UI_Magnitude.GetFraction();
                             AudioPlayer.PlaySong(true);
                         }
-                        UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sound];
+                        UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sound];
                         if (UI_Magnitude.GetFraction() < 0.1f) {
                             SettingsFile.SoundVolume = 0.0f;
                         }
@@ -986,7 +981,7 @@ public sealed class MenuController {
                         ShowGraphicsOptions();
                         break;
                     case ButtonType.Save:
-                        ButtonGroup UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.NormalParticles];
+                        ButtonGroup UI_Radio = (ButtonGroup)_controls[ButtonType.NormalParticles];
                         int particleZero = UI_Radio.SelectedIndex;
                         switch (particleZero) {
                             case 0:
@@ -1002,7 +997,7 @@ public sealed class MenuController {
                                 SettingsFile.ParticleDensity = ParticleAmount.Lots;
                                 break;
                         }
-                        UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.BackgroundStop];
+                        UI_Radio = (ButtonGroup)_controls[ButtonType.BackgroundStop];
                         int starFieldStop = UI_Radio.SelectedIndex;
                         switch (starFieldStop) {
                             case 0:
@@ -1015,7 +1010,7 @@ public sealed class MenuController {
                                 SettingsFile.TransitionSpeed = BackgroundSpeed.Fast;
                                 break;
                         }
-                        UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.ColorShiftOn];
+                        UI_Radio = (ButtonGroup)_controls[ButtonType.ColorShiftOn];
                         int backGroundColor = UI_Radio.SelectedIndex;
                         switch (backGroundColor) {
                             case 0:
@@ -1039,7 +1034,7 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Save:
-                        ButtonGroup UIHex = (ButtonGroup)_toggledButtons[ButtonType.Resolution];
+                        ButtonGroup UIHex = (ButtonGroup)_controls[ButtonType.Resolution];
 
                         switch (UIHex.SelectedButton()) {
                             case ButtonType.R800X600:
@@ -1092,7 +1087,7 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_toggledButtons[ButtonType.GlowOn];
+                        UIHex = (ButtonGroup)_controls[ButtonType.GlowOn];
 
                         switch (UIHex.SelectedIndex) {
                             case 0:
@@ -1103,7 +1098,7 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_toggledButtons[ButtonType.Fullscreen];
+                        UIHex = (ButtonGroup)_controls[ButtonType.Fullscreen];
 
                         switch (UIHex.SelectedIndex) {
                             case 0:
@@ -1114,7 +1109,7 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_toggledButtons[ButtonType.AAOff];
+                        UIHex = (ButtonGroup)_controls[ButtonType.AAOff];
 
                         switch (UIHex.SelectedIndex) {
                             case 0:
@@ -1130,7 +1125,7 @@ public sealed class MenuController {
 
                         SettingsFile.Save();
 
-                        ShowGraphicsMenu();
+                        ShowGraphicsNotice();
                         break;
                 }
                 break;
@@ -1200,19 +1195,19 @@ public sealed class MenuController {
         }
     }
 
-    public void Update(GameTime gameTime, InputState inputStates) {
+    public void Update(GameTime gameTime, InputState input) {
         if (currentScreen != MenuScreen.None && currentScreen != MenuScreen.Intro && currentScreen != MenuScreen.IntroSlideIn) { _versionLabel.Update(); _topBar.Update(); _botBar.Update(); }
         if (currentScreen == MenuScreen.Credits) {
-            _newsUpdateTextUI.UpdateTyping(gameTime);
-            if (inputStates.IsFireRequested()) {
-                _newsUpdateTextUI.SkipToEnd();
+            _creditsText.UpdateTyping(gameTime);
+            if (input.IsFireRequested()) {
+                _creditsText.SkipToEnd();
             }
         }
         if (currentScreen == MenuScreen.HiScores) {
-            _ui_Credits.ProcessInput(inputStates);
+            _scoreBrowser.ProcessInput(input);
         }
         if (currentScreen == MenuScreen.ArcadeMode) {
-            _arcadeSelector.Update(gameTime, inputStates);
+            _arcadeSelector.Update(gameTime, input);
             if (_arcadeSelector.HasClick()) {
                 if (_arcadeSelector.PrevClicked) {
                     _arcadeSelector.ShowPage(_arcadeSelector.GetCurrentPage() - 1);
@@ -1227,22 +1222,22 @@ public sealed class MenuController {
             }
         }
         if (currentScreen == MenuScreen.Credits || currentScreen == MenuScreen.GraphicsNotice) {
-            foreach (IUiElement textLine in _textButtons) {
-                textLine.Update(inputStates);
+            foreach (IUiElement textLine in _textLabels) {
+                textLine.Update(input);
             }
         }
         if (currentScreen == MenuScreen.BindKey) {
-            Keys[] _keyBuffer = inputStates.GetPressedKeys();
+            Keys[] _keyBuffer = input.GetPressedKeys();
             if (_keyBuffer.Length > 0) {
-                InputBindings.SetKeyBinding(_buttonBinding, _keyBuffer[0]);
+                InputBindings.SetKeyBinding(_actionToBind, _keyBuffer[0]);
                 ShowKeyBindings();
             }
         }
         if (currentScreen == MenuScreen.IntroSlideIn) {
-            _bgTopBarUI.Update();
+            _logo.Update();
             _introText.UpdateTyping(gameTime);
 
-            if (inputStates.IsFireRequested()) {
+            if (input.IsFireRequested()) {
                 if (_introText.IsComplete) {
                     ShowMainMenu();
                 }
@@ -1252,27 +1247,27 @@ public sealed class MenuController {
             }
         }
         if (currentScreen == MenuScreen.Intro) {
-            _bgTopBarUI.Update();
-            if (inputStates.IsFireRequested() && !_nonStartMenu) {
-                _bgTopBarUI.Drop();
-                _nonStartMenu = true;
-                ShowLogoFadeOut();
+            _logo.Update();
+            if (input.IsFireRequested() && !_logoDropped) {
+                _logo.Drop();
+                _logoDropped = true;
+                ShowIntroText();
             }
         }
-        if (currentScreen == MenuScreen.None && inputStates.IsFireRequested()) {
+        if (currentScreen == MenuScreen.None && input.IsFireRequested()) {
             ShowLogo();
             return;
         }
 
         ButtonType clickedButton = ButtonType.Null;
         foreach (KeyValuePair<ButtonType, HoverButton> button in _labeledButtons) {
-            button.Value.Update(inputStates);
+            button.Value.Update(input);
             if (button.Value.CheckClicked()) {
                 clickedButton = button.Key;
             }
         }
-        foreach (KeyValuePair<ButtonType, IUiElement> button in _toggledButtons) {
-            button.Value.Update(inputStates);
+        foreach (KeyValuePair<ButtonType, IUiElement> button in _controls) {
+            button.Value.Update(input);
         }
         if (clickedButton != ButtonType.Null) {
             HandleButton(clickedButton);
@@ -1281,20 +1276,20 @@ public sealed class MenuController {
 
     public void Draw() {
         if (currentScreen == MenuScreen.Credits) {
-            _newsUpdateTextUI.LayoutLines();
+            _creditsText.LayoutLines();
         }
         if (currentScreen == MenuScreen.HiScores) {
-            _ui_Credits.Draw();
+            _scoreBrowser.Draw();
         }
         if (currentScreen == MenuScreen.ArcadeMode) {
             _arcadeSelector.Draw();
         }
         if (currentScreen == MenuScreen.Intro) {
-            _bgTopBarUI.DrawShaded();
+            _logo.DrawShaded();
             return;
         }
         if (currentScreen == MenuScreen.IntroSlideIn) {
-            _bgTopBarUI.DrawShaded();
+            _logo.DrawShaded();
             _introText.LayoutLines();
             return;
         }
@@ -1305,14 +1300,14 @@ public sealed class MenuController {
                 _botBar.DrawShaded();
             }
             if (currentScreen == MenuScreen.Credits || currentScreen == MenuScreen.GraphicsNotice) {
-                foreach (IUiElement textLine in _textButtons) {
+                foreach (IUiElement textLine in _textLabels) {
                     textLine.Draw();
                 }
             }
             foreach (KeyValuePair<ButtonType, HoverButton> button in _labeledButtons) {
                 button.Value.Draw();
             }
-            foreach (KeyValuePair<ButtonType, IUiElement> button in _toggledButtons) {
+            foreach (KeyValuePair<ButtonType, IUiElement> button in _controls) {
                 button.Value.Draw();
             }
         }
