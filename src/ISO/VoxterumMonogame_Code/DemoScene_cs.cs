@@ -231,7 +231,7 @@ public sealed class IntroScreen : GameScreen
 
                 if ( input.WasSecondaryMouseButtonPressed() )
                 {
-                    sections[ 6 ].ResetSection();
+                    sections[ 6 ].DropElements();
                     currentSceneStep = 11;
                 }
                 break;
@@ -242,7 +242,7 @@ public sealed class IntroScreen : GameScreen
                 if ( input.WasSecondaryMouseButtonPressed() )
                 {
                     currentSceneStep = 12;
-                    sections[ 7 ].ResetSection();
+                    sections[ 7 ].DropElements();
                 }
                 break;
             case 12:

@@ -61,11 +61,11 @@ public sealed class Section
         }
     }
 
-    public void ResetSection()
+    public void DropElements()
     {
         foreach ( TextLabel element in elements )
         {
-            element.PlaceElement();
+            element.Drop();
         }
         pendingReveal = false;
     }

@@ -30,5 +30,5 @@ public sealed class TextLabel : IUiElement
 
     public void Draw() => this.label.DrawShaded(this.origin);
 
-    public void PlaceElement() => this.label.Draw(this.origin);
+    public void Drop() => this.label.Draw(this.origin);
 }

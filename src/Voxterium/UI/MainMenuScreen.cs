@@ -283,7 +283,7 @@ public sealed class MainMenuScreen : GameScreen
             case 1:
                 if (timer)
                 {
-                    m_lines[0].ResetSection();
+                    m_lines[0].DropElements();
                 }
                 m_lines[0].UpdateElements();
                 m_lines[1].UpdateElements();
@@ -291,7 +291,7 @@ public sealed class MainMenuScreen : GameScreen
             case 2:
                 if (timer)
                 {
-                    m_lines[1].ResetSection();
+                    m_lines[1].DropElements();
                 }
                 m_lines[1].UpdateElements();
                 m_lines[2].UpdateElements();
@@ -299,7 +299,7 @@ public sealed class MainMenuScreen : GameScreen
             case 3:
                 if (timer)
                 {
-                    m_lines[2].ResetSection();
+                    m_lines[2].DropElements();
                     LayoutPanels();
                 }
                 m_lines[2].UpdateElements();
@@ -308,7 +308,7 @@ public sealed class MainMenuScreen : GameScreen
             case 4:
                 if (timer)
                 {
-                    m_lines[3].ResetSection();
+                    m_lines[3].DropElements();
                 }
                 m_lines[3].UpdateElements();
                 m_lines[4].UpdateElements();
@@ -316,7 +316,7 @@ public sealed class MainMenuScreen : GameScreen
             case 5:
                 if (timer)
                 {
-                    m_lines[4].ResetSection();
+                    m_lines[4].DropElements();
                 }
                 m_lines[4].UpdateElements();
                 m_lines[5].UpdateElements();
@@ -324,7 +324,7 @@ public sealed class MainMenuScreen : GameScreen
             case 6:
                 if (timer)
                 {
-                    m_lines[5].ResetSection();
+                    m_lines[5].DropElements();
                 }
                 m_lines[5].UpdateElements();
                 m_lines[6].UpdateElements();
@@ -332,7 +332,7 @@ public sealed class MainMenuScreen : GameScreen
             case 7:
                 if (timer)
                 {
-                    m_lines[6].ResetSection();
+                    m_lines[6].DropElements();
                 }
                 m_lines[6].UpdateElements();
                 m_lines[7].UpdateElements();
@@ -340,7 +340,7 @@ public sealed class MainMenuScreen : GameScreen
             case 8:
                 if (timer)
                 {
-                    m_lines[7].ResetSection();
+                    m_lines[7].DropElements();
                 }
                 m_lines[7].UpdateElements();
                 m_lines[8].UpdateElements();
@@ -348,7 +348,7 @@ public sealed class MainMenuScreen : GameScreen
             case 9:
                 if (timer)
                 {
-                    m_lines[8].ResetSection();
+                    m_lines[8].DropElements();
                 }
                 m_lines[8].UpdateElements();
                 m_lines[9].UpdateElements();
@@ -356,7 +356,7 @@ public sealed class MainMenuScreen : GameScreen
             case 10:
                 if (timer)
                 {
-                    m_lines[9].ResetSection();
+                    m_lines[9].DropElements();
                 }
                 m_lines[9].UpdateElements();
                 m_presents.Update();
