@@ -5,9 +5,9 @@ using Microsoft.Xna.Framework.Input;
 
 public sealed class SelectionMenu : IUiElement
 {
-    Point pozitie;
+    Point position;
     public int SelectedIndex;
-    List<MenuItem> rawButtons;
+    List<MenuItem> items;
     PlacedGrid leftButton;
     Rectangle leftRectangle;
     PlacedGrid rightButton;
@@ -15,66 +15,66 @@ public sealed class SelectionMenu : IUiElement
     int maxTextWidth;
     bool hoveringLeft;
     bool hoveringRight;
-    bool sunetHovering;
-    LayoutUnit easingType;
+    bool hoverSoundPlayed;
+    LayoutUnit layout;
 
-    public SelectionMenu(Point _pozitie, Dictionary<string, PixelGrid> _buttons, int _index, LayoutUnit _easingType)
+    public SelectionMenu(Point location, Dictionary<string, PixelGrid> options, int selectedIndex, LayoutUnit layoutUnit)
     {
-        pozitie = _pozitie;
-        rawButtons = new List<MenuItem>();
-        easingType = _easingType;
-        SelectedIndex = _index;
+        position = location;
+        items = new List<MenuItem>();
+        layout = layoutUnit;
+        SelectedIndex = selectedIndex;
 
-        leftButton = new PlacedGrid(pozitie, Renderer.SpriteTexture11, easingType);
-        leftRectangle = new Rectangle(pozitie.X, pozitie.Y, leftButton.GetWidth(), leftButton.GetHeight());
+        leftButton = new PlacedGrid(position, Renderer.SpriteTexture11, layout);
+        leftRectangle = new Rectangle(position.X, position.Y, leftButton.GetWidth(), leftButton.GetHeight());
 
         maxTextWidth = 0;
         Rectangle textRectangle;
-        foreach (KeyValuePair<string,PixelGrid> kv in _buttons)
+        foreach (KeyValuePair<string,PixelGrid> kv in options)
         {
             if (kv.Value.GetWidth() > maxTextWidth)
             {
                 maxTextWidth = kv.Value.GetWidth();
             }
-            textRectangle = new Rectangle(leftButton.Position.X+leftButton.GetWidth()+10, pozitie.Y, kv.Value.GetWidth(), kv.Value.GetHeight());
-            rawButtons.Add(new MenuItem(kv.Key,kv.Value,textRectangle));
+            textRectangle = new Rectangle(leftButton.Position.X+leftButton.GetWidth()+10, position.Y, kv.Value.GetWidth(), kv.Value.GetHeight());
+            items.Add(new MenuItem(kv.Key,kv.Value,textRectangle));
         }
 
-        foreach (MenuItem rb in rawButtons)
+        foreach (MenuItem rb in items)
         {
-            rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, pozitie.Y, maxTextWidth, leftButton.GetHeight());
+            rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, leftButton.GetHeight());
         }
 
-        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,pozitie.Y), Renderer.SpriteTexture12, easingType);
-        rightRectangle = new Rectangle(rightButton.Position.X, pozitie.Y, rightButton.GetWidth(), rightButton.GetHeight());
+        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,position.Y), Renderer.SpriteTexture12, layout);
+        rightRectangle = new Rectangle(rightButton.Position.X, position.Y, rightButton.GetWidth(), rightButton.GetHeight());
     }
 
     public string GetSelectedName()
     {
-        return rawButtons[SelectedIndex].Label;
+        return items[SelectedIndex].Label;
     }
 
     public void CenterIn(Rectangle rectangle)
     {
-        int centeredwidth = (MenuWidth() / 2);
-        int xpos = rectangle.Width / 2 - centeredwidth;
+        int halfWidth = (Width() / 2);
+        int xpos = rectangle.Width / 2 - halfWidth;
 
-        pozitie = new Point(xpos, leftButton.Position.Y);
-        leftButton.Position = pozitie;
-        leftRectangle = new Rectangle(pozitie.X, pozitie.Y, leftButton.GetWidth(), leftButton.GetHeight());
+        position = new Point(xpos, leftButton.Position.Y);
+        leftButton.Position = position;
+        leftRectangle = new Rectangle(position.X, position.Y, leftButton.GetWidth(), leftButton.GetHeight());
 
-        foreach (MenuItem rb in rawButtons)
+        foreach (MenuItem rb in items)
         {
-            rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, pozitie.Y, maxTextWidth, rb.Value.GetHeight());
+            rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, rb.Value.GetHeight());
         }
 
-        rightButton.Position = new Point(rawButtons[0].Bounds.X + maxTextWidth + 10, pozitie.Y);
-        rightRectangle = new Rectangle(rightButton.Position.X, pozitie.Y, rightButton.GetWidth(), rightButton.GetHeight());
+        rightButton.Position = new Point(items[0].Bounds.X + maxTextWidth + 10, position.Y);
+        rightRectangle = new Rectangle(rightButton.Position.X, position.Y, rightButton.GetWidth(), rightButton.GetHeight());
     }
 
-    public int MenuWidth()
+    public int Width()
     {
-        return leftButton.GetWidth() + 10 + rawButtons[0].Bounds.Width + 10 + rightButton.GetWidth();
+        return leftButton.GetWidth() + 10 + items[0].Bounds.Width + 10 + rightButton.GetWidth();
     }
 
     public int Left()
@@ -99,9 +99,9 @@ public sealed class SelectionMenu : IUiElement
 
     public void SelectOption(string value)
     {
-        for (int i = 0; i < rawButtons.Count; i++)
+        for (int i = 0; i < items.Count; i++)
         {
-            if (rawButtons[i].Label == value)
+            if (items[i].Label == value)
             {
                 SelectedIndex = i;
                 break;
@@ -119,15 +119,15 @@ public sealed class SelectionMenu : IUiElement
         hoveringRight = mouse.Intersects(rightRectangle);
         if (hoveringLeft || hoveringRight)
         {
-            if (!sunetHovering)
+            if (!hoverSoundPlayed)
             {
                 Sound2.Play(SoundEffect.Hover);
-                sunetHovering = true;
+                hoverSoundPlayed = true;
             }
         }
         else if (!hoveringLeft && !hoveringRight)
         {
-            sunetHovering = false;
+            hoverSoundPlayed = false;
         }
         if (hoveringRight && manager.WasSecondaryMouseButtonPressed())
         {
@@ -139,7 +139,7 @@ public sealed class SelectionMenu : IUiElement
         }
         rightButton.Update();
         leftButton.Update();
-        foreach (MenuItem button in rawButtons)
+        foreach (MenuItem button in items)
         {
             button.Value.Step();
         }
@@ -148,7 +148,7 @@ public sealed class SelectionMenu : IUiElement
     public void SelectNext()
     {
         SelectedIndex++;
-        if (SelectedIndex > rawButtons.Count - 1)
+        if (SelectedIndex > items.Count - 1)
         {
             SelectedIndex = 0;
         }
@@ -159,7 +159,7 @@ public sealed class SelectionMenu : IUiElement
         SelectedIndex--;
         if (SelectedIndex < 0)
         {
-            SelectedIndex = rawButtons.Count - 1;
+            SelectedIndex = items.Count - 1;
         }
     }
 
@@ -181,7 +181,7 @@ public sealed class SelectionMenu : IUiElement
         {
             leftButton.DrawShaded();
         }
-        rawButtons[SelectedIndex].Value.AnimateColored(new Point(rawButtons[SelectedIndex].Bounds.X,rawButtons[SelectedIndex].Bounds.Y),Renderer.ColorPrimary,Renderer.ColorSecondary);
+        items[SelectedIndex].Value.AnimateColored(new Point(items[SelectedIndex].Bounds.X,items[SelectedIndex].Bounds.Y),Renderer.ColorPrimary,Renderer.ColorSecondary);
     }
 }
 
@@ -191,10 +191,10 @@ public sealed class MenuItem
     public PixelGrid Value;
     public Rectangle Bounds;
 
-    public MenuItem(string _name, PixelGrid _button, Rectangle _rectangle)
+    public MenuItem(string label, PixelGrid widget, Rectangle bounds)
     {
-        this.Label = _name;
-        this.Value = _button;
-        this.Bounds = _rectangle;
+        this.Label = label;
+        this.Value = widget;
+        this.Bounds = bounds;
     }
 }
