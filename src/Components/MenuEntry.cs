@@ -1,31 +1,31 @@
 /// <summary>
-/// An entry of a menu.
+/// A language of the language list.
 /// </summary>
 public sealed class MenuEntry
 {
     /// <summary>
-    /// The label of the entry
+    /// The name of the language
     /// </summary>
     public string Label;
 
     /// <summary>
-    /// Whether the entry can be chosen
+    /// Whether the language is bundled with the game (else it lies in the language folder)
     /// </summary>
-    public bool IsEnabled;
+    public bool IsBundled;
 
     /// <summary>
-    /// The widget drawn for the entry
+    /// The picture of the language's name, shown in the language menu
     /// </summary>
     public PixelGrid Widget;
 
     /// <summary>
-    /// Creates a menu entry.
+    /// Creates a language entry.
     /// </summary>
-    /// <param name="label">the label of the entry</param>
-    /// <param name="isEnabled">whether the entry can be chosen</param>
-    public MenuEntry(string label, bool isEnabled)
+    /// <param name="label">the name of the language</param>
+    /// <param name="isBundled">whether the language is bundled with the game</param>
+    public MenuEntry(string label, bool isBundled)
     {
-        IsEnabled = isEnabled;
+        IsBundled = isBundled;
         Label = label;
     }
 }

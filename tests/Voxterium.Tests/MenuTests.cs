@@ -109,7 +109,7 @@ public class MenuTests
 		{
 			Assert.StartsWith(TestHome.Folder, ContentLoader.LanguageFolder);
 			Assert.True(File.Exists(ContentLoader.LanguageFolder + "en.lang"));
-			Assert.True(LocaleLoader.LocaleEntries["en"].IsEnabled);
+			Assert.True(LocaleLoader.LocaleEntries["en"].IsBundled);
 		});
 	}
 

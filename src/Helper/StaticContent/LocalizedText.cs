@@ -38,7 +38,7 @@ internal static class LocaleLoader
 			{
 				MenuEntry lang = new MenuEntry(l["name"].InnerText, l["render"].InnerText.ToUpper() == "TRUE");
 
-				if (lang.IsEnabled)
+				if (lang.IsBundled)
 				{
 					lang.Widget = new PixelGrid(
 						ContentLoader.LoadTexture(ContentLoader.BundledFolder + lang.Label + "/Text/" + lang.Label + @"_font.png"), Renderer.MidLeftSlot, true
@@ -78,7 +78,7 @@ public sealed class LocaleBundle
 	{
 		LocaleName = lang.Label;
 
-		if (lang.IsEnabled)
+		if (lang.IsBundled)
 		{
 			DefaultGlyph = lang.Widget;
 
