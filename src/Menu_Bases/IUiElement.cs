@@ -1,6 +1,6 @@
 public interface IUiElement
 {
-    void Update(InputState PlayerInput);
+    void Update(InputState input);
 
     void CenterIn(Microsoft.Xna.Framework.Rectangle screenRectangle);
 

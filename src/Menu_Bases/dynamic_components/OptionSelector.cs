@@ -16,19 +16,19 @@ public sealed class OptionSelector : IUiElement
 
   public OptionSelector(
     Microsoft.Xna.Framework.Point position,
-    System.Collections.Generic.Dictionary<string, SpriteText> dictionary,
-    int selection,
-    LayoutUnit content)
+    System.Collections.Generic.Dictionary<string, SpriteText> labels,
+    int selectedIndex,
+    LayoutUnit layoutUnit)
   {
     this.origin = position;
     this.Changed = false;
     this.items = new System.Collections.Generic.List<OptionItem>();
-    this.layout = content;
-    this.SelectedIndex = selection;
+    this.layout = layoutUnit;
+    this.SelectedIndex = selectedIndex;
     this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
-    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in labels)
     {
       if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
         this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
@@ -43,25 +43,25 @@ public sealed class OptionSelector : IUiElement
 
   public OptionSelector(
     Microsoft.Xna.Framework.Point position,
-    System.Collections.Generic.Dictionary<string, SpriteText> dictionary,
-    System.Collections.Generic.Dictionary<string, System.Guid> idReference,
-    int selection,
-    LayoutUnit content)
+    System.Collections.Generic.Dictionary<string, SpriteText> labels,
+    System.Collections.Generic.Dictionary<string, System.Guid> ids,
+    int selectedIndex,
+    LayoutUnit layoutUnit)
   {
     this.Changed = false;
     this.origin = position;
     this.items = new System.Collections.Generic.List<OptionItem>();
-    this.layout = content;
-    this.SelectedIndex = selection;
+    this.layout = layoutUnit;
+    this.SelectedIndex = selectedIndex;
     this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
-    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in labels)
     {
       if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
         this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
       Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds, idReference[keyValuePair.Key]));
+      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds, ids[keyValuePair.Key]));
     }
     foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
@@ -109,10 +109,10 @@ public sealed class OptionSelector : IUiElement
     }
   }
 
-  public void Update(InputState PlayerInput)
+  public void Update(InputState input)
   {
     this.Changed = false;
-    Microsoft.Xna.Framework.Rectangle target = new Microsoft.Xna.Framework.Rectangle(PlayerInput.GetMouse().X, PlayerInput.GetMouse().Y, 1, 1);
+    Microsoft.Xna.Framework.Rectangle target = new Microsoft.Xna.Framework.Rectangle(input.GetMouse().X, input.GetMouse().Y, 1, 1);
     this.hoverRight = target.Intersects(this.rightBounds);
     this.hoverLeft = target.Intersects(this.leftBounds);
     if (this.hoverRight || this.hoverLeft)
@@ -125,12 +125,12 @@ public sealed class OptionSelector : IUiElement
     }
     else if (!this.hoverRight && !this.hoverLeft)
       this.hoverSoundPlayed = false;
-    if (this.hoverRight && PlayerInput.WasSecondaryMouseButtonPressed())
+    if (this.hoverRight && input.WasSecondaryMouseButtonPressed())
     {
       this.SelectNext();
       this.Changed = true;
     }
-    if (this.hoverLeft && PlayerInput.WasSecondaryMouseButtonPressed())
+    if (this.hoverLeft && input.WasSecondaryMouseButtonPressed())
     {
       this.SelectPrevious();
       this.Changed = true;

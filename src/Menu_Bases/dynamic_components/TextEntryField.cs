@@ -17,11 +17,11 @@ public sealed class TextEntryField
 
   public int MaxLength() => this.maxLength;
 
-  public void MaxLength(int var) => this.maxLength = var;
+  public void MaxLength(int value) => this.maxLength = value;
 
   public string Text() => this.text;
 
-  public void Text(string var) => this.text = var;
+  public void Text(string value) => this.text = value;
 
   public void CenterIn(Microsoft.Xna.Framework.Rectangle screenRectangle)
   {
@@ -43,7 +43,7 @@ public sealed class TextEntryField
     }
   }
 
-  public void Update(Microsoft.Xna.Framework.GameTime gameTime, InputState PlayerInput)
+  public void Update(Microsoft.Xna.Framework.GameTime gameTime, InputState input)
   {
     this.blinkTimer += gameTime.ElapsedGameTime;
     if (this.blinkTimer > System.TimeSpan.FromSeconds(1.0))
@@ -51,10 +51,10 @@ public sealed class TextEntryField
       this.blinkTimer -= System.TimeSpan.FromSeconds(1.0);
       this.cursorVisible = !this.cursorVisible;
     }
-    Microsoft.Xna.Framework.Input.Keys[] keys = PlayerInput.GetPressedKeys();
+    Microsoft.Xna.Framework.Input.Keys[] keys = input.GetPressedKeys();
     foreach (Microsoft.Xna.Framework.Input.Keys key in keys)
     {
-      if (PlayerInput.WasKeyPressed(key))
+      if (input.WasKeyPressed(key))
       {
         if (key == Microsoft.Xna.Framework.Input.Keys.Back)
         {
@@ -73,7 +73,7 @@ public sealed class TextEntryField
           this.text += str;
       }
     }
-    if (!PlayerInput.WasSecondaryMouseButtonPressed() || this.text.Length <= 0)
+    if (!input.WasSecondaryMouseButtonPressed() || this.text.Length <= 0)
       return;
     this.IsSubmitted = true;
   }

@@ -3,10 +3,10 @@ public sealed class TextLabel : IUiElement
     private Microsoft.Xna.Framework.Point origin;
   private SpriteText label;
 
-  public TextLabel(string text, Microsoft.Xna.Framework.Point position, LayoutUnit content)
+  public TextLabel(string text, Microsoft.Xna.Framework.Point position, LayoutUnit layout)
   {
     this.origin = position;
-    this.label = new SpriteText(text, content);
+    this.label = new SpriteText(text, layout);
   }
 
     public void CenterIn(Microsoft.Xna.Framework.Rectangle screenRectangle)
@@ -26,7 +26,7 @@ public sealed class TextLabel : IUiElement
 
     public int Bottom() => this.origin.Y + this.label.GetHeight();
 
-    public void Update(InputState PlayerInput) => this.label.Update();
+    public void Update(InputState input) => this.label.Update();
 
     public void Draw() => this.label.DrawShaded(this.origin);
 

@@ -9,23 +9,23 @@ using Voxterium.UI.UIComponents;
 /// </summary>
 public sealed class HoverButton : IUiElement
 {
-    public HoverButton(ButtonType bt, Point position, LayoutUnit ct_)
+    public HoverButton(ButtonType kind, Point position, LayoutUnit layout)
     {
-        ButtonKind = bt;
+        ButtonKind = kind;
         WasHovered = false;
         IsHovered = false;
         IsClicked = false;
         Position = position;
         IsInteractive = true;
-        label = new SpriteText(LocaleLoader.GetButtonLabels() [bt], ct_);
+        label = new SpriteText(LocaleLoader.GetButtonLabels() [kind], layout);
         Bounds = new Rectangle(Position.X, Position.Y, label.GetTotalWidth(), label.GetHeight());
     }
 
     public void CenterIn(Rectangle viewport)
     {
-        int wd = Width() / 2;
-        int center = viewport.Width / 2 - wd;
-        Position = new Point(center, Position.Y);
+        int halfWidth = Width() / 2;
+        int left = viewport.Width / 2 - halfWidth;
+        Position = new Point(left, Position.Y);
         Bounds = new Rectangle(Position.X, Position.Y, label.GetTotalWidth(), label.GetHeight());
     }
 
@@ -64,11 +64,11 @@ public sealed class HoverButton : IUiElement
         return Position.Y + label.GetHeight();
     }
 
-    public void Update(InputState p)
+    public void Update(InputState input)
     {
-        MouseState ms = p.GetMouse();
-        Rectangle m = new Rectangle(ms.X, p.GetMouse().Y, 1, 1);
-        IsHovered = m.Intersects(Bounds) && IsInteractive;
+        MouseState mouse = input.GetMouse();
+        Rectangle cursor = new Rectangle(mouse.X, input.GetMouse().Y, 1, 1);
+        IsHovered = cursor.Intersects(Bounds) && IsInteractive;
         if (IsHovered && !WasHovered)
         {
             Sound2.Play(SoundEffect.ButtonHover);
@@ -78,7 +78,7 @@ public sealed class HoverButton : IUiElement
         {
             WasHovered = false;
         }
-        if (IsHovered && p.WasSecondaryMouseButtonPressed())
+        if (IsHovered && input.WasSecondaryMouseButtonPressed())
         {
             IsClicked = true;
         }

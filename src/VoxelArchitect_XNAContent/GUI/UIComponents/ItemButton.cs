@@ -8,7 +8,7 @@ using Voxterium;
 /// </summary>
 public sealed class ItemButton : IUiElement
 {
-    public ItemButton(Guid id, string text, Point position, LayoutUnit st)
+    public ItemButton(Guid id, string text, Point position, LayoutUnit layout)
     {
         itemId = id;
         WasHovered = false;
@@ -16,13 +16,13 @@ public sealed class ItemButton : IUiElement
         IsClicked = false;
         Position = position;
         IsInteractive = true;
-        frame = new PlacedGrid(position, 15, 15, st);
-        label = new SpriteText(text, st);
-        int wd = label.GetTotalWidth() / 2;
-        int center = frame.GetWidth() / 2 - wd + Position.X;
-        int hg = label.GetHeight() / 2;
-        int center2 = frame.GetHeight() / 2 - hg + Position.Y;
-        TextPosition = new Point(center, center2);
+        frame = new PlacedGrid(position, 15, 15, layout);
+        label = new SpriteText(text, layout);
+        int halfWidth = label.GetTotalWidth() / 2;
+        int textX = frame.GetWidth() / 2 - halfWidth + Position.X;
+        int halfHeight = label.GetHeight() / 2;
+        int textY = frame.GetHeight() / 2 - halfHeight + Position.Y;
+        TextPosition = new Point(textX, textY);
         Bounds = new Rectangle(Position.X, Position.Y, frame.GetWidth(), frame.GetHeight());
     }
 
@@ -33,10 +33,10 @@ public sealed class ItemButton : IUiElement
 
     public void CenterIn(Rectangle viewport)
     {
-        int wd = Width() / 2;
-        int center = viewport.Width / 2 - wd;
-        TextPosition = new Point(TextPosition.X + center - Position.X, TextPosition.Y);
-        Position = new Point(center, Position.Y);
+        int halfWidth = Width() / 2;
+        int left = viewport.Width / 2 - halfWidth;
+        TextPosition = new Point(TextPosition.X + left - Position.X, TextPosition.Y);
+        Position = new Point(left, Position.Y);
         frame.Position = Position;
         Bounds = new Rectangle(Position.X, Position.Y, frame.GetWidth(), frame.GetHeight());
     }
@@ -71,12 +71,12 @@ public sealed class ItemButton : IUiElement
         return Position.Y + frame.GetHeight();
     }
 
-    public void Update(InputState p)
+    public void Update(InputState input)
     {
-        Rectangle m;
-        MouseState ms = p.GetMouse();
-        m = new Rectangle(ms.X, p.GetMouse().Y, 1, 1);
-        IsHovered = m.Intersects(Bounds) && IsInteractive;
+        Rectangle cursor;
+        MouseState mouse = input.GetMouse();
+        cursor = new Rectangle(mouse.X, input.GetMouse().Y, 1, 1);
+        IsHovered = cursor.Intersects(Bounds) && IsInteractive;
         if (IsHovered && !WasHovered)
         {
             Sound2.Play(SoundEffect.ButtonHover);
@@ -86,7 +86,7 @@ public sealed class ItemButton : IUiElement
         {
             WasHovered = false;
         }
-        if (IsInteractive && IsHovered && p.WasSecondaryMouseButtonPressed())
+        if (IsInteractive && IsHovered && input.WasSecondaryMouseButtonPressed())
         {
             IsClicked = true;
         }

@@ -7,23 +7,23 @@ using Voxterium.UI.UIComponents;
 /// </summary>
 public sealed class LabelButton : IUiElement
 {
-    public LabelButton(ButtonType bt, Point position, LayoutUnit ct_)
+    public LabelButton(ButtonType kind, Point position, LayoutUnit layout)
     {
-        position_ = position;
-        label = new SpriteText(LocaleLoader.GetButtonLabels() [bt], ct_);
+        this.position = position;
+        label = new SpriteText(LocaleLoader.GetButtonLabels() [kind], layout);
     }
 
-    public LabelButton(Voxterium.Input.GameAction action, Point position, LayoutUnit ct_)
+    public LabelButton(Voxterium.Input.GameAction action, Point position, LayoutUnit layout)
     {
-        position_ = position;
-        label = new SpriteText(SceneManager.GetInput().KeyToUpperString(InputBindings.GetKeyBinding(action)), ct_);
+        this.position = position;
+        label = new SpriteText(SceneManager.GetInput().KeyToUpperString(InputBindings.GetKeyBinding(action)), layout);
     }
 
-    public void CenterIn(Rectangle viewPort)
+    public void CenterIn(Rectangle viewport)
     {
-        int wd = Width() / 2;
-        int center = viewPort.Width / 2 - wd;
-        position_ = new Point(center, position_.Y);
+        int halfWidth = Width() / 2;
+        int left = viewport.Width / 2 - halfWidth;
+        position = new Point(left, position.Y);
     }
 
     public int Width()
@@ -33,22 +33,22 @@ public sealed class LabelButton : IUiElement
 
     public int Right()
     {
-        return position_.X + label.GetTotalWidth();
+        return position.X + label.GetTotalWidth();
     }
 
     public int Left()
     {
-        return position_.X;
+        return position.X;
     }
 
     public int Top()
     {
-        return position_.Y;
+        return position.Y;
     }
 
     public int Bottom()
     {
-        return position_.Y + label.GetHeight();
+        return position.Y + label.GetHeight();
     }
 
     public void Update(InputState input)
@@ -58,10 +58,10 @@ public sealed class LabelButton : IUiElement
 
     public void Draw()
     {
-        label.DrawShaded(position_);
+        label.DrawShaded(position);
     }
 
-    private Point position_;
+    private Point position;
 
     private SpriteText label;
 }

@@ -8,11 +8,11 @@ using Voxterium.UI.UIComponents;
 /// </summary>
 public abstract class MenuButtonBase
 {
-    public abstract void HandleInput(InputState p0);
+    public abstract void HandleInput(InputState input);
 
-    public MenuButtonBase(ButtonType bt, Vector2 position)
+    public MenuButtonBase(ButtonType kind, Vector2 position)
     {
-        ButtonKind = bt;
+        ButtonKind = kind;
         IsSelected = false;
         IsHovered = false;
         IsHeld = false;

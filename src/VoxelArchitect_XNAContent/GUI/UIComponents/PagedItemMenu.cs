@@ -57,70 +57,70 @@ public sealed class PagedItemMenu
         {
             return;
         }
-        int cc = SessionManager.Catalog.OrderedLevels.Count % 8;
-        if (cc != 0)
+        int partialPage = SessionManager.Catalog.OrderedLevels.Count % 8;
+        if (partialPage != 0)
         {
-            cc = 1;
+            partialPage = 1;
         }
-        if (page >= SessionManager.Catalog.OrderedLevels.Count / 8 + cc)
+        if (page >= SessionManager.Catalog.OrderedLevels.Count / 8 + partialPage)
         {
             return;
         }
         currentPage = page;
-        List<PlayerProfile> pi = SessionManager.GetLevelsPage(page);
+        List<PlayerProfile> levels = SessionManager.GetLevelsPage(page);
         buttons.Clear();
         int column = 0;
         int x = origin.X;
         int itemOffset = setSelector.Bottom() + Renderer.ButtonHeight;
-        foreach (PlayerProfile info in pi)
+        foreach (PlayerProfile info in levels)
         {
-            ItemButton cb;
+            ItemButton button;
             if (info.Visible)
             {
-                cb = new ItemButton(info.Id, StringTable.Get(1909453739), new Point(x, itemOffset), Renderer.MidLeftSlot);
-                cb.IsInteractive = false;
+                button = new ItemButton(info.Id, StringTable.Get(1909453739), new Point(x, itemOffset), Renderer.MidLeftSlot);
+                button.IsInteractive = false;
             }
             else
             {
-                cb = new ItemButton(info.Id, info.DisplayTitle, new Point(x, itemOffset), Renderer.MidLeftSlot);
+                button = new ItemButton(info.Id, info.DisplayTitle, new Point(x, itemOffset), Renderer.MidLeftSlot);
             }
             column++;
             if (column >= 4)
             {
                 column = 0;
-                itemOffset = cb.Bottom() + Renderer.ButtonHeight;
+                itemOffset = button.Bottom() + Renderer.ButtonHeight;
                 x = origin.X;
             }
             else
             {
-                x += cb.Width() + 10;
+                x += button.Width() + 10;
             }
-            buttons.Add(cb);
+            buttons.Add(button);
         }
-        Point position = new Point(origin.X - Renderer.SpriteTexture11.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, setSelector.Bottom() + Renderer.ButtonHeight);
-        Point position2 = new Point(buttons [Math.Min(3, buttons.Count - 1)].Right() + 10, setSelector.Bottom() + Renderer.ButtonHeight);
-        prevArrow = new PlacedGrid(position, Renderer.SpriteTexture11, Renderer.MidLeftSlot);
-        prevArea = new Rectangle(position.X, position.Y, prevArrow.GetWidth(), prevArrow.GetHeight());
-        nextArrow = new PlacedGrid(position2, Renderer.SpriteTexture12, Renderer.MidLeftSlot);
-        nextArea = new Rectangle(position2.X, position2.Y, nextArrow.GetWidth(), nextArrow.GetHeight());
+        Point prevPosition = new Point(origin.X - Renderer.SpriteTexture11.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, setSelector.Bottom() + Renderer.ButtonHeight);
+        Point nextPosition = new Point(buttons [Math.Min(3, buttons.Count - 1)].Right() + 10, setSelector.Bottom() + Renderer.ButtonHeight);
+        prevArrow = new PlacedGrid(prevPosition, Renderer.SpriteTexture11, Renderer.MidLeftSlot);
+        prevArea = new Rectangle(prevPosition.X, prevPosition.Y, prevArrow.GetWidth(), prevArrow.GetHeight());
+        nextArrow = new PlacedGrid(nextPosition, Renderer.SpriteTexture12, Renderer.MidLeftSlot);
+        nextArea = new Rectangle(nextPosition.X, nextPosition.Y, nextArrow.GetWidth(), nextArrow.GetHeight());
     }
 
     /// <summary>
     /// Основной метод вычисления действий у элементов UI. Подсчитывает, наводится ли мышь на UI-компоненты.
     /// </summary>
     /// <param name="gameTime">GameTime</param>
-    public void Update(GameTime gameTime, InputState p)
+    public void Update(GameTime gameTime, InputState input)
     {
-        setSelector.Update(p);
+        setSelector.Update(input);
         PrevClicked = false;
         NextClicked = false;
         ItemClicked = false;
         ClickedItemId = Guid.Empty;
-        Rectangle m;
-        MouseState ms = p.GetMouse();
-        m = new Rectangle(ms.X, p.GetMouse().Y, 1, 1);
-        nextHovered = m.Intersects(nextArea);
-        prevHovered = m.Intersects(prevArea);
+        Rectangle cursor;
+        MouseState mouse = input.GetMouse();
+        cursor = new Rectangle(mouse.X, input.GetMouse().Y, 1, 1);
+        nextHovered = cursor.Intersects(nextArea);
+        prevHovered = cursor.Intersects(prevArea);
         if ((nextHovered || prevHovered) && !arrowsHovered)
         {
             Sound2.Play(SoundEffect.ButtonHover);
@@ -130,23 +130,23 @@ public sealed class PagedItemMenu
         {
             arrowsHovered = false;
         }
-        if (nextHovered && p.WasSecondaryMouseButtonPressed())
+        if (nextHovered && input.WasSecondaryMouseButtonPressed())
         {
             NextClicked = true;
             return;
         }
-        if (prevHovered && p.WasSecondaryMouseButtonPressed())
+        if (prevHovered && input.WasSecondaryMouseButtonPressed())
         {
             PrevClicked = true;
             return;
         }
-        foreach (ItemButton cb in buttons)
+        foreach (ItemButton button in buttons)
         {
-            cb.Update(p);
-            if (cb.CheckClicked())
+            button.Update(input);
+            if (button.CheckClicked())
             {
                 ItemClicked = true;
-                ClickedItemId = cb.GetItemId();
+                ClickedItemId = button.GetItemId();
                 return;
             }
         }
