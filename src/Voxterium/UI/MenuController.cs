@@ -43,14 +43,14 @@ public sealed class MenuController {
         _logo = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.SpriteTexture03.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidRightSlot);
         inGame = false;
 
-        int modWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 10;
-        modWidth = _viewportRect.Width - modWidth;
-        int modHeight = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 10;
-        int modPosX = _viewportRect.Width / 2 - modWidth / 2;
-        int modPosY = _viewportRect.Height / 2 - modHeight;
-        Rectangle newsRect = new Rectangle(modPosX, modPosY, modWidth, modHeight);
+        int introWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 10;
+        introWidth = _viewportRect.Width - introWidth;
+        int introHeight = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 10;
+        int introLeft = _viewportRect.Width / 2 - introWidth / 2;
+        int introTop = _viewportRect.Height / 2 - introHeight;
+        Rectangle introRect = new Rectangle(introLeft, introTop, introWidth, introHeight);
 
-        _introText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.IntroString], newsRect);
+        _introText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.IntroString], introRect);
 
         if (isFirstStart) {
             ShowLogo();
@@ -216,17 +216,17 @@ public sealed class MenuController {
 
         Dictionary<string, PixelGrid> languages = new Dictionary<string, PixelGrid>();
 
-        foreach (KeyValuePair<string, MenuEntry> settingValue in LocaleLoader.LocaleEntries) {
-            languages.Add(settingValue.Key, settingValue.Value.Widget);
+        foreach (KeyValuePair<string, MenuEntry> language in LocaleLoader.LocaleEntries) {
+            languages.Add(language.Key, language.Value.Widget);
         }
 
-        SelectionMenu _UI_Language = new SelectionMenu(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), languages, 0, Renderer.MidLeftSlot);
-        _UI_Language.CenterIn(_viewportRect);
-        _UI_Language.SelectOption(SettingsFile.LanguageCode);
+        SelectionMenu languageMenu = new SelectionMenu(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), languages, 0, Renderer.MidLeftSlot);
+        languageMenu.CenterIn(_viewportRect);
+        languageMenu.SelectOption(SettingsFile.LanguageCode);
 
-        _controls.Add(ButtonType.Language, _UI_Language);
+        _controls.Add(ButtonType.Language, languageMenu);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _UI_Language.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, languageMenu.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
         _labeledButtons[ButtonType.Save].CenterIn(_viewportRect);
@@ -358,11 +358,11 @@ public sealed class MenuController {
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.GameEffects].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
-        int labelerWidth = _labeledButtons[ButtonType.Save].Width() + Renderer.ButtonHeight + _labeledButtons[ButtonType.Back].Width();
-        int labelerStart = _viewportRect.Width / 2 - labelerWidth / 2;
+        int saveBackWidth = _labeledButtons[ButtonType.Save].Width() + Renderer.ButtonHeight + _labeledButtons[ButtonType.Back].Width();
+        int saveBackLeft = _viewportRect.Width / 2 - saveBackWidth / 2;
 
         _labeledButtons[ButtonType.GameEffects].CenterIn(_viewportRect);
-        _labeledButtons[ButtonType.Save].Position = new Point(labelerStart, _labeledButtons[ButtonType.Save].Position.Y);
+        _labeledButtons[ButtonType.Save].Position = new Point(saveBackLeft, _labeledButtons[ButtonType.Save].Position.Y);
         _labeledButtons[ButtonType.Back].Position = new Point(_labeledButtons[ButtonType.Save].Right() + Renderer.ButtonHeight, _labeledButtons[ButtonType.Save].Position.Y);
         _labeledButtons[ButtonType.Save].UpdateBounds();
         _labeledButtons[ButtonType.Back].UpdateBounds();
@@ -559,34 +559,34 @@ public sealed class MenuController {
     public void ShowKeyBindings() {
         ClearButtons();
 
-        int halfWidth = Renderer.Device.Viewport.Width / 5;
-        int bind_ButtonPosition = halfWidth;
-        int bind_ButtonTextPosition = halfWidth + bind_ButtonPosition;
-        int bind_RadioPosition = halfWidth + bind_ButtonTextPosition;
-        int bind_RadioTextPosition = halfWidth + bind_RadioPosition;
+        int columnWidth = Renderer.Device.Viewport.Width / 5;
+        int leftNameX = columnWidth;
+        int leftKeyX = columnWidth + leftNameX;
+        int rightNameX = columnWidth + leftKeyX;
+        int rightKeyX = columnWidth + rightNameX;
 
-        HoverButton BTN_MoveLeft = new HoverButton(ButtonType.MoveLeft, new Point(bind_ButtonPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        LabelButton KEY_MoveLeft = new LabelButton(GameAction.MoveLeft, new Point(bind_ButtonTextPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        HoverButton BTN_MoveRight = new HoverButton(ButtonType.MoveRight, new Point(bind_ButtonPosition, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveRight = new LabelButton(GameAction.MoveRight, new Point(bind_ButtonTextPosition, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_MoveUp = new HoverButton(ButtonType.MoveUp, new Point(bind_ButtonPosition, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveUp = new LabelButton(GameAction.MoveUp, new Point(bind_ButtonTextPosition, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_MoveDown = new HoverButton(ButtonType.MoveDown, new Point(bind_ButtonPosition, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveDown = new LabelButton(GameAction.MoveDown, new Point(bind_ButtonTextPosition, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Fire = new HoverButton(ButtonType.Fire, new Point(bind_ButtonPosition, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Fire = new LabelButton(GameAction.Fire, new Point(bind_ButtonTextPosition, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveLeft = new HoverButton(ButtonType.MoveLeft, new Point(leftNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        LabelButton KEY_MoveLeft = new LabelButton(GameAction.MoveLeft, new Point(leftKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        HoverButton BTN_MoveRight = new HoverButton(ButtonType.MoveRight, new Point(leftNameX, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveRight = new LabelButton(GameAction.MoveRight, new Point(leftKeyX, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveUp = new HoverButton(ButtonType.MoveUp, new Point(leftNameX, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveUp = new LabelButton(GameAction.MoveUp, new Point(leftKeyX, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveDown = new HoverButton(ButtonType.MoveDown, new Point(leftNameX, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveDown = new LabelButton(GameAction.MoveDown, new Point(leftKeyX, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_Fire = new HoverButton(ButtonType.Fire, new Point(leftNameX, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_Fire = new LabelButton(GameAction.Fire, new Point(leftKeyX, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
 
-        HoverButton BTN_MoveForward = new HoverButton(ButtonType.MoveForward, new Point(bind_RadioPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        LabelButton KEY_MoveForward = new LabelButton(GameAction.MoveForward, new Point(bind_RadioTextPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        HoverButton BTN_MoveBackward = new HoverButton(ButtonType.MoveBackward, new Point(bind_RadioPosition, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveBackward = new LabelButton(GameAction.MoveBackward, new Point(bind_RadioTextPosition, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Push = new HoverButton(ButtonType.Push, new Point(bind_RadioPosition, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Push = new LabelButton(GameAction.Push, new Point(bind_RadioTextPosition, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Pop = new HoverButton(ButtonType.Pop, new Point(bind_RadioPosition, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Pop = new LabelButton(GameAction.Pop, new Point(bind_RadioTextPosition, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveForward = new HoverButton(ButtonType.MoveForward, new Point(rightNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        LabelButton KEY_MoveForward = new LabelButton(GameAction.MoveForward, new Point(rightKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        HoverButton BTN_MoveBackward = new HoverButton(ButtonType.MoveBackward, new Point(rightNameX, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveBackward = new LabelButton(GameAction.MoveBackward, new Point(rightKeyX, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_Push = new HoverButton(ButtonType.Push, new Point(rightNameX, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_Push = new LabelButton(GameAction.Push, new Point(rightKeyX, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_Pop = new HoverButton(ButtonType.Pop, new Point(rightNameX, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_Pop = new LabelButton(GameAction.Pop, new Point(rightKeyX, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(bind_RadioPosition, BTN_Pop.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(bind_RadioPosition, _labeledButtons[ButtonType.Save].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(rightNameX, BTN_Pop.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(rightNameX, _labeledButtons[ButtonType.Save].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
 
         _labeledButtons.Add(ButtonType.MoveLeft, BTN_MoveLeft);
         _labeledButtons.Add(ButtonType.MoveRight, BTN_MoveRight);
@@ -792,8 +792,8 @@ public sealed class MenuController {
             case MenuScreen.Language:
                 switch (button) {
                     case ButtonType.Save:
-                        SelectionMenu UI_Language = (SelectionMenu)_controls[ButtonType.Language];
-                        SettingsFile.LanguageCode = UI_Language.GetSelectedName();
+                        SelectionMenu languageMenu = (SelectionMenu)_controls[ButtonType.Language];
+                        SettingsFile.LanguageCode = languageMenu.GetSelectedName();
                         SettingsFile.Save();
                         ShowOptions();
                         break;
@@ -805,10 +805,10 @@ public sealed class MenuController {
             case MenuScreen.MouseOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sensitivity];
-                        SettingsFile.AmbientVolume = UI_Magnitude.GetFraction();
-                        ButtonGroup UI_Switch = (ButtonGroup)_controls[ButtonType.FlipButtons];
-                        int shootValue = UI_Switch.SelectedIndex;
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
+                        SettingsFile.AmbientVolume = slider.GetFraction();
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipButtons];
+                        int shootValue = choice.SelectedIndex;
                         switch (shootValue) {
                             case 0:
                                 SettingsFile.ShowSubtitles = false;
@@ -817,8 +817,8 @@ public sealed class MenuController {
                                 SettingsFile.ShowSubtitles = true;
                                 break;
                         }
-                        UI_Switch = (ButtonGroup)_controls[ButtonType.InvertX];
-                        int invertXValue = UI_Switch.SelectedIndex;
+                        choice = (ButtonGroup)_controls[ButtonType.InvertX];
+                        int invertXValue = choice.SelectedIndex;
                         switch (invertXValue) {
                             case 0:
                                 SettingsFile.ShowFps = false;
@@ -827,8 +827,8 @@ public sealed class MenuController {
                                 SettingsFile.ShowFps = true;
                                 break;
                         }
-                        UI_Switch = (ButtonGroup)_controls[ButtonType.InvertY];
-                        int invertYValue = UI_Switch.SelectedIndex;
+                        choice = (ButtonGroup)_controls[ButtonType.InvertY];
+                        int invertYValue = choice.SelectedIndex;
                         switch (invertYValue) {
                             case 0:
                                 SettingsFile.AutoSave = false;
@@ -849,10 +849,10 @@ public sealed class MenuController {
             case MenuScreen.ControllerOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sensitivity];
-                        SettingsFile.UiVolume = UI_Magnitude.GetFraction();
-                        ButtonGroup UI_Switch = (ButtonGroup)_controls[ButtonType.FlipSticks];
-                        int shootValue = UI_Switch.SelectedIndex;
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
+                        SettingsFile.UiVolume = slider.GetFraction();
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipSticks];
+                        int shootValue = choice.SelectedIndex;
                         switch (shootValue) {
                             case 0:
                                 SettingsFile.ShowTooltips = false;
@@ -873,8 +873,8 @@ public sealed class MenuController {
             case MenuScreen.KeyboardOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sensitivity];
-                        SettingsFile.VoiceVolume = UI_Magnitude.GetFraction();
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
+                        SettingsFile.VoiceVolume = slider.GetFraction();
                         SettingsFile.Save();
                         Renderer.Camera.ApplyInputSettings();
                         ShowControlSettings();
@@ -953,22 +953,22 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_controls[ButtonType.Music];
-                        if (UI_Magnitude.GetFraction() < 0.1f) {
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Music];
+                        if (slider.GetFraction() < 0.1f) {
                             AudioPlayer.PlaySong(false);
                             AudioPlayer.StopSong();
                             SettingsFile.MusicVolume = 0.0f;
                         }
                         else {
-                            SettingsFile.MusicVolume = UI_Magnitude.GetFraction();
+                            SettingsFile.MusicVolume = slider.GetFraction();
                             AudioPlayer.PlaySong(true);
                         }
-                        UI_Magnitude = (VolumeSlider)_controls[ButtonType.Sound];
-                        if (UI_Magnitude.GetFraction() < 0.1f) {
+                        slider = (VolumeSlider)_controls[ButtonType.Sound];
+                        if (slider.GetFraction() < 0.1f) {
                             SettingsFile.SoundVolume = 0.0f;
                         }
                         else {
-                            SettingsFile.SoundVolume = UI_Magnitude.GetFraction();
+                            SettingsFile.SoundVolume = slider.GetFraction();
                         }
                         SettingsFile.Save();
                         ShowOptions();
@@ -981,9 +981,9 @@ public sealed class MenuController {
                         ShowGraphicsOptions();
                         break;
                     case ButtonType.Save:
-                        ButtonGroup UI_Radio = (ButtonGroup)_controls[ButtonType.NormalParticles];
-                        int particleZero = UI_Radio.SelectedIndex;
-                        switch (particleZero) {
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.NormalParticles];
+                        int particleIndex = choice.SelectedIndex;
+                        switch (particleIndex) {
                             case 0:
                                 SettingsFile.ParticleDensity = ParticleAmount.None;
                                 break;
@@ -997,9 +997,9 @@ public sealed class MenuController {
                                 SettingsFile.ParticleDensity = ParticleAmount.Lots;
                                 break;
                         }
-                        UI_Radio = (ButtonGroup)_controls[ButtonType.BackgroundStop];
-                        int starFieldStop = UI_Radio.SelectedIndex;
-                        switch (starFieldStop) {
+                        choice = (ButtonGroup)_controls[ButtonType.BackgroundStop];
+                        int backgroundIndex = choice.SelectedIndex;
+                        switch (backgroundIndex) {
                             case 0:
                                 SettingsFile.TransitionSpeed = BackgroundSpeed.Stop;
                                 break;
@@ -1010,9 +1010,9 @@ public sealed class MenuController {
                                 SettingsFile.TransitionSpeed = BackgroundSpeed.Fast;
                                 break;
                         }
-                        UI_Radio = (ButtonGroup)_controls[ButtonType.ColorShiftOn];
-                        int backGroundColor = UI_Radio.SelectedIndex;
-                        switch (backGroundColor) {
+                        choice = (ButtonGroup)_controls[ButtonType.ColorShiftOn];
+                        int colorIndex = choice.SelectedIndex;
+                        switch (colorIndex) {
                             case 0:
                                 SettingsFile.ColorEffect = ColorMode.StaticColor;
                                 break;
@@ -1034,9 +1034,9 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Save:
-                        ButtonGroup UIHex = (ButtonGroup)_controls[ButtonType.Resolution];
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.Resolution];
 
-                        switch (UIHex.SelectedButton()) {
+                        switch (choice.SelectedButton()) {
                             case ButtonType.R800X600:
                                 SettingsFile.Resolution = ScreenResolution.R800X600;
                                 break;
@@ -1087,9 +1087,9 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_controls[ButtonType.GlowOn];
+                        choice = (ButtonGroup)_controls[ButtonType.GlowOn];
 
-                        switch (UIHex.SelectedIndex) {
+                        switch (choice.SelectedIndex) {
                             case 0:
                                 SettingsFile.SetMusicEnabled(true);
                                 break;
@@ -1098,9 +1098,9 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_controls[ButtonType.Fullscreen];
+                        choice = (ButtonGroup)_controls[ButtonType.Fullscreen];
 
-                        switch (UIHex.SelectedIndex) {
+                        switch (choice.SelectedIndex) {
                             case 0:
                                 SettingsFile.IsWindowed = false;
                                 break;
@@ -1109,9 +1109,9 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_controls[ButtonType.AAOff];
+                        choice = (ButtonGroup)_controls[ButtonType.AAOff];
 
-                        switch (UIHex.SelectedIndex) {
+                        switch (choice.SelectedIndex) {
                             case 0:
                                 SettingsFile.AntiAliasing = AntiAliasing.Off;
                                 break;
@@ -1227,9 +1227,9 @@ public sealed class MenuController {
             }
         }
         if (currentScreen == MenuScreen.BindKey) {
-            Keys[] _keyBuffer = input.GetPressedKeys();
-            if (_keyBuffer.Length > 0) {
-                InputBindings.SetKeyBinding(_actionToBind, _keyBuffer[0]);
+            Keys[] keys = input.GetPressedKeys();
+            if (keys.Length > 0) {
+                InputBindings.SetKeyBinding(_actionToBind, keys[0]);
                 ShowKeyBindings();
             }
         }
