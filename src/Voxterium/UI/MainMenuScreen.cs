@@ -5,19 +5,19 @@ using Voxterium.UI.UIComponents;
 
 public sealed class MainMenuScreen : GameScreen
 {
-    private List<Section> m_lines;
-    private RotatingRing m_map;
+    private List<Section> m_sections;
+    private RotatingRing m_ring;
     private Hud m_pointer;
 
     private PlacedGrid m_presents;
-    private PlacedGrid m_voxterium;
+    private PlacedGrid m_title;
     private PlacedGrid m_logo;
 
     private bool render_voxels = true;
     private bool render_lines = true;
 
     private int m_stage;
-    private bool m_first_shown = false;
+    private bool m_cuePlayed = false;
     private HoverButton m_back;
 
     private TimeSpan m_timer;
@@ -27,7 +27,7 @@ public sealed class MainMenuScreen : GameScreen
     {
         render_voxels = true;
         render_lines = true;
-        m_first_shown = false;
+        m_cuePlayed = false;
     }
 
     public void LayoutPanels()
@@ -39,7 +39,7 @@ public sealed class MainMenuScreen : GameScreen
 
         m_presents = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width * Renderer.SpriteTexture02.Width / 2, screen.Height / 2 - (presents_height + title_height + Renderer.PanelPadding) / 2), Renderer.SpriteTexture02, Renderer.MidLeftSlot);
         var title_point = new Point(m_presents.Position.X + m_presents.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, m_presents.GetHeight() + m_presents.Position.Y + Renderer.PanelPadding);
-        m_voxterium = new PlacedGrid(title_point, Renderer.SpriteTexture04, Renderer.MidLeftSlot);
+        m_title = new PlacedGrid(title_point, Renderer.SpriteTexture04, Renderer.MidLeftSlot);
     }
 
     public override void Load()
@@ -52,22 +52,22 @@ public sealed class MainMenuScreen : GameScreen
         Renderer.SetScrollSpeedFromMode();
 
         m_pointer = new Hud();
-        m_lines = new List<Section>();
-        m_map = new RotatingRing(Player.StartPosition, 6400, 128, 512, 32);
+        m_sections = new List<Section>();
+        m_ring = new RotatingRing(Player.StartPosition, 6400, 128, 512, 32);
         var screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
-        var line_hi = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * LocaleLoader.ActiveLocale.Glyphs.GlyphHeight;
-        var spacer_0 = Renderer.ButtonHeight;
+        var lineHeight = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * LocaleLoader.ActiveLocale.Glyphs.GlyphHeight;
+        var spacing = Renderer.ButtonHeight;
 
-        var height_3 = screen.Height / 2 - (line_hi * 2 + spacer_0) / 2;
-        var height_2 = screen.Height / 2 - (line_hi * 3 + spacer_0 * 2) / 2;
-        var height_1 = screen.Height / 2 - (line_hi * 4 + spacer_0 * 3) / 2;
+        var twoLinesTop = screen.Height / 2 - (lineHeight * 2 + spacing) / 2;
+        var threeLinesTop = screen.Height / 2 - (lineHeight * 3 + spacing * 2) / 2;
+        var fourLinesTop = screen.Height / 2 - (lineHeight * 4 + spacing * 3) / 2;
 
-        m_back = new HoverButton(ButtonType.Back, new Point(0, screen.Height - line_hi - Renderer.ButtonHeight), Renderer.MidLeftSlot);
+        m_back = new HoverButton(ButtonType.Back, new Point(0, screen.Height - lineHeight - Renderer.ButtonHeight), Renderer.MidLeftSlot);
         m_back.CenterIn(screen);
         LayoutPanels();
 
         var section = new Section();
-        var line_p = new Point(0, height_3);
+        var line_p = new Point(0, twoLinesTop);
         var text_1 = new TextLabel(StringTable.Get(1909441236), line_p, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         section.elements.Add(text_1);
@@ -75,27 +75,27 @@ public sealed class MainMenuScreen : GameScreen
         var text_2 = new TextLabel(StringTable.Get(1909441220), point_2, Renderer.MidLeftSlot);
         text_2.CenterIn(screen);
         section.elements.Add(text_2);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_3);
+        line_p = new Point(0, twoLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909441329), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(0, text_1.Bottom() + spacer_0);
+        point_2 = new Point(0, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909441312), point_2, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
         section.elements.Add(text_1);
         section.elements.Add(text_2);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909441393), point_2, Renderer.MidLeftSlot);
-        var point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        var point_3 = new Point(0, text_2.Bottom() + spacing);
         var text_3 = new TextLabel(StringTable.Get(1909441374), point_3, Renderer.MidLeftSlot);
-        var point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        var point_4 = new Point(0, text_3.Bottom() + spacing);
         var text_4 = new TextLabel(StringTable.Get(1909441348), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -105,16 +105,16 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909441459), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        point_3 = new Point(0, text_2.Bottom() + spacing);
         text_3 = new TextLabel(StringTable.Get(1909441435), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        point_4 = new Point(0, text_3.Bottom() + spacing);
         text_4 = new TextLabel(StringTable.Get(1909441408), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -124,16 +124,16 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909441513), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        point_3 = new Point(0, text_2.Bottom() + spacing);
         text_3 = new TextLabel(StringTable.Get(1909441494), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        point_4 = new Point(0, text_3.Bottom() + spacing);
         text_4 = new TextLabel(StringTable.Get(1909441478), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -143,16 +143,16 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909443630), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        point_3 = new Point(0, text_2.Bottom() + spacing);
         text_3 = new TextLabel(StringTable.Get(1909443600), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        point_4 = new Point(0, text_3.Bottom() + spacing);
         text_4 = new TextLabel(StringTable.Get(1909443701), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -162,16 +162,16 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909443679), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909443652), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        point_3 = new Point(0, text_2.Bottom() + spacing);
         text_3 = new TextLabel(StringTable.Get(1909443749), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        point_4 = new Point(0, text_3.Bottom() + spacing);
         text_4 = new TextLabel(StringTable.Get(1909443701), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -181,27 +181,27 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_3);
+        line_p = new Point(0, twoLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909443722), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909443834), point_2, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
         section.elements.Add(text_1);
         section.elements.Add(text_2);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909443821), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909443802), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        point_3 = new Point(0, text_2.Bottom() + spacing);
         text_3 = new TextLabel(StringTable.Get(1909443782), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        point_4 = new Point(0, text_3.Bottom() + spacing);
         text_4 = new TextLabel(StringTable.Get(1909443890), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -211,16 +211,16 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, height_1);
+        line_p = new Point(0, fourLinesTop);
         text_1 = new TextLabel(StringTable.Get(1909443866), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacer_0);
+        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
         text_2 = new TextLabel(StringTable.Get(1909443961), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacer_0);
+        point_3 = new Point(0, text_2.Bottom() + spacing);
         text_3 = new TextLabel(StringTable.Get(1909443933), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacer_0);
+        point_4 = new Point(0, text_3.Bottom() + spacing);
         text_4 = new TextLabel(StringTable.Get(1909443905), point_4, Renderer.MidLeftSlot);
         text_1.CenterIn(screen);
         text_2.CenterIn(screen);
@@ -230,7 +230,7 @@ public sealed class MainMenuScreen : GameScreen
         section.elements.Add(text_2);
         section.elements.Add(text_3);
         section.elements.Add(text_4);
-        m_lines.Add(section);
+        m_sections.Add(section);
     }
 
     public override void Unload()
@@ -240,7 +240,7 @@ public sealed class MainMenuScreen : GameScreen
     public override void Update(GameTime gameTime, InputState input)
     {
         m_pointer.Update(input);
-        m_map.Update(gameTime);
+        m_ring.Update(gameTime);
 
         m_back.Update(input);
         if (m_back.CheckClicked())
@@ -262,109 +262,109 @@ public sealed class MainMenuScreen : GameScreen
         switch (m_stage)
         {
             case -1:
-                if (!m_first_shown)
+                if (!m_cuePlayed)
                 {
                     AudioPlayer.Play(StringTable.Get(1909441741));
-                    m_first_shown = true;
+                    m_cuePlayed = true;
                 }
                 m_presents.Update();
-                m_voxterium.Update();
+                m_title.Update();
                 break;
             case 0:
                 if (timer)
                 {
                     m_presents.Drop();
-                    m_voxterium.Drop();
+                    m_title.Drop();
                 }
                 m_presents.Update();
-                m_voxterium.Update();
-                m_lines[0].UpdateElements();
+                m_title.Update();
+                m_sections[0].UpdateElements();
                 break;
             case 1:
                 if (timer)
                 {
-                    m_lines[0].DropElements();
+                    m_sections[0].DropElements();
                 }
-                m_lines[0].UpdateElements();
-                m_lines[1].UpdateElements();
+                m_sections[0].UpdateElements();
+                m_sections[1].UpdateElements();
                 break;
             case 2:
                 if (timer)
                 {
-                    m_lines[1].DropElements();
+                    m_sections[1].DropElements();
                 }
-                m_lines[1].UpdateElements();
-                m_lines[2].UpdateElements();
+                m_sections[1].UpdateElements();
+                m_sections[2].UpdateElements();
                 break;
             case 3:
                 if (timer)
                 {
-                    m_lines[2].DropElements();
+                    m_sections[2].DropElements();
                     LayoutPanels();
                 }
-                m_lines[2].UpdateElements();
-                m_lines[3].UpdateElements();
+                m_sections[2].UpdateElements();
+                m_sections[3].UpdateElements();
                 break;
             case 4:
                 if (timer)
                 {
-                    m_lines[3].DropElements();
+                    m_sections[3].DropElements();
                 }
-                m_lines[3].UpdateElements();
-                m_lines[4].UpdateElements();
+                m_sections[3].UpdateElements();
+                m_sections[4].UpdateElements();
                 break;
             case 5:
                 if (timer)
                 {
-                    m_lines[4].DropElements();
+                    m_sections[4].DropElements();
                 }
-                m_lines[4].UpdateElements();
-                m_lines[5].UpdateElements();
+                m_sections[4].UpdateElements();
+                m_sections[5].UpdateElements();
                 break;
             case 6:
                 if (timer)
                 {
-                    m_lines[5].DropElements();
+                    m_sections[5].DropElements();
                 }
-                m_lines[5].UpdateElements();
-                m_lines[6].UpdateElements();
+                m_sections[5].UpdateElements();
+                m_sections[6].UpdateElements();
                 break;
             case 7:
                 if (timer)
                 {
-                    m_lines[6].DropElements();
+                    m_sections[6].DropElements();
                 }
-                m_lines[6].UpdateElements();
-                m_lines[7].UpdateElements();
+                m_sections[6].UpdateElements();
+                m_sections[7].UpdateElements();
                 break;
             case 8:
                 if (timer)
                 {
-                    m_lines[7].DropElements();
+                    m_sections[7].DropElements();
                 }
-                m_lines[7].UpdateElements();
-                m_lines[8].UpdateElements();
+                m_sections[7].UpdateElements();
+                m_sections[8].UpdateElements();
                 break;
             case 9:
                 if (timer)
                 {
-                    m_lines[8].DropElements();
+                    m_sections[8].DropElements();
                 }
-                m_lines[8].UpdateElements();
-                m_lines[9].UpdateElements();
+                m_sections[8].UpdateElements();
+                m_sections[9].UpdateElements();
                 break;
             case 10:
                 if (timer)
                 {
-                    m_lines[9].DropElements();
+                    m_sections[9].DropElements();
                 }
-                m_lines[9].UpdateElements();
+                m_sections[9].UpdateElements();
                 m_presents.Update();
-                m_voxterium.Update();
+                m_title.Update();
                 break;
             default:
                 m_presents.Update();
-                m_voxterium.Update();
+                m_title.Update();
                 break;
         }
 
@@ -383,7 +383,7 @@ public sealed class MainMenuScreen : GameScreen
 
         if (render_voxels)
         {
-            m_map.Draw();
+            m_ring.Draw();
         }
 
         if (render_lines)
@@ -392,58 +392,58 @@ public sealed class MainMenuScreen : GameScreen
             switch (m_stage)
             {
                 case -1:
-                    m_voxterium.DrawShaded();
+                    m_title.DrawShaded();
                     m_presents.DrawShaded();
                     break;
                 case 0:
-                    m_lines[0].DrawElements();
-                    m_voxterium.DrawShaded();
+                    m_sections[0].DrawElements();
+                    m_title.DrawShaded();
                     m_presents.DrawShaded();
                     break;
                 case 1:
-                    m_lines[1].DrawElements();
-                    m_lines[0].DrawElements();
+                    m_sections[1].DrawElements();
+                    m_sections[0].DrawElements();
                     break;
                 case 2:
-                    m_lines[1].DrawElements();
-                    m_lines[2].DrawElements();
+                    m_sections[1].DrawElements();
+                    m_sections[2].DrawElements();
                     break;
                 case 3:
-                    m_lines[2].DrawElements();
-                    m_lines[3].DrawElements();
+                    m_sections[2].DrawElements();
+                    m_sections[3].DrawElements();
                     break;
                 case 4:
-                    m_lines[3].DrawElements();
-                    m_lines[4].DrawElements();
+                    m_sections[3].DrawElements();
+                    m_sections[4].DrawElements();
                     break;
                 case 5:
-                    m_lines[4].DrawElements();
-                    m_lines[5].DrawElements();
+                    m_sections[4].DrawElements();
+                    m_sections[5].DrawElements();
                     break;
                 case 6:
-                    m_lines[5].DrawElements();
-                    m_lines[6].DrawElements();
+                    m_sections[5].DrawElements();
+                    m_sections[6].DrawElements();
                     break;
                 case 7:
-                    m_lines[6].DrawElements();
-                    m_lines[7].DrawElements();
+                    m_sections[6].DrawElements();
+                    m_sections[7].DrawElements();
                     break;
                 case 8:
-                    m_lines[7].DrawElements();
-                    m_lines[8].DrawElements();
+                    m_sections[7].DrawElements();
+                    m_sections[8].DrawElements();
                     break;
                 case 9:
-                    m_lines[8].DrawElements();
-                    m_lines[9].DrawElements();
+                    m_sections[8].DrawElements();
+                    m_sections[9].DrawElements();
                     break;
                 case 10:
-                    m_lines[9].DrawElements();
+                    m_sections[9].DrawElements();
                     m_presents.DrawShaded();
-                    m_voxterium.DrawShaded();
+                    m_title.DrawShaded();
                     break;
                 default:
                     m_presents.DrawShaded();
-                    m_voxterium.DrawShaded();
+                    m_title.DrawShaded();
                     break;
             }
             m_back.Draw();
