@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Input;
 public sealed class VolumeSlider : IUiElement {
 	public ButtonType Kind;
 	Point position;
-	int fillOffset;
+	int knobOffset;
 	public int Spacing = 10;
 	int trackWidth;
 	SpriteText label;
@@ -25,13 +25,13 @@ public sealed class VolumeSlider : IUiElement {
 		 position.Y), Renderer.SpriteTexture09, layout);
 		trackWidth = track.GetWidth();
 		knob = new PlacedGrid(track.Position, Renderer.SpriteTexture10, layout);
-		fillOffset = (int) (((float) trackWidth) * fraction);
+		knobOffset = (int) (((float) trackWidth) * fraction);
 		trackBounds = new Rectangle(track.Position.X, track.Position.Y,
 		 track.GetWidth(), knob.GetHeight());
-		ApplyFill();
+		ApplyValue();
 	}
 	public float GetFraction() {
-		return ((float) fillOffset) / ((float) track.GetWidth());
+		return ((float) knobOffset) / ((float) track.GetWidth());
 	}
 	public void CenterIn(Rectangle area) {
 		int halfWidth = Width / 2;
@@ -41,7 +41,7 @@ public sealed class VolumeSlider : IUiElement {
 		 position.Y);
 		trackBounds = new Rectangle(track.Position.X,
 		 track.Position.Y, track.GetWidth(), knob.GetHeight());
-		ApplyFill();
+		ApplyValue();
 	}
 	public int Width {
 		get {
@@ -68,9 +68,9 @@ public sealed class VolumeSlider : IUiElement {
 			return position.Y;
 		}
 	}
-	public void ApplyFill() {
+	public void ApplyValue() {
 		int knobX = track.Position.X;
-		knobX += fillOffset;
+		knobX += knobOffset;
 		knob.Position = new Point(knobX, knob.Position.Y);
 		knobBounds = new Rectangle(knob.Position.X, knob.Position.Y,
 		 knob.GetWidth(), knob.GetHeight());
@@ -96,17 +96,17 @@ public sealed class VolumeSlider : IUiElement {
 				knobHovered = false;
 			}
 			if (input.WasSecondaryMouseButtonPressed()) {
-				fillOffset = cursor.X - track.Position.X;
-				if (fillOffset > track.GetWidth())
-					fillOffset = track.GetWidth();
-				ApplyFill();
+				knobOffset = cursor.X - track.Position.X;
+				if (knobOffset > track.GetWidth())
+					knobOffset = track.GetWidth();
+				ApplyValue();
 			}
 			else if (input.IsSecondaryMouseButtonDown()) {
 				if ((SettingsFile.ShowSubtitles ? input.GetPreviousMouse().RightButton : input.GetPreviousMouse().LeftButton) == ButtonState.Pressed) {
-					fillOffset = cursor.X - track.Position.X;
-					if (fillOffset > track.GetWidth())
-						fillOffset = track.GetWidth();
-					ApplyFill();
+					knobOffset = cursor.X - track.Position.X;
+					if (knobOffset > track.GetWidth())
+						knobOffset = track.GetWidth();
+					ApplyValue();
 				}
 			}
 		}
