@@ -15,9 +15,9 @@ public abstract class GameScreen
     public abstract void Enter();
     public abstract void Exit();
 
-    public GameScreen(ScreenKind iOwner)
+    public GameScreen(ScreenKind owner)
     {
-        Owner = iOwner;
+        Owner = owner;
         PrimaryColor = Color.Black;
         SecondaryColor = Color.Black;
     }

@@ -12,7 +12,7 @@ public static class MenuManager
     private static PlacedGrid loadPanel;
     private static PlacedGrid scorePanel;
     private static PlacedGrid pausePanel;
-    private static TextLabel scoreTitle;
+    private static TextLabel levelTitle;
     private static TextLabel continueLabel;
     private static HoverButton yesButton;
     private static HoverButton noButton;
@@ -97,17 +97,17 @@ public static class MenuManager
         int x = viewport.Width / 2 - Renderer.SpriteTexture06.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
         if (SessionManager.Current.GetLevel().LevelAdvance == 0)
         {
-            scoreTitle = new TextLabel(SessionManager.Current.GetLevel().Title, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
+            levelTitle = new TextLabel(SessionManager.Current.GetLevel().Title, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
             labels.Clear();
             Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
             int width = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 50;
             int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 30;
-            int top = scoreTitle.Bottom() + Renderer.HudTop;
+            int top = levelTitle.Bottom() + Renderer.HudTop;
             int left = screen.Width / 2 - width / 2;
             string text = SessionManager.Current.GetLevel().Description;
             Rectangle bounds = new Rectangle(left, top, width, height);
             DialogBox = new Typewriter(text, bounds);
-            scoreTitle.CenterIn(screen);
+            levelTitle.CenterIn(screen);
             return;
         }
         scorePanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.SpriteTexture06, Renderer.BottomLeftSlot);
@@ -252,7 +252,7 @@ public static class MenuManager
             case AtmosphereState.BriefingIdle:
                 if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                 {
-                    scoreTitle.Update(SceneManager.GetInput());
+                    levelTitle.Update(SceneManager.GetInput());
                     DialogBox.UpdateTyping(gameTime);
                 }
                 break;
@@ -350,7 +350,7 @@ public static class MenuManager
                 if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                 {
                     DialogBox.LayoutLines();
-                    scoreTitle.Draw();
+                    levelTitle.Draw();
                 }
                 else if (activePanel != null)
                 {
