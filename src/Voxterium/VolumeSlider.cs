@@ -25,13 +25,13 @@ public sealed class VolumeSlider : IUiElement {
 		 position.Y), Renderer.SpriteTexture09, layout);
 		trackWidth = track.GetWidth();
 		knob = new PlacedGrid(track.Position, Renderer.SpriteTexture10, layout);
-		knobOffset = (int) (((float) trackWidth) * fraction);
+		knobOffset = (int) (trackWidth * fraction);
 		trackBounds = new Rectangle(track.Position.X, track.Position.Y,
 		 track.GetWidth(), knob.GetHeight());
 		ApplyValue();
 	}
 	public float GetFraction() {
-		return ((float) knobOffset) / ((float) track.GetWidth());
+		return ((float) knobOffset) / track.GetWidth();
 	}
 	public void CenterIn(Rectangle area) {
 		int halfWidth = Width / 2;
