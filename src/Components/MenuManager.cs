@@ -12,7 +12,7 @@ public static class MenuManager
     private static PlacedGrid loadPanel;
     private static PlacedGrid scorePanel;
     private static PlacedGrid pausePanel;
-    private static TextLabel scoreTitle;
+    private static TextLabel levelTitle;
     private static TextLabel continueLabel;
     private static HoverButton yesButton;
     private static HoverButton noButton;
@@ -28,7 +28,7 @@ public static class MenuManager
     /// </summary>
     public static Typewriter DialogBox;
 
-    private static Hud hud = new Hud();
+    private static Hud pointer = new Hud();
     private static TextEntryField nameField = new TextEntryField(Point.Zero, 10);
 
     /// <summary>
@@ -47,7 +47,7 @@ public static class MenuManager
     /// <summary>
     /// Whether the dialog box has finished typing.
     /// </summary>
-    public static bool IsDialogVisible()
+    public static bool IsDialogComplete()
     {
         return DialogBox.IsComplete;
     }
@@ -97,17 +97,17 @@ public static class MenuManager
         int x = viewport.Width / 2 - Renderer.SpriteTexture06.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
         if (SessionManager.Current.GetLevel().LevelAdvance == 0)
         {
-            scoreTitle = new TextLabel(SessionManager.Current.GetLevel().Title, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
+            levelTitle = new TextLabel(SessionManager.Current.GetLevel().Title, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
             labels.Clear();
             Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
             int width = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 50;
             int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 30;
-            int top = scoreTitle.Bottom() + Renderer.HudTop;
+            int top = levelTitle.Bottom() + Renderer.HudTop;
             int left = screen.Width / 2 - width / 2;
             string text = SessionManager.Current.GetLevel().Description;
             Rectangle bounds = new Rectangle(left, top, width, height);
             DialogBox = new Typewriter(text, bounds);
-            scoreTitle.CenterIn(screen);
+            levelTitle.CenterIn(screen);
             return;
         }
         scorePanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.SpriteTexture06, Renderer.BottomLeftSlot);
@@ -252,7 +252,7 @@ public static class MenuManager
             case AtmosphereState.BriefingIdle:
                 if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                 {
-                    scoreTitle.Update(SceneManager.GetInput());
+                    levelTitle.Update(SceneManager.GetInput());
                     DialogBox.UpdateTyping(gameTime);
                 }
                 break;
@@ -280,7 +280,7 @@ public static class MenuManager
                     SettingsFile.PlayerName = nameField.Text();
                     SettingsFile.Save();
                     scoreTable.Insert(nameField.Text(), SessionManager.Current.GetStats());
-                    ScoreTableCache.Initialize();
+                    ScoreTableCache.Save();
                     if (isAwaitingChoice)
                     {
                         ShowConfirmPanel();
@@ -303,7 +303,7 @@ public static class MenuManager
                 }
                 break;
             case AtmosphereState.GameOver:
-                hud.Update(SceneManager.GetInput());
+                pointer.Update(SceneManager.GetInput());
                 continueLabel.Update(SceneManager.GetInput());
                 yesButton.Update(SceneManager.GetInput());
                 noButton.Update(SceneManager.GetInput());
@@ -350,7 +350,7 @@ public static class MenuManager
                 if (SessionManager.Current.GetLevel().LevelAdvance == 0)
                 {
                     DialogBox.LayoutLines();
-                    scoreTitle.Draw();
+                    levelTitle.Draw();
                 }
                 else if (activePanel != null)
                 {
@@ -399,13 +399,13 @@ public static class MenuManager
     }
 
     /// <summary>
-    /// Updates the particles of the hud on the end screens.
+    /// Draws the mouse pointer on the end screens.
     /// </summary>
-    public static void UpdateParticles()
+    public static void DrawPointer()
     {
         if (CurrentState == AtmosphereState.GameOver || CurrentState == AtmosphereState.Victory)
         {
-            hud.Draw();
+            pointer.Draw();
         }
     }
 

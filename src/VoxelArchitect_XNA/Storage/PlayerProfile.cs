@@ -25,17 +25,17 @@ public sealed class PlayerProfile
 		Mode = GameMode2.Arcade;
 		Difficulty = LevelType.Normal;
 		LevelAdvance = LevelProgression.NextLevel;
-		ListStyle = GameMode3.Auto;
+		FireMode = FireMode.Auto;
 		PowerUps = new List<PowerUpType>();
 		Controls = new ControlSettings();
 		pendingControls = new ControlSettings();
-		Spawns = new List<QueuedAction>();
-		Achievements = new List<SettingsRecord>();
+		RecordedAttacks = new List<QueuedAction>();
+		SpawnSpecs = new List<SettingsRecord>();
 	}
 
-	public PlayerProfile(XmlNode node, bool isFriend)
+	public PlayerProfile(XmlNode node, bool withTexts)
 	{
-		ListStyle = GameMode3.Auto;
+		FireMode = FireMode.Auto;
 		XmlNode subNode = node.SelectSingleNode(StringTable.Get(1909449428));
 		Enabled = subNode.InnerText == StringTable.Get(1909445246);
 		subNode = node.SelectSingleNode(StringTable.Get(1909449413));
@@ -129,18 +129,18 @@ public sealed class PlayerProfile
 		subNode = node.SelectSingleNode(StringTable.Get(1909449313));
 		pendingControls = new ControlSettings(subNode);
 		Controls = new ControlSettings(subNode);
-		Spawns = new List<QueuedAction>();
-		Achievements = new List<SettingsRecord>();
-		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
-		foreach (XmlNode dp in dPs)
+		RecordedAttacks = new List<QueuedAction>();
+		SpawnSpecs = new List<SettingsRecord>();
+		XmlNodeList spawnNodes = node.SelectNodes(StringTable.Get(1909445263));
+		foreach (XmlNode spawnNode in spawnNodes)
 		{
-			Achievements.Add(new SettingsRecord(dp));
+			SpawnSpecs.Add(new SettingsRecord(spawnNode));
 		}
 	}
 
 	public PlayerProfile(XmlNode node)
 	{
-		ListStyle = GameMode3.Auto;
+		FireMode = FireMode.Auto;
 		XmlNode subNode = node.SelectSingleNode(StringTable.Get(1909449428));
 		Enabled = subNode.InnerText == StringTable.Get(1909445246);
 		subNode = node.SelectSingleNode(StringTable.Get(1909449413));
@@ -206,18 +206,18 @@ public sealed class PlayerProfile
 		subNode = node.SelectSingleNode(StringTable.Get(1909449313));
 		Controls = new ControlSettings(subNode);
 		pendingControls = new ControlSettings(subNode);
-		Spawns = new List<QueuedAction>();
-		Achievements = new List<SettingsRecord>();
-		XmlNodeList dPs = node.SelectNodes(StringTable.Get(1909445263));
-		foreach (XmlNode dp in dPs)
+		RecordedAttacks = new List<QueuedAction>();
+		SpawnSpecs = new List<SettingsRecord>();
+		XmlNodeList spawnNodes = node.SelectNodes(StringTable.Get(1909445263));
+		foreach (XmlNode spawnNode in spawnNodes)
 		{
-			Achievements.Add(new SettingsRecord(dp));
+			SpawnSpecs.Add(new SettingsRecord(spawnNode));
 		}
 	}
 
-	public void AddSpawn(int level, ActionKind state)
+	public void RecordAttack(int time, ActionKind kind)
 	{
-		Spawns.Add(new QueuedAction(level, state));
+		RecordedAttacks.Add(new QueuedAction(time, kind));
 	}
 
 	/// <summary>
@@ -343,9 +343,9 @@ public sealed class PlayerProfile
 		}
 		userNode.AppendChild(element);
 		Controls.WriteXml(doc, userNode);
-		foreach (SettingsRecord dp in Achievements)
+		foreach (SettingsRecord spec in SpawnSpecs)
 		{
-			dp.AppendXmlElement(doc, userNode);
+			spec.AppendXmlElement(doc, userNode);
 		}
 	}
 
@@ -392,9 +392,9 @@ public sealed class PlayerProfile
 			list.Add(StringTable.Get(1909452131) + powerup.ToString() + StringTable.Get(1909452208));
 		}
 		Controls.ExportLines(list);
-		foreach (SettingsRecord dp in Achievements)
+		foreach (SettingsRecord spec in SpawnSpecs)
 		{
-			dp.AddSummaryLine(list);
+			spec.AddSummaryLine(list);
 		}
 	}
 
@@ -426,7 +426,7 @@ public sealed class PlayerProfile
 
 	public GameMode2 Mode;
 
-	public GameMode3 ListStyle;
+	public FireMode FireMode;
 
 	public ControlSettings Controls;
 
@@ -434,11 +434,11 @@ public sealed class PlayerProfile
 
 	public List<PowerUpType> PowerUps;
 
-	public List<SettingsRecord> Achievements;
+	public List<SettingsRecord> SpawnSpecs;
 
 	public string Comment;
 
 	public string Note;
 
-	public List<QueuedAction> Spawns;
+	public List<QueuedAction> RecordedAttacks;
 }

@@ -3,26 +3,26 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class ShockwaveProjectile : Entity2
+public sealed class ShockwaveProjectile : Entity
 {
     private float life;
     private HomingMode mode;
 
-    public ShockwaveProjectile(Vector3 initPosition, Vector3 initDirection, HomingMode pMode)
+    public ShockwaveProjectile(Vector3 initPosition, Vector3 initDirection, HomingMode homingMode)
         : base(EntityKind.Shockwave, initPosition, initDirection)
     {
         orientation = Quaternion.Identity;
         direction.Normalize();
         hasLighting = true;
-        mode = pMode;
+        mode = homingMode;
         life = 1f;
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         if (life < 0f)
         {
@@ -37,19 +37,19 @@ public sealed class ShockwaveProjectile : Entity2
 
         if (mode == HomingMode.Normal)
         {
-            previousPositions = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, previousPositions);
+            trailLeftover = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, trailLeftover);
         }
         else if (mode == HomingMode.Fast)
         {
-            previousPositions = Renderer.Overlay.EmitDustStream(position, previous, elapsed, previousPositions);
+            trailLeftover = Renderer.Overlay.EmitDustStream(position, previous, elapsed, trailLeftover);
         }
         else if (mode == HomingMode.Heavy)
         {
-            previousPositions = Renderer.Overlay.EmitRingStream(position, previous, elapsed, previousPositions);
+            trailLeftover = Renderer.Overlay.EmitRingStream(position, previous, elapsed, trailLeftover);
         }
 
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
-        if (SessionManager.Current.CheckEntityCollision(bEntity))
+        if (SessionManager.Current.IsOutsideArena(bEntity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

@@ -28,8 +28,8 @@ public sealed class GameplayScreen2 : GameScreen
 
     public override void Load()
     {
-        ScoreTableCache.ClearCache();
-        SessionManager.SoundBank = this;
+        ScoreTableCache.Load();
+        SessionManager.PlayScreen = this;
 
         ring = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
 
@@ -40,7 +40,7 @@ public sealed class GameplayScreen2 : GameScreen
         Renderer.RandomizeColors();
 
         SessionManager.Begin( mode, saveId, false );
-        minimap = new Minimap( SessionManager.Current.GetLevel().Achievements );
+        minimap = new Minimap( SessionManager.Current.GetLevel().SpawnSpecs );
     }
 
     public override void Unload()
@@ -143,7 +143,7 @@ public sealed class GameplayScreen2 : GameScreen
                 Renderer.Camera.PowerUps.Draw();
                 CameraRig.Draw();
                 minimap.Draw();
-                SessionManager.Current.TryStartTimer();
+                SessionManager.Current.DrawTimer();
 
                 if ( Renderer.Camera.State == GameMode.Completed || Renderer.Camera.State == GameMode.Won )
                 {
@@ -163,7 +163,7 @@ public sealed class GameplayScreen2 : GameScreen
 
     public override void Enter()
     {
-        MenuManager.UpdateParticles();
+        MenuManager.DrawPointer();
     }
 
     public override void Exit()

@@ -31,9 +31,9 @@ public sealed class BurstShooter
             Vector3 Dir = Renderer.Camera.GetPosition() - Origin;
             Dir.Normalize();
             ShootTimer -= TimeSpan.FromMilliseconds(200);
-            Fragment2 F = new Fragment2(Origin, Dir, false);
+            EnemyBullet bullet = new EnemyBullet(Origin, Dir, false);
             SoundPlayer.Play(Sound.NodeShot);
-            SessionManager.Current.Entities.QueueAdd(F);
+            SessionManager.Current.Entities.QueueAdd(bullet);
             ShotCount++;
 
             if (ShotCount >= SessionManager.Current.GetSettings().Values[LevelSetting.DirectShots])

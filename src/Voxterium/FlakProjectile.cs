@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class FlakProjectile : Entity2
+public sealed class FlakProjectile : Entity
 {
 	private float burstDistance;
 
@@ -13,15 +13,15 @@ public sealed class FlakProjectile : Entity2
 
 	public override void Draw(int vertexCount, int indexCount)
 	{
-		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.modelManager[this.type].scale);
-		identity *= Matrix.CreateFromQuaternion(this.orientation);
-		identity *= Matrix.CreateTranslation(this.position);
+		Matrix world = Matrix.Identity;
+		world *= Matrix.CreateScale(Models.modelManager[this.type].scale);
+		world *= Matrix.CreateFromQuaternion(this.orientation);
+		world *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
-		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
+		effect.Parameters[StringTable.Get(1909440711)].SetValue(world);
 		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
@@ -43,10 +43,10 @@ public sealed class FlakProjectile : Entity2
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Flak].speed * speedModifier) * elapsed;
-			this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+			this.trailLeftover = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.trailLeftover);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
-		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
+		if (SessionManager.Current.IsOutsideArena(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
 			return;
@@ -71,7 +71,7 @@ public sealed class FlakProjectile : Entity2
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));
 					direction.Normalize();
-					Fragment2 fragment = new Fragment2(this.position, direction, true);
+					EnemyBullet fragment = new EnemyBullet(this.position, direction, true);
 					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
 				SessionManager.Current.Entities.QueueRemove(this.entityID);

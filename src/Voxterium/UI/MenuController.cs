@@ -13,46 +13,46 @@ using Voxterium.UI.UIComponents;
 
 public sealed class MenuController {
     private Dictionary<ButtonType, HoverButton> _labeledButtons;
-    private Dictionary<ButtonType, IUiElement> _toggledButtons;
-    private List<IUiElement> _textButtons;
+    private Dictionary<ButtonType, IUiElement> _controls;
+    private List<IUiElement> _textLabels;
     public MenuScreen currentScreen;
     private PlacedGrid _topBar;
     private PlacedGrid _botBar;
-    private PlacedGrid _bgTopBarUI;
-    private bool _nonStartMenu;
+    private PlacedGrid _logo;
+    private bool _logoDropped;
     private SpriteText _versionLabel;
     public bool inGame;
     private Rectangle _viewportRect;
     private Typewriter _introText;
-    private Typewriter _newsUpdateTextUI;
-    private GameAction _buttonBinding;
+    private Typewriter _creditsText;
+    private GameAction _actionToBind;
     private PagedItemMenu _arcadeSelector;
-    private GameModeMenu _ui_Credits;
+    private GameModeMenu _scoreBrowser;
 
-    public MenuController(bool inGameMenu) {
+    public MenuController(bool isFirstStart) {
         _versionLabel = new SpriteText(GameText.Labels[LabelText.VersionNumberString] + GameConstants.VersionNumber, LayoutUnit.Default);
 
-        _toggledButtons = new Dictionary<ButtonType, IUiElement>();
+        _controls = new Dictionary<ButtonType, IUiElement>();
         _labeledButtons = new Dictionary<ButtonType, HoverButton>();
-        _textButtons = new List<IUiElement>();
+        _textLabels = new List<IUiElement>();
         _viewportRect = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
 
         currentScreen = MenuScreen.MainMenu;
         _topBar = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.TopLeftSlot].Width * Renderer.SpriteTexture01.Width / 2, Renderer.PanelWidth), Renderer.SpriteTexture01, Renderer.TopLeftSlot);
         _botBar = new PlacedGrid(new Point(_topBar.Position.X + _topBar.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[Renderer.TopRightSlot].Width, _topBar.Position.Y + _topBar.GetHeight() + Renderer.PanelPadding), Renderer.SpriteTexture04, Renderer.TopRightSlot);
-        _bgTopBarUI = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.SpriteTexture03.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidRightSlot);
+        _logo = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.SpriteTexture03.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidRightSlot);
         inGame = false;
 
-        int modWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 10;
-        modWidth = _viewportRect.Width - modWidth;
-        int modHeight = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 10;
-        int modPosX = _viewportRect.Width / 2 - modWidth / 2;
-        int modPosY = _viewportRect.Height / 2 - modHeight;
-        Rectangle newsRect = new Rectangle(modPosX, modPosY, modWidth, modHeight);
+        int introWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 10;
+        introWidth = _viewportRect.Width - introWidth;
+        int introHeight = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6 * 10;
+        int introLeft = _viewportRect.Width / 2 - introWidth / 2;
+        int introTop = _viewportRect.Height / 2 - introHeight;
+        Rectangle introRect = new Rectangle(introLeft, introTop, introWidth, introHeight);
 
-        _introText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.IntroString], newsRect);
+        _introText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.IntroString], introRect);
 
-        if (inGameMenu) {
+        if (isFirstStart) {
             ShowLogo();
             return;
         }
@@ -64,12 +64,7 @@ public sealed class MenuController {
         ShowOptions();
     }
 
-    public void ShowLogoFadeIn() {
-        ClearButtons();
-        currentScreen = MenuScreen.Intro;
-    }
-
-    public void ShowLogoFadeOut() {
+    public void ShowIntroText() {
         ClearButtons();
         currentScreen = MenuScreen.IntroSlideIn;
     }
@@ -103,10 +98,10 @@ public sealed class MenuController {
 
     public void ShowScores() {
         ClearButtons();
-        ScoreTableCache.ClearCache();
-        _ui_Credits = new GameModeMenu(new Point(0, _topBar.Position.Y));
+        ScoreTableCache.Load();
+        _scoreBrowser = new GameModeMenu(new Point(0, _topBar.Position.Y));
 
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _ui_Credits.GetListBottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _scoreBrowser.GetListBottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
 
         currentScreen = MenuScreen.HiScores;
@@ -117,7 +112,7 @@ public sealed class MenuController {
 
         Point textPosition = new Point(_topBar.Position.X, _botBar.Position.Y + _botBar.GetHeight() + Renderer.ButtonHeight);
         Rectangle textRectangle = new Rectangle(textPosition.X, textPosition.Y, _topBar.GetWidth(), LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * 6 * 6);
-        _newsUpdateTextUI = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.CreditsString], textRectangle);
+        _creditsText = new Typewriter(LocaleLoader.GetStaticTexts()[StaticText.CreditsString], textRectangle);
 
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, textRectangle.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
@@ -125,17 +120,17 @@ public sealed class MenuController {
         currentScreen = MenuScreen.Credits;
     }
 
-    public void ShowGraphicsMenu() {
+    public void ShowGraphicsNotice() {
         ClearButtons();
 
-        _textButtons.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics1], new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.TopRightSlot));
-        _textButtons.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics2], new Point(0, _textButtons[0].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
-        _textButtons.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics3], new Point(0, _textButtons[1].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
-        foreach (IUiElement textLine in _textButtons) {
+        _textLabels.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics1], new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.TopRightSlot));
+        _textLabels.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics2], new Point(0, _textLabels[0].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
+        _textLabels.Add(new TextLabel(LocaleLoader.GetStaticTexts()[StaticText.ChangeGraphics3], new Point(0, _textLabels[1].Bottom() + Renderer.ButtonHeight), Renderer.TopRightSlot));
+        foreach (IUiElement textLine in _textLabels) {
             textLine.CenterIn(_viewportRect);
         }
 
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _textButtons[2].Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _textLabels[2].Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
 
         currentScreen = MenuScreen.GraphicsNotice;
@@ -204,8 +199,8 @@ public sealed class MenuController {
         UI_Music.CenterIn(_viewportRect);
         UI_Sound.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Music, UI_Music);
-        _toggledButtons.Add(ButtonType.Sound, UI_Sound);
+        _controls.Add(ButtonType.Music, UI_Music);
+        _controls.Add(ButtonType.Sound, UI_Sound);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Sound.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -221,17 +216,17 @@ public sealed class MenuController {
 
         Dictionary<string, PixelGrid> languages = new Dictionary<string, PixelGrid>();
 
-        foreach (KeyValuePair<string, MenuEntry> settingValue in LocaleLoader.LocaleEntries) {
-            languages.Add(settingValue.Key, settingValue.Value.Widget);
+        foreach (KeyValuePair<string, MenuEntry> language in LocaleLoader.LocaleEntries) {
+            languages.Add(language.Key, language.Value.Widget);
         }
 
-        SelectionMenu _UI_Language = new SelectionMenu(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), languages, 0, Renderer.MidLeftSlot);
-        _UI_Language.CenterIn(_viewportRect);
-        _UI_Language.SelectOption(SettingsFile.LanguageCode);
+        SelectionMenu languageMenu = new SelectionMenu(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), languages, 0, Renderer.MidLeftSlot);
+        languageMenu.CenterIn(_viewportRect);
+        languageMenu.SelectOption(SettingsFile.LanguageCode);
 
-        _toggledButtons.Add(ButtonType.Language, _UI_Language);
+        _controls.Add(ButtonType.Language, languageMenu);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _UI_Language.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, languageMenu.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
         _labeledButtons[ButtonType.Save].CenterIn(_viewportRect);
@@ -354,20 +349,20 @@ public sealed class MenuController {
         UI_Fullscreen.CenterIn(_viewportRect);
         UI_AntiAliasing.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Resolution, UI_Resolution);
-        _toggledButtons.Add(ButtonType.Fullscreen, UI_Fullscreen);
-        _toggledButtons.Add(ButtonType.GlowOn, UI_Glow);
-        _toggledButtons.Add(ButtonType.AAOff, UI_AntiAliasing);
+        _controls.Add(ButtonType.Resolution, UI_Resolution);
+        _controls.Add(ButtonType.Fullscreen, UI_Fullscreen);
+        _controls.Add(ButtonType.GlowOn, UI_Glow);
+        _controls.Add(ButtonType.AAOff, UI_AntiAliasing);
 
         _labeledButtons.Add(ButtonType.GameEffects, new HoverButton(ButtonType.GameEffects, new Point(Renderer.HudCenterX, UI_AntiAliasing.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.GameEffects].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
-        int labelerWidth = _labeledButtons[ButtonType.Save].Width() + Renderer.ButtonHeight + _labeledButtons[ButtonType.Back].Width();
-        int labelerStart = _viewportRect.Width / 2 - labelerWidth / 2;
+        int saveBackWidth = _labeledButtons[ButtonType.Save].Width() + Renderer.ButtonHeight + _labeledButtons[ButtonType.Back].Width();
+        int saveBackLeft = _viewportRect.Width / 2 - saveBackWidth / 2;
 
         _labeledButtons[ButtonType.GameEffects].CenterIn(_viewportRect);
-        _labeledButtons[ButtonType.Save].Position = new Point(labelerStart, _labeledButtons[ButtonType.Save].Position.Y);
+        _labeledButtons[ButtonType.Save].Position = new Point(saveBackLeft, _labeledButtons[ButtonType.Save].Position.Y);
         _labeledButtons[ButtonType.Back].Position = new Point(_labeledButtons[ButtonType.Save].Right() + Renderer.ButtonHeight, _labeledButtons[ButtonType.Save].Position.Y);
         _labeledButtons[ButtonType.Save].UpdateBounds();
         _labeledButtons[ButtonType.Back].UpdateBounds();
@@ -401,7 +396,7 @@ public sealed class MenuController {
         particleChoice.Add(ButtonType.LotsOfParticles);
         ButtonGroup UI_Particles = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), particleChoice, selectedValue, Renderer.MidLeftSlot);
         UI_Particles.CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.NormalParticles, UI_Particles);
+        _controls.Add(ButtonType.NormalParticles, UI_Particles);
 
         switch (SettingsFile.BackgroundSpeed) {
             case BackgroundSpeed.Stop:
@@ -421,7 +416,7 @@ public sealed class MenuController {
         backgroundChoice.Add(ButtonType.BackgroundFast);
         ButtonGroup UI_Background = new ButtonGroup(new Point(0, UI_Particles.Bottom() + Renderer.ButtonHeight), backgroundChoice, selectedValue, Renderer.MidLeftSlot);
         UI_Background.CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.BackgroundStop, UI_Background);
+        _controls.Add(ButtonType.BackgroundStop, UI_Background);
 
         switch (SettingsFile.ColorEffect) {
             case ColorMode.StaticColor:
@@ -437,7 +432,7 @@ public sealed class MenuController {
         colorChoice.Add(ButtonType.ColorShiftOn);
         ButtonGroup UI_ColorShift = new ButtonGroup(new Point(0, UI_Background.Bottom() + Renderer.ButtonHeight), colorChoice, selectedValue, Renderer.MidLeftSlot);
         UI_ColorShift.CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.ColorShiftOn, UI_ColorShift);
+        _controls.Add(ButtonType.ColorShiftOn, UI_ColorShift);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_ColorShift.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -484,10 +479,10 @@ public sealed class MenuController {
         ButtonGroup UI_Invert_Y = new ButtonGroup(new Point(0, UI_Invert_X.Bottom() + Renderer.ButtonHeight), invertYChoice, shootValue, Renderer.MidLeftSlot);
         UI_Invert_Y.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Sensitivity, UI_Sensitivity);
-        _toggledButtons.Add(ButtonType.FlipButtons, UI_Shoot);
-        _toggledButtons.Add(ButtonType.InvertX, UI_Invert_X);
-        _toggledButtons.Add(ButtonType.InvertY, UI_Invert_Y);
+        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _controls.Add(ButtonType.FlipButtons, UI_Shoot);
+        _controls.Add(ButtonType.InvertX, UI_Invert_X);
+        _controls.Add(ButtonType.InvertY, UI_Invert_Y);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Invert_Y.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -505,7 +500,7 @@ public sealed class MenuController {
         UI_Sensitivity.CenterIn(_viewportRect);
 
         _labeledButtons.Add(ButtonType.Bindings, new HoverButton(ButtonType.Bindings, new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
-        _toggledButtons.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Bindings].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -533,8 +528,8 @@ public sealed class MenuController {
         ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
         UI_Shoot.CenterIn(_viewportRect);
 
-        _toggledButtons.Add(ButtonType.Sensitivity, UI_Sensitivity);
-        _toggledButtons.Add(ButtonType.FlipSticks, UI_Shoot);
+        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _controls.Add(ButtonType.FlipSticks, UI_Shoot);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Shoot.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -564,34 +559,34 @@ public sealed class MenuController {
     public void ShowKeyBindings() {
         ClearButtons();
 
-        int halfWidth = Renderer.Device.Viewport.Width / 5;
-        int bind_ButtonPosition = halfWidth;
-        int bind_ButtonTextPosition = halfWidth + bind_ButtonPosition;
-        int bind_RadioPosition = halfWidth + bind_ButtonTextPosition;
-        int bind_RadioTextPosition = halfWidth + bind_RadioPosition;
+        int columnWidth = Renderer.Device.Viewport.Width / 5;
+        int leftNameX = columnWidth;
+        int leftKeyX = columnWidth + leftNameX;
+        int rightNameX = columnWidth + leftKeyX;
+        int rightKeyX = columnWidth + rightNameX;
 
-        HoverButton BTN_MoveLeft = new HoverButton(ButtonType.MoveLeft, new Point(bind_ButtonPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        LabelButton KEY_MoveLeft = new LabelButton(GameAction.MoveLeft, new Point(bind_ButtonTextPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        HoverButton BTN_MoveRight = new HoverButton(ButtonType.MoveRight, new Point(bind_ButtonPosition, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveRight = new LabelButton(GameAction.MoveRight, new Point(bind_ButtonTextPosition, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_MoveUp = new HoverButton(ButtonType.MoveUp, new Point(bind_ButtonPosition, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveUp = new LabelButton(GameAction.MoveUp, new Point(bind_ButtonTextPosition, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_MoveDown = new HoverButton(ButtonType.MoveDown, new Point(bind_ButtonPosition, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveDown = new LabelButton(GameAction.MoveDown, new Point(bind_ButtonTextPosition, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Fire = new HoverButton(ButtonType.Fire, new Point(bind_ButtonPosition, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Fire = new LabelButton(GameAction.Fire, new Point(bind_ButtonTextPosition, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveLeft = new HoverButton(ButtonType.MoveLeft, new Point(leftNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        LabelButton KEY_MoveLeft = new LabelButton(GameAction.MoveLeft, new Point(leftKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        HoverButton BTN_MoveRight = new HoverButton(ButtonType.MoveRight, new Point(leftNameX, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveRight = new LabelButton(GameAction.MoveRight, new Point(leftKeyX, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveUp = new HoverButton(ButtonType.MoveUp, new Point(leftNameX, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveUp = new LabelButton(GameAction.MoveUp, new Point(leftKeyX, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveDown = new HoverButton(ButtonType.MoveDown, new Point(leftNameX, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveDown = new LabelButton(GameAction.MoveDown, new Point(leftKeyX, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_Fire = new HoverButton(ButtonType.Fire, new Point(leftNameX, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_Fire = new LabelButton(GameAction.Fire, new Point(leftKeyX, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
 
-        HoverButton BTN_MoveForward = new HoverButton(ButtonType.MoveForward, new Point(bind_RadioPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        LabelButton KEY_MoveForward = new LabelButton(GameAction.MoveForward, new Point(bind_RadioTextPosition, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        HoverButton BTN_MoveBackward = new HoverButton(ButtonType.MoveBackward, new Point(bind_RadioPosition, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveBackward = new LabelButton(GameAction.MoveBackward, new Point(bind_RadioTextPosition, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Push = new HoverButton(ButtonType.Push, new Point(bind_RadioPosition, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Push = new LabelButton(GameAction.Push, new Point(bind_RadioTextPosition, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Pop = new HoverButton(ButtonType.Pop, new Point(bind_RadioPosition, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Pop = new LabelButton(GameAction.Pop, new Point(bind_RadioTextPosition, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_MoveForward = new HoverButton(ButtonType.MoveForward, new Point(rightNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        LabelButton KEY_MoveForward = new LabelButton(GameAction.MoveForward, new Point(rightKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        HoverButton BTN_MoveBackward = new HoverButton(ButtonType.MoveBackward, new Point(rightNameX, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_MoveBackward = new LabelButton(GameAction.MoveBackward, new Point(rightKeyX, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_Push = new HoverButton(ButtonType.Push, new Point(rightNameX, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_Push = new LabelButton(GameAction.Push, new Point(rightKeyX, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton BTN_Pop = new HoverButton(ButtonType.Pop, new Point(rightNameX, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton KEY_Pop = new LabelButton(GameAction.Pop, new Point(rightKeyX, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(bind_RadioPosition, BTN_Pop.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(bind_RadioPosition, _labeledButtons[ButtonType.Save].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(rightNameX, BTN_Pop.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(rightNameX, _labeledButtons[ButtonType.Save].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
 
         _labeledButtons.Add(ButtonType.MoveLeft, BTN_MoveLeft);
         _labeledButtons.Add(ButtonType.MoveRight, BTN_MoveRight);
@@ -603,15 +598,15 @@ public sealed class MenuController {
         _labeledButtons.Add(ButtonType.Push, BTN_Push);
         _labeledButtons.Add(ButtonType.Pop, BTN_Pop);
 
-        _toggledButtons.Add(ButtonType.MoveLeft, KEY_MoveLeft);
-        _toggledButtons.Add(ButtonType.MoveRight, KEY_MoveRight);
-        _toggledButtons.Add(ButtonType.MoveUp, KEY_MoveUp);
-        _toggledButtons.Add(ButtonType.MoveDown, KEY_MoveDown);
-        _toggledButtons.Add(ButtonType.MoveForward, KEY_MoveForward);
-        _toggledButtons.Add(ButtonType.MoveBackward, KEY_MoveBackward);
-        _toggledButtons.Add(ButtonType.Fire, KEY_Fire);
-        _toggledButtons.Add(ButtonType.Push, KEY_Push);
-        _toggledButtons.Add(ButtonType.Pop, KEY_Pop);
+        _controls.Add(ButtonType.MoveLeft, KEY_MoveLeft);
+        _controls.Add(ButtonType.MoveRight, KEY_MoveRight);
+        _controls.Add(ButtonType.MoveUp, KEY_MoveUp);
+        _controls.Add(ButtonType.MoveDown, KEY_MoveDown);
+        _controls.Add(ButtonType.MoveForward, KEY_MoveForward);
+        _controls.Add(ButtonType.MoveBackward, KEY_MoveBackward);
+        _controls.Add(ButtonType.Fire, KEY_Fire);
+        _controls.Add(ButtonType.Push, KEY_Push);
+        _controls.Add(ButtonType.Pop, KEY_Pop);
 
         currentScreen = MenuScreen.CustomKeys;
     }
@@ -619,19 +614,19 @@ public sealed class MenuController {
     public void BeginBinding(GameAction buttonBind) {
         ClearButtons();
 
-        _buttonBinding = buttonBind;
+        _actionToBind = buttonBind;
         LabelButton KEY_Binder = new LabelButton(ButtonType.BindKey, new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.MidLeftSlot);
         KEY_Binder.CenterIn(_viewportRect);
 
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(0, KEY_Binder.Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
-        _toggledButtons.Add(ButtonType.BindKey, KEY_Binder);
+        _controls.Add(ButtonType.BindKey, KEY_Binder);
 
         currentScreen = MenuScreen.BindKey;
     }
 
     public void ShowPauseMenu() {
-        if (SessionManager.IsStashed && SessionManager.SavedStateMachine.State == GameMode.Tutorial) {
+        if (SessionManager.IsStashed && SessionManager.StashedCamera.State == GameMode.Tutorial) {
             SceneManager.ResetToTitle();
             return;
         }
@@ -661,9 +656,9 @@ public sealed class MenuController {
     }
 
     public void ClearButtons() {
-        _toggledButtons.Clear();
+        _controls.Clear();
         _labeledButtons.Clear();
-        _textButtons.Clear();
+        _textLabels.Clear();
     }
 
     public void HandleButton(ButtonType button) {
@@ -797,8 +792,8 @@ public sealed class MenuController {
             case MenuScreen.Language:
                 switch (button) {
                     case ButtonType.Save:
-                        SelectionMenu UI_Language = (SelectionMenu)_toggledButtons[ButtonType.Language];
-                        SettingsFile.LanguageCode = UI_Language.GetSelectedName();
+                        SelectionMenu languageMenu = (SelectionMenu)_controls[ButtonType.Language];
+                        SettingsFile.LanguageCode = languageMenu.GetSelectedName();
                         SettingsFile.Save();
                         ShowOptions();
                         break;
@@ -810,10 +805,10 @@ public sealed class MenuController {
             case MenuScreen.MouseOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
-                        SettingsFile.MouseSensitivity = UI_Magnitude.GetFraction();
-                        ButtonGroup UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.FlipButtons];
-                        int shootValue = UI_Switch.SelectedIndex;
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
+                        SettingsFile.MouseSensitivity = slider.GetFraction();
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipButtons];
+                        int shootValue = choice.SelectedIndex;
                         switch (shootValue) {
                             case 0:
                                 SettingsFile.FlipMouseButtons = false;
@@ -822,8 +817,8 @@ public sealed class MenuController {
                                 SettingsFile.FlipMouseButtons = true;
                                 break;
                         }
-                        UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.InvertX];
-                        int invertXValue = UI_Switch.SelectedIndex;
+                        choice = (ButtonGroup)_controls[ButtonType.InvertX];
+                        int invertXValue = choice.SelectedIndex;
                         switch (invertXValue) {
                             case 0:
                                 SettingsFile.InvertX = false;
@@ -832,8 +827,8 @@ public sealed class MenuController {
                                 SettingsFile.InvertX = true;
                                 break;
                         }
-                        UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.InvertY];
-                        int invertYValue = UI_Switch.SelectedIndex;
+                        choice = (ButtonGroup)_controls[ButtonType.InvertY];
+                        int invertYValue = choice.SelectedIndex;
                         switch (invertYValue) {
                             case 0:
                                 SettingsFile.InvertY = false;
@@ -854,10 +849,10 @@ public sealed class MenuController {
             case MenuScreen.ControllerOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
-                        SettingsFile.PadSensitivity = UI_Magnitude.GetFraction();
-                        ButtonGroup UI_Switch = (ButtonGroup)_toggledButtons[ButtonType.FlipSticks];
-                        int shootValue = UI_Switch.SelectedIndex;
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
+                        SettingsFile.PadSensitivity = slider.GetFraction();
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipSticks];
+                        int shootValue = choice.SelectedIndex;
                         switch (shootValue) {
                             case 0:
                                 SettingsFile.FlipSticks = false;
@@ -878,8 +873,8 @@ public sealed class MenuController {
             case MenuScreen.KeyboardOption:
                 switch (button) {
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sensitivity];
-                        SettingsFile.KeyboardSensitivity = UI_Magnitude.GetFraction();
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
+                        SettingsFile.KeyboardSensitivity = slider.GetFraction();
                         SettingsFile.Save();
                         Renderer.Camera.ApplyInputSettings();
                         ShowControlSettings();
@@ -958,22 +953,22 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Save:
-                        VolumeSlider UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Music];
-                        if (UI_Magnitude.GetFraction() < 0.1f) {
+                        VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Music];
+                        if (slider.GetFraction() < 0.1f) {
                             AudioPlayer.PlaySong(false);
                             AudioPlayer.StopSong();
                             SettingsFile.MusicVolume = 0.0f;
                         }
                         else {
-                            SettingsFile.MusicVolume = UI_Magnitude.GetFraction();
+                            SettingsFile.MusicVolume = slider.GetFraction();
                             AudioPlayer.PlaySong(true);
                         }
-                        UI_Magnitude = (VolumeSlider)_toggledButtons[ButtonType.Sound];
-                        if (UI_Magnitude.GetFraction() < 0.1f) {
+                        slider = (VolumeSlider)_controls[ButtonType.Sound];
+                        if (slider.GetFraction() < 0.1f) {
                             SettingsFile.SoundVolume = 0.0f;
                         }
                         else {
-                            SettingsFile.SoundVolume = UI_Magnitude.GetFraction();
+                            SettingsFile.SoundVolume = slider.GetFraction();
                         }
                         SettingsFile.Save();
                         ShowOptions();
@@ -986,9 +981,9 @@ public sealed class MenuController {
                         ShowGraphicsOptions();
                         break;
                     case ButtonType.Save:
-                        ButtonGroup UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.NormalParticles];
-                        int particleZero = UI_Radio.SelectedIndex;
-                        switch (particleZero) {
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.NormalParticles];
+                        int particleIndex = choice.SelectedIndex;
+                        switch (particleIndex) {
                             case 0:
                                 SettingsFile.ParticleDensity = ParticleAmount.None;
                                 break;
@@ -1002,9 +997,9 @@ public sealed class MenuController {
                                 SettingsFile.ParticleDensity = ParticleAmount.Lots;
                                 break;
                         }
-                        UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.BackgroundStop];
-                        int starFieldStop = UI_Radio.SelectedIndex;
-                        switch (starFieldStop) {
+                        choice = (ButtonGroup)_controls[ButtonType.BackgroundStop];
+                        int backgroundIndex = choice.SelectedIndex;
+                        switch (backgroundIndex) {
                             case 0:
                                 SettingsFile.BackgroundSpeed = BackgroundSpeed.Stop;
                                 break;
@@ -1015,9 +1010,9 @@ public sealed class MenuController {
                                 SettingsFile.BackgroundSpeed = BackgroundSpeed.Fast;
                                 break;
                         }
-                        UI_Radio = (ButtonGroup)_toggledButtons[ButtonType.ColorShiftOn];
-                        int backGroundColor = UI_Radio.SelectedIndex;
-                        switch (backGroundColor) {
+                        choice = (ButtonGroup)_controls[ButtonType.ColorShiftOn];
+                        int colorIndex = choice.SelectedIndex;
+                        switch (colorIndex) {
                             case 0:
                                 SettingsFile.ColorEffect = ColorMode.StaticColor;
                                 break;
@@ -1039,9 +1034,9 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Save:
-                        ButtonGroup UIHex = (ButtonGroup)_toggledButtons[ButtonType.Resolution];
+                        ButtonGroup choice = (ButtonGroup)_controls[ButtonType.Resolution];
 
-                        switch (UIHex.SelectedButton()) {
+                        switch (choice.SelectedButton()) {
                             case ButtonType.R800X600:
                                 SettingsFile.Resolution = ScreenResolution.R800X600;
                                 break;
@@ -1092,9 +1087,9 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_toggledButtons[ButtonType.GlowOn];
+                        choice = (ButtonGroup)_controls[ButtonType.GlowOn];
 
-                        switch (UIHex.SelectedIndex) {
+                        switch (choice.SelectedIndex) {
                             case 0:
                                 SettingsFile.SetGlowEnabled(true);
                                 break;
@@ -1103,9 +1098,9 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_toggledButtons[ButtonType.Fullscreen];
+                        choice = (ButtonGroup)_controls[ButtonType.Fullscreen];
 
-                        switch (UIHex.SelectedIndex) {
+                        switch (choice.SelectedIndex) {
                             case 0:
                                 SettingsFile.IsWindowed = false;
                                 break;
@@ -1114,9 +1109,9 @@ public sealed class MenuController {
                                 break;
                         }
 
-                        UIHex = (ButtonGroup)_toggledButtons[ButtonType.AAOff];
+                        choice = (ButtonGroup)_controls[ButtonType.AAOff];
 
-                        switch (UIHex.SelectedIndex) {
+                        switch (choice.SelectedIndex) {
                             case 0:
                                 SettingsFile.AntiAliasing = AntiAliasing.Off;
                                 break;
@@ -1130,7 +1125,7 @@ public sealed class MenuController {
 
                         SettingsFile.Save();
 
-                        ShowGraphicsMenu();
+                        ShowGraphicsNotice();
                         break;
                 }
                 break;
@@ -1200,19 +1195,19 @@ public sealed class MenuController {
         }
     }
 
-    public void Update(GameTime gameTime, InputState inputStates) {
+    public void Update(GameTime gameTime, InputState input) {
         if (currentScreen != MenuScreen.None && currentScreen != MenuScreen.Intro && currentScreen != MenuScreen.IntroSlideIn) { _versionLabel.Update(); _topBar.Update(); _botBar.Update(); }
         if (currentScreen == MenuScreen.Credits) {
-            _newsUpdateTextUI.UpdateTyping(gameTime);
-            if (inputStates.IsFireRequested()) {
-                _newsUpdateTextUI.SkipToEnd();
+            _creditsText.UpdateTyping(gameTime);
+            if (input.IsFireRequested()) {
+                _creditsText.SkipToEnd();
             }
         }
         if (currentScreen == MenuScreen.HiScores) {
-            _ui_Credits.ProcessInput(inputStates);
+            _scoreBrowser.ProcessInput(input);
         }
         if (currentScreen == MenuScreen.ArcadeMode) {
-            _arcadeSelector.Update(gameTime, inputStates);
+            _arcadeSelector.Update(gameTime, input);
             if (_arcadeSelector.HasClick()) {
                 if (_arcadeSelector.PrevClicked) {
                     _arcadeSelector.ShowPage(_arcadeSelector.GetCurrentPage() - 1);
@@ -1227,22 +1222,22 @@ public sealed class MenuController {
             }
         }
         if (currentScreen == MenuScreen.Credits || currentScreen == MenuScreen.GraphicsNotice) {
-            foreach (IUiElement textLine in _textButtons) {
-                textLine.Update(inputStates);
+            foreach (IUiElement textLine in _textLabels) {
+                textLine.Update(input);
             }
         }
         if (currentScreen == MenuScreen.BindKey) {
-            Keys[] _keyBuffer = inputStates.GetPressedKeys();
-            if (_keyBuffer.Length > 0) {
-                InputBindings.SetKeyBinding(_buttonBinding, _keyBuffer[0]);
+            Keys[] keys = input.GetPressedKeys();
+            if (keys.Length > 0) {
+                InputBindings.SetKeyBinding(_actionToBind, keys[0]);
                 ShowKeyBindings();
             }
         }
         if (currentScreen == MenuScreen.IntroSlideIn) {
-            _bgTopBarUI.Update();
+            _logo.Update();
             _introText.UpdateTyping(gameTime);
 
-            if (inputStates.IsFireRequested()) {
+            if (input.IsFireRequested()) {
                 if (_introText.IsComplete) {
                     ShowMainMenu();
                 }
@@ -1252,27 +1247,27 @@ public sealed class MenuController {
             }
         }
         if (currentScreen == MenuScreen.Intro) {
-            _bgTopBarUI.Update();
-            if (inputStates.IsFireRequested() && !_nonStartMenu) {
-                _bgTopBarUI.Drop();
-                _nonStartMenu = true;
-                ShowLogoFadeOut();
+            _logo.Update();
+            if (input.IsFireRequested() && !_logoDropped) {
+                _logo.Drop();
+                _logoDropped = true;
+                ShowIntroText();
             }
         }
-        if (currentScreen == MenuScreen.None && inputStates.IsFireRequested()) {
+        if (currentScreen == MenuScreen.None && input.IsFireRequested()) {
             ShowLogo();
             return;
         }
 
         ButtonType clickedButton = ButtonType.Null;
         foreach (KeyValuePair<ButtonType, HoverButton> button in _labeledButtons) {
-            button.Value.Update(inputStates);
+            button.Value.Update(input);
             if (button.Value.CheckClicked()) {
                 clickedButton = button.Key;
             }
         }
-        foreach (KeyValuePair<ButtonType, IUiElement> button in _toggledButtons) {
-            button.Value.Update(inputStates);
+        foreach (KeyValuePair<ButtonType, IUiElement> button in _controls) {
+            button.Value.Update(input);
         }
         if (clickedButton != ButtonType.Null) {
             HandleButton(clickedButton);
@@ -1281,20 +1276,20 @@ public sealed class MenuController {
 
     public void Draw() {
         if (currentScreen == MenuScreen.Credits) {
-            _newsUpdateTextUI.LayoutLines();
+            _creditsText.LayoutLines();
         }
         if (currentScreen == MenuScreen.HiScores) {
-            _ui_Credits.PositionScoreLines();
+            _scoreBrowser.Draw();
         }
         if (currentScreen == MenuScreen.ArcadeMode) {
             _arcadeSelector.Draw();
         }
         if (currentScreen == MenuScreen.Intro) {
-            _bgTopBarUI.DrawShaded();
+            _logo.DrawShaded();
             return;
         }
         if (currentScreen == MenuScreen.IntroSlideIn) {
-            _bgTopBarUI.DrawShaded();
+            _logo.DrawShaded();
             _introText.LayoutLines();
             return;
         }
@@ -1305,14 +1300,14 @@ public sealed class MenuController {
                 _botBar.DrawShaded();
             }
             if (currentScreen == MenuScreen.Credits || currentScreen == MenuScreen.GraphicsNotice) {
-                foreach (IUiElement textLine in _textButtons) {
+                foreach (IUiElement textLine in _textLabels) {
                     textLine.Draw();
                 }
             }
             foreach (KeyValuePair<ButtonType, HoverButton> button in _labeledButtons) {
                 button.Value.Draw();
             }
-            foreach (KeyValuePair<ButtonType, IUiElement> button in _toggledButtons) {
+            foreach (KeyValuePair<ButtonType, IUiElement> button in _controls) {
                 button.Value.Draw();
             }
         }

@@ -2,27 +2,26 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Voxterium.Entity.FriendlyWeapons;
 
-public sealed class PowerUpPickup : Entity2
+public sealed class PowerUpPickup : Entity
 {
     protected Color Tint;
 
     //Just a quick hack to allow differentiation when collected
     public PowerUpType Kind;
-    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType pPowerUpType) 
+    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType type) 
         : base(EntityKind.PowerUp, initPosition, initDirection)
     {
-        Kind = pPowerUpType;
+        Kind = type;
         hasLighting = true;
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
-        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
+        Matrix world = Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
             Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
         Effect effect = Renderer.Effects[EffectId.Noise];
-        PowerUpType t = Kind;
-        switch (t)
+        switch (Kind)
         {
             case PowerUpType.Health:
                 effect.CurrentTechnique = effect.Techniques["FullHealth"];
@@ -52,11 +51,11 @@ public sealed class PowerUpPickup : Entity2
         foreach(EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
         }
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
@@ -71,13 +70,13 @@ public sealed class PowerUpPickup : Entity2
         position += direction * (Models.modelManager[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
 
         BoundingSphere bEnt = new BoundingSphere(position, Models.modelManager[EntityKind.PowerUp].collidableRange);
-        if (SessionManager.Current.CheckEntityCollision(bEnt))
+        if (SessionManager.Current.IsOutsideArena(bEnt))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             return;
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetViewFrustum()))
+        if (bEnt.Intersects(Renderer.Camera.GetPickupSphere()))
         {
             SoundPlayer.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);

@@ -2,7 +2,7 @@ public sealed class OptionSelector : IUiElement
 {
     public int SelectedIndex;
     private Microsoft.Xna.Framework.Point origin;
-    private System.Collections.Generic.List<MenuItem2> items;
+    private System.Collections.Generic.List<OptionItem> items;
     private PlacedGrid leftArrow;
     private Microsoft.Xna.Framework.Rectangle leftBounds;
     private PlacedGrid rightArrow;
@@ -16,26 +16,26 @@ public sealed class OptionSelector : IUiElement
 
   public OptionSelector(
     Microsoft.Xna.Framework.Point position,
-    System.Collections.Generic.Dictionary<string, SpriteText> dictionary,
-    int selection,
-    LayoutUnit content)
+    System.Collections.Generic.Dictionary<string, SpriteText> labels,
+    int selectedIndex,
+    LayoutUnit layoutUnit)
   {
     this.origin = position;
     this.Changed = false;
-    this.items = new System.Collections.Generic.List<MenuItem2>();
-    this.layout = content;
-    this.SelectedIndex = selection;
+    this.items = new System.Collections.Generic.List<OptionItem>();
+    this.layout = layoutUnit;
+    this.SelectedIndex = selectedIndex;
     this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
-    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in labels)
     {
       if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
         this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
       Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new MenuItem2(keyValuePair.Key, keyValuePair.Value, bounds));
+      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds));
     }
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
     this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
@@ -43,27 +43,27 @@ public sealed class OptionSelector : IUiElement
 
   public OptionSelector(
     Microsoft.Xna.Framework.Point position,
-    System.Collections.Generic.Dictionary<string, SpriteText> dictionary,
-    System.Collections.Generic.Dictionary<string, System.Guid> idReference,
-    int selection,
-    LayoutUnit content)
+    System.Collections.Generic.Dictionary<string, SpriteText> labels,
+    System.Collections.Generic.Dictionary<string, System.Guid> ids,
+    int selectedIndex,
+    LayoutUnit layoutUnit)
   {
     this.Changed = false;
     this.origin = position;
-    this.items = new System.Collections.Generic.List<MenuItem2>();
-    this.layout = content;
-    this.SelectedIndex = selection;
+    this.items = new System.Collections.Generic.List<OptionItem>();
+    this.layout = layoutUnit;
+    this.SelectedIndex = selectedIndex;
     this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
-    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in labels)
     {
       if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
         this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
       Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new MenuItem2(keyValuePair.Key, keyValuePair.Value, bounds, idReference[keyValuePair.Key]));
+      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds, ids[keyValuePair.Key]));
     }
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
     this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
@@ -80,7 +80,7 @@ public sealed class OptionSelector : IUiElement
     this.origin = new Microsoft.Xna.Framework.Point(x, this.leftArrow.Position.Y);
     this.leftArrow.Position = this.origin;
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, item.Label.GetHeight());
     this.rightArrow.Position = new Microsoft.Xna.Framework.Point(this.items[0].Bounds.X + this.maxLabelWidth + 10, this.origin.Y);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
@@ -109,10 +109,10 @@ public sealed class OptionSelector : IUiElement
     }
   }
 
-  public void Update(InputState PlayerInput)
+  public void Update(InputState input)
   {
     this.Changed = false;
-    Microsoft.Xna.Framework.Rectangle target = new Microsoft.Xna.Framework.Rectangle(PlayerInput.GetMouse().X, PlayerInput.GetMouse().Y, 1, 1);
+    Microsoft.Xna.Framework.Rectangle target = new Microsoft.Xna.Framework.Rectangle(input.GetMouse().X, input.GetMouse().Y, 1, 1);
     this.hoverRight = target.Intersects(this.rightBounds);
     this.hoverLeft = target.Intersects(this.leftBounds);
     if (this.hoverRight || this.hoverLeft)
@@ -125,19 +125,19 @@ public sealed class OptionSelector : IUiElement
     }
     else if (!this.hoverRight && !this.hoverLeft)
       this.hoverSoundPlayed = false;
-    if (this.hoverRight && PlayerInput.WasSecondaryMouseButtonPressed())
+    if (this.hoverRight && input.WasSecondaryMouseButtonPressed())
     {
       this.SelectNext();
       this.Changed = true;
     }
-    if (this.hoverLeft && PlayerInput.WasSecondaryMouseButtonPressed())
+    if (this.hoverLeft && input.WasSecondaryMouseButtonPressed())
     {
       this.SelectPrevious();
       this.Changed = true;
     }
     this.rightArrow.Update();
     this.leftArrow.Update();
-    foreach (MenuItem2 item in this.items)
+    foreach (OptionItem item in this.items)
       item.Label.Update();
   }
 

@@ -3,7 +3,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-public sealed class HomingMissile : Entity2
+public sealed class HomingMissile : Entity
 {
     private Vector3 original;
     private Vector3 travelDirection;
@@ -12,12 +12,12 @@ public sealed class HomingMissile : Entity2
     private bool canStray;
     private bool hasStrayed;
 
-    private int laserType; 
+    private int generation; 
 
     public float HomingRadius = 10f;
     public float SplitDistance = 40f;
 
-    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int laserMod): base(modelType, initPosition, Vector3.Zero)
+    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int generation): base(modelType, initPosition, Vector3.Zero)
     {
         orientation = camOrientation;
         this.camOrientation = camOrientation;
@@ -25,7 +25,7 @@ public sealed class HomingMissile : Entity2
         original = initPosition;
 
         travelDirection = laserDir;
-        laserType = laserMod;
+        this.generation = generation;
         camDirection = camDir;
         direction = travelDirection;
         canStray = true;
@@ -35,7 +35,7 @@ public sealed class HomingMissile : Entity2
         hasLighting = true;
     }
 
-    public override void Update(GameTime gameTime, bool onScreen = false)
+    public override void Update(GameTime gameTime, bool paused = false)
     {
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
@@ -54,20 +54,20 @@ public sealed class HomingMissile : Entity2
             movingAway = true;
         }
 
-        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+        trailLeftover = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
         
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
         
-        if (SessionManager.Current.CheckEntityCollision(bEntity, bDrone))
+        if (SessionManager.Current.BlastBlocks(bEntity, bDrone))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
-        } else if (SessionManager.Current.CheckEntityCollision(bEntity))
+        } else if (SessionManager.Current.IsOutsideArena(bEntity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             
-        }else if (SessionManager.Current.Entities.TestCollision(bEntity, collisionGroup))
+        }else if (SessionManager.Current.Entities.TestCollision(bEntity, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
@@ -93,9 +93,9 @@ public sealed class HomingMissile : Entity2
         SoundPlayer.Play(Sound.MissileSplit);
         Renderer.Overlay.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
 
-        if (laserType == 1 || laserType == 2)
+        if (generation == 1 || generation == 2)
         {
-            float spread = laserType == 1 ? 2f : 1f;
+            float spread = generation == 1 ? 2f : 1f;
             SpawnChild(transform, -spread, -1f);
             SpawnChild(transform, spread, -1f);
             SpawnChild(transform, -spread, 1f);
@@ -107,31 +107,31 @@ public sealed class HomingMissile : Entity2
     {
         Vector3 childDirection = Vector3.TransformNormal(new Vector3(x, y, -5f), transform);
         childDirection.Normalize();
-        SessionManager.Current.Entities.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, laserType + 1));
+        SessionManager.Current.Entities.QueueAdd(new HomingMissile(type, position, childDirection, camDirection, camOrientation, generation + 1));
         SessionManager.Current.GetStats().RegisterShot();
     }
 
-    public override void Draw(int indexCount, int primCount)
+    public override void Draw(int vertexCount, int indexCount)
     {
-        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[type].scale)
+        Matrix world = Matrix.CreateScale(Models.modelManager[type].scale)
              * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
         Effect effect = Renderer.Effects[EffectId.Noise];
 
-        effect.CurrentTechnique = effect.Techniques["LaserEnergy"];;
+        effect.CurrentTechnique = effect.Techniques["LaserEnergy"];
         effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
         effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
         effect.Parameters["World"].SetValue(world);
 
-        if (laserType == 1)
+        if (generation == 1)
         {
             effect.Parameters["Color"].SetValue(Models.modelManager[type].laserColor.ToVector4());
         }
-        else if (laserType == 2)
+        else if (generation == 2)
         {
             effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.25f).ToVector4());
         }
-        else if (laserType == 3)
+        else if (generation == 3)
         {
             effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.5f).ToVector4());
         }
@@ -139,7 +139,7 @@ public sealed class HomingMissile : Entity2
         foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, indexCount, 0, primCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, vertexCount, 0, indexCount / 3);
         }
     }
 }

@@ -14,7 +14,7 @@ public struct VoxelPosition
 
 	public VoxelPosition(int x, int y, int z)
 	{
-		int count = RenderSettings.BaseCount;
+		int count = RenderSettings.ChunkSize;
 		int cellX = (x + count) % count;
 		int cellY = (y + count) % count;
 		int cellZ = (z + count) % count;
@@ -41,9 +41,9 @@ public struct VoxelPosition
 	public Vector3 GetCellCenter()
 	{
 		Vector3 vector = this.GetCellOrigin();
-		vector.X += (float)RenderSettings.Scale / 2f;
-		vector.Y += (float)RenderSettings.Scale / 2f;
-		vector.Z -= (float)RenderSettings.Scale / 2f;
+		vector.X += RenderSettings.Scale / 2f;
+		vector.Y += RenderSettings.Scale / 2f;
+		vector.Z -= RenderSettings.Scale / 2f;
 		return vector;
 	}
 
@@ -55,14 +55,14 @@ public struct VoxelPosition
 
 	public GridCell ToBlockIndex()
 	{
-		return new GridCell(this.Chunk.Index.CellX * RenderSettings.BaseCount + this.Block.CellX, this.Chunk.Index.CellY * RenderSettings.BaseCount + this.Block.CellY, -this.Chunk.Index.CellZ * RenderSettings.BaseCount + this.Block.CellZ);
+		return new GridCell(this.Chunk.Index.CellX * RenderSettings.ChunkSize + this.Block.CellX, this.Chunk.Index.CellY * RenderSettings.ChunkSize + this.Block.CellY, -this.Chunk.Index.CellZ * RenderSettings.ChunkSize + this.Block.CellZ);
 	}
 
 	public BoundingBox GetBounds()
 	{
 		System.Collections.Generic.List<Vector3> list = new System.Collections.Generic.List<Vector3>();
 		list.Add(this.GetCellOrigin());
-		list.Add(new Vector3(this.GetCellOrigin().X + (float)RenderSettings.Scale, this.GetCellOrigin().Y + (float)RenderSettings.Scale, this.GetCellOrigin().Z - (float)RenderSettings.Scale));
+		list.Add(new Vector3(this.GetCellOrigin().X + RenderSettings.Scale, this.GetCellOrigin().Y + RenderSettings.Scale, this.GetCellOrigin().Z - RenderSettings.Scale));
 		return BoundingBox.CreateFromPoints(list);
 	}
 
