@@ -151,7 +151,7 @@ public sealed class MainGame : Game
             graphics.ApplyChanges();
             
             Renderer.Initialize(GraphicsDevice, graphics, Content);
-            Sound2.Load(Content);
+            SoundPlayer.Load(Content);
             AudioPlayer.Load(Content);
 
             StatusOverlay.Font = Content.Load<SpriteFont>("smallFont");
@@ -202,10 +202,9 @@ public sealed class MainGame : Game
     public void LogError(String message)
     {
         ContentLoader.EnsureDirectory(ContentLoader.ReplaysFolder);
-        String temp = message + System.Environment.NewLine + System.Environment.StackTrace;
         using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ContentLoader.ReplaysFolder + "error.log", true))
         {
-            sw.WriteLine(temp);
+            sw.WriteLine(message + System.Environment.NewLine + System.Environment.StackTrace);
         }
     }
 }

@@ -121,7 +121,7 @@ public sealed class SelectionMenu : IUiElement
         {
             if (!hoverSoundPlayed)
             {
-                Sound2.Play(SoundEffect.Hover);
+                SoundPlayer.Play(Sound.Hover);
                 hoverSoundPlayed = true;
             }
         }

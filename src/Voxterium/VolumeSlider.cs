@@ -78,7 +78,7 @@ public sealed class VolumeSlider : IUiElement {
 			AudioPlayer.SetVolume(GetFraction());
 		}
 		if (Kind == ButtonType.Sound) {
-			Sound2.SetVolume(GetFraction());
+			SoundPlayer.SetVolume(GetFraction());
 		}
 	}
 	public void Update(InputState input) {
@@ -102,7 +102,7 @@ public sealed class VolumeSlider : IUiElement {
 				ApplyValue();
 			}
 			else if (input.IsSecondaryMouseButtonDown()) {
-				if ((SettingsFile.ShowSubtitles ? input.GetPreviousMouse().RightButton : input.GetPreviousMouse().LeftButton) == ButtonState.Pressed) {
+				if ((SettingsFile.FlipMouseButtons ? input.GetPreviousMouse().RightButton : input.GetPreviousMouse().LeftButton) == ButtonState.Pressed) {
 					knobOffset = cursor.X - track.Position.X;
 					if (knobOffset > track.GetWidth())
 						knobOffset = track.GetWidth();

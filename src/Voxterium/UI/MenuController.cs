@@ -318,7 +318,7 @@ public sealed class MenuController {
         fullscreenChoice.Add(ButtonType.Windowed);
         ButtonGroup UI_Fullscreen = new ButtonGroup(new Point(0, UI_Resolution.Bottom() + Renderer.ButtonHeight), fullscreenChoice, selectedValue, Renderer.MidLeftSlot);
 
-        if (SettingsFile.GetMusicEnabled()) { selectedValue = 0; }
+        if (SettingsFile.GetGlowEnabled()) { selectedValue = 0; }
         else { selectedValue = 1; }
 
         List<ButtonType> glowChoice = new List<ButtonType>();
@@ -398,7 +398,7 @@ public sealed class MenuController {
         UI_Particles.CenterIn(_viewportRect);
         _controls.Add(ButtonType.NormalParticles, UI_Particles);
 
-        switch (SettingsFile.TransitionSpeed) {
+        switch (SettingsFile.BackgroundSpeed) {
             case BackgroundSpeed.Stop:
                 selectedValue = 0;
                 break;
@@ -446,14 +446,14 @@ public sealed class MenuController {
     public void ShowMouseSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.AmbientVolume, Renderer.MidLeftSlot);
+        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.MouseSensitivity, Renderer.MidLeftSlot);
         UI_Sensitivity.CenterIn(_viewportRect);
 
         List<ButtonType> shootChoice = new List<ButtonType>();
         shootChoice.Add(ButtonType.NormalButtons);
         shootChoice.Add(ButtonType.FlipButtons);
         int shootValue = 0;
-        if (SettingsFile.ShowSubtitles) { shootValue = 1; }
+        if (SettingsFile.FlipMouseButtons) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
@@ -463,7 +463,7 @@ public sealed class MenuController {
         invertXChoice.Add(ButtonType.NormalX);
         invertXChoice.Add(ButtonType.InvertX);
         shootValue = 0;
-        if (SettingsFile.ShowFps) { shootValue = 1; }
+        if (SettingsFile.InvertX) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Invert_X = new ButtonGroup(new Point(0, UI_Shoot.Bottom() + Renderer.ButtonHeight), invertXChoice, shootValue, Renderer.MidLeftSlot);
@@ -473,7 +473,7 @@ public sealed class MenuController {
         invertYChoice.Add(ButtonType.NormalY);
         invertYChoice.Add(ButtonType.InvertY);
         shootValue = 0;
-        if (SettingsFile.AutoSave) { shootValue = 1; }
+        if (SettingsFile.InvertY) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Invert_Y = new ButtonGroup(new Point(0, UI_Invert_X.Bottom() + Renderer.ButtonHeight), invertYChoice, shootValue, Renderer.MidLeftSlot);
@@ -496,7 +496,7 @@ public sealed class MenuController {
     public void ShowKeyboardSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.VoiceVolume, Renderer.MidLeftSlot);
+        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.KeyboardSensitivity, Renderer.MidLeftSlot);
         UI_Sensitivity.CenterIn(_viewportRect);
 
         _labeledButtons.Add(ButtonType.Bindings, new HoverButton(ButtonType.Bindings, new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
@@ -515,14 +515,14 @@ public sealed class MenuController {
     public void ShowControllerSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.UiVolume, Renderer.MidLeftSlot);
+        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.PadSensitivity, Renderer.MidLeftSlot);
         UI_Sensitivity.CenterIn(_viewportRect);
 
         List<ButtonType> shootChoice = new List<ButtonType>();
         shootChoice.Add(ButtonType.NormalSticks);
         shootChoice.Add(ButtonType.FlipSticks);
         int shootValue = 0;
-        if (SettingsFile.ShowTooltips) { shootValue = 1; }
+        if (SettingsFile.FlipSticks) { shootValue = 1; }
         else { shootValue = 0; }
 
         ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
@@ -806,35 +806,35 @@ public sealed class MenuController {
                 switch (button) {
                     case ButtonType.Save:
                         VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
-                        SettingsFile.AmbientVolume = slider.GetFraction();
+                        SettingsFile.MouseSensitivity = slider.GetFraction();
                         ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipButtons];
                         int shootValue = choice.SelectedIndex;
                         switch (shootValue) {
                             case 0:
-                                SettingsFile.ShowSubtitles = false;
+                                SettingsFile.FlipMouseButtons = false;
                                 break;
                             case 1:
-                                SettingsFile.ShowSubtitles = true;
+                                SettingsFile.FlipMouseButtons = true;
                                 break;
                         }
                         choice = (ButtonGroup)_controls[ButtonType.InvertX];
                         int invertXValue = choice.SelectedIndex;
                         switch (invertXValue) {
                             case 0:
-                                SettingsFile.ShowFps = false;
+                                SettingsFile.InvertX = false;
                                 break;
                             case 1:
-                                SettingsFile.ShowFps = true;
+                                SettingsFile.InvertX = true;
                                 break;
                         }
                         choice = (ButtonGroup)_controls[ButtonType.InvertY];
                         int invertYValue = choice.SelectedIndex;
                         switch (invertYValue) {
                             case 0:
-                                SettingsFile.AutoSave = false;
+                                SettingsFile.InvertY = false;
                                 break;
                             case 1:
-                                SettingsFile.AutoSave = true;
+                                SettingsFile.InvertY = true;
                                 break;
                         }
                         SettingsFile.Save();
@@ -850,15 +850,15 @@ public sealed class MenuController {
                 switch (button) {
                     case ButtonType.Save:
                         VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
-                        SettingsFile.UiVolume = slider.GetFraction();
+                        SettingsFile.PadSensitivity = slider.GetFraction();
                         ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipSticks];
                         int shootValue = choice.SelectedIndex;
                         switch (shootValue) {
                             case 0:
-                                SettingsFile.ShowTooltips = false;
+                                SettingsFile.FlipSticks = false;
                                 break;
                             case 1:
-                                SettingsFile.ShowTooltips = true;
+                                SettingsFile.FlipSticks = true;
                                 break;
                         }
                         SettingsFile.Save();
@@ -874,7 +874,7 @@ public sealed class MenuController {
                 switch (button) {
                     case ButtonType.Save:
                         VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
-                        SettingsFile.VoiceVolume = slider.GetFraction();
+                        SettingsFile.KeyboardSensitivity = slider.GetFraction();
                         SettingsFile.Save();
                         Renderer.Camera.ApplyInputSettings();
                         ShowControlSettings();
@@ -1001,13 +1001,13 @@ public sealed class MenuController {
                         int backgroundIndex = choice.SelectedIndex;
                         switch (backgroundIndex) {
                             case 0:
-                                SettingsFile.TransitionSpeed = BackgroundSpeed.Stop;
+                                SettingsFile.BackgroundSpeed = BackgroundSpeed.Stop;
                                 break;
                             case 1:
-                                SettingsFile.TransitionSpeed = BackgroundSpeed.Slow;
+                                SettingsFile.BackgroundSpeed = BackgroundSpeed.Slow;
                                 break;
                             case 2:
-                                SettingsFile.TransitionSpeed = BackgroundSpeed.Fast;
+                                SettingsFile.BackgroundSpeed = BackgroundSpeed.Fast;
                                 break;
                         }
                         choice = (ButtonGroup)_controls[ButtonType.ColorShiftOn];
@@ -1091,10 +1091,10 @@ public sealed class MenuController {
 
                         switch (choice.SelectedIndex) {
                             case 0:
-                                SettingsFile.SetMusicEnabled(true);
+                                SettingsFile.SetGlowEnabled(true);
                                 break;
                             case 1:
-                                SettingsFile.SetMusicEnabled(false);
+                                SettingsFile.SetGlowEnabled(false);
                                 break;
                         }
 

@@ -78,7 +78,7 @@ public sealed class PowerUpPickup : Entity
 
         if (bEnt.Intersects(Renderer.Camera.GetPickupSphere()))
         {
-            Sound2.Play(Kind);
+            SoundPlayer.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
