@@ -52,7 +52,7 @@ public sealed class ParticleManager : IDisposable
         Emitters.Add(EmitterKind.Smoke, new SmokeParticles());
         Emitters.Add(EmitterKind.Beam, new BeamParticles());
         Emitters.Add(EmitterKind.RedFlare, new RedFlareEmitter());
-        Emitters.Add(EmitterKind.SmokeCloud, new SmokeEffect2());
+        Emitters.Add(EmitterKind.SmokeCloud, new SmokeCloudEffect());
         Emitters.Add(EmitterKind.Sparks, new SparkParticles());
         Emitters.Add(EmitterKind.Spark, new SparkEffect());
         Emitters.Add(EmitterKind.DustTrail, new DustTrailParticles());

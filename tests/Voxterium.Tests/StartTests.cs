@@ -15,7 +15,7 @@ public class StartTests
 	public void GameStartsIntoTheTitleScreenWithoutAnErrorLog()
 	{
 		game.Frames(3);
-		game.Run(() => Assert.IsType<MainMenuScreen2>(SceneManager.CurrentScene));
+		game.Run(() => Assert.IsType<TitleScreen>(SceneManager.CurrentScene));
 		Assert.False(File.Exists(ContentLoader.ReplaysFolder + "error.log"));
 	}
 }

@@ -27,7 +27,7 @@ public static class SceneManager
         input = new InputState();
         showStatus = false;
         showWorld = true;
-        CurrentScene = new MainMenuScreen2( false, true );
+        CurrentScene = new TitleScreen( false, true );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -80,7 +80,7 @@ public static class SceneManager
     {
         previousScene = CurrentScene;
         savedState = MenuManager.CurrentState;
-        CurrentScene = new MainMenuScreen2( true, false );
+        CurrentScene = new TitleScreen( true, false );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -95,7 +95,7 @@ public static class SceneManager
         {
             CurrentScene.Exit();
         }
-        CurrentScene = new MainMenuScreen2( false, false );
+        CurrentScene = new TitleScreen( false, false );
         CurrentScene.Load();
         CurrentScene.Unload();
         Renderer.Camera.SetMode( GameMode.Menu );
@@ -128,7 +128,7 @@ public static class SceneManager
     public static void StartLevel( GameMode2 mode )
     {
         CurrentScene.Exit();
-        CurrentScene = new GameplayScreen2( mode, Guid.Empty );
+        CurrentScene = new PlayScreen( mode, Guid.Empty );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -136,7 +136,7 @@ public static class SceneManager
     public static void StartLevelFromSave( GameMode2 mode, Guid saveId )
     {
         CurrentScene.Exit();
-        CurrentScene = new GameplayScreen2( mode, saveId );
+        CurrentScene = new PlayScreen( mode, saveId );
         CurrentScene.Load();
         CurrentScene.Unload();
     }

@@ -3,9 +3,9 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-internal sealed class SmokeEffect2 : ParticleEffect
+internal sealed class SmokeCloudEffect : ParticleEffect
 {
-    public SmokeEffect2()
+    public SmokeCloudEffect()
     {
         effect.Parameters[ StringTable.Get( 1909452396 ) ].SetValue( Renderer.SpriteTexture20 );
     }

@@ -23,7 +23,7 @@ public static class SessionManager
     public static CampaignManager Catalog;
     public static LevelRepository Repository;
     public static GameMode2 CurrentMode;
-    public static GameplayScreen2 SoundBank;
+    public static PlayScreen SoundBank;
 
     /// <summary>
     /// Initializes static members of the <see cref="SessionManager"/> class.

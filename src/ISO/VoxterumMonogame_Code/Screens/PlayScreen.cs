@@ -7,20 +7,20 @@ using Voxterium.Input;
 /// <summary>
 /// The screen where a level is played.
 /// </summary>
-public sealed class GameplayScreen2 : GameScreen
+public sealed class PlayScreen : GameScreen
 {
     private GameMode2 mode;
     private RotatingRing ring;
     private Minimap minimap;
     private Guid saveId;
 
-    public GameplayScreen2( GameMode2 mode ) : base( ScreenKind.Game )
+    public PlayScreen( GameMode2 mode ) : base( ScreenKind.Game )
     {
         this.mode = mode;
         saveId = Guid.Empty;
     }
 
-    public GameplayScreen2( GameMode2 mode, Guid saveId ) : base( ScreenKind.Game )
+    public PlayScreen( GameMode2 mode, Guid saveId ) : base( ScreenKind.Game )
     {
         this.mode = mode;
         this.saveId = saveId;

@@ -8,7 +8,7 @@ using Voxterium.Input;
 /// The title screen is the first thing displayed when the game starts up.
 /// It is also used as the pause menu.
 /// </summary>
-public sealed class MainMenuScreen2 : GameScreen
+public sealed class TitleScreen : GameScreen
 {
     public MenuController screen;
     private Hud hud;
@@ -16,7 +16,7 @@ public sealed class MainMenuScreen2 : GameScreen
     private RotatingRing ring;
     private bool isFirstStart;
 
-    public MainMenuScreen2( bool isPauseMenu, bool isFirstStart ) : base( ScreenKind.Menu )
+    public TitleScreen( bool isPauseMenu, bool isFirstStart ) : base( ScreenKind.Menu )
     {
         this.isPauseMenu = isPauseMenu;
         this.isFirstStart = isFirstStart;
