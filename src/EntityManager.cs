@@ -131,12 +131,12 @@ public sealed class EntityManager
             {
                 if (missileKVP.Value.type == EntityKind.Hazard)
                 {
-                    Renderer.Overlay.PlayFlashEffect(missileKVP.Value.getPosition());
+                    Renderer.Particles.PlayFlashEffect(missileKVP.Value.getPosition());
                     SessionManager.Current.GetStats().RegisterHit();
                 }
                 else if (missileKVP.Value.type == EntityKind.PowerUp)
                 {
-                    Renderer.Overlay.PlayChainEffect(missileKVP.Value.getPosition());
+                    Renderer.Particles.PlayChainEffect(missileKVP.Value.getPosition());
                     SessionManager.Current.GetStats().AddFullBonus();
                 }
                 PendingRemovals.Add(missileKVP.Key);

@@ -19,7 +19,7 @@ public sealed class Projectile : Entity2
 
         Vector3 previous = position;
         position += direction * model.speed * elapsed;
-        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+        previousPositions = Renderer.Particles.EmitPrimaryStream(position, previous, elapsed, previousPositions);
 
         BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
         BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);

@@ -379,31 +379,31 @@ public static class BlockMeshBuilder {
 			Color color = Color.Black;
 			switch( block.Type ) {
 				case BlockType.Static: {
-					color = Renderer.TextColor;
+					color = Renderer.StaticBlockColor;
 					break;
 				}
 				case BlockType.Bonus: {
-					color = Renderer.ButtonColor;
+					color = Renderer.BonusBlockColor;
 					break;
 				}
 				case BlockType.Reproducing: {
-					color = Renderer.TitleColor;
+					color = Renderer.ReproducingBlockColor;
 					break;
 				}
 				case BlockType.Weapon: {
-					color = Renderer.IconColor;
+					color = Renderer.WeaponBlockColor;
 					break;
 				}
 				case BlockType.Friendly: {
-					color = Renderer.AlertColor;
+					color = Renderer.FriendlyBlockColor;
 					break;
 				}
 				case BlockType.Armored: {
-					color = Renderer.LabelColor;
+					color = Renderer.ArmoredBlockColor;
 					break;
 				}
 				case BlockType.Damaged: {
-					color = Renderer.SubtitleColor;
+					color = Renderer.DamagedBlockColor;
 					break;
 				}
 			}

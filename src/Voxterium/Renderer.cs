@@ -95,7 +95,7 @@ public static class Renderer
 			SettingsFile.SetMusicEnabled(false);
 			SettingsFile.Save();
 		}
-		Renderer.Overlay = new ParticleManager();
+		Renderer.Particles = new ParticleManager();
 	}
 
 	public static void ReleaseResources()
@@ -126,21 +126,21 @@ public static class Renderer
 		Renderer.SpriteTexture10.Dispose();
 		Renderer.SpriteTexture11.Dispose();
 		Renderer.SpriteTexture12.Dispose();
-		foreach (KeyValuePair<int, Texture2D> keyValuePair in Renderer.TextureCache)
+		foreach (KeyValuePair<int, Texture2D> texture in Renderer.TextureCache)
 		{
-			keyValuePair.Value.Dispose();
+			texture.Value.Dispose();
 		}
 		Renderer.TextureCache.Clear();
-		foreach (KeyValuePair<EffectId, Effect> keyValuePair2 in Renderer.Effects)
+		foreach (KeyValuePair<EffectId, Effect> effect in Renderer.Effects)
 		{
-			keyValuePair2.Value.Dispose();
+			effect.Value.Dispose();
 		}
 		Renderer.Effects.Clear();
 		if (Renderer.WorldScene != null)
 		{
 			Renderer.WorldScene.Dispose();
 		}
-		Renderer.Overlay.Dispose();
+		Renderer.Particles.Dispose();
 	}
 
 	public static void ApplyResolutionLayout()
@@ -151,10 +151,8 @@ public static class Renderer
 		Renderer.ColorWarning = Renderer.Palette[PaletteSlot.Red];
 		Renderer.IconSlot = LayoutUnit.Smaller;
 		Renderer.ScoreSlot = LayoutUnit.Smaller;
-		Viewport viewport = Renderer.Device.Viewport;
-		Renderer.HudCenterX = viewport.Width / 2 + 100;
-		Viewport viewport2 = Renderer.Device.Viewport;
-		Renderer.HudColumnWidth = viewport2.Width / 8;
+		Renderer.HudCenterX = Renderer.Device.Viewport.Width / 2 + 100;
+		Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 8;
 		Renderer.HudRowHeight = 25;
 		Renderer.HudRows = 8;
 		Renderer.LabelSlot = LayoutUnit.Smaller;
@@ -165,12 +163,10 @@ public static class Renderer
 			Renderer.PanelPadding = 10;
 			Renderer.ButtonWidth = 75;
 			Renderer.ButtonHeight = 30;
-			Viewport viewport3 = Renderer.Device.Viewport;
-			Renderer.HudCenterX = viewport3.Width / 2 + 50;
+			Renderer.HudCenterX = Renderer.Device.Viewport.Width / 2 + 50;
 			Renderer.HudRows = 8;
 			Renderer.ScoreSlot = LayoutUnit.Smallest;
-			Viewport viewport4 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport4.Width / 10;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 10;
 			Renderer.CenterSlot = LayoutUnit.Smallest;
 			Renderer.TopLeftSlot = LayoutUnit.Small;
 			Renderer.TopRightSlot = LayoutUnit.Small;
@@ -183,8 +179,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1024X768:
-			Viewport viewport5 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport5.Width / 8;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 8;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -202,8 +197,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X720:
-			Viewport viewport6 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport6.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -221,8 +215,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X768:
-			Viewport viewport7 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport7.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -240,8 +233,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X800:
-			Viewport viewport8 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport8.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -259,8 +251,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X960:
-			Viewport viewport9 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport9.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.HudRows = 12;
 			Renderer.PanelWidth = 30;
@@ -281,11 +272,9 @@ public static class Renderer
 		case ScreenResolution.R1280X1024:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport10 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport10.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
-			Viewport viewport11 = Renderer.Device.Viewport;
-			Renderer.HudCenterX = viewport11.Width / 2 + 50;
+			Renderer.HudCenterX = Renderer.Device.Viewport.Width / 2 + 50;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 75;
 			Renderer.PanelPadding = 10;
@@ -305,8 +294,7 @@ public static class Renderer
 		case ScreenResolution.R1360X768:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport12 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport12.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -326,8 +314,7 @@ public static class Renderer
 		case ScreenResolution.R1366X768:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport13 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport13.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -347,8 +334,7 @@ public static class Renderer
 		case ScreenResolution.R1440X900:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport14 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport14.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -368,8 +354,7 @@ public static class Renderer
 		case ScreenResolution.R1600X900:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport15 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport15.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.IconSlot = LayoutUnit.Small;
 			Renderer.PanelWidth = 30;
@@ -390,8 +375,7 @@ public static class Renderer
 		case ScreenResolution.R1600X1200:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport16 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport16.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.IconSlot = LayoutUnit.Small;
 			Renderer.IconSlot = LayoutUnit.Small;
@@ -413,8 +397,7 @@ public static class Renderer
 		case ScreenResolution.R1680X1050:
 			Renderer.HudRows = 20;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport17 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport17.Width / 4;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 4;
 			Renderer.HudRowHeight = 20;
 			Renderer.IconSlot = LayoutUnit.Small;
 			Renderer.PanelWidth = 75;
@@ -435,8 +418,7 @@ public static class Renderer
 		case ScreenResolution.R1920X1080:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport18 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport18.Width / 4;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 4;
 			Renderer.HudRowHeight = 15;
 			Renderer.PanelWidth = 100;
 			Renderer.PanelPadding = 10;
@@ -537,13 +519,13 @@ public static class Renderer
 		Renderer.AccentColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
 		Renderer.BorderColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
 		Renderer.HighlightColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
-		Renderer.TitleColor = Renderer.Palette[PaletteSlot.Orange];
-		Renderer.ButtonColor = Renderer.Palette[PaletteSlot.Blue];
-		Renderer.TextColor = Renderer.Palette[PaletteSlot.Red];
-		Renderer.IconColor = Renderer.Palette[PaletteSlot.Green];
-		Renderer.AlertColor = Renderer.Palette[PaletteSlot.Purple];
-		Renderer.LabelColor = Renderer.Palette[PaletteSlot.Yellow];
-		Renderer.SubtitleColor = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.ReproducingBlockColor = Renderer.Palette[PaletteSlot.Orange];
+		Renderer.BonusBlockColor = Renderer.Palette[PaletteSlot.Blue];
+		Renderer.StaticBlockColor = Renderer.Palette[PaletteSlot.Red];
+		Renderer.WeaponBlockColor = Renderer.Palette[PaletteSlot.Green];
+		Renderer.FriendlyBlockColor = Renderer.Palette[PaletteSlot.Purple];
+		Renderer.ArmoredBlockColor = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.DamagedBlockColor = Renderer.Palette[PaletteSlot.Yellow];
 	}
 
 	public static void RandomizeColors()
@@ -571,9 +553,9 @@ public static class Renderer
 		return Renderer.GraphicsManager.IsFullScreen;
 	}
 
-	public static void SetFullScreen(bool flag)
+	public static void SetFullScreen(bool fullScreen)
 	{
-		Renderer.GraphicsManager.IsFullScreen = flag;
+		Renderer.GraphicsManager.IsFullScreen = fullScreen;
 		Renderer.GraphicsManager.ApplyChanges();
 	}
 
@@ -614,7 +596,7 @@ public static class Renderer
 		Renderer.PulseTimer += gameTime.ElapsedGameTime;
 		Renderer.NoiseTimer += gameTime.ElapsedGameTime;
 		Renderer.ColorTimer += gameTime.ElapsedGameTime;
-		Renderer.Overlay.Update(gameTime);
+		Renderer.Particles.Update(gameTime);
 		if (SettingsFile.GetMusicEnabled())
 		{
 			Renderer.WorldScene.Update(gameTime);
@@ -640,7 +622,7 @@ public static class Renderer
 				{
 					Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
 					Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
-					Renderer.Overlay.ApplyColor(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend));
+					Renderer.Particles.ApplyColor(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend));
 					Renderer.ColorBlend += 0.01f;
 					if (Renderer.ColorBlend >= 1f)
 					{
@@ -695,17 +677,17 @@ public static class Renderer
 		}
 	}
 
-	public static void ConfigureEffects(Vector3 position, Microsoft.Xna.Framework.Color ambient, Microsoft.Xna.Framework.Color diffuse)
+	public static void ConfigureEffects(Vector3 lightDirection, Microsoft.Xna.Framework.Color ambient, Microsoft.Xna.Framework.Color diffuse)
 	{
-		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.EmissiveColor.ToVector4());
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.EmissiveColor.ToVector4());
-		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
 		Renderer.InnerRadius = 2000f;
@@ -729,17 +711,17 @@ public static class Renderer
 		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453427)].SetValue(Renderer.OuterRadius);
 	}
 
-	public static void UpdateLightDirection(Vector3 position)
+	public static void UpdateLightDirection(Vector3 direction)
 	{
-		Microsoft.Xna.Framework.Matrix matrix = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetOrientation());
-		Microsoft.Xna.Framework.Matrix matrix2 = matrix * Microsoft.Xna.Framework.Matrix.CreateTranslation(Renderer.Camera.GetPosition());
-		Vector3 vector = new Vector3(20f, 20f, 0f);
-		Vector3 vector2 = Vector3.Transform(vector, matrix2);
-		Vector3 vector3 = Player.StartPosition - vector2;
-		vector3.Normalize();
-		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
-		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
+		Microsoft.Xna.Framework.Matrix rotation = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetOrientation());
+		Microsoft.Xna.Framework.Matrix cameraWorld = rotation * Microsoft.Xna.Framework.Matrix.CreateTranslation(Renderer.Camera.GetPosition());
+		Vector3 lightOffset = new Vector3(20f, 20f, 0f);
+		Vector3 lightPosition = Vector3.Transform(lightOffset, cameraWorld);
+		Vector3 lightDirection = Player.StartPosition - lightPosition;
+		lightDirection.Normalize();
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 	}
 
 	public static string BuildDebugReport()
@@ -790,18 +772,17 @@ public static class Renderer
 
 	public static Microsoft.Xna.Framework.Color[,] GetPixelGrid(Texture2D texture2D)
 	{
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[texture2D.Width * texture2D.Height];
-		texture2D.GetData<Microsoft.Xna.Framework.Color>(array);
-		Microsoft.Xna.Framework.Color[,] array2 = new Microsoft.Xna.Framework.Color[texture2D.Width, texture2D.Height];
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[texture2D.Width * texture2D.Height];
+		texture2D.GetData<Microsoft.Xna.Framework.Color>(pixels);
+		Microsoft.Xna.Framework.Color[,] grid = new Microsoft.Xna.Framework.Color[texture2D.Width, texture2D.Height];
 		for (int i = 0; i < texture2D.Width; i++)
 		{
 			for (int j = 0; j < texture2D.Height; j++)
 			{
-				Microsoft.Xna.Framework.Color color = array[i + j * texture2D.Width];
-				array2[i, j] = color;
+				grid[i, j] = pixels[i + j * texture2D.Width];
 			}
 		}
-		return array2;
+		return grid;
 	}
 
 	public static Microsoft.Xna.Framework.GraphicsDeviceManager GraphicsManager;
@@ -946,7 +927,7 @@ public static class Renderer
 
 	public static Microsoft.Xna.Framework.Color ColorWarning;
 
-	public static ParticleManager Overlay;
+	public static ParticleManager Particles;
 
 	public static float MinAlpha = 0.25f;
 
@@ -992,19 +973,19 @@ public static class Renderer
 
 	public static Microsoft.Xna.Framework.Color HighlightColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color TitleColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color ReproducingBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color ButtonColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color BonusBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color TextColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color StaticBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color IconColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color WeaponBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color AlertColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color FriendlyBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color LabelColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color ArmoredBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color SubtitleColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color DamagedBlockColor = Microsoft.Xna.Framework.Color.White;
 
 	public static Microsoft.Xna.Framework.Color HintColor = Microsoft.Xna.Framework.Color.White;
 

@@ -17,13 +17,13 @@ public class RenderTests
 	private static int DrawnParticles()
 	{
 		long before = Renderer.Device.Metrics.PrimitiveCount;
-		Renderer.Overlay.Draw();
+		Renderer.Particles.Draw();
 		return (int)(Renderer.Device.Metrics.PrimitiveCount - before) / 2;
 	}
 
 	private static void Advance(double seconds)
 	{
-		Renderer.Overlay.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds)));
+		Renderer.Particles.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds)));
 	}
 
 	[Fact]
@@ -34,7 +34,7 @@ public class RenderTests
 			SettingsFile.ParticleDensity = ParticleAmount.Normal;
 			Advance(10);
 			Assert.Equal(0, DrawnParticles());
-			Renderer.Overlay.EmitPulse(Vector3.Zero);
+			Renderer.Particles.EmitPulse(Vector3.Zero);
 			Advance(0.5);
 			Assert.Equal(31, DrawnParticles());
 			Advance(0.6);

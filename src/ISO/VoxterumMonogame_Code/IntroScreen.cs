@@ -274,7 +274,7 @@ public sealed class IntroScreen : GameScreen
         if ( displayObjects )
         {
             SessionManager.Current.Draw();
-            Renderer.Overlay.Draw();
+            Renderer.Particles.Draw();
         }
 
         if ( displayText )

@@ -43,7 +43,7 @@ public sealed class FlakProjectile : Entity2
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Flak].speed * speedModifier) * elapsed;
-			this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+			this.previousPositions = Renderer.Particles.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
 		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
@@ -66,7 +66,7 @@ public sealed class FlakProjectile : Entity2
 			{
 				int fragmentCount = SessionManager.Current.GetSettings().Values[LevelSetting.FlakSplit];
 				Sound2.Play(SoundEffect.FlakBurst);
-				Renderer.Overlay.EmitPulse(this.position);
+				Renderer.Particles.EmitPulse(this.position);
 				for (int i = 0; i < fragmentCount; i++)
 				{
 					Vector3 direction = new Vector3((float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100), (float)Renderer.Rng.Next(-100, 100));

@@ -38,9 +38,9 @@ public sealed class Fragment2 : Entity2
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (model.speed * speedModifier) * elapsed;
 			if (this.fromFlak)
-				this.previousPositions = Renderer.Overlay.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
+				this.previousPositions = Renderer.Particles.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
 			else
-				this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+				this.previousPositions = Renderer.Particles.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, model.collidableRange);
 		if (SessionManager.Current.CheckEntityCollision(boundingSphere))

@@ -57,7 +57,7 @@ public sealed class MissileProjectile : Entity2
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
 			this.position += this.direction * (Models.modelManager[EntityKind.Missile].speed * speedModifier) * elapsed;
-			this.previousPositions = Renderer.Overlay.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
+			this.previousPositions = Renderer.Particles.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
 			float distance = Vector3.Distance(this.position, Player.StartPosition);
 			if (distance >= this.splitDistance)
 			{
@@ -81,7 +81,7 @@ public sealed class MissileProjectile : Entity2
 					SessionManager.Current.Entities.QueueAdd(fragment);
 				}
 				SessionManager.Current.Entities.QueueRemove(this.entityID);
-				Renderer.Overlay.SpawnRadialBurst(this.position);
+				Renderer.Particles.SpawnRadialBurst(this.position);
 			}
 		}
 		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Missile].collidableRange);
@@ -93,7 +93,7 @@ public sealed class MissileProjectile : Entity2
 		if (boundingSphere.Intersects(Renderer.Camera.GetBoundingSphere()) && !Renderer.Camera.ApplyHit(1, this.position))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);
-			Renderer.Overlay.SpawnRadialSpray(this.position);
+			Renderer.Particles.SpawnRadialSpray(this.position);
 		}
 	}
 }

@@ -54,7 +54,7 @@ public sealed class HomingMissile : Entity2
             movingAway = true;
         }
 
-        previousPositions = Renderer.Overlay.EmitPrimaryStream(position, previous, elapsed, previousPositions);
+        previousPositions = Renderer.Particles.EmitPrimaryStream(position, previous, elapsed, previousPositions);
         
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
         BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
@@ -91,7 +91,7 @@ public sealed class HomingMissile : Entity2
         Matrix transform = Matrix.CreateFromQuaternion(camOrientation) * Matrix.CreateTranslation(position);
         hasStrayed = true;
         Sound2.Play(SoundEffect.MissileSplit);
-        Renderer.Overlay.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
+        Renderer.Particles.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
 
         if (laserType == 1 || laserType == 2)
         {

@@ -37,15 +37,15 @@ public sealed class ShockwaveProjectile : Entity2
 
         if (mode == HomingMode.Normal)
         {
-            previousPositions = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Particles.EmitSparkStream(position, previous, elapsed, previousPositions);
         }
         else if (mode == HomingMode.Fast)
         {
-            previousPositions = Renderer.Overlay.EmitDustStream(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Particles.EmitDustStream(position, previous, elapsed, previousPositions);
         }
         else if (mode == HomingMode.Heavy)
         {
-            previousPositions = Renderer.Overlay.EmitRingStream(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Particles.EmitRingStream(position, previous, elapsed, previousPositions);
         }
 
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);

@@ -131,7 +131,7 @@ public sealed class PlayScreen : GameScreen
         {
             ring.Draw();
             SessionManager.Current.Draw();
-            Renderer.Overlay.Draw();
+            Renderer.Particles.Draw();
         }
 
         if ( SceneManager.showWorld )

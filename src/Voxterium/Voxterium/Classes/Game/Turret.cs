@@ -27,6 +27,6 @@ public class Turret
 
     public void Destroy()
     {
-        Renderer.Overlay.EmitPulse(_position.GetCellCenter());
+        Renderer.Particles.EmitPulse(_position.GetCellCenter());
     }
 }

@@ -67,7 +67,7 @@ public class WeaponController
                 _burst.StartBurst();
                 break;
             case ActionKind.Pulse:
-                Renderer.Overlay.SpawnRadialBurst(origin);
+                Renderer.Particles.SpawnRadialBurst(origin);
                 break;
             case ActionKind.Bomb:
                 for (int i = 0; i < settings.Values[LevelSetting.NumberOfFlak]; i++)
