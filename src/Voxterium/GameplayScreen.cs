@@ -45,7 +45,7 @@ public sealed class GameplayScreen : GameScreen
         }
         else if (input.IsFireRequested())
         {
-            SceneManager.PushOverlay();
+            SceneManager.ShowCredits();
         }
         Renderer.Camera.Update(gameTime, input);
     }

@@ -21,7 +21,7 @@ public class AudioTests
 			Sound2.Play(SoundEffect.Explosion);
 			SettingsFile.MusicVolume = 0.5f;
 			SettingsFile.SoundVolume = 0.25f;
-			((TitleScreen)SceneManager.CurrentScene).screen.ShowAudioOptions();
+			((TitleScreen)SceneManager.CurrentScene).menu.ShowAudioOptions();
 			Assert.Equal(0.5f, AudioPlayer.Song.Volume, 0.05f);
 			Assert.Equal(0.25f, Sound2.Playing[Sound2.Playing.Count - 1].Volume, 0.05f);
 		});

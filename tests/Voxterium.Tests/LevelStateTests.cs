@@ -104,7 +104,7 @@ public class LevelStateTests : IDisposable
 			GameScreen play = SceneManager.CurrentScene;
 			GameSession session = SessionManager.Current;
 			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.Pause));
-			MenuController pause = Assert.IsType<TitleScreen>(SceneManager.CurrentScene).screen;
+			MenuController pause = Assert.IsType<TitleScreen>(SceneManager.CurrentScene).menu;
 			Assert.Equal(MenuScreen.InGameMenu, pause.currentScreen);
 			pause.HandleButton(ButtonType.Resume);
 			Assert.Same(play, SceneManager.CurrentScene);

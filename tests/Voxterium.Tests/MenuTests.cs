@@ -22,7 +22,7 @@ public class MenuTests
 	private static MenuController TitleMenu()
 	{
 		SceneManager.ResetToTitle();
-		return ((TitleScreen)SceneManager.CurrentScene).screen;
+		return ((TitleScreen)SceneManager.CurrentScene).menu;
 	}
 
 	[Fact]
@@ -122,7 +122,7 @@ public class MenuTests
 			MainMenuScreen credits = Assert.IsType<MainMenuScreen>(SceneManager.CurrentScene);
 			HoverButton back = (HoverButton)typeof(MainMenuScreen).GetField("m_back", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(credits);
 			fixture.Click(back.Bounds.Center);
-			Assert.Equal(MenuScreen.MainMenu, Assert.IsType<TitleScreen>(SceneManager.CurrentScene).screen.currentScreen);
+			Assert.Equal(MenuScreen.MainMenu, Assert.IsType<TitleScreen>(SceneManager.CurrentScene).menu.currentScreen);
 		});
 	}
 

@@ -19,7 +19,7 @@ public sealed class IntroScreen : GameScreen
 
     private int currentSceneStep;
 
-    private RotatingRing testPrimitives;
+    private RotatingRing ring;
 
     private PlacedGrid topPanel;
     private PlacedGrid bottomPanel;
@@ -46,7 +46,7 @@ public sealed class IntroScreen : GameScreen
 
         sections = new List<Section>();
 
-        testPrimitives = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
+        ring = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
 
         Rectangle screen = new Rectangle( 0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height );
         int lineHeight = LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * LocaleLoader.ActiveLocale.Glyphs.GlyphHeight;
@@ -110,11 +110,11 @@ public sealed class IntroScreen : GameScreen
 
     public override void Update( GameTime gameTime, InputState input )
     {
-        testPrimitives.Update( gameTime );
+        ring.Update( gameTime );
 
         if ( input.WasActionKeyPressed( GameAction.Pause ) )
         {
-            SceneManager.RequestPause();
+            SceneManager.RequestExit();
         }
 
         if ( input.WasKeyPressed( Keys.D0 ) )
@@ -269,7 +269,7 @@ public sealed class IntroScreen : GameScreen
             Renderer.WorldScene.BeginCapture();
 
         if ( displayRing )
-            testPrimitives.Draw();
+            ring.Draw();
 
         if ( displayObjects )
         {

@@ -13,7 +13,7 @@ public static class SceneManager
     private static MainGame game;
     private static InputState input;
     private static AtmosphereState savedState;
-    public static bool showWorld;
+    public static bool showHud;
     private static bool showStatus;
 
     public static InputState GetInput()
@@ -26,7 +26,7 @@ public static class SceneManager
         game = mainGame;
         input = new InputState();
         showStatus = false;
-        showWorld = true;
+        showHud = true;
         CurrentScene = new TitleScreen( false, true );
         CurrentScene.Load();
         CurrentScene.Unload();
@@ -49,7 +49,7 @@ public static class SceneManager
 
         if ( input.WasKeyPressed( Keys.PageDown ) )
         {
-            showWorld = !showWorld;
+            showHud = !showHud;
         }
 
         Renderer.Update( gameTime, input );
@@ -109,7 +109,7 @@ public static class SceneManager
         CurrentScene.Unload();
     }
 
-    public static void PushOverlay()
+    public static void ShowCredits()
     {
         previousScene = CurrentScene;
         CurrentScene = new MainMenuScreen( false, false );
@@ -117,10 +117,10 @@ public static class SceneManager
         CurrentScene.Unload();
     }
 
-    public static void LoadLevel( string levelName )
+    public static void ShowStory( string text )
     {
         previousScene = CurrentScene;
-        CurrentScene = new GameplayScreen( levelName );
+        CurrentScene = new GameplayScreen( text );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -141,7 +141,7 @@ public static class SceneManager
         CurrentScene.Unload();
     }
 
-    public static void RequestPause()
+    public static void RequestExit()
     {
         game.ExitRequested = true;
     }

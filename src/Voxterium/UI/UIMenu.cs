@@ -681,7 +681,7 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Exit:
-                        SceneManager.RequestPause();
+                        SceneManager.RequestExit();
                         break;
                 }
                 break;
@@ -697,10 +697,10 @@ public sealed class MenuController {
                         ShowOptions();
                         break;
                     case ButtonType.Credits:
-                        SceneManager.PushOverlay();
+                        SceneManager.ShowCredits();
                         break;
                     case ButtonType.Exit:
-                        SceneManager.RequestPause();
+                        SceneManager.RequestExit();
                         break;
                 }
                 break;

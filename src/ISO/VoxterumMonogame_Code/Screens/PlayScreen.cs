@@ -134,7 +134,7 @@ public sealed class PlayScreen : GameScreen
             Renderer.Particles.Draw();
         }
 
-        if ( SceneManager.showWorld )
+        if ( SceneManager.showHud )
         {
             Renderer.MainSpriteBatch.Begin();
 

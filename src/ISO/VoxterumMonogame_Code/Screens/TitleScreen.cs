@@ -10,7 +10,7 @@ using Voxterium.Input;
 /// </summary>
 public sealed class TitleScreen : GameScreen
 {
-    public MenuController screen;
+    public MenuController menu;
     private Hud hud;
     private bool isPauseMenu;
     private RotatingRing ring;
@@ -32,10 +32,10 @@ public sealed class TitleScreen : GameScreen
         Renderer.Camera.SetMode( GameMode.Menu );
         Renderer.Camera.SetDistance( 30f );
 
-        screen = new MenuController( isFirstStart );
+        menu = new MenuController( isFirstStart );
         if ( isPauseMenu )
         {
-            screen.ShowPauseMenu();
+            menu.ShowPauseMenu();
         }
 
         hud = new Hud();
@@ -63,13 +63,13 @@ public sealed class TitleScreen : GameScreen
 
         if ( input.WasActionKeyPressed( GameAction.Pause ) )
         {
-            SceneManager.RequestPause();
+            SceneManager.RequestExit();
         }
 
         hud.Update( input );
-        screen.Update( gameTime, input );
+        menu.Update( gameTime, input );
 
-        if ( screen.currentScreen != MenuScreen.Credits && screen.currentScreen != MenuScreen.Settings )
+        if ( menu.currentScreen != MenuScreen.Credits && menu.currentScreen != MenuScreen.Settings )
         {
             SessionManager.UpdateSession( gameTime );
         }
@@ -86,17 +86,17 @@ public sealed class TitleScreen : GameScreen
             Renderer.WorldScene.BeginCapture();
 
         // Object in scene
-        if ( screen.currentScreen != MenuScreen.None && screen.currentScreen != MenuScreen.Credits && screen.currentScreen != MenuScreen.Settings )
+        if ( menu.currentScreen != MenuScreen.None && menu.currentScreen != MenuScreen.Credits && menu.currentScreen != MenuScreen.Settings )
         {
             ring.Draw();
             SessionManager.Current.Draw();
         }
 
         // UI
-        if ( screen.currentScreen != MenuScreen.None )
+        if ( menu.currentScreen != MenuScreen.None )
         {
             Renderer.MainSpriteBatch.Begin();
-            screen.Draw();
+            menu.Draw();
             Renderer.MainSpriteBatch.End();
         }
 
@@ -108,7 +108,7 @@ public sealed class TitleScreen : GameScreen
 
     public override void Enter()
     {
-        screen.ReserveFrame();
+        menu.ReserveFrame();
         hud.Draw();
     }
 

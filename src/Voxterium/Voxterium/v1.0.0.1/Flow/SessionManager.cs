@@ -209,7 +209,7 @@ public static class SessionManager
             case LevelProgression.NextLevel:
                 if (Current.GetLevel().ParentId == Guid.Empty)
                 {
-                    SceneManager.LoadLevel(Catalog.Summary);
+                    SceneManager.ShowStory(Catalog.Summary);
                 }
                 else if (Catalog.LevelsById.ContainsKey(Current.GetLevel().ParentId))
                 {
