@@ -6,7 +6,7 @@ public sealed class InterpolatedEmitter
     private ParticleEffect Particles;
     private float TimeBetweenParticles;
     private Vector3 PreviousPosition;
-    private float MoveMetric;
+    private float TimeLeftOver;
 
     public InterpolatedEmitter(ParticleEffect particles, float particlesPerSecond, Vector3 position) {
         Particles = particles;
@@ -18,23 +18,23 @@ public sealed class InterpolatedEmitter
     {
         if (gameTime == null)
             throw new ArgumentNullException(StringTable.Get(1909452370));
-        float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
+        float elapsedTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-        if (time > 0.0f)
+        if (elapsedTime > 0.0f)
         {
-            Vector3 velocity = (newPosition - PreviousPosition) / time;
-            float supposedMovement = MoveMetric + time;
-            float leftoverMoveMetric = -MoveMetric;
-            while (supposedMovement > TimeBetweenParticles)
+            Vector3 velocity = (newPosition - PreviousPosition) / elapsedTime;
+            float timeToSpend = TimeLeftOver + elapsedTime;
+            float currentTime = -TimeLeftOver;
+            while (timeToSpend > TimeBetweenParticles)
             {
-                leftoverMoveMetric += TimeBetweenParticles;
-                supposedMovement -= TimeBetweenParticles;
-                float proportion = leftoverMoveMetric / time;
-                Vector3 emittingPosition = Vector3.Lerp(PreviousPosition, newPosition, proportion);
-                Particles.AddParticle(emittingPosition, velocity);
+                currentTime += TimeBetweenParticles;
+                timeToSpend -= TimeBetweenParticles;
+                float amount = currentTime / elapsedTime;
+                Vector3 emitPosition = Vector3.Lerp(PreviousPosition, newPosition, amount);
+                Particles.AddParticle(emitPosition, velocity);
 
             }
-            MoveMetric = supposedMovement;
+            TimeLeftOver = timeToSpend;
         }
         PreviousPosition = newPosition;
     }

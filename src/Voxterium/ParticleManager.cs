@@ -11,39 +11,39 @@ public sealed class ParticleManager : IDisposable
     public List<ParticleEffect> SecondaryParticles;
     public List<ParticleEffect> TrailParticles;
     public List<ParticleEffect> GlowParticles;
-    int hitIndex;
-    int dustIndex;
-    int carIndex;
-    int laserIndex;
+    int primaryIndex;
+    int secondaryIndex;
+    int trailIndex;
+    int glowIndex;
     int SetHit = 3;
-    int SetLaser = 2;
-    int HitPoolSize = 10;
+    int TrailPoolSize = 2;
+    int StreamPoolSize = 10;
 
     public ParticleManager()
     {
         Emitters = new Dictionary<EmitterKind, ParticleEffect>();
 
         PrimaryParticles = new List<ParticleEffect>();
-        for (int i = 0; i < HitPoolSize; i++)
+        for (int i = 0; i < StreamPoolSize; i++)
         {
             PrimaryParticles.Add(new FireParticles());
         }
 
         SecondaryParticles = new List<ParticleEffect>();
-        for (int i = 0; i < HitPoolSize; i++)
+        for (int i = 0; i < StreamPoolSize; i++)
         {
             SecondaryParticles.Add(new SmokeEffect());
         }
 
         TrailParticles = new List<ParticleEffect>();
-        for (int i = 0; i < SetLaser; i++)
+        for (int i = 0; i < TrailPoolSize; i++)
         {
             TrailParticles.Add(new PinkMistEmitter());
         }
 
 
         GlowParticles = new List<ParticleEffect>();
-        for (int i = 0; i < SetLaser; i++)
+        for (int i = 0; i < TrailPoolSize; i++)
         {
             GlowParticles.Add(new PurpleMistEmitter());
         }
@@ -189,18 +189,18 @@ public sealed class ParticleManager : IDisposable
         }
     }
 
-    public void EmitPickupBurst(BlockType belongsTo, Vector3 position)
+    public void EmitBlockBurst(BlockType blockType, Vector3 position)
     {
         switch (SettingsFile.ParticleDensity)
         {
             case ParticleAmount.None:
                 break;
             case ParticleAmount.Some:
-                if (belongsTo == BlockType.Bonus)
+                if (blockType == BlockType.Bonus)
                 {
                     Emitters[EmitterKind.Smoke].AddParticles(10, position, new Vector3(0.1f, 0.1f, 0.1f));
                 }
-                else if (belongsTo == BlockType.Static)
+                else if (blockType == BlockType.Static)
                 {
                     Emitters[EmitterKind.RedFlare].AddParticles(10, position, new Vector3(0.1f, 0.1f, 0.1f));
                 }
@@ -210,12 +210,12 @@ public sealed class ParticleManager : IDisposable
                 }
                 break;
             case ParticleAmount.Normal:
-                if (belongsTo == BlockType.Bonus)
+                if (blockType == BlockType.Bonus)
                 {
                     Emitters[EmitterKind.Smoke].AddParticles(20, position, new Vector3(0.1f, 0.1f, 0.1f));
                     Emitters[EmitterKind.Debris].AddParticles(5, position, new Vector3(1, 1, 1));
                 }
-                else if (belongsTo == BlockType.Static)
+                else if (blockType == BlockType.Static)
                 {
                     Emitters[EmitterKind.RedFlare].AddParticles(10, position, new Vector3(0.1f, 0.1f, 0.1f));
                     Emitters[EmitterKind.OrangeSpark].AddParticles(5, position, new Vector3(1, 1, 1));
@@ -227,12 +227,12 @@ public sealed class ParticleManager : IDisposable
                 }
                 break;
             case ParticleAmount.Lots:
-                if (belongsTo == BlockType.Bonus)
+                if (blockType == BlockType.Bonus)
                 {
                     Emitters[EmitterKind.Smoke].AddParticles(30, position, new Vector3(0.1f, 0.1f, 0.1f));
                     Emitters[EmitterKind.Debris].AddParticles(10, position, new Vector3(1, 1, 1));
                 }
-                else if (belongsTo == BlockType.Static)
+                else if (blockType == BlockType.Static)
                 {
                     Emitters[EmitterKind.RedFlare].AddParticles(10, position, new Vector3(0.1f, 0.1f, 0.1f));
                     Emitters[EmitterKind.OrangeSpark].AddParticles(10, position, new Vector3(1, 1, 1));
@@ -287,7 +287,7 @@ public sealed class ParticleManager : IDisposable
         }
     }
 
-    public float EmitPrimaryStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitPrimaryStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         float step = 1f / 60f;
         switch (SettingsFile.ParticleDensity)
@@ -305,20 +305,20 @@ public sealed class ParticleManager : IDisposable
                 break;
         }
 
-        if (length > 0f)
+        if (elapsed > 0f)
         {
-            float remaining = leftover + length;
+            float remaining = leftover + elapsed;
             float travelled = -leftover;
             while (remaining > step)
             {
                 travelled += step;
                 remaining -= step;
-                Vector3 point = Vector3.Lerp(start, end, travelled / length);
-                PrimaryParticles[hitIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
-                hitIndex++;
-                if (hitIndex >= HitPoolSize)
+                Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
+                PrimaryParticles[primaryIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
+                primaryIndex++;
+                if (primaryIndex >= StreamPoolSize)
                 {
-                    hitIndex = 0;
+                    primaryIndex = 0;
                 }
             }
             return remaining;
@@ -326,7 +326,7 @@ public sealed class ParticleManager : IDisposable
         return leftover;
     }
 
-    public float EmitSecondaryStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitSecondaryStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         float step = 1f / 60f;
         switch (SettingsFile.ParticleDensity)
@@ -344,20 +344,20 @@ public sealed class ParticleManager : IDisposable
                 break;
         }
 
-        if (length > 0f)
+        if (elapsed > 0f)
         {
-            float remaining = leftover + length;
+            float remaining = leftover + elapsed;
             float travelled = -leftover;
             while (remaining > step)
             {
                 travelled += step;
                 remaining -= step;
-                Vector3 point = Vector3.Lerp(start, end, travelled / length);
-                SecondaryParticles[dustIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
-                dustIndex++;
-                if (dustIndex >= HitPoolSize)
+                Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
+                SecondaryParticles[secondaryIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
+                secondaryIndex++;
+                if (secondaryIndex >= StreamPoolSize)
                 {
-                    dustIndex = 0;
+                    secondaryIndex = 0;
                 }
             }
             return remaining;
@@ -365,7 +365,7 @@ public sealed class ParticleManager : IDisposable
         return leftover;
     }
 
-    public float EmitTrail(EmitterKind kind, Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitTrail(EmitterKind kind, Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         float step = 1f / 60f;
         switch (SettingsFile.ParticleDensity)
@@ -383,15 +383,15 @@ public sealed class ParticleManager : IDisposable
                 break;
         }
 
-        if (length > 0f)
+        if (elapsed > 0f)
         {
-            float remaining = leftover + length;
+            float remaining = leftover + elapsed;
             float travelled = -leftover;
             while (remaining > step)
             {
                 travelled += step;
                 remaining -= step;
-                Vector3 point = Vector3.Lerp(start, end, travelled / length);
+                Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
                 Emitters[kind].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
             }
             return remaining;
@@ -399,7 +399,7 @@ public sealed class ParticleManager : IDisposable
         return leftover;
     }
 
-    public float EmitLinkedTrail(EmitterKind kind, Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitLinkedTrail(EmitterKind kind, Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         float step = 1f / 60f;
         switch (SettingsFile.ParticleDensity)
@@ -417,15 +417,15 @@ public sealed class ParticleManager : IDisposable
                 break;
         }
 
-        if (length > 0f)
+        if (elapsed > 0f)
         {
-            float remaining = leftover + length;
+            float remaining = leftover + elapsed;
             float travelled = -leftover;
             while (remaining > step)
             {
                 travelled += step;
                 remaining -= step;
-                Vector3 point = Vector3.Lerp(start, end, travelled / length);
+                Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
                 Emitters[kind].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
             }
             return remaining;
@@ -433,22 +433,17 @@ public sealed class ParticleManager : IDisposable
         return leftover;
     }
 
-    public float EmitFlameStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitFlameStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
-        return EmitFlameBase(end, start, length, leftover);
+        return EmitTrail(EmitterKind.Fire, end, start, elapsed, leftover);
     }
 
-    public float EmitFlameBase(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitSmokeStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
-        return EmitTrail(EmitterKind.Fire, end, start, length, leftover);
+        return EmitLinkedTrail(EmitterKind.GlowBurst, end, start, elapsed, leftover);
     }
 
-    public float EmitSmokeStream(Vector3 end, Vector3 start, float length, float leftover)
-    {
-        return EmitLinkedTrail(EmitterKind.GlowBurst, end, start, length, leftover);
-    }
-
-    public float EmitTrailStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitTrailStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         float step = 1f / 60f;
         switch (SettingsFile.ParticleDensity)
@@ -466,20 +461,20 @@ public sealed class ParticleManager : IDisposable
                 break;
         }
 
-        if (length > 0f)
+        if (elapsed > 0f)
         {
-            float remaining = leftover + length;
+            float remaining = leftover + elapsed;
             float travelled = -leftover;
             while (remaining > step)
             {
                 travelled += step;
                 remaining -= step;
-                Vector3 point = Vector3.Lerp(start, end, travelled / length);
-                TrailParticles[carIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
-                carIndex++;
-                if (carIndex >= SetLaser)
+                Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
+                TrailParticles[trailIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
+                trailIndex++;
+                if (trailIndex >= TrailPoolSize)
                 {
-                    carIndex = 0;
+                    trailIndex = 0;
                 }
             }
             return remaining;
@@ -487,7 +482,7 @@ public sealed class ParticleManager : IDisposable
         return leftover;
     }
 
-    public float EmitGlowStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitGlowStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         float step = 1f / 60f;
         switch (SettingsFile.ParticleDensity)
@@ -505,20 +500,20 @@ public sealed class ParticleManager : IDisposable
                 break;
         }
 
-        if (length > 0f)
+        if (elapsed > 0f)
         {
-            float remaining = leftover + length;
+            float remaining = leftover + elapsed;
             float travelled = -leftover;
             while (remaining > step)
             {
                 travelled += step;
                 remaining -= step;
-                Vector3 point = Vector3.Lerp(start, end, travelled / length);
-                GlowParticles[laserIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
-                laserIndex++;
-                if (laserIndex >= SetLaser)
+                Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
+                GlowParticles[glowIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
+                glowIndex++;
+                if (glowIndex >= TrailPoolSize)
                 {
-                    laserIndex = 0;
+                    glowIndex = 0;
                 }
             }
             return remaining;
@@ -526,19 +521,19 @@ public sealed class ParticleManager : IDisposable
         return leftover;
     }
 
-    public float EmitSparkStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitSparkStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
-        return EmitTrail(EmitterKind.Spark, end, start, length, leftover);
+        return EmitTrail(EmitterKind.Spark, end, start, elapsed, leftover);
     }
 
-    public float EmitDustStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitDustStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
-        return EmitTrail(EmitterKind.DustTrail, end, start, length, leftover);
+        return EmitTrail(EmitterKind.DustTrail, end, start, elapsed, leftover);
     }
 
-    public float EmitRingStream(Vector3 end, Vector3 start, float length, float leftover)
+    public float EmitSmokeTrailStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
-        return EmitTrail(EmitterKind.SmokeTrail, end, start, length, leftover);
+        return EmitTrail(EmitterKind.SmokeTrail, end, start, elapsed, leftover);
     }
 
     public void SpawnRadialBurst(Vector3 position)

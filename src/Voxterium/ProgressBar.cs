@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using MM = Microsoft.Xna.Framework.MathHelper;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 

@@ -1,7 +1,6 @@
 using System;
 
 using Microsoft.Xna.Framework;
-using MM = Microsoft.Xna.Framework.MathHelper;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
@@ -84,7 +83,7 @@ internal sealed class SmokeEffect : ParticleEffect
 }
 public sealed class RotatingRing
 {
-    private RingMesh Cube;
+    private RingMesh Mesh;
     private TimeSpan MoveTimer;
     public Vector3 Position;
     private Quaternion Rotation;
@@ -95,58 +94,58 @@ public sealed class RotatingRing
         this.MoveTimer = TimeSpan.Zero;
         this.Position = position;
 
-        this.Cube = new RingMesh(width, step, minScale, maxScale);
+        this.Mesh = new RingMesh(width, step, minScale, maxScale);
         this.Rotation = Quaternion.Identity;
     }
 
     public void Draw()
     {
         Matrix worldMatrix = Matrix.CreateFromQuaternion(Rotation) * Matrix.CreateTranslation(Position);
-        Effect cubeGlitchEffect = Renderer.Effects[EffectId.Basic];
-        cubeGlitchEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
-        cubeGlitchEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
-        cubeGlitchEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
+        Effect effect = Renderer.Effects[EffectId.Basic];
+        effect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
+        effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
+        effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
         if (Reverse)
         {
-            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452273)];
-            cubeGlitchEffect.Parameters[StringTable.Get(1909452257)].SetValue(Color.Lerp(Renderer.BorderColor, Renderer.AccentColor, Renderer.ColorBlend).ToVector4());
+            effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909452273)];
+            effect.Parameters[StringTable.Get(1909452257)].SetValue(Color.Lerp(Renderer.BorderColor, Renderer.AccentColor, Renderer.ColorBlend).ToVector4());
         }
         else
         {
-            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452236)];
-            cubeGlitchEffect.Parameters[StringTable.Get(1909452227)].SetValue(Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
+            effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909452236)];
+            effect.Parameters[StringTable.Get(1909452227)].SetValue(Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
         }
-        Renderer.Device.SetVertexBuffer(Cube.BodyVertices);
-        Renderer.Device.Indices = Cube.BodyIndices;
-        foreach (EffectPass pass in cubeGlitchEffect.CurrentTechnique.Passes)
+        Renderer.Device.SetVertexBuffer(Mesh.BodyVertices);
+        Renderer.Device.Indices = Mesh.BodyIndices;
+        foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Cube.BodyVertexCount, 0, Cube.BodyIndexCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Mesh.BodyVertexCount, 0, Mesh.BodyIndexCount / 3);
         }
 
         if (Reverse)
         {
-            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452273)];
+            effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909452273)];
         }
         else
         {
-            cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452333)];
+            effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909452333)];
         }
-        Renderer.Device.SetVertexBuffer(Cube.CapVertices);
-        Renderer.Device.Indices = Cube.CapIndices;
-        foreach (EffectPass pass in cubeGlitchEffect.CurrentTechnique.Passes)
+        Renderer.Device.SetVertexBuffer(Mesh.CapVertices);
+        Renderer.Device.Indices = Mesh.CapIndices;
+        foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Cube.CapVertexCount, 0, Cube.CapIndexCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Mesh.CapVertexCount, 0, Mesh.CapIndexCount / 3);
         }
 
-        cubeGlitchEffect.CurrentTechnique = cubeGlitchEffect.Techniques[StringTable.Get(1909452317)];
-        Renderer.Device.SetVertexBuffer(Cube.RimVertices);
-        Renderer.Device.Indices = Cube.RimIndices;
-        foreach (EffectPass pass in cubeGlitchEffect.CurrentTechnique.Passes)
+        effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909452317)];
+        Renderer.Device.SetVertexBuffer(Mesh.RimVertices);
+        Renderer.Device.Indices = Mesh.RimIndices;
+        foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();
-            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Cube.RimVertexCount, 0, Cube.RimIndexCount / 3);
+            Renderer.Device.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, Mesh.RimVertexCount, 0, Mesh.RimIndexCount / 3);
         }
     }
 
@@ -155,12 +154,12 @@ public sealed class RotatingRing
         MoveTimer += gameTime.ElapsedGameTime;
         Renderer.Effects[EffectId.Basic].Parameters[StringTable.Get(1909452300)].SetValue((float)MoveTimer.TotalSeconds);
         Renderer.Effects[EffectId.Basic].Parameters[StringTable.Get(1909452295)].SetValue(Renderer.Camera.FovValue());
-        float angleYaw = MathHelper.ToRadians(Renderer.ScrollSpeedTarget);
+        float spinAngle = MathHelper.ToRadians(Renderer.ScrollSpeedTarget);
         if (Reverse)
         {
-            angleYaw *= -1;
+            spinAngle *= -1;
         }
-        Quaternion incrementalYaw = Quaternion.CreateFromYawPitchRoll(0, angleYaw, 0);
-        Quaternion.Concatenate(ref incrementalYaw, ref Rotation, out Rotation);
+        Quaternion spin = Quaternion.CreateFromYawPitchRoll(0, spinAngle, 0);
+        Quaternion.Concatenate(ref spin, ref Rotation, out Rotation);
     }
 }

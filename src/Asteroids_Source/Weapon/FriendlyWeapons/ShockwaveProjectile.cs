@@ -45,7 +45,7 @@ public sealed class ShockwaveProjectile : Entity2
         }
         else if (mode == HomingMode.Heavy)
         {
-            previousPositions = Renderer.Particles.EmitRingStream(position, previous, elapsed, previousPositions);
+            previousPositions = Renderer.Particles.EmitSmokeTrailStream(position, previous, elapsed, previousPositions);
         }
 
         BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);

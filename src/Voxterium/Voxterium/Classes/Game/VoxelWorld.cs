@@ -415,7 +415,7 @@ public sealed class VoxelWorld : IDisposable
         {
             if (Blk.TakeHit())
             {
-                Renderer.Particles.EmitPickupBurst(Blk.Type, CenterSphere.Center);
+                Renderer.Particles.EmitBlockBurst(Blk.Type, CenterSphere.Center);
                 if (Blk.Type == BlockType.Weapon) Sound2.Play(SoundEffect.ExplodeSpacebrick);
                 if (Blk.Type == BlockType.Bonus)
                 {
