@@ -17,6 +17,6 @@ public sealed class CursorOverlay
 				SceneManager.GetInput().Crosshair.Y - Renderer.SpriteTexture15.Height / 2,
 				Renderer.SpriteTexture15.Width,
 				Renderer.SpriteTexture15.Height),
-				new Color((float)Color.White.R, (float)Color.White.G, (float)Color.White.B, 0.5f));
+				new Color(Color.White.R, Color.White.G, Color.White.B, 0.5f));
 	}
 }

@@ -181,7 +181,7 @@ public static class BlockMeshBuilder {
 		vertexOffset += 4;
 		return vertexOffset;
 	}
-	public static short AddCubeTextured( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddTetrahedronColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		float size = 1f;
 		Color color = Color.White;
 		Vector3 apexNormal = new Vector3( 0f, 1f, 0f );
@@ -211,7 +211,7 @@ public static class BlockMeshBuilder {
 		vertexOffset += 4;
 		return vertexOffset;
 	}
-	public static short AddCubeTexturedUnscaled( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddBeamColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		float size = 0.25f;
 		float height = 300f;
 		Color color = Color.White;
@@ -297,7 +297,7 @@ public static class BlockMeshBuilder {
 		vertexOffset += 4;
 		return vertexOffset;
 	}
-	public static short AddCubeColored( List<VertexPositionNormalTexture> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddOctahedronTextured( List<VertexPositionNormalTexture> vertices, List<short> indices, short vertexOffset ) {
 		float size = 1f;
 		Vector3 topNormal = new Vector3( 0, +size, 0 );
 		Vector3 frontLeftNormal = new Vector3( 0, -size, -size );
@@ -585,7 +585,7 @@ public static class BlockMeshBuilder {
 		vertexOffset = (short)(vertexOffset + 8);
 		return vertexOffset;
 	}
-	public static short AddPyramidColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddOctahedronColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		float size = 1f;
 		Color color = Color.White;
 		Vector3 topNormal = new Vector3( 0, +size, 0 );

@@ -39,9 +39,9 @@ public sealed class LaserField
         for (int i = 0; i < numberOfLasers; i++)
         {
             Vector3 randomRotation = new Vector3(Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100), Renderer.Rng.Next(-100, 100));
-            Quaternion lasterRotation = Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(Renderer.Camera.BaseVectorX, randomRotation.X) * Matrix.CreateFromAxisAngle(Renderer.Camera.BaseVectorZ, randomRotation.Y));
+            Quaternion laserRotation = Quaternion.CreateFromRotationMatrix(Matrix.CreateFromAxisAngle(Renderer.Camera.BaseVectorX, randomRotation.X) * Matrix.CreateFromAxisAngle(Renderer.Camera.BaseVectorZ, randomRotation.Y));
             Vector2 laserRotationSpeedVector = new Vector2(laserRotationSpeed * (float)Renderer.Rng.NextDouble(), laserRotationSpeed * (float)Renderer.Rng.NextDouble());
-            Lasers.Add(i, new PlayerAim(i, Position, laserRotationSpeedVector, lasterRotation));
+            Lasers.Add(i, new PlayerAim(i, Position, laserRotationSpeedVector, laserRotation));
         }
 
     }

@@ -49,7 +49,7 @@ public static class MeshCache
 		vertices.Clear();
 		indices.Clear();
 		baseIndex = 0;
-		baseIndex = BlockMeshBuilder.AddCubeColored(vertices, indices, baseIndex);
+		baseIndex = BlockMeshBuilder.AddOctahedronTextured(vertices, indices, baseIndex);
 		buffers = new MeshBuffers();
 		buffers.Vertices = new VertexBuffer(Renderer.Device, typeof(VertexPositionNormalTexture), vertices.Count, BufferUsage.WriteOnly);
 		buffers.Vertices.SetData<VertexPositionNormalTexture>(vertices.ToArray());
@@ -77,7 +77,7 @@ public static class MeshCache
 		vertices.Clear();
 		indices.Clear();
 		baseIndex = 0;
-		baseIndex = BlockMeshBuilder.AddCubeTextured(vertices, indices, baseIndex);
+		baseIndex = BlockMeshBuilder.AddTetrahedronColored(vertices, indices, baseIndex);
 		buffers = new MeshBuffers();
 		buffers.Vertices = new VertexBuffer(Renderer.Device, typeof(VertexColor), vertices.Count, BufferUsage.WriteOnly);
 		buffers.Vertices.SetData<VertexColor>(vertices.ToArray());
@@ -89,7 +89,7 @@ public static class MeshCache
 		vertices.Clear();
 		indices.Clear();
 		baseIndex = 0;
-		baseIndex = BlockMeshBuilder.AddCubeTexturedUnscaled(vertices, indices, baseIndex);
+		baseIndex = BlockMeshBuilder.AddBeamColored(vertices, indices, baseIndex);
 		buffers = new MeshBuffers();
 		buffers.Vertices = new VertexBuffer(Renderer.Device, typeof(VertexColor), vertices.Count, BufferUsage.WriteOnly);
 		buffers.Vertices.SetData<VertexColor>(vertices.ToArray());

@@ -21,23 +21,23 @@ public sealed class RingMesh
     public VertexBuffer RimVertices;
     public IndexBuffer RimIndices;
 
-    private List<Ring> CircleInfoList;
+    private List<Ring> Rings;
     private int Width;
-    private int Height;
+    private int Step;
 
     private Vector2 NW = new Vector2(0.0f, 0.0f);
     private Vector2 NE = new Vector2(1.0f, 0.0f);
     private Vector2 SE = new Vector2(1.0f, 1.0f);
     private Vector2 SW = new Vector2(0.0f, 1.0f);
 
-    private int BlendLineNumber = 5;
-    private int BlendLineNumber2 = 2;
+    private int BodyStart = 5;
+    private int CapStart = 2;
 
-    public RingMesh(int width, int height, float minScale, float maxScale)
+    public RingMesh(int width, int step, float minScale, float maxScale)
     {
         this.Width = width;
-        this.Height = height;
-        this.CircleInfoList = new List<Ring>();
+        this.Step = step;
+        this.Rings = new List<Ring>();
         float middle = Width / 2;
         int i = -Width / 2;
         while (i <= 0)
@@ -46,24 +46,24 @@ public sealed class RingMesh
             float absI = Math.Abs(i);
             float absIProp = Math.Abs(absI / middle);
             float scale = MathHelper.Lerp(minScale, maxScale, absIProp);
-            CircleInfoList.Add(new Ring(position, scale, 10));
-            i += Height;
+            Rings.Add(new Ring(position, scale, 10));
+            i += Step;
         }
 
-        int j = Height;
+        int j = Step;
         while (j <= Width / 2)
         {
             float absJ = j;
             float absJProp = Math.Abs(absJ / middle);
             float scale = MathHelper.Lerp(minScale, maxScale, absJProp);
-            CircleInfoList.Add(new Ring(new Vector3(j, 0, 0), scale, 10));
-            j += Height;
+            Rings.Add(new Ring(new Vector3(j, 0, 0), scale, 10));
+            j += Step;
         }
 
-        List<VertexPositionTexture> vertexBuffer = new List<VertexPositionTexture>();
-        List<short> triangleBuffer = new List<short>();
+        List<VertexPositionTexture> vertices = new List<VertexPositionTexture>();
+        List<short> indices = new List<short>();
         short indexCounter = 0;
-        for (i = BlendLineNumber; i < CircleInfoList.Count - BlendLineNumber; i++)
+        for (i = BodyStart; i < Rings.Count - BodyStart; i++)
         {
             for (j = 0; j < 360; j += 10)
             {
@@ -72,21 +72,21 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(CircleInfoList[i].vertVectors[j], CircleInfoList[i - 1].vertVectors[j], CircleInfoList[i - 1].vertVectors[circleSegment], CircleInfoList[i].vertVectors[circleSegment], vertexBuffer, triangleBuffer, indexCounter);
+                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
             }
         }
-        BodyVertexCount = vertexBuffer.Count;
-        BodyIndexCount = triangleBuffer.Count;
+        BodyVertexCount = vertices.Count;
+        BodyIndexCount = indices.Count;
         BodyVertices = new VertexBuffer(Renderer.Device, typeof(VertexPositionTexture), BodyVertexCount, BufferUsage.WriteOnly);
-        BodyVertices.SetData<VertexPositionTexture>(vertexBuffer.ToArray());
+        BodyVertices.SetData<VertexPositionTexture>(vertices.ToArray());
         BodyIndices = new IndexBuffer(Renderer.Device, IndexElementSize.SixteenBits, BodyIndexCount, BufferUsage.WriteOnly);
-        BodyIndices.SetData(triangleBuffer.ToArray());
+        BodyIndices.SetData(indices.ToArray());
 
-        vertexBuffer.Clear();
-        triangleBuffer.Clear();
+        vertices.Clear();
+        indices.Clear();
 
         indexCounter = 0;
-        for (i = BlendLineNumber2; i < BlendLineNumber; i++)
+        for (i = CapStart; i < BodyStart; i++)
         {
             for (j = 0; j < 360; j += 10)
             {
@@ -95,11 +95,11 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(CircleInfoList[i].vertVectors[j], CircleInfoList[i - 1].vertVectors[j], CircleInfoList[i - 1].vertVectors[circleSegment], CircleInfoList[i].vertVectors[circleSegment], vertexBuffer, triangleBuffer, indexCounter);
+                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
             }
         }
         
-        for (i = CircleInfoList.Count - BlendLineNumber; i < CircleInfoList.Count - BlendLineNumber2; i++)
+        for (i = Rings.Count - BodyStart; i < Rings.Count - CapStart; i++)
         {
             for (j = 0; j < 360; j += 10)
             {
@@ -108,21 +108,21 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(CircleInfoList[i].vertVectors[j], CircleInfoList[i - 1].vertVectors[j], CircleInfoList[i - 1].vertVectors[circleSegment], CircleInfoList[i].vertVectors[circleSegment], vertexBuffer, triangleBuffer, indexCounter);
+                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
             }
         }
-        CapVertexCount = vertexBuffer.Count;
-        CapIndexCount = triangleBuffer.Count;
+        CapVertexCount = vertices.Count;
+        CapIndexCount = indices.Count;
         CapVertices = new VertexBuffer(Renderer.Device, typeof(VertexPositionTexture), CapVertexCount, BufferUsage.WriteOnly);
-        CapVertices.SetData<VertexPositionTexture>(vertexBuffer.ToArray());
+        CapVertices.SetData<VertexPositionTexture>(vertices.ToArray());
         CapIndices = new IndexBuffer(Renderer.Device, IndexElementSize.SixteenBits, CapIndexCount, BufferUsage.WriteOnly);
-        CapIndices.SetData(triangleBuffer.ToArray());
+        CapIndices.SetData(indices.ToArray());
 
-        vertexBuffer.Clear();
-        triangleBuffer.Clear();
+        vertices.Clear();
+        indices.Clear();
 
         indexCounter = 0;
-        for (i = 1; i < BlendLineNumber2; i++)
+        for (i = 1; i < CapStart; i++)
         {
             for (j = 0; j < 360; j += 10)
             {
@@ -131,11 +131,11 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(CircleInfoList[i].vertVectors[j], CircleInfoList[i - 1].vertVectors[j], CircleInfoList[i - 1].vertVectors[circleSegment], CircleInfoList[i].vertVectors[circleSegment], vertexBuffer, triangleBuffer, indexCounter);
+                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
             }
         }
 
-        for (i = CircleInfoList.Count - BlendLineNumber2; i < CircleInfoList.Count; i++)
+        for (i = Rings.Count - CapStart; i < Rings.Count; i++)
         {
             for (j = 0; j < 360; j += 10)
             {
@@ -144,32 +144,32 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(CircleInfoList[i].vertVectors[j], CircleInfoList[i - 1].vertVectors[j], CircleInfoList[i - 1].vertVectors[circleSegment], CircleInfoList[i].vertVectors[circleSegment], vertexBuffer, triangleBuffer, indexCounter);
+                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
             }
         }
-        RimVertexCount = vertexBuffer.Count;
-        RimIndexCount = triangleBuffer.Count;
+        RimVertexCount = vertices.Count;
+        RimIndexCount = indices.Count;
         RimVertices = new VertexBuffer(Renderer.Device, typeof(VertexPositionTexture), RimVertexCount, BufferUsage.WriteOnly);
-        RimVertices.SetData<VertexPositionTexture>(vertexBuffer.ToArray());
+        RimVertices.SetData<VertexPositionTexture>(vertices.ToArray());
         RimIndices = new IndexBuffer(Renderer.Device, IndexElementSize.SixteenBits, RimIndexCount, BufferUsage.WriteOnly);
-        RimIndices.SetData(triangleBuffer.ToArray());
+        RimIndices.SetData(indices.ToArray());
     }
 
-    public short AddQuad(Vector3 pointOne, Vector3 pointTwo, Vector3 pointThree, Vector3 pointFour, List<VertexPositionTexture> vertexList, List<short> vertexIndex, short iterator)
+    public short AddQuad(Vector3 pointOne, Vector3 pointTwo, Vector3 pointThree, Vector3 pointFour, List<VertexPositionTexture> vertexList, List<short> indexList, short baseIndex)
     {
         vertexList.Add(new VertexPositionTexture(pointOne, NW));
         vertexList.Add(new VertexPositionTexture(pointTwo, NE));
         vertexList.Add(new VertexPositionTexture(pointThree, SE));
         vertexList.Add(new VertexPositionTexture(pointFour, SW));
 
-        vertexIndex.Add(iterator);
-        vertexIndex.Add((short)(iterator + 1));
-        vertexIndex.Add((short)(iterator + 3));
-        vertexIndex.Add((short)(iterator + 3));
-        vertexIndex.Add((short)(iterator + 1));
-        vertexIndex.Add((short)(iterator + 2));
+        indexList.Add(baseIndex);
+        indexList.Add((short)(baseIndex + 1));
+        indexList.Add((short)(baseIndex + 3));
+        indexList.Add((short)(baseIndex + 3));
+        indexList.Add((short)(baseIndex + 1));
+        indexList.Add((short)(baseIndex + 2));
 
-        iterator += 4;
-        return iterator;
+        baseIndex += 4;
+        return baseIndex;
     }
 }
