@@ -49,7 +49,7 @@ public sealed class PowerUpStackManager
         MaxHealth = 3;
         CurrentHealth = MaxHealth;
 
-        int intAttritbuteBoxSides = Renderer.SpriteTexture18.Width;
+        int intAttritbuteBoxSides = Renderer.HealthBoxTexture.Width;
         int intHealthBarWidth = Renderer.Device.Viewport.Width / 2 + intAttritbuteBoxSides / 2 / 2 + intAttritbuteBoxSides / 2 + 10 +
             intAttritbuteBoxSides / 2 - ( Renderer.Device.Viewport.Width / 2 - intAttritbuteBoxSides/2/2 - intAttritbuteBoxSides - 10);
         int intHealthBarXPos = Renderer.Device.Viewport.Width/2 - intHealthBarWidth / 2;
@@ -293,7 +293,7 @@ public sealed class PowerUpStackManager
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, kilobyteRect,
+                    Renderer.HealthBoxTexture, kilobyteRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
@@ -306,7 +306,7 @@ public sealed class PowerUpStackManager
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, recursionRect,
+                    Renderer.HealthBoxTexture, recursionRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
@@ -319,7 +319,7 @@ public sealed class PowerUpStackManager
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, throughputRect,
+                    Renderer.HealthBoxTexture, throughputRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 

@@ -11,6 +11,6 @@ public sealed class Hud
 
     public void Draw()
     {
-        Renderer.SecondarySpriteBatch.Draw(Renderer.SpriteTexture16, new Vector2(cursor.X, cursor.Y), Color.White);
+        Renderer.SecondarySpriteBatch.Draw(Renderer.PointerTexture, new Vector2(cursor.X, cursor.Y), Color.White);
     }
 }

@@ -57,8 +57,8 @@ public static class MenuManager
     /// </summary>
     public static void BuildConfirmPanel()
     {
-        int x = Renderer.Device.Viewport.Width / 2 - Renderer.SpriteTexture08.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
-        confirmPanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.SpriteTexture08, Renderer.BottomLeftSlot);
+        int x = Renderer.Device.Viewport.Width / 2 - Renderer.ConfirmPanelTexture.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
+        confirmPanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.ConfirmPanelTexture, Renderer.BottomLeftSlot);
     }
 
     /// <summary>
@@ -67,8 +67,8 @@ public static class MenuManager
     public static void BuildLoadPanel()
     {
         isAwaitingChoice = false;
-        int x = Renderer.Device.Viewport.Width / 2 - Renderer.SpriteTexture05.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
-        loadPanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.SpriteTexture05, Renderer.BottomLeftSlot);
+        int x = Renderer.Device.Viewport.Width / 2 - Renderer.LoadPanelTexture.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
+        loadPanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.LoadPanelTexture, Renderer.BottomLeftSlot);
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public static class MenuManager
     {
         isAwaitingChoice = false;
         Viewport viewport = Renderer.Device.Viewport;
-        int x = viewport.Width / 2 - Renderer.SpriteTexture06.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
+        int x = viewport.Width / 2 - Renderer.ScorePanelTexture.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
         if (SessionManager.Current.GetLevel().LevelAdvance == 0)
         {
             scoreTitle = new TextLabel(SessionManager.Current.GetLevel().Title, new Point(x, Renderer.HudTop), Renderer.BottomLeftSlot);
@@ -110,7 +110,7 @@ public static class MenuManager
             scoreTitle.CenterIn(screen);
             return;
         }
-        scorePanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.SpriteTexture06, Renderer.BottomLeftSlot);
+        scorePanel = new PlacedGrid(new Point(x, Renderer.HudTop), Renderer.ScorePanelTexture, Renderer.BottomLeftSlot);
     }
 
     /// <summary>
@@ -153,9 +153,9 @@ public static class MenuManager
     public static void BuildPausePanel()
     {
         Viewport viewport = Renderer.Device.Viewport;
-        int x = viewport.Width / 2 - Renderer.SpriteTexture07.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
-        int y = Renderer.Device.Viewport.Height / 2 - Renderer.SpriteTexture07.Height * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Height / 2;
-        pausePanel = new PlacedGrid(new Point(x, y), Renderer.SpriteTexture07, Renderer.BottomLeftSlot);
+        int x = viewport.Width / 2 - Renderer.PausePanelTexture.Width * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Width / 2;
+        int y = Renderer.Device.Viewport.Height / 2 - Renderer.PausePanelTexture.Height * LocaleLoader.TextureCache[Renderer.BottomLeftSlot].Height / 2;
+        pausePanel = new PlacedGrid(new Point(x, y), Renderer.PausePanelTexture, Renderer.BottomLeftSlot);
     }
 
     /// <summary>

@@ -11,12 +11,12 @@ public sealed class CursorOverlay
 	public void DrawCursor()
 	{
 		// the crosshair
-		Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture15
+		Renderer.MainSpriteBatch.Draw(Renderer.CrosshairTexture
 			, new Rectangle(
-				SceneManager.GetInput().Crosshair.X - Renderer.SpriteTexture15.Width / 2,
-				SceneManager.GetInput().Crosshair.Y - Renderer.SpriteTexture15.Height / 2,
-				Renderer.SpriteTexture15.Width,
-				Renderer.SpriteTexture15.Height),
+				SceneManager.GetInput().Crosshair.X - Renderer.CrosshairTexture.Width / 2,
+				SceneManager.GetInput().Crosshair.Y - Renderer.CrosshairTexture.Height / 2,
+				Renderer.CrosshairTexture.Width,
+				Renderer.CrosshairTexture.Height),
 				new Color(Color.White.R, Color.White.G, Color.White.B, 0.5f));
 	}
 }

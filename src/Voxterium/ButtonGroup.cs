@@ -28,7 +28,7 @@ public sealed class ButtonGroup : IUiElement {
 		entries = new List<ButtonEntry>();
 		layout = layoutUnit;
 		SelectedIndex = selectedIndex;
-		leftArrow = new PlacedGrid(position, Renderer.SpriteTexture11, layout);
+		leftArrow = new PlacedGrid(position, Renderer.LeftArrowTexture, layout);
 		leftArrowBounds = new Rectangle(position.X, position.Y,
 		 leftArrow.GetWidth(), leftArrow.GetHeight());
 		labelWidth = 0;
@@ -58,7 +58,7 @@ public sealed class ButtonGroup : IUiElement {
 		}
 		rightArrow = new PlacedGrid(new Point(
 		 leftArrow.Position.X + leftArrow.GetWidth() + 10 + labelWidth + 10,
-		 position.Y), Renderer.SpriteTexture12, layout);
+		 position.Y), Renderer.RightArrowTexture, layout);
 		rightArrowBounds = new Rectangle(rightArrow.Position.X, position.Y,
 		 rightArrow.GetWidth(), rightArrow.GetHeight());
 	}

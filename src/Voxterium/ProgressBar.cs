@@ -29,11 +29,11 @@ public sealed class ProgressBar
 
     public void Draw()
     {
-        Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, new Rectangle(Bounds.X, Bounds.Y - 2, Bounds.Width, 2), FillColor);
-        Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, new Rectangle(Bounds.X, Bounds.Y + Bounds.Height, Bounds.Width, 2), FillColor);
-        Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, new Rectangle(Bounds.X - 2, Bounds.Y - 2, 2, Bounds.Height + 4), FillColor);
-        Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, new Rectangle(Bounds.X + Bounds.Width, Bounds.Y - 2, 2, Bounds.Height + 4), FillColor);
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, new Rectangle(Bounds.X, Bounds.Y - 2, Bounds.Width, 2), FillColor);
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, new Rectangle(Bounds.X, Bounds.Y + Bounds.Height, Bounds.Width, 2), FillColor);
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, new Rectangle(Bounds.X - 2, Bounds.Y - 2, 2, Bounds.Height + 4), FillColor);
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, new Rectangle(Bounds.X + Bounds.Width, Bounds.Y - 2, 2, Bounds.Height + 4), FillColor);
 
-        Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, new Rectangle(Bounds.X, Bounds.Y, (int)(Bounds.Width * Percentage), Bounds.Height), Color.Lerp(EndColor, FillColor, Percentage));
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, new Rectangle(Bounds.X, Bounds.Y, (int)(Bounds.Width * Percentage), Bounds.Height), Color.Lerp(EndColor, FillColor, Percentage));
     }
 }

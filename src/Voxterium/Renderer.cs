@@ -14,9 +14,9 @@ public static class Renderer
 		Renderer.MainSpriteBatch = new SpriteBatch(Renderer.Device);
 		Renderer.SecondarySpriteBatch = new SpriteBatch(Renderer.Device);
 		Renderer.InitializePalettes();
-		Renderer.SpriteTexture15 = contentmanager.Load<Texture2D>(StringTable.Get(1909450870));
-		Renderer.SpriteTexture16 = contentmanager.Load<Texture2D>(StringTable.Get(1909450837));
-		Renderer.SpriteTexture17 = contentmanager.Load<Texture2D>(StringTable.Get(1909450936));
+		Renderer.CrosshairTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909450870));
+		Renderer.PointerTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909450837));
+		Renderer.FillTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909450936));
 		Renderer.SpriteTexture20 = contentmanager.Load<Texture2D>(StringTable.Get(1909450905));
 		Renderer.SpriteTexture21 = contentmanager.Load<Texture2D>(StringTable.Get(1909450993));
 		Renderer.SpriteTexture22 = contentmanager.Load<Texture2D>(StringTable.Get(1909450949));
@@ -31,20 +31,20 @@ public static class Renderer
 		Renderer.ThroughputIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451360));
 		Renderer.KilobyteIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451453));
 		Renderer.SpriteTexture19 = contentmanager.Load<Texture2D>(StringTable.Get(1909451421));
-		Renderer.SpriteTexture18 = contentmanager.Load<Texture2D>(StringTable.Get(1909451513));
+		Renderer.HealthBoxTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451513));
 		Renderer.NoiseFrame = contentmanager.Load<Texture2D>(StringTable.Get(1909451479));
-		Renderer.SpriteTexture01 = contentmanager.Load<Texture2D>(StringTable.Get(1909451564));
-		Renderer.SpriteTexture02 = contentmanager.Load<Texture2D>(StringTable.Get(1909451524));
-		Renderer.SpriteTexture04 = contentmanager.Load<Texture2D>(StringTable.Get(1909451608));
-		Renderer.SpriteTexture05 = contentmanager.Load<Texture2D>(StringTable.Get(1909451699));
-		Renderer.SpriteTexture06 = contentmanager.Load<Texture2D>(StringTable.Get(1909451648));
-		Renderer.SpriteTexture07 = contentmanager.Load<Texture2D>(StringTable.Get(1909451737));
-		Renderer.SpriteTexture03 = contentmanager.Load<Texture2D>(StringTable.Get(1909453868));
-		Renderer.SpriteTexture08 = contentmanager.Load<Texture2D>(StringTable.Get(1909453833));
-		Renderer.SpriteTexture09 = contentmanager.Load<Texture2D>(StringTable.Get(1909453922));
-		Renderer.SpriteTexture10 = contentmanager.Load<Texture2D>(StringTable.Get(1909454008));
-		Renderer.SpriteTexture11 = contentmanager.Load<Texture2D>(StringTable.Get(1909453975));
-		Renderer.SpriteTexture12 = contentmanager.Load<Texture2D>(StringTable.Get(1909454062));
+		Renderer.TopBarTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451564));
+		Renderer.PresentsTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451524));
+		Renderer.TitleTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451608));
+		Renderer.LoadPanelTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451699));
+		Renderer.ScorePanelTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451648));
+		Renderer.PausePanelTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909451737));
+		Renderer.LogoTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909453868));
+		Renderer.ConfirmPanelTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909453833));
+		Renderer.SliderTrackTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909453922));
+		Renderer.SliderKnobTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909454008));
+		Renderer.LeftArrowTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909453975));
+		Renderer.RightArrowTexture = contentmanager.Load<Texture2D>(StringTable.Get(1909454062));
 		Renderer.SpriteTexture13 = contentmanager.Load<Texture2D>(StringTable.Get(1909454022));
 		Renderer.SpriteTexture14 = contentmanager.Load<Texture2D>(StringTable.Get(1909454115));
 		Renderer.Effects.Add(EffectId.Noise, contentmanager.Load<Effect>(StringTable.Get(1909454202)));
@@ -104,9 +104,9 @@ public static class Renderer
 		Renderer.SecondarySpriteBatch.Dispose();
 		Renderer.Palette.Clear();
 		Renderer.PrimaryPalette.Clear();
-		Renderer.SpriteTexture15.Dispose();
-		Renderer.SpriteTexture16.Dispose();
-		Renderer.SpriteTexture17.Dispose();
+		Renderer.CrosshairTexture.Dispose();
+		Renderer.PointerTexture.Dispose();
+		Renderer.FillTexture.Dispose();
 		Renderer.SpriteTexture20.Dispose();
 		Renderer.SpriteTexture21.Dispose();
 		Renderer.SpriteTexture23.Dispose();
@@ -114,18 +114,18 @@ public static class Renderer
 		Renderer.RecursionIcon.Dispose();
 		Renderer.ThroughputIcon.Dispose();
 		Renderer.KilobyteIcon.Dispose();
-		Renderer.SpriteTexture18.Dispose();
+		Renderer.HealthBoxTexture.Dispose();
 		Renderer.NoiseFrame.Dispose();
-		Renderer.SpriteTexture01.Dispose();
-		Renderer.SpriteTexture04.Dispose();
-		Renderer.SpriteTexture05.Dispose();
-		Renderer.SpriteTexture06.Dispose();
-		Renderer.SpriteTexture07.Dispose();
-		Renderer.SpriteTexture03.Dispose();
-		Renderer.SpriteTexture09.Dispose();
-		Renderer.SpriteTexture10.Dispose();
-		Renderer.SpriteTexture11.Dispose();
-		Renderer.SpriteTexture12.Dispose();
+		Renderer.TopBarTexture.Dispose();
+		Renderer.TitleTexture.Dispose();
+		Renderer.LoadPanelTexture.Dispose();
+		Renderer.ScorePanelTexture.Dispose();
+		Renderer.PausePanelTexture.Dispose();
+		Renderer.LogoTexture.Dispose();
+		Renderer.SliderTrackTexture.Dispose();
+		Renderer.SliderKnobTexture.Dispose();
+		Renderer.LeftArrowTexture.Dispose();
+		Renderer.RightArrowTexture.Dispose();
 		foreach (KeyValuePair<int, Texture2D> texture in Renderer.TextureCache)
 		{
 			texture.Value.Dispose();
@@ -799,43 +799,43 @@ public static class Renderer
 
 	public static TextureGenerator NoiseMap;
 
-	public static Texture2D SpriteTexture01;
+	public static Texture2D TopBarTexture;
 
-	public static Texture2D SpriteTexture02;
+	public static Texture2D PresentsTexture;
 
-	public static Texture2D SpriteTexture03;
+	public static Texture2D LogoTexture;
 
-	public static Texture2D SpriteTexture04;
+	public static Texture2D TitleTexture;
 
-	public static Texture2D SpriteTexture05;
+	public static Texture2D LoadPanelTexture;
 
-	public static Texture2D SpriteTexture06;
+	public static Texture2D ScorePanelTexture;
 
-	public static Texture2D SpriteTexture07;
+	public static Texture2D PausePanelTexture;
 
-	public static Texture2D SpriteTexture08;
+	public static Texture2D ConfirmPanelTexture;
 
-	public static Texture2D SpriteTexture09;
+	public static Texture2D SliderTrackTexture;
 
-	public static Texture2D SpriteTexture10;
+	public static Texture2D SliderKnobTexture;
 
-	public static Texture2D SpriteTexture11;
+	public static Texture2D LeftArrowTexture;
 
-	public static Texture2D SpriteTexture12;
+	public static Texture2D RightArrowTexture;
 
 	public static Texture2D SpriteTexture13;
 
 	public static Texture2D SpriteTexture14;
 
-	public static Texture2D SpriteTexture15;
+	public static Texture2D CrosshairTexture;
 
-	public static Texture2D SpriteTexture16;
+	public static Texture2D PointerTexture;
 
-	public static Texture2D SpriteTexture17;
+	public static Texture2D FillTexture;
 
 	public static Texture2D NoiseFrame;
 
-	public static Texture2D SpriteTexture18;
+	public static Texture2D HealthBoxTexture;
 
 	public static Texture2D ThroughputIcon;
 

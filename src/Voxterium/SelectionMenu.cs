@@ -25,7 +25,7 @@ public sealed class SelectionMenu : IUiElement
         easingType = _easingType;
         SelectedIndex = _index;
 
-        leftButton = new PlacedGrid(pozitie, Renderer.SpriteTexture11, easingType);
+        leftButton = new PlacedGrid(pozitie, Renderer.LeftArrowTexture, easingType);
         leftRectangle = new Rectangle(pozitie.X, pozitie.Y, leftButton.GetWidth(), leftButton.GetHeight());
 
         maxTextWidth = 0;
@@ -45,7 +45,7 @@ public sealed class SelectionMenu : IUiElement
             rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, pozitie.Y, maxTextWidth, leftButton.GetHeight());
         }
 
-        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,pozitie.Y), Renderer.SpriteTexture12, easingType);
+        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,pozitie.Y), Renderer.RightArrowTexture, easingType);
         rightRectangle = new Rectangle(rightButton.Position.X, pozitie.Y, rightButton.GetWidth(), rightButton.GetHeight());
     }
 

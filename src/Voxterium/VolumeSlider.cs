@@ -22,9 +22,9 @@ public sealed class VolumeSlider : IUiElement {
 		layout = layoutUnit;
 		label = new SpriteText(LocaleLoader.GetButtonLabels()[kind], layout);
 		track = new PlacedGrid(new Point(position.X + label.GetTotalWidth() + this.Spacing,
-		 position.Y), Renderer.SpriteTexture09, layout);
+		 position.Y), Renderer.SliderTrackTexture, layout);
 		trackWidth = track.GetWidth();
-		knob = new PlacedGrid(track.Position, Renderer.SpriteTexture10, layout);
+		knob = new PlacedGrid(track.Position, Renderer.SliderKnobTexture, layout);
 		fillOffset = (int) (((float) trackWidth) * fraction);
 		trackBounds = new Rectangle(track.Position.X, track.Position.Y,
 		 track.GetWidth(), knob.GetHeight());

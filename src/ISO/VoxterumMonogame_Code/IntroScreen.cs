@@ -58,19 +58,19 @@ public sealed class IntroScreen : GameScreen
         int fiveLinesTop = screen.Height / 2 - ( lineHeight * 5 + spacing * 4 ) / 2;
 
         // Setup Logo
-        logo = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.SpriteTexture03.Width / 2,
-                                          screen.Height / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * Renderer.SpriteTexture03.Height / 2 ),
-                               Renderer.SpriteTexture03, LayoutUnit.Large );
+        logo = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.LogoTexture.Width / 2,
+                                          screen.Height / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * Renderer.LogoTexture.Height / 2 ),
+                               Renderer.LogoTexture, LayoutUnit.Large );
 
-        int topHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture02.Height;
-        int bottomHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture04.Height;
+        int topHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.PresentsTexture.Height;
+        int bottomHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.TitleTexture.Height;
 
-        topPanel = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.SpriteTexture02.Width / 2,
+        topPanel = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.PresentsTexture.Width / 2,
                                               screen.Height / 2 - ( topHeight + bottomHeight + Renderer.PanelPadding ) / 2 ),
-                                   Renderer.SpriteTexture02, LayoutUnit.Large );
-        bottomPanel = new PlacedGrid( new Point( topPanel.Position.X + topPanel.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[ LayoutUnit.Large ].Width,
+                                   Renderer.PresentsTexture, LayoutUnit.Large );
+        bottomPanel = new PlacedGrid( new Point( topPanel.Position.X + topPanel.GetWidth() - Renderer.TitleTexture.Width * LocaleLoader.TextureCache[ LayoutUnit.Large ].Width,
                                                  topPanel.GetHeight() + topPanel.Position.Y + Renderer.PanelPadding ),
-                                      Renderer.SpriteTexture04, LayoutUnit.Large );
+                                      Renderer.TitleTexture, LayoutUnit.Large );
 
         // Pages
         CreateSection( screen, oneLineTop, spacing, 1909443968 );

@@ -25,7 +25,7 @@ public sealed class OptionSelector : IUiElement
     this.items = new System.Collections.Generic.List<MenuItem2>();
     this.layout = content;
     this.SelectedIndex = selection;
-    this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
+    this.leftArrow = new PlacedGrid(this.origin, Renderer.LeftArrowTexture, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
     foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
@@ -37,7 +37,7 @@ public sealed class OptionSelector : IUiElement
     }
     foreach (MenuItem2 item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
-    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
+    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.RightArrowTexture, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
   }
 
@@ -53,7 +53,7 @@ public sealed class OptionSelector : IUiElement
     this.items = new System.Collections.Generic.List<MenuItem2>();
     this.layout = content;
     this.SelectedIndex = selection;
-    this.leftArrow = new PlacedGrid(this.origin, Renderer.SpriteTexture11, this.layout);
+    this.leftArrow = new PlacedGrid(this.origin, Renderer.LeftArrowTexture, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
     foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in (System.Collections.Generic.Dictionary<string, SpriteText>) dictionary)
@@ -65,7 +65,7 @@ public sealed class OptionSelector : IUiElement
     }
     foreach (MenuItem2 item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
-    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.SpriteTexture12, this.layout);
+    this.rightArrow = new PlacedGrid(new Microsoft.Xna.Framework.Point(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10 + this.maxLabelWidth + 10, this.origin.Y), Renderer.RightArrowTexture, this.layout);
     this.rightBounds = new Microsoft.Xna.Framework.Rectangle(this.rightArrow.Position.X, this.origin.Y, this.rightArrow.GetWidth(), this.rightArrow.GetHeight());
   }
 

@@ -33,13 +33,13 @@ public sealed class MainMenuScreen : GameScreen
     public void LayoutPanels()
     {
         var screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
-        m_logo = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[LayoutUnit.Large].Width * Renderer.SpriteTexture03.Width / 2, screen.Height / 2 - LocaleLoader.TextureCache[LayoutUnit.Large].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidLeftSlot);
-        int presents_height = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.SpriteTexture02.Height;
-        int title_height = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.SpriteTexture04.Height;
+        m_logo = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[LayoutUnit.Large].Width * Renderer.LogoTexture.Width / 2, screen.Height / 2 - LocaleLoader.TextureCache[LayoutUnit.Large].Height * Renderer.LogoTexture.Height / 2), Renderer.LogoTexture, Renderer.MidLeftSlot);
+        int presents_height = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.PresentsTexture.Height;
+        int title_height = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.TitleTexture.Height;
 
-        m_presents = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width * Renderer.SpriteTexture02.Width / 2, screen.Height / 2 - (presents_height + title_height + Renderer.PanelPadding) / 2), Renderer.SpriteTexture02, Renderer.MidLeftSlot);
-        var title_point = new Point(m_presents.Position.X + m_presents.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, m_presents.GetHeight() + m_presents.Position.Y + Renderer.PanelPadding);
-        m_voxterium = new PlacedGrid(title_point, Renderer.SpriteTexture04, Renderer.MidLeftSlot);
+        m_presents = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width * Renderer.PresentsTexture.Width / 2, screen.Height / 2 - (presents_height + title_height + Renderer.PanelPadding) / 2), Renderer.PresentsTexture, Renderer.MidLeftSlot);
+        var title_point = new Point(m_presents.Position.X + m_presents.GetWidth() - Renderer.TitleTexture.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, m_presents.GetHeight() + m_presents.Position.Y + Renderer.PanelPadding);
+        m_voxterium = new PlacedGrid(title_point, Renderer.TitleTexture, Renderer.MidLeftSlot);
     }
 
     public override void Load()

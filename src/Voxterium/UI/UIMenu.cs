@@ -38,9 +38,9 @@ public sealed class MenuController {
         _viewportRect = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
 
         currentScreen = MenuScreen.MainMenu;
-        _topBar = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.TopLeftSlot].Width * Renderer.SpriteTexture01.Width / 2, Renderer.PanelWidth), Renderer.SpriteTexture01, Renderer.TopLeftSlot);
-        _botBar = new PlacedGrid(new Point(_topBar.Position.X + _topBar.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[Renderer.TopRightSlot].Width, _topBar.Position.Y + _topBar.GetHeight() + Renderer.PanelPadding), Renderer.SpriteTexture04, Renderer.TopRightSlot);
-        _bgTopBarUI = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.SpriteTexture03.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.SpriteTexture03.Height / 2), Renderer.SpriteTexture03, Renderer.MidRightSlot);
+        _topBar = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.TopLeftSlot].Width * Renderer.TopBarTexture.Width / 2, Renderer.PanelWidth), Renderer.TopBarTexture, Renderer.TopLeftSlot);
+        _botBar = new PlacedGrid(new Point(_topBar.Position.X + _topBar.GetWidth() - Renderer.TitleTexture.Width * LocaleLoader.TextureCache[Renderer.TopRightSlot].Width, _topBar.Position.Y + _topBar.GetHeight() + Renderer.PanelPadding), Renderer.TitleTexture, Renderer.TopRightSlot);
+        _bgTopBarUI = new PlacedGrid(new Point(_viewportRect.Width / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Width * Renderer.LogoTexture.Width / 2, _viewportRect.Height / 2 - LocaleLoader.TextureCache[Renderer.MidRightSlot].Height * Renderer.LogoTexture.Height / 2), Renderer.LogoTexture, Renderer.MidRightSlot);
         inGame = false;
 
         int modWidth = LocaleLoader.TextureCache[Renderer.CenterSlot].Width * 5 * 10;

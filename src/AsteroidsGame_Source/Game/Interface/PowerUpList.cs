@@ -35,7 +35,7 @@ public sealed class PowerUpSlot
             coverWidth, 12);
 
         Renderer.MainSpriteBatch.Draw(Renderer.GetPowerUpIcon(Kind), bounds, Renderer.GetPowerUpColor(Kind));
-        Renderer.MainSpriteBatch.Draw(Renderer.SpriteTexture17, bCover, Renderer.GetPowerUpColor(Kind));
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, bCover, Renderer.GetPowerUpColor(Kind));
     }   
 
     public void Advance(GameTime gameTime)

@@ -97,11 +97,11 @@ public sealed class PagedItemMenu
             }
             buttons.Add(cb);
         }
-        Point position = new Point(origin.X - Renderer.SpriteTexture11.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, setSelector.Bottom() + Renderer.ButtonHeight);
+        Point position = new Point(origin.X - Renderer.LeftArrowTexture.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, setSelector.Bottom() + Renderer.ButtonHeight);
         Point position2 = new Point(buttons [Math.Min(3, buttons.Count - 1)].Right() + 10, setSelector.Bottom() + Renderer.ButtonHeight);
-        prevArrow = new PlacedGrid(position, Renderer.SpriteTexture11, Renderer.MidLeftSlot);
+        prevArrow = new PlacedGrid(position, Renderer.LeftArrowTexture, Renderer.MidLeftSlot);
         prevArea = new Rectangle(position.X, position.Y, prevArrow.GetWidth(), prevArrow.GetHeight());
-        nextArrow = new PlacedGrid(position2, Renderer.SpriteTexture12, Renderer.MidLeftSlot);
+        nextArrow = new PlacedGrid(position2, Renderer.RightArrowTexture, Renderer.MidLeftSlot);
         nextArea = new Rectangle(position2.X, position2.Y, nextArrow.GetWidth(), nextArrow.GetHeight());
     }
 
