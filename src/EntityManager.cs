@@ -109,7 +109,7 @@ public sealed class EntityManager
             EntitiesById.Add(obj.entityID, obj);
             if (obj.type != EntityKind.Trigger)
             {
-                EntitiesByGroup[Models.modelManager[obj.type].entityFilter].Add(obj.entityID, obj);
+                EntitiesByGroup[Models.ByKind[obj.type].mesh].Add(obj.entityID, obj);
             }
             //collision check
             if (obj.type == EntityKind.Hazard || obj.type == EntityKind.PowerUp)
@@ -125,7 +125,7 @@ public sealed class EntityManager
     {
         foreach (KeyValuePair<int, Entity2> missileKVP in CollidableEntities)
         {
-            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.getPosition(), Models.modelManager[missileKVP.Value.type].collidableRange);
+            BoundingSphere missileBoundSphere = new BoundingSphere(missileKVP.Value.getPosition(), Models.ByKind[missileKVP.Value.type].collidableRange);
 
             if (boundingSphere.Intersects(missileBoundSphere))
             {

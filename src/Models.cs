@@ -6,20 +6,20 @@ public sealed class ModelInfo
 	public float collidableRange;
 	public float speed;
 	public float scale;
-	public Vector3 offsetOrientation;
-	public Color laserColor;
+	public Vector3 spin;
+	public Color color;
 	public float detectionRange;
-	public MeshId entityFilter;
+	public MeshId mesh;
 
-	public ModelInfo(MeshId entityFilter, float scale, float speed, float collidableRange, float detectionRange, Vector3 offsetOrientation, Color laserColor)
+	public ModelInfo(MeshId mesh, float scale, float speed, float collidableRange, float detectionRange, Vector3 spin, Color color)
 	{
-		this.entityFilter = entityFilter;
+		this.mesh = mesh;
 		this.scale = scale;
 		this.speed = speed;
 		this.collidableRange = collidableRange;
 		this.detectionRange = detectionRange;
-		this.offsetOrientation = offsetOrientation;
-		this.laserColor = laserColor;
+		this.spin = spin;
+		this.color = color;
 	}
 }
 
@@ -27,7 +27,7 @@ public static class Models
 {
 	public static float detectionScale = 1f;
 
-	public static Dictionary<EntityKind, ModelInfo> modelManager = new Dictionary<EntityKind, ModelInfo>
+	public static Dictionary<EntityKind, ModelInfo> ByKind = new Dictionary<EntityKind, ModelInfo>
 	{
 		{ EntityKind.Flak, new ModelInfo(MeshId.World, 0.5f, 20f, 0.5f, 0f, new Vector3(3, 2, 1), Color.Orange) },
 		{ EntityKind.Missile, new ModelInfo(MeshId.Missile, 0.6f, 12f, 0.6f, 0f, new Vector3(0, 0, 5), Color.Red) },

@@ -12,9 +12,9 @@ public sealed class Projectile : Entity2
 
     public override void Update(GameTime gameTime, bool onScreen = false)
     {
-        ModelInfo model = Models.modelManager[type];
+        ModelInfo model = Models.ByKind[type];
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-        Quaternion q = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.offsetOrientation.Y), MathHelper.ToRadians(model.offsetOrientation.X), MathHelper.ToRadians(model.offsetOrientation.Z));
+        Quaternion q = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.spin.Y), MathHelper.ToRadians(model.spin.X), MathHelper.ToRadians(model.spin.Z));
         Quaternion.Concatenate(ref q, ref orientation, out orientation);
 
         Vector3 previous = position;
@@ -36,13 +36,13 @@ public sealed class Projectile : Entity2
 
     public override void Draw(int indexCount, int primCount)
     {
-        Matrix world = Matrix.CreateScale(Models.modelManager[type].scale) * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
+        Matrix world = Matrix.CreateScale(Models.ByKind[type].scale) * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
         Effect effect = Renderer.Effects[EffectId.Noise];
         effect.CurrentTechnique = effect.Techniques["LaserEnergy"];
         effect.Parameters["View"].SetValue(Renderer.Camera.GetViewMatrix());
         effect.Parameters["Projection"].SetValue(Renderer.Camera.GetProjectionMatrix());
         effect.Parameters["World"].SetValue(world);
-        effect.Parameters["Color"].SetValue(Models.modelManager[type].laserColor.ToVector4());
+        effect.Parameters["Color"].SetValue(Models.ByKind[type].color.ToVector4());
         foreach (EffectPass pass in effect.CurrentTechnique.Passes)
         {
             pass.Apply();

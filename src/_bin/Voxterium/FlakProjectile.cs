@@ -14,7 +14,7 @@ public sealed class FlakProjectile : Entity2
 	public override void Draw(int vertexCount, int indexCount)
 	{
 		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.modelManager[this.type].scale);
+		identity *= Matrix.CreateScale(Models.ByKind[this.type].scale);
 		identity *= Matrix.CreateFromQuaternion(this.orientation);
 		identity *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
@@ -22,7 +22,7 @@ public sealed class FlakProjectile : Entity2
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
-		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.ByKind[this.type].color.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
 			effectPass.Apply();
@@ -35,17 +35,17 @@ public sealed class FlakProjectile : Entity2
 		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 		if (!paused)
 		{
-			float yaw = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.Y);
-			float pitch = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.X);
-			float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.Flak].offsetOrientation.Z);
+			float yaw = MathHelper.ToRadians(Models.ByKind[EntityKind.Flak].spin.Y);
+			float pitch = MathHelper.ToRadians(Models.ByKind[EntityKind.Flak].spin.X);
+			float roll = MathHelper.ToRadians(Models.ByKind[EntityKind.Flak].spin.Z);
 			Quaternion quaternion = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
 			Quaternion.Concatenate(ref quaternion, ref this.orientation, out this.orientation);
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
-			this.position += this.direction * (Models.modelManager[EntityKind.Flak].speed * speedModifier) * elapsed;
+			this.position += this.direction * (Models.ByKind[EntityKind.Flak].speed * speedModifier) * elapsed;
 			this.previousPositions = Renderer.Particles.EmitGlowStream(this.position, previousPosition, elapsed, this.previousPositions);
 		}
-		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Flak].collidableRange);
+		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.ByKind[EntityKind.Flak].collidableRange);
 		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);

@@ -12,13 +12,13 @@ public sealed class Fragment2 : Entity2
 
 	public override void Draw(int vertexCount, int indexCount)
 	{
-		Matrix world = Matrix.CreateScale(Models.modelManager[this.type].scale) * Matrix.CreateFromQuaternion(this.orientation) * Matrix.CreateTranslation(this.position);
+		Matrix world = Matrix.CreateScale(Models.ByKind[this.type].scale) * Matrix.CreateFromQuaternion(this.orientation) * Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
 		effect.CurrentTechnique = effect.Techniques[StringTable.Get(1909440859)];
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(world);
-		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[this.type].laserColor.ToVector4());
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.ByKind[this.type].color.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
 			effectPass.Apply();
@@ -28,11 +28,11 @@ public sealed class Fragment2 : Entity2
 
 	public override void Update(GameTime gameTime, bool paused = false)
 	{
-		ModelInfo model = Models.modelManager[this.type];
+		ModelInfo model = Models.ByKind[this.type];
 		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 		if (!paused)
 		{
-			Quaternion spin = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.offsetOrientation.Y), MathHelper.ToRadians(model.offsetOrientation.X), MathHelper.ToRadians(model.offsetOrientation.Z));
+			Quaternion spin = Quaternion.CreateFromYawPitchRoll(MathHelper.ToRadians(model.spin.Y), MathHelper.ToRadians(model.spin.X), MathHelper.ToRadians(model.spin.Z));
 			Quaternion.Concatenate(ref spin, ref this.orientation, out this.orientation);
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;

@@ -25,7 +25,7 @@ public sealed class MissileProjectile : Entity2
 	public override void Draw(int vertexCount, int indexCount)
 	{
 		Matrix identity = Matrix.Identity;
-		identity *= Matrix.CreateScale(Models.modelManager[EntityKind.Missile].scale);
+		identity *= Matrix.CreateScale(Models.ByKind[EntityKind.Missile].scale);
 		identity *= Matrix.CreateFromQuaternion(this.orientation);
 		identity *= Matrix.CreateTranslation(this.position);
 		Effect effect = Renderer.Effects[EffectId.Model];
@@ -33,7 +33,7 @@ public sealed class MissileProjectile : Entity2
 		effect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
 		effect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 		effect.Parameters[StringTable.Get(1909440711)].SetValue(identity);
-		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.modelManager[EntityKind.Missile].laserColor.ToVector4());
+		effect.Parameters[StringTable.Get(1909440839)].SetValue(Models.ByKind[EntityKind.Missile].color.ToVector4());
 		foreach (EffectPass effectPass in effect.CurrentTechnique.Passes)
 		{
 			effectPass.Apply();
@@ -46,9 +46,9 @@ public sealed class MissileProjectile : Entity2
 		float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 		if (!paused)
 		{
-			float yaw = MathHelper.ToRadians(Models.modelManager[EntityKind.Missile].offsetOrientation.Y);
-			float pitch = MathHelper.ToRadians(Models.modelManager[EntityKind.Missile].offsetOrientation.X);
-			float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.Missile].offsetOrientation.Z);
+			float yaw = MathHelper.ToRadians(Models.ByKind[EntityKind.Missile].spin.Y);
+			float pitch = MathHelper.ToRadians(Models.ByKind[EntityKind.Missile].spin.X);
+			float roll = MathHelper.ToRadians(Models.ByKind[EntityKind.Missile].spin.Z);
 			Quaternion quaternion = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
 			Quaternion.Concatenate(ref quaternion, ref this.orientation, out this.orientation);
 		}
@@ -56,7 +56,7 @@ public sealed class MissileProjectile : Entity2
 		{
 			float speedModifier = SessionManager.Current.GetSettings().Values[LevelSetting.ProjectileSpeedModifier] / 100f;
 			Vector3 previousPosition = this.position;
-			this.position += this.direction * (Models.modelManager[EntityKind.Missile].speed * speedModifier) * elapsed;
+			this.position += this.direction * (Models.ByKind[EntityKind.Missile].speed * speedModifier) * elapsed;
 			this.previousPositions = Renderer.Particles.EmitSecondaryStream(this.position, previousPosition, elapsed, this.previousPositions);
 			float distance = Vector3.Distance(this.position, Player.StartPosition);
 			if (distance >= this.splitDistance)
@@ -84,7 +84,7 @@ public sealed class MissileProjectile : Entity2
 				Renderer.Particles.SpawnRadialBurst(this.position);
 			}
 		}
-		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.modelManager[EntityKind.Missile].collidableRange);
+		BoundingSphere boundingSphere = new BoundingSphere(this.position, Models.ByKind[EntityKind.Missile].collidableRange);
 		if (SessionManager.Current.CheckEntityCollision(boundingSphere))
 		{
 			SessionManager.Current.Entities.QueueRemove(this.entityID);

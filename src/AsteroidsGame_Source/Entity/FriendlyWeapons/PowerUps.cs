@@ -17,7 +17,7 @@ public sealed class PowerUpPickup : Entity2
 
     public override void Draw(int indexCount, int primCount)
     {
-        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[EntityKind.PowerUp].scale) *
+        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.ByKind[EntityKind.PowerUp].scale) *
             Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
         Effect effect = Renderer.Effects[EffectId.Noise];
@@ -60,17 +60,17 @@ public sealed class PowerUpPickup : Entity2
     {
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-        float yaw = MathHelper.ToRadians(Models.modelManager[EntityKind.PowerUp].offsetOrientation.Y);
-        float pitch = MathHelper.ToRadians(Models.modelManager[EntityKind.PowerUp].offsetOrientation.X);
-        float roll = MathHelper.ToRadians(Models.modelManager[EntityKind.PowerUp].offsetOrientation.Z);
+        float yaw = MathHelper.ToRadians(Models.ByKind[EntityKind.PowerUp].spin.Y);
+        float pitch = MathHelper.ToRadians(Models.ByKind[EntityKind.PowerUp].spin.X);
+        float roll = MathHelper.ToRadians(Models.ByKind[EntityKind.PowerUp].spin.Z);
 
         Quaternion q = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
         Quaternion.Concatenate(ref q, ref orientation, out orientation);
 
         float flightSpeed = SessionManager.Current.GetLevel().Controls.Values[LevelSetting.PowerUpSpeedModifier] / 100f;
-        position += direction * (Models.modelManager[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
+        position += direction * (Models.ByKind[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
 
-        BoundingSphere bEnt = new BoundingSphere(position, Models.modelManager[EntityKind.PowerUp].collidableRange);
+        BoundingSphere bEnt = new BoundingSphere(position, Models.ByKind[EntityKind.PowerUp].collidableRange);
         if (SessionManager.Current.CheckEntityCollision(bEnt))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);

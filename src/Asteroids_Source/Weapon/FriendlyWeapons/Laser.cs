@@ -39,15 +39,15 @@ public sealed class HomingMissile : Entity2
     {
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-        float yaw = MathHelper.ToRadians(Models.modelManager[type].offsetOrientation.Y);
-        float pitch = MathHelper.ToRadians(Models.modelManager[type].offsetOrientation.X);
-        float roll = MathHelper.ToRadians(Models.modelManager[type].offsetOrientation.Z);
+        float yaw = MathHelper.ToRadians(Models.ByKind[type].spin.Y);
+        float pitch = MathHelper.ToRadians(Models.ByKind[type].spin.X);
+        float roll = MathHelper.ToRadians(Models.ByKind[type].spin.Z);
 
         Quaternion q = Quaternion.CreateFromYawPitchRoll(yaw, pitch, roll);
         Quaternion.Concatenate(ref q, ref orientation, out orientation);
 
         Vector3 previous = position;
-        position += direction * Models.modelManager[type].speed * elapsed;
+        position += direction * Models.ByKind[type].speed * elapsed;
 
         if (!movingAway && Vector3.Distance(Player.StartPosition, previous) < Vector3.Distance(Player.StartPosition, position))
         {
@@ -56,8 +56,8 @@ public sealed class HomingMissile : Entity2
 
         previousPositions = Renderer.Particles.EmitPrimaryStream(position, previous, elapsed, previousPositions);
         
-        BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
-        BoundingSphere bDrone = new BoundingSphere(position, Models.modelManager[type].detectionRange * Models.detectionScale);
+        BoundingSphere bEntity = new BoundingSphere(position, Models.ByKind[type].collidableRange);
+        BoundingSphere bDrone = new BoundingSphere(position, Models.ByKind[type].detectionRange * Models.detectionScale);
         
         if (SessionManager.Current.CheckEntityCollision(bEntity, bDrone))
         {
@@ -91,7 +91,7 @@ public sealed class HomingMissile : Entity2
         Matrix transform = Matrix.CreateFromQuaternion(camOrientation) * Matrix.CreateTranslation(position);
         hasStrayed = true;
         Sound2.Play(SoundEffect.MissileSplit);
-        Renderer.Particles.EmitBeam(position, direction * Models.modelManager[type].speed * elapsed);
+        Renderer.Particles.EmitBeam(position, direction * Models.ByKind[type].speed * elapsed);
 
         if (laserType == 1 || laserType == 2)
         {
@@ -113,7 +113,7 @@ public sealed class HomingMissile : Entity2
 
     public override void Draw(int indexCount, int primCount)
     {
-        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.modelManager[type].scale)
+        Matrix world = Matrix.Identity * Matrix.CreateScale(Models.ByKind[type].scale)
              * Matrix.CreateFromQuaternion(orientation) * Matrix.CreateTranslation(position);
 
         Effect effect = Renderer.Effects[EffectId.Noise];
@@ -125,15 +125,15 @@ public sealed class HomingMissile : Entity2
 
         if (laserType == 1)
         {
-            effect.Parameters["Color"].SetValue(Models.modelManager[type].laserColor.ToVector4());
+            effect.Parameters["Color"].SetValue(Models.ByKind[type].color.ToVector4());
         }
         else if (laserType == 2)
         {
-            effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.25f).ToVector4());
+            effect.Parameters["Color"].SetValue(Color.Lerp(Models.ByKind[type].color, Color.White, 0.25f).ToVector4());
         }
         else if (laserType == 3)
         {
-            effect.Parameters["Color"].SetValue(Color.Lerp(Models.modelManager[type].laserColor, Color.White, 0.5f).ToVector4());
+            effect.Parameters["Color"].SetValue(Color.Lerp(Models.ByKind[type].color, Color.White, 0.5f).ToVector4());
         }
 
         foreach (EffectPass pass in effect.CurrentTechnique.Passes)

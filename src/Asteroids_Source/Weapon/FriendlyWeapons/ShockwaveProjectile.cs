@@ -33,7 +33,7 @@ public sealed class ShockwaveProjectile : Entity2
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
         Vector3 previous = position;
-        position += direction * Models.modelManager[type].speed * elapsed;
+        position += direction * Models.ByKind[type].speed * elapsed;
 
         if (mode == HomingMode.Normal)
         {
@@ -48,7 +48,7 @@ public sealed class ShockwaveProjectile : Entity2
             previousPositions = Renderer.Particles.EmitSmokeTrailStream(position, previous, elapsed, previousPositions);
         }
 
-        BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
+        BoundingSphere bEntity = new BoundingSphere(position, Models.ByKind[type].collidableRange);
         if (SessionManager.Current.CheckEntityCollision(bEntity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
