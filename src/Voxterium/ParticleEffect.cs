@@ -80,7 +80,7 @@ public abstract class ParticleEffect : IDisposable
 		particles.Add(particle);
 	}
 
-	public void ForceClear(Color color)
+	public void SetMinColor(Color color)
 	{
 		settings.MinColor = color;
 	}

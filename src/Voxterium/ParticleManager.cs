@@ -77,11 +77,11 @@ public sealed class ParticleManager : IDisposable
     {
         foreach (ParticleEffect particleSystem in PrimaryParticles)
         {
-            particleSystem.ForceClear(color);
+            particleSystem.SetMinColor(color);
         }
         foreach (ParticleEffect particleSystem in SecondaryParticles)
         {
-            particleSystem.ForceClear(color);
+            particleSystem.SetMinColor(color);
         }
     }
 
@@ -161,7 +161,7 @@ public sealed class ParticleManager : IDisposable
         }
     }
 
-    public void Restart()
+    public void SetCamera()
     {
         foreach (ParticleEffect system in PrimaryParticles)
         {

@@ -103,69 +103,69 @@ public sealed class TextureGenerator
 
 	public void GenerateTextures()
 	{
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[this.width * this.height];
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[this.width * this.height];
 		for (int i = 0; i < this.frameCount; i++)
 		{
-			for (int j = 0; j < this.width; j++)
+			for (int x = 0; x < this.width; x++)
 			{
-				for (int k = 0; k < this.height; k++)
+				for (int y = 0; y < this.height; y++)
 				{
 					int shade;
-					if (this.UseBorders && (j < 2 || k < 2 || j >= this.width - 2 || k >= this.height - 2))
+					if (this.UseBorders && (x < 2 || y < 2 || x >= this.width - 2 || y >= this.height - 2))
 					{
 						shade = Renderer.Rng.Next(245, 256);
-						array[j + k * this.width] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+						pixels[x + y * this.width] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 					}
 					else
 					{
 						shade = Renderer.Rng.Next(100, 150);
-						array[j + k * this.width] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+						pixels[x + y * this.width] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 					}
 				}
 			}
 			this.fullFrames.Add(new Texture2D(Renderer.Device, this.width, this.height));
-			this.fullFrames[i].SetData<Microsoft.Xna.Framework.Color>(array);
+			this.fullFrames[i].SetData<Microsoft.Xna.Framework.Color>(pixels);
 		}
-		array = new Microsoft.Xna.Framework.Color[this.halfWidth * this.halfHeight];
-		for (int l = 0; l < this.halfWidth; l++)
+		pixels = new Microsoft.Xna.Framework.Color[this.halfWidth * this.halfHeight];
+		for (int x = 0; x < this.halfWidth; x++)
 		{
-			for (int m = 0; m < this.halfHeight; m++)
+			for (int y = 0; y < this.halfHeight; y++)
 			{
 				int shade;
-				if (this.UseBorders && (l < 1 || m < 1 || l > this.halfWidth - 2 || m > this.halfHeight - 2))
+				if (this.UseBorders && (x < 1 || y < 1 || x > this.halfWidth - 2 || y > this.halfHeight - 2))
 				{
 					shade = Renderer.Rng.Next(245, 256);
-					array[l + m * this.halfWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					pixels[x + y * this.halfWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 				}
 				else
 				{
 					shade = Renderer.Rng.Next(100, 125);
-					array[l + m * this.halfWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					pixels[x + y * this.halfWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 				}
 			}
 		}
 		this.HalfSizeNoise = new Texture2D(Renderer.Device, this.halfWidth, this.halfHeight);
-		this.HalfSizeNoise.SetData<Microsoft.Xna.Framework.Color>(array);
-		array = new Microsoft.Xna.Framework.Color[this.quarterWidth * this.quarterHeight];
-		for (int n = 0; n < this.quarterWidth; n++)
+		this.HalfSizeNoise.SetData<Microsoft.Xna.Framework.Color>(pixels);
+		pixels = new Microsoft.Xna.Framework.Color[this.quarterWidth * this.quarterHeight];
+		for (int x = 0; x < this.quarterWidth; x++)
 		{
-			for (int row = 0; row < this.quarterHeight; row++)
+			for (int y = 0; y < this.quarterHeight; y++)
 			{
 				int shade;
-				if (this.UseBorders && (n < 1 || row < 1 || n > this.quarterWidth - 2 || row > this.quarterHeight - 2))
+				if (this.UseBorders && (x < 1 || y < 1 || x > this.quarterWidth - 2 || y > this.quarterHeight - 2))
 				{
 					shade = Renderer.Rng.Next(245, 256);
-					array[n + row * this.quarterWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					pixels[x + y * this.quarterWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 				}
 				else
 				{
 					shade = Renderer.Rng.Next(100, 125);
-					array[n + row * this.quarterWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+					pixels[x + y * this.quarterWidth] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 				}
 			}
 		}
 		this.QuarterSizeNoise = new Texture2D(Renderer.Device, this.quarterWidth, this.quarterHeight);
-		this.QuarterSizeNoise.SetData<Microsoft.Xna.Framework.Color>(array);
+		this.QuarterSizeNoise.SetData<Microsoft.Xna.Framework.Color>(pixels);
 		this.AddFrames(this.tenPixelSize, this.tenPixelFrames);
 		this.AddFrames(this.sixPixelSize, this.sixPixelFrames);
 		this.AddFrames(this.fourPixelSize, this.fourPixelFrames);
@@ -173,28 +173,28 @@ public sealed class TextureGenerator
 
 	public void AddFrames(int size, List<Texture2D> frames)
 	{
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[size * size];
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[size * size];
 		for (int i = 0; i < this.frameCount; i++)
 		{
-			for (int j = 0; j < size; j++)
+			for (int x = 0; x < size; x++)
 			{
-				for (int k = 0; k < size; k++)
+				for (int y = 0; y < size; y++)
 				{
 					int shade;
-					if (this.UseBorders && (j < 1 || k < 1 || j >= size - 1 || k >= size - 1))
+					if (this.UseBorders && (x < 1 || y < 1 || x >= size - 1 || y >= size - 1))
 					{
 						shade = Renderer.Rng.Next(150, 175);
-						array[j + k * size] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+						pixels[x + y * size] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 					}
 					else
 					{
 						shade = Renderer.Rng.Next(100, 150);
-						array[j + k * size] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
+						pixels[x + y * size] = new Microsoft.Xna.Framework.Color(shade, shade, shade);
 					}
 				}
 			}
 			frames.Add(new Texture2D(Renderer.Device, size, size));
-			frames[i].SetData<Microsoft.Xna.Framework.Color>(array);
+			frames[i].SetData<Microsoft.Xna.Framework.Color>(pixels);
 		}
 	}
 }
