@@ -17,7 +17,7 @@ public sealed class GameplayScreen : GameScreen
         Renderer.Camera.SetTarget(Player.StartPosition);
         Renderer.Camera.SetDistance(50f);
         Renderer.Camera.SetMode(GameMode.Cinematic);
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
 
         Rectangle screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
         string[] lines = text.Split(Environment.NewLine);

@@ -559,21 +559,21 @@ public static class Renderer
 		Renderer.GraphicsManager.ApplyChanges();
 	}
 
-	public static void SetScrollSpeedFromMode()
+	public static void ApplyBackgroundSpeed()
 	{
 		switch (SettingsFile.TransitionSpeed)
 		{
 		case BackgroundSpeed.Stop:
 			Renderer.ScrollSpeed = 0f;
-			Renderer.ScrollSpeedTarget = 0f;
+			Renderer.RingSpinSpeed = 0f;
 			return;
 		case BackgroundSpeed.Slow:
 			Renderer.ScrollSpeed = -0.01f;
-			Renderer.ScrollSpeedTarget = 0.05f;
+			Renderer.RingSpinSpeed = 0.05f;
 			return;
 		case BackgroundSpeed.Fast:
 			Renderer.ScrollSpeed = -0.07f;
-			Renderer.ScrollSpeedTarget = 0.1f;
+			Renderer.RingSpinSpeed = 0.1f;
 			return;
 		default:
 			return;
@@ -583,7 +583,7 @@ public static class Renderer
 	public static void ResetScroll()
 	{
 		Renderer.ScrollSpeed = 0f;
-		Renderer.ScrollSpeedTarget = 0f;
+		Renderer.RingSpinSpeed = 0f;
 	}
 
 	public static void ResetScrollOffset()
@@ -949,7 +949,7 @@ public static class Renderer
 
 	private static float ScrollSpeed = 0f;
 
-	public static float ScrollSpeedTarget = 0f;
+	public static float RingSpinSpeed = 0f;
 
 	private static Microsoft.Xna.Framework.Color EmissiveColor = Microsoft.Xna.Framework.Color.Yellow;
 

@@ -154,7 +154,7 @@ public sealed class RotatingRing
         MoveTimer += gameTime.ElapsedGameTime;
         Renderer.Effects[EffectId.Basic].Parameters[StringTable.Get(1909452300)].SetValue((float)MoveTimer.TotalSeconds);
         Renderer.Effects[EffectId.Basic].Parameters[StringTable.Get(1909452295)].SetValue(Renderer.Camera.FovValue());
-        float spinAngle = MathHelper.ToRadians(Renderer.ScrollSpeedTarget);
+        float spinAngle = MathHelper.ToRadians(Renderer.RingSpinSpeed);
         if (Reverse)
         {
             spinAngle *= -1;

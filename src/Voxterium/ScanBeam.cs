@@ -22,7 +22,7 @@ public sealed class ScanBeam
         this.LaserColor = Color.White;
     }
 
-    public void Reset()
+    public void Shoot()
     {
         LaserColor = Renderer.SecondaryPalette[Renderer.Rng.Next(0, Renderer.SecondaryPalette.Count)];
         int spinSpeed = 1;

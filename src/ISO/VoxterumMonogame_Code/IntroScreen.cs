@@ -42,7 +42,7 @@ public sealed class IntroScreen : GameScreen
         // Start camera
         Renderer.Camera.SetTarget( Player.StartPosition );
         Renderer.Camera.SetMode( GameMode.Intro );
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
 
         sections = new List<Section>();
 

@@ -49,7 +49,7 @@ public sealed class MainMenuScreen : GameScreen
         Renderer.Camera.SetTarget(Player.StartPosition);
         Renderer.Camera.SetDistance(50f);
         Renderer.Camera.SetMode(GameMode.Intro);
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
 
         m_hud = new Hud();
         m_lines = new List<Section>();

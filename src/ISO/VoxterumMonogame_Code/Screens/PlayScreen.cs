@@ -36,7 +36,7 @@ public sealed class PlayScreen : GameScreen
         PrimaryColor = new Color( 0, 0, 0 );
 
         Renderer.Camera.SetTarget( Player.StartPosition );
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
         Renderer.RandomizeColors();
 
         SessionManager.Begin( mode, saveId, false );
@@ -54,7 +54,7 @@ public sealed class PlayScreen : GameScreen
             AudioPlayer.Play( Track.Level );
         }
 
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
         Renderer.RandomizeColors();
     }
 

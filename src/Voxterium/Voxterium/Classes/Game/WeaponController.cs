@@ -55,7 +55,7 @@ public class WeaponController
                 for (int i = 0; i < settings.Values[LevelSetting.NumberOfAAGuns]; i++)
                 {
                     _beams.Add(new ScanBeam(origin));
-                    _beams[i].Reset();
+                    _beams[i].Shoot();
                 }
                 break;
             case ActionKind.Nova:
