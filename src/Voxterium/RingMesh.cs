@@ -72,7 +72,7 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
+                indexCounter = AddQuad(Rings[i].Points[j], Rings[i - 1].Points[j], Rings[i - 1].Points[circleSegment], Rings[i].Points[circleSegment], vertices, indices, indexCounter);
             }
         }
         BodyVertexCount = vertices.Count;
@@ -95,7 +95,7 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
+                indexCounter = AddQuad(Rings[i].Points[j], Rings[i - 1].Points[j], Rings[i - 1].Points[circleSegment], Rings[i].Points[circleSegment], vertices, indices, indexCounter);
             }
         }
         
@@ -108,7 +108,7 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
+                indexCounter = AddQuad(Rings[i].Points[j], Rings[i - 1].Points[j], Rings[i - 1].Points[circleSegment], Rings[i].Points[circleSegment], vertices, indices, indexCounter);
             }
         }
         CapVertexCount = vertices.Count;
@@ -131,7 +131,7 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
+                indexCounter = AddQuad(Rings[i].Points[j], Rings[i - 1].Points[j], Rings[i - 1].Points[circleSegment], Rings[i].Points[circleSegment], vertices, indices, indexCounter);
             }
         }
 
@@ -144,7 +144,7 @@ public sealed class RingMesh
                 {
                     circleSegment = 0;
                 }
-                indexCounter = AddQuad(Rings[i].vertVectors[j], Rings[i - 1].vertVectors[j], Rings[i - 1].vertVectors[circleSegment], Rings[i].vertVectors[circleSegment], vertices, indices, indexCounter);
+                indexCounter = AddQuad(Rings[i].Points[j], Rings[i - 1].Points[j], Rings[i - 1].Points[circleSegment], Rings[i].Points[circleSegment], vertices, indices, indexCounter);
             }
         }
         RimVertexCount = vertices.Count;
