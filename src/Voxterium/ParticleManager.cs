@@ -438,7 +438,7 @@ public sealed class ParticleManager : IDisposable
         return EmitTrail(EmitterKind.Fire, end, start, elapsed, leftover);
     }
 
-    public float EmitSmokeStream(Vector3 end, Vector3 start, float elapsed, float leftover)
+    public float EmitGlowBurstStream(Vector3 end, Vector3 start, float elapsed, float leftover)
     {
         return EmitLinkedTrail(EmitterKind.GlowBurst, end, start, elapsed, leftover);
     }
