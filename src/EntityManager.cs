@@ -109,7 +109,7 @@ public sealed class EntityManager
             EntitiesById.Add(obj.entityID, obj);
             if (obj.type != EntityKind.Trigger)
             {
-                EntitiesByGroup[Models.modelManager[obj.type].entityFilter].Add(obj.entityID, obj);
+                EntitiesByGroup[Models.ByKind[obj.type].mesh].Add(obj.entityID, obj);
             }
             //collision check
             if (obj.type == EntityKind.Hazard || obj.type == EntityKind.PowerUp)
@@ -125,18 +125,18 @@ public sealed class EntityManager
     {
         foreach (KeyValuePair<int, Entity> collidable in CollidableEntities)
         {
-            BoundingSphere collidableSphere = new BoundingSphere(collidable.Value.GetPosition(), Models.modelManager[collidable.Value.type].collidableRange);
+            BoundingSphere collidableSphere = new BoundingSphere(collidable.Value.GetPosition(), Models.ByKind[collidable.Value.type].collidableRange);
 
             if (boundingSphere.Intersects(collidableSphere))
             {
                 if (collidable.Value.type == EntityKind.Hazard)
                 {
-                    Renderer.Overlay.PlayFlashEffect(collidable.Value.GetPosition());
+                    Renderer.Particles.PlayFlashEffect(collidable.Value.GetPosition());
                     SessionManager.Current.GetStats().RegisterHit();
                 }
                 else if (collidable.Value.type == EntityKind.PowerUp)
                 {
-                    Renderer.Overlay.PlayChainEffect(collidable.Value.GetPosition());
+                    Renderer.Particles.PlayChainEffect(collidable.Value.GetPosition());
                     SessionManager.Current.GetStats().AddFullBonus();
                 }
                 PendingRemovals.Add(collidable.Key);

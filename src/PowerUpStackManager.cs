@@ -49,7 +49,7 @@ public sealed class PowerUpStackManager
         MaxHealth = 3;
         CurrentHealth = MaxHealth;
 
-        int healthBoxSize = Renderer.SpriteTexture18.Width;
+        int healthBoxSize = Renderer.HealthBoxTexture.Width;
         int fireBarWidth = Renderer.Device.Viewport.Width / 2 + healthBoxSize / 2 / 2 + healthBoxSize / 2 + 10 +
             healthBoxSize / 2 - ( Renderer.Device.Viewport.Width / 2 - healthBoxSize/2/2 - healthBoxSize - 10);
         int fireBarX = Renderer.Device.Viewport.Width/2 - fireBarWidth / 2;
@@ -293,7 +293,7 @@ public sealed class PowerUpStackManager
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, rightHealthRect,
+                    Renderer.HealthBoxTexture, rightHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
@@ -306,7 +306,7 @@ public sealed class PowerUpStackManager
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, middleHealthRect,
+                    Renderer.HealthBoxTexture, middleHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 
@@ -319,7 +319,7 @@ public sealed class PowerUpStackManager
             else
             {
                 Renderer.MainSpriteBatch.Draw(
-                    Renderer.SpriteTexture18, leftHealthRect,
+                    Renderer.HealthBoxTexture, leftHealthRect,
                     Renderer.Palette[PaletteSlot.HealthOff]);
             }
 

@@ -7,82 +7,82 @@ using Voxterium.Entity.FriendlyWeapons;
 
 public static class Renderer
 {
-	public static void Initialize(GraphicsDevice graphicsDevice, GraphicsDeviceManager graphicsdevicemanager, ContentManager contentmanager)
+	public static void Initialize(GraphicsDevice graphicsDevice, GraphicsDeviceManager graphicsDeviceManager, ContentManager content)
 	{
-		Renderer.GraphicsManager = graphicsdevicemanager;
+		Renderer.GraphicsManager = graphicsDeviceManager;
 		Renderer.Device = graphicsDevice;
 		Renderer.MainSpriteBatch = new SpriteBatch(Renderer.Device);
 		Renderer.SecondarySpriteBatch = new SpriteBatch(Renderer.Device);
 		Renderer.InitializePalettes();
-		Renderer.SpriteTexture15 = contentmanager.Load<Texture2D>(StringTable.Get(1909450870));
-		Renderer.SpriteTexture16 = contentmanager.Load<Texture2D>(StringTable.Get(1909450837));
-		Renderer.SpriteTexture17 = contentmanager.Load<Texture2D>(StringTable.Get(1909450936));
-		Renderer.SpriteTexture20 = contentmanager.Load<Texture2D>(StringTable.Get(1909450905));
-		Renderer.SpriteTexture21 = contentmanager.Load<Texture2D>(StringTable.Get(1909450993));
-		Renderer.SpriteTexture22 = contentmanager.Load<Texture2D>(StringTable.Get(1909450949));
-		Renderer.SpriteTexture23 = contentmanager.Load<Texture2D>(StringTable.Get(1909451034));
-		Renderer.SpriteTexture24 = contentmanager.Load<Texture2D>(StringTable.Get(1909451121));
-		Renderer.SpriteTexture25 = contentmanager.Load<Texture2D>(StringTable.Get(1909451082));
-		Renderer.SpriteTexture26 = contentmanager.Load<Texture2D>(StringTable.Get(1909451170));
-		Renderer.SpriteTexture27 = contentmanager.Load<Texture2D>(StringTable.Get(1909451259));
-		Renderer.SpriteTexture28 = contentmanager.Load<Texture2D>(StringTable.Get(1909451218));
-		Renderer.FallbackPowerUpIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451304));
-		Renderer.RecursionIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451268));
-		Renderer.ThroughputIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451360));
-		Renderer.KilobyteIcon = contentmanager.Load<Texture2D>(StringTable.Get(1909451453));
-		Renderer.SpriteTexture19 = contentmanager.Load<Texture2D>(StringTable.Get(1909451421));
-		Renderer.SpriteTexture18 = contentmanager.Load<Texture2D>(StringTable.Get(1909451513));
-		Renderer.NoiseFrame = contentmanager.Load<Texture2D>(StringTable.Get(1909451479));
-		Renderer.SpriteTexture01 = contentmanager.Load<Texture2D>(StringTable.Get(1909451564));
-		Renderer.SpriteTexture02 = contentmanager.Load<Texture2D>(StringTable.Get(1909451524));
-		Renderer.SpriteTexture04 = contentmanager.Load<Texture2D>(StringTable.Get(1909451608));
-		Renderer.SpriteTexture05 = contentmanager.Load<Texture2D>(StringTable.Get(1909451699));
-		Renderer.SpriteTexture06 = contentmanager.Load<Texture2D>(StringTable.Get(1909451648));
-		Renderer.SpriteTexture07 = contentmanager.Load<Texture2D>(StringTable.Get(1909451737));
-		Renderer.SpriteTexture03 = contentmanager.Load<Texture2D>(StringTable.Get(1909453868));
-		Renderer.SpriteTexture08 = contentmanager.Load<Texture2D>(StringTable.Get(1909453833));
-		Renderer.SpriteTexture09 = contentmanager.Load<Texture2D>(StringTable.Get(1909453922));
-		Renderer.SpriteTexture10 = contentmanager.Load<Texture2D>(StringTable.Get(1909454008));
-		Renderer.SpriteTexture11 = contentmanager.Load<Texture2D>(StringTable.Get(1909453975));
-		Renderer.SpriteTexture12 = contentmanager.Load<Texture2D>(StringTable.Get(1909454062));
-		Renderer.SpriteTexture13 = contentmanager.Load<Texture2D>(StringTable.Get(1909454022));
-		Renderer.SpriteTexture14 = contentmanager.Load<Texture2D>(StringTable.Get(1909454115));
-		Renderer.Effects.Add(EffectId.Noise, contentmanager.Load<Effect>(StringTable.Get(1909454202)));
+		Renderer.CrosshairTexture = content.Load<Texture2D>(StringTable.Get(1909450870));
+		Renderer.PointerTexture = content.Load<Texture2D>(StringTable.Get(1909450837));
+		Renderer.FillTexture = content.Load<Texture2D>(StringTable.Get(1909450936));
+		Renderer.SpriteTexture20 = content.Load<Texture2D>(StringTable.Get(1909450905));
+		Renderer.SpriteTexture21 = content.Load<Texture2D>(StringTable.Get(1909450993));
+		Renderer.SpriteTexture22 = content.Load<Texture2D>(StringTable.Get(1909450949));
+		Renderer.SpriteTexture23 = content.Load<Texture2D>(StringTable.Get(1909451034));
+		Renderer.SpriteTexture24 = content.Load<Texture2D>(StringTable.Get(1909451121));
+		Renderer.SpriteTexture25 = content.Load<Texture2D>(StringTable.Get(1909451082));
+		Renderer.SpriteTexture26 = content.Load<Texture2D>(StringTable.Get(1909451170));
+		Renderer.SpriteTexture27 = content.Load<Texture2D>(StringTable.Get(1909451259));
+		Renderer.SpriteTexture28 = content.Load<Texture2D>(StringTable.Get(1909451218));
+		Renderer.FallbackPowerUpIcon = content.Load<Texture2D>(StringTable.Get(1909451304));
+		Renderer.RecursionIcon = content.Load<Texture2D>(StringTable.Get(1909451268));
+		Renderer.ThroughputIcon = content.Load<Texture2D>(StringTable.Get(1909451360));
+		Renderer.KilobyteIcon = content.Load<Texture2D>(StringTable.Get(1909451453));
+		Renderer.SpriteTexture19 = content.Load<Texture2D>(StringTable.Get(1909451421));
+		Renderer.HealthBoxTexture = content.Load<Texture2D>(StringTable.Get(1909451513));
+		Renderer.NoiseFrame = content.Load<Texture2D>(StringTable.Get(1909451479));
+		Renderer.TopBarTexture = content.Load<Texture2D>(StringTable.Get(1909451564));
+		Renderer.PresentsTexture = content.Load<Texture2D>(StringTable.Get(1909451524));
+		Renderer.TitleTexture = content.Load<Texture2D>(StringTable.Get(1909451608));
+		Renderer.LoadPanelTexture = content.Load<Texture2D>(StringTable.Get(1909451699));
+		Renderer.ScorePanelTexture = content.Load<Texture2D>(StringTable.Get(1909451648));
+		Renderer.PausePanelTexture = content.Load<Texture2D>(StringTable.Get(1909451737));
+		Renderer.LogoTexture = content.Load<Texture2D>(StringTable.Get(1909453868));
+		Renderer.ConfirmPanelTexture = content.Load<Texture2D>(StringTable.Get(1909453833));
+		Renderer.SliderTrackTexture = content.Load<Texture2D>(StringTable.Get(1909453922));
+		Renderer.SliderKnobTexture = content.Load<Texture2D>(StringTable.Get(1909454008));
+		Renderer.LeftArrowTexture = content.Load<Texture2D>(StringTable.Get(1909453975));
+		Renderer.RightArrowTexture = content.Load<Texture2D>(StringTable.Get(1909454062));
+		Renderer.SpriteTexture13 = content.Load<Texture2D>(StringTable.Get(1909454022));
+		Renderer.SpriteTexture14 = content.Load<Texture2D>(StringTable.Get(1909454115));
+		Renderer.Effects.Add(EffectId.Noise, content.Load<Effect>(StringTable.Get(1909454202)));
 		Renderer.NoiseMap = new TextureGenerator(32, 32);
 		Renderer.NoiseMap.GenerateTextures();
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454164)].SetValue(Renderer.NoiseMap.QuarterSizeNoise);
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454268)].SetValue(Renderer.NoiseMap.HalfSizeNoise);
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909454245)].SetValue(Renderer.NoiseMap.NextFullFrame());
-		Renderer.Effects.Add(EffectId.Background, contentmanager.Load<Effect>(StringTable.Get(1909454221)));
-		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454327)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454299)));
-		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454399)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454364)));
-		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454337)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454437)));
+		Renderer.Effects.Add(EffectId.Background, content.Load<Effect>(StringTable.Get(1909454221)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454327)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454299)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454399)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454364)));
+		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454337)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454437)));
 		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909454409)].SetValue(0f);
-		Renderer.Effects.Add(EffectId.Terrain, contentmanager.Load<Effect>(StringTable.Get(1909454516)));
+		Renderer.Effects.Add(EffectId.Terrain, content.Load<Effect>(StringTable.Get(1909454516)));
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454489)].SetValue(Renderer.NoiseMap.NextFullFrame());
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454468)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454578)));
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454542)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454645)));
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454610)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454714)));
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454672)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454658)));
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454754)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454734)));
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454824)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909454807)));
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909452844)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909452827)));
-		Renderer.Effects.Add(EffectId.Particle, contentmanager.Load<Effect>(StringTable.Get(1909452912)));
-		Renderer.Effects.Add(EffectId.Basic, contentmanager.Load<Effect>(StringTable.Get(1909452881)));
-		Renderer.Effects.Add(EffectId.SolidColor, contentmanager.Load<Effect>(StringTable.Get(1909452987)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454468)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454578)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454542)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454645)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454610)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454714)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454672)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454658)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454754)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454734)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909454824)].SetValue(content.Load<Texture2D>(StringTable.Get(1909454807)));
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909452844)].SetValue(content.Load<Texture2D>(StringTable.Get(1909452827)));
+		Renderer.Effects.Add(EffectId.Particle, content.Load<Effect>(StringTable.Get(1909452912)));
+		Renderer.Effects.Add(EffectId.Basic, content.Load<Effect>(StringTable.Get(1909452881)));
+		Renderer.Effects.Add(EffectId.SolidColor, content.Load<Effect>(StringTable.Get(1909452987)));
 		Renderer.Effects[EffectId.SolidColor].Parameters[StringTable.Get(1909452957)].SetValue(Microsoft.Xna.Framework.Color.Blue.ToVector4());
-		Renderer.Effects.Add(EffectId.Textured, contentmanager.Load<Effect>(StringTable.Get(1909452942)));
-		Renderer.Effects[EffectId.Textured].Parameters[StringTable.Get(1909452396)].SetValue(contentmanager.Load<Texture2D>(StringTable.Get(1909450993)));
-		Renderer.Effects.Add(EffectId.Model, contentmanager.Load<Effect>(StringTable.Get(1909453036)));
+		Renderer.Effects.Add(EffectId.Textured, content.Load<Effect>(StringTable.Get(1909452942)));
+		Renderer.Effects[EffectId.Textured].Parameters[StringTable.Get(1909452396)].SetValue(content.Load<Texture2D>(StringTable.Get(1909450993)));
+		Renderer.Effects.Add(EffectId.Model, content.Load<Effect>(StringTable.Get(1909453036)));
 		Renderer.ConfigureEffects(new Vector3(0f, -1f, 0f), new Microsoft.Xna.Framework.Color(new Vector4(0.15f, 0.15f, 0.15f, 1f)), new Microsoft.Xna.Framework.Color(new Vector4(0.01f, 0.01f, 0.01f, 1f)));
 		Renderer.ApplyResolutionLayout();
-		LocaleLoader.TextureCache.Add(LayoutUnit.Smallest, contentmanager.Load<Texture2D>(StringTable.Get(1909453015)));
-		LocaleLoader.TextureCache.Add(LayoutUnit.Smaller, contentmanager.Load<Texture2D>(StringTable.Get(1909453115)));
-		LocaleLoader.TextureCache.Add(LayoutUnit.Small, contentmanager.Load<Texture2D>(StringTable.Get(1909453080)));
-		LocaleLoader.TextureCache.Add(LayoutUnit.Medium, contentmanager.Load<Texture2D>(StringTable.Get(1909453182)));
-		LocaleLoader.TextureCache.Add(LayoutUnit.Large, contentmanager.Load<Texture2D>(StringTable.Get(1909453153)));
-		LocaleLoader.TextureCache.Add(LayoutUnit.Largest, contentmanager.Load<Texture2D>(StringTable.Get(1909453125)));
-		LocaleLoader.TextureCache.Add(LayoutUnit.Larger, contentmanager.Load<Texture2D>(StringTable.Get(1909453222)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Smallest, content.Load<Texture2D>(StringTable.Get(1909453015)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Smaller, content.Load<Texture2D>(StringTable.Get(1909453115)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Small, content.Load<Texture2D>(StringTable.Get(1909453080)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Medium, content.Load<Texture2D>(StringTable.Get(1909453182)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Large, content.Load<Texture2D>(StringTable.Get(1909453153)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Largest, content.Load<Texture2D>(StringTable.Get(1909453125)));
+		LocaleLoader.TextureCache.Add(LayoutUnit.Larger, content.Load<Texture2D>(StringTable.Get(1909453222)));
 		Renderer.Camera = new CameraController();
 		try
 		{
@@ -95,7 +95,7 @@ public static class Renderer
 			SettingsFile.SetGlowEnabled(false);
 			SettingsFile.Save();
 		}
-		Renderer.Overlay = new ParticleManager();
+		Renderer.Particles = new ParticleManager();
 	}
 
 	public static void ReleaseResources()
@@ -104,9 +104,9 @@ public static class Renderer
 		Renderer.SecondarySpriteBatch.Dispose();
 		Renderer.Palette.Clear();
 		Renderer.PrimaryPalette.Clear();
-		Renderer.SpriteTexture15.Dispose();
-		Renderer.SpriteTexture16.Dispose();
-		Renderer.SpriteTexture17.Dispose();
+		Renderer.CrosshairTexture.Dispose();
+		Renderer.PointerTexture.Dispose();
+		Renderer.FillTexture.Dispose();
 		Renderer.SpriteTexture20.Dispose();
 		Renderer.SpriteTexture21.Dispose();
 		Renderer.SpriteTexture23.Dispose();
@@ -114,33 +114,33 @@ public static class Renderer
 		Renderer.RecursionIcon.Dispose();
 		Renderer.ThroughputIcon.Dispose();
 		Renderer.KilobyteIcon.Dispose();
-		Renderer.SpriteTexture18.Dispose();
+		Renderer.HealthBoxTexture.Dispose();
 		Renderer.NoiseFrame.Dispose();
-		Renderer.SpriteTexture01.Dispose();
-		Renderer.SpriteTexture04.Dispose();
-		Renderer.SpriteTexture05.Dispose();
-		Renderer.SpriteTexture06.Dispose();
-		Renderer.SpriteTexture07.Dispose();
-		Renderer.SpriteTexture03.Dispose();
-		Renderer.SpriteTexture09.Dispose();
-		Renderer.SpriteTexture10.Dispose();
-		Renderer.SpriteTexture11.Dispose();
-		Renderer.SpriteTexture12.Dispose();
-		foreach (KeyValuePair<int, Texture2D> keyValuePair in Renderer.TextureCache)
+		Renderer.TopBarTexture.Dispose();
+		Renderer.TitleTexture.Dispose();
+		Renderer.LoadPanelTexture.Dispose();
+		Renderer.ScorePanelTexture.Dispose();
+		Renderer.PausePanelTexture.Dispose();
+		Renderer.LogoTexture.Dispose();
+		Renderer.SliderTrackTexture.Dispose();
+		Renderer.SliderKnobTexture.Dispose();
+		Renderer.LeftArrowTexture.Dispose();
+		Renderer.RightArrowTexture.Dispose();
+		foreach (KeyValuePair<int, Texture2D> texture in Renderer.TextureCache)
 		{
-			keyValuePair.Value.Dispose();
+			texture.Value.Dispose();
 		}
 		Renderer.TextureCache.Clear();
-		foreach (KeyValuePair<EffectId, Effect> keyValuePair2 in Renderer.Effects)
+		foreach (KeyValuePair<EffectId, Effect> effect in Renderer.Effects)
 		{
-			keyValuePair2.Value.Dispose();
+			effect.Value.Dispose();
 		}
 		Renderer.Effects.Clear();
 		if (Renderer.WorldScene != null)
 		{
 			Renderer.WorldScene.Dispose();
 		}
-		Renderer.Overlay.Dispose();
+		Renderer.Particles.Dispose();
 	}
 
 	public static void ApplyResolutionLayout()
@@ -151,10 +151,8 @@ public static class Renderer
 		Renderer.ColorWarning = Renderer.Palette[PaletteSlot.Red];
 		Renderer.IconSlot = LayoutUnit.Smaller;
 		Renderer.ScoreSlot = LayoutUnit.Smaller;
-		Viewport viewport = Renderer.Device.Viewport;
-		Renderer.HudCenterX = viewport.Width / 2 + 100;
-		Viewport viewport2 = Renderer.Device.Viewport;
-		Renderer.HudColumnWidth = viewport2.Width / 8;
+		Renderer.HudCenterX = Renderer.Device.Viewport.Width / 2 + 100;
+		Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 8;
 		Renderer.HudRowHeight = 25;
 		Renderer.HudRows = 8;
 		Renderer.LabelSlot = LayoutUnit.Smaller;
@@ -165,12 +163,10 @@ public static class Renderer
 			Renderer.PanelPadding = 10;
 			Renderer.ButtonWidth = 75;
 			Renderer.ButtonHeight = 30;
-			Viewport viewport3 = Renderer.Device.Viewport;
-			Renderer.HudCenterX = viewport3.Width / 2 + 50;
+			Renderer.HudCenterX = Renderer.Device.Viewport.Width / 2 + 50;
 			Renderer.HudRows = 8;
 			Renderer.ScoreSlot = LayoutUnit.Smallest;
-			Viewport viewport4 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport4.Width / 10;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 10;
 			Renderer.CenterSlot = LayoutUnit.Smallest;
 			Renderer.TopLeftSlot = LayoutUnit.Small;
 			Renderer.TopRightSlot = LayoutUnit.Small;
@@ -183,8 +179,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1024X768:
-			Viewport viewport5 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport5.Width / 8;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 8;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -202,8 +197,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X720:
-			Viewport viewport6 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport6.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -221,8 +215,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X768:
-			Viewport viewport7 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport7.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -240,8 +233,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X800:
-			Viewport viewport8 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport8.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -259,8 +251,7 @@ public static class Renderer
 			Renderer.HudBottom = 25;
 			return;
 		case ScreenResolution.R1280X960:
-			Viewport viewport9 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport9.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.HudRows = 12;
 			Renderer.PanelWidth = 30;
@@ -281,11 +272,9 @@ public static class Renderer
 		case ScreenResolution.R1280X1024:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport10 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport10.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
-			Viewport viewport11 = Renderer.Device.Viewport;
-			Renderer.HudCenterX = viewport11.Width / 2 + 50;
+			Renderer.HudCenterX = Renderer.Device.Viewport.Width / 2 + 50;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 75;
 			Renderer.PanelPadding = 10;
@@ -305,8 +294,7 @@ public static class Renderer
 		case ScreenResolution.R1360X768:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport12 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport12.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -326,8 +314,7 @@ public static class Renderer
 		case ScreenResolution.R1366X768:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport13 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport13.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -347,8 +334,7 @@ public static class Renderer
 		case ScreenResolution.R1440X900:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport14 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport14.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.PanelWidth = 30;
 			Renderer.PanelPadding = 10;
@@ -368,8 +354,7 @@ public static class Renderer
 		case ScreenResolution.R1600X900:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport15 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport15.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.IconSlot = LayoutUnit.Small;
 			Renderer.PanelWidth = 30;
@@ -390,8 +375,7 @@ public static class Renderer
 		case ScreenResolution.R1600X1200:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport16 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport16.Width / 6;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 6;
 			Renderer.HudRowHeight = 20;
 			Renderer.IconSlot = LayoutUnit.Small;
 			Renderer.IconSlot = LayoutUnit.Small;
@@ -413,8 +397,7 @@ public static class Renderer
 		case ScreenResolution.R1680X1050:
 			Renderer.HudRows = 20;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport17 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport17.Width / 4;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 4;
 			Renderer.HudRowHeight = 20;
 			Renderer.IconSlot = LayoutUnit.Small;
 			Renderer.PanelWidth = 75;
@@ -435,8 +418,7 @@ public static class Renderer
 		case ScreenResolution.R1920X1080:
 			Renderer.HudRows = 10;
 			Renderer.ScoreSlot = LayoutUnit.Smaller;
-			Viewport viewport18 = Renderer.Device.Viewport;
-			Renderer.HudColumnWidth = viewport18.Width / 4;
+			Renderer.HudColumnWidth = Renderer.Device.Viewport.Width / 4;
 			Renderer.HudRowHeight = 15;
 			Renderer.PanelWidth = 100;
 			Renderer.PanelPadding = 10;
@@ -537,13 +519,13 @@ public static class Renderer
 		Renderer.AccentColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
 		Renderer.BorderColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
 		Renderer.HighlightColor = Renderer.PrimaryPalette[Renderer.Rng.Next(0, Renderer.PrimaryPalette.Count)];
-		Renderer.TitleColor = Renderer.Palette[PaletteSlot.Orange];
-		Renderer.ButtonColor = Renderer.Palette[PaletteSlot.Blue];
-		Renderer.TextColor = Renderer.Palette[PaletteSlot.Red];
-		Renderer.IconColor = Renderer.Palette[PaletteSlot.Green];
-		Renderer.AlertColor = Renderer.Palette[PaletteSlot.Purple];
-		Renderer.LabelColor = Renderer.Palette[PaletteSlot.Yellow];
-		Renderer.SubtitleColor = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.ReproducingBlockColor = Renderer.Palette[PaletteSlot.Orange];
+		Renderer.BonusBlockColor = Renderer.Palette[PaletteSlot.Blue];
+		Renderer.StaticBlockColor = Renderer.Palette[PaletteSlot.Red];
+		Renderer.WeaponBlockColor = Renderer.Palette[PaletteSlot.Green];
+		Renderer.FriendlyBlockColor = Renderer.Palette[PaletteSlot.Purple];
+		Renderer.ArmoredBlockColor = Renderer.Palette[PaletteSlot.Yellow];
+		Renderer.DamagedBlockColor = Renderer.Palette[PaletteSlot.Yellow];
 	}
 
 	public static void RandomizeColors()
@@ -571,27 +553,27 @@ public static class Renderer
 		return Renderer.GraphicsManager.IsFullScreen;
 	}
 
-	public static void SetFullScreen(bool flag)
+	public static void SetFullScreen(bool fullScreen)
 	{
-		Renderer.GraphicsManager.IsFullScreen = flag;
+		Renderer.GraphicsManager.IsFullScreen = fullScreen;
 		Renderer.GraphicsManager.ApplyChanges();
 	}
 
-	public static void SetScrollSpeedFromMode()
+	public static void ApplyBackgroundSpeed()
 	{
 		switch (SettingsFile.BackgroundSpeed)
 		{
 		case BackgroundSpeed.Stop:
 			Renderer.ScrollSpeed = 0f;
-			Renderer.ScrollSpeedTarget = 0f;
+			Renderer.RingSpinSpeed = 0f;
 			return;
 		case BackgroundSpeed.Slow:
 			Renderer.ScrollSpeed = -0.01f;
-			Renderer.ScrollSpeedTarget = 0.05f;
+			Renderer.RingSpinSpeed = 0.05f;
 			return;
 		case BackgroundSpeed.Fast:
 			Renderer.ScrollSpeed = -0.07f;
-			Renderer.ScrollSpeedTarget = 0.1f;
+			Renderer.RingSpinSpeed = 0.1f;
 			return;
 		default:
 			return;
@@ -601,7 +583,7 @@ public static class Renderer
 	public static void ResetScroll()
 	{
 		Renderer.ScrollSpeed = 0f;
-		Renderer.ScrollSpeedTarget = 0f;
+		Renderer.RingSpinSpeed = 0f;
 	}
 
 	public static void ResetScrollOffset()
@@ -614,7 +596,7 @@ public static class Renderer
 		Renderer.PulseTimer += gameTime.ElapsedGameTime;
 		Renderer.NoiseTimer += gameTime.ElapsedGameTime;
 		Renderer.ColorTimer += gameTime.ElapsedGameTime;
-		Renderer.Overlay.Update(gameTime);
+		Renderer.Particles.Update(gameTime);
 		if (SettingsFile.GetGlowEnabled())
 		{
 			Renderer.WorldScene.Update(gameTime);
@@ -640,7 +622,7 @@ public static class Renderer
 				{
 					Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
 					Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend).ToVector4());
-					Renderer.Overlay.ApplyColor(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend));
+					Renderer.Particles.ApplyColor(Microsoft.Xna.Framework.Color.Lerp(Renderer.BackgroundColor, Renderer.TargetColor, Renderer.ColorBlend));
 					Renderer.ColorBlend += 0.01f;
 					if (Renderer.ColorBlend >= 1f)
 					{
@@ -695,17 +677,17 @@ public static class Renderer
 		}
 	}
 
-	public static void ConfigureEffects(Vector3 position, Microsoft.Xna.Framework.Color ambient, Microsoft.Xna.Framework.Color diffuse)
+	public static void ConfigureEffects(Vector3 lightDirection, Microsoft.Xna.Framework.Color ambient, Microsoft.Xna.Framework.Color diffuse)
 	{
-		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
 		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.EmissiveColor.ToVector4());
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
 		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453184)].SetValue(Renderer.EmissiveColor.ToVector4());
-		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(position);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453264)].SetValue(ambient.ToVector4());
 		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453249)].SetValue(diffuse.ToVector4());
 		Renderer.InnerRadius = 2000f;
@@ -729,17 +711,17 @@ public static class Renderer
 		Renderer.Effects[EffectId.Background].Parameters[StringTable.Get(1909453427)].SetValue(Renderer.OuterRadius);
 	}
 
-	public static void UpdateLightDirection(Vector3 position)
+	public static void UpdateLightDirection(Vector3 direction)
 	{
-		Microsoft.Xna.Framework.Matrix matrix = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetOrientation());
-		Microsoft.Xna.Framework.Matrix matrix2 = matrix * Microsoft.Xna.Framework.Matrix.CreateTranslation(Renderer.Camera.GetPosition());
-		Vector3 vector = new Vector3(20f, 20f, 0f);
-		Vector3 vector2 = Vector3.Transform(vector, matrix2);
-		Vector3 vector3 = Player.StartPosition - vector2;
-		vector3.Normalize();
-		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
-		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
-		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(vector3);
+		Microsoft.Xna.Framework.Matrix rotation = Microsoft.Xna.Framework.Matrix.CreateFromQuaternion(Renderer.Camera.GetOrientation());
+		Microsoft.Xna.Framework.Matrix cameraWorld = rotation * Microsoft.Xna.Framework.Matrix.CreateTranslation(Renderer.Camera.GetPosition());
+		Vector3 lightOffset = new Vector3(20f, 20f, 0f);
+		Vector3 lightPosition = Vector3.Transform(lightOffset, cameraWorld);
+		Vector3 lightDirection = Player.StartPosition - lightPosition;
+		lightDirection.Normalize();
+		Renderer.Effects[EffectId.Model].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
+		Renderer.Effects[EffectId.Terrain].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
+		Renderer.Effects[EffectId.Noise].Parameters[StringTable.Get(1909453291)].SetValue(lightDirection);
 	}
 
 	public static string BuildDebugReport()
@@ -790,18 +772,17 @@ public static class Renderer
 
 	public static Microsoft.Xna.Framework.Color[,] GetPixelGrid(Texture2D texture2D)
 	{
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[texture2D.Width * texture2D.Height];
-		texture2D.GetData<Microsoft.Xna.Framework.Color>(array);
-		Microsoft.Xna.Framework.Color[,] array2 = new Microsoft.Xna.Framework.Color[texture2D.Width, texture2D.Height];
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[texture2D.Width * texture2D.Height];
+		texture2D.GetData<Microsoft.Xna.Framework.Color>(pixels);
+		Microsoft.Xna.Framework.Color[,] grid = new Microsoft.Xna.Framework.Color[texture2D.Width, texture2D.Height];
 		for (int i = 0; i < texture2D.Width; i++)
 		{
 			for (int j = 0; j < texture2D.Height; j++)
 			{
-				Microsoft.Xna.Framework.Color color = array[i + j * texture2D.Width];
-				array2[i, j] = color;
+				grid[i, j] = pixels[i + j * texture2D.Width];
 			}
 		}
-		return array2;
+		return grid;
 	}
 
 	public static Microsoft.Xna.Framework.GraphicsDeviceManager GraphicsManager;
@@ -818,43 +799,43 @@ public static class Renderer
 
 	public static TextureGenerator NoiseMap;
 
-	public static Texture2D SpriteTexture01;
+	public static Texture2D TopBarTexture;
 
-	public static Texture2D SpriteTexture02;
+	public static Texture2D PresentsTexture;
 
-	public static Texture2D SpriteTexture03;
+	public static Texture2D LogoTexture;
 
-	public static Texture2D SpriteTexture04;
+	public static Texture2D TitleTexture;
 
-	public static Texture2D SpriteTexture05;
+	public static Texture2D LoadPanelTexture;
 
-	public static Texture2D SpriteTexture06;
+	public static Texture2D ScorePanelTexture;
 
-	public static Texture2D SpriteTexture07;
+	public static Texture2D PausePanelTexture;
 
-	public static Texture2D SpriteTexture08;
+	public static Texture2D ConfirmPanelTexture;
 
-	public static Texture2D SpriteTexture09;
+	public static Texture2D SliderTrackTexture;
 
-	public static Texture2D SpriteTexture10;
+	public static Texture2D SliderKnobTexture;
 
-	public static Texture2D SpriteTexture11;
+	public static Texture2D LeftArrowTexture;
 
-	public static Texture2D SpriteTexture12;
+	public static Texture2D RightArrowTexture;
 
 	public static Texture2D SpriteTexture13;
 
 	public static Texture2D SpriteTexture14;
 
-	public static Texture2D SpriteTexture15;
+	public static Texture2D CrosshairTexture;
 
-	public static Texture2D SpriteTexture16;
+	public static Texture2D PointerTexture;
 
-	public static Texture2D SpriteTexture17;
+	public static Texture2D FillTexture;
 
 	public static Texture2D NoiseFrame;
 
-	public static Texture2D SpriteTexture18;
+	public static Texture2D HealthBoxTexture;
 
 	public static Texture2D ThroughputIcon;
 
@@ -946,7 +927,7 @@ public static class Renderer
 
 	public static Microsoft.Xna.Framework.Color ColorWarning;
 
-	public static ParticleManager Overlay;
+	public static ParticleManager Particles;
 
 	public static float MinAlpha = 0.25f;
 
@@ -968,7 +949,7 @@ public static class Renderer
 
 	private static float ScrollSpeed = 0f;
 
-	public static float ScrollSpeedTarget = 0f;
+	public static float RingSpinSpeed = 0f;
 
 	private static Microsoft.Xna.Framework.Color EmissiveColor = Microsoft.Xna.Framework.Color.Yellow;
 
@@ -992,19 +973,19 @@ public static class Renderer
 
 	public static Microsoft.Xna.Framework.Color HighlightColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color TitleColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color ReproducingBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color ButtonColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color BonusBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color TextColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color StaticBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color IconColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color WeaponBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color AlertColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color FriendlyBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color LabelColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color ArmoredBlockColor = Microsoft.Xna.Framework.Color.White;
 
-	public static Microsoft.Xna.Framework.Color SubtitleColor = Microsoft.Xna.Framework.Color.White;
+	public static Microsoft.Xna.Framework.Color DamagedBlockColor = Microsoft.Xna.Framework.Color.White;
 
 	public static Microsoft.Xna.Framework.Color HintColor = Microsoft.Xna.Framework.Color.White;
 

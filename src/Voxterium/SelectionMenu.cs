@@ -25,7 +25,7 @@ public sealed class SelectionMenu : IUiElement
         layout = layoutUnit;
         SelectedIndex = selectedIndex;
 
-        leftButton = new PlacedGrid(position, Renderer.SpriteTexture11, layout);
+        leftButton = new PlacedGrid(position, Renderer.LeftArrowTexture, layout);
         leftRectangle = new Rectangle(position.X, position.Y, leftButton.GetWidth(), leftButton.GetHeight());
 
         maxTextWidth = 0;
@@ -45,7 +45,7 @@ public sealed class SelectionMenu : IUiElement
             rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, leftButton.GetHeight());
         }
 
-        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,position.Y), Renderer.SpriteTexture12, layout);
+        rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,position.Y), Renderer.RightArrowTexture, layout);
         rightRectangle = new Rectangle(rightButton.Position.X, position.Y, rightButton.GetWidth(), rightButton.GetHeight());
     }
 

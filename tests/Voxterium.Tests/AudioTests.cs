@@ -21,7 +21,7 @@ public class AudioTests
 			SoundPlayer.Play(Sound.Explosion);
 			SettingsFile.MusicVolume = 0.5f;
 			SettingsFile.SoundVolume = 0.25f;
-			((MainMenuScreen2)SceneManager.CurrentScene).screen.ShowAudioOptions();
+			((TitleScreen)SceneManager.CurrentScene).menu.ShowAudioOptions();
 			Assert.Equal(0.5f, AudioPlayer.Song.Volume, 0.05f);
 			Assert.Equal(0.25f, SoundPlayer.Playing[SoundPlayer.Playing.Count - 1].Volume, 0.05f);
 		});

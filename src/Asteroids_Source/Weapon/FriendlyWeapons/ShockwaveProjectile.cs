@@ -33,22 +33,22 @@ public sealed class ShockwaveProjectile : Entity
         float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
         Vector3 previous = position;
-        position += direction * Models.modelManager[type].speed * elapsed;
+        position += direction * Models.ByKind[type].speed * elapsed;
 
         if (mode == HomingMode.Normal)
         {
-            trailLeftover = Renderer.Overlay.EmitSparkStream(position, previous, elapsed, trailLeftover);
+            trailLeftover = Renderer.Particles.EmitSparkStream(position, previous, elapsed, trailLeftover);
         }
         else if (mode == HomingMode.Fast)
         {
-            trailLeftover = Renderer.Overlay.EmitDustStream(position, previous, elapsed, trailLeftover);
+            trailLeftover = Renderer.Particles.EmitDustStream(position, previous, elapsed, trailLeftover);
         }
         else if (mode == HomingMode.Heavy)
         {
-            trailLeftover = Renderer.Overlay.EmitRingStream(position, previous, elapsed, trailLeftover);
+            trailLeftover = Renderer.Particles.EmitSmokeTrailStream(position, previous, elapsed, trailLeftover);
         }
 
-        BoundingSphere bEntity = new BoundingSphere(position, Models.modelManager[type].collidableRange);
+        BoundingSphere bEntity = new BoundingSphere(position, Models.ByKind[type].collidableRange);
         if (SessionManager.Current.IsOutsideArena(bEntity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);

@@ -97,11 +97,11 @@ public sealed class PagedItemMenu
             }
             buttons.Add(button);
         }
-        Point prevPosition = new Point(origin.X - Renderer.SpriteTexture11.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, setSelector.Bottom() + Renderer.ButtonHeight);
+        Point prevPosition = new Point(origin.X - Renderer.LeftArrowTexture.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, setSelector.Bottom() + Renderer.ButtonHeight);
         Point nextPosition = new Point(buttons [Math.Min(3, buttons.Count - 1)].Right() + 10, setSelector.Bottom() + Renderer.ButtonHeight);
-        prevArrow = new PlacedGrid(prevPosition, Renderer.SpriteTexture11, Renderer.MidLeftSlot);
+        prevArrow = new PlacedGrid(prevPosition, Renderer.LeftArrowTexture, Renderer.MidLeftSlot);
         prevArea = new Rectangle(prevPosition.X, prevPosition.Y, prevArrow.GetWidth(), prevArrow.GetHeight());
-        nextArrow = new PlacedGrid(nextPosition, Renderer.SpriteTexture12, Renderer.MidLeftSlot);
+        nextArrow = new PlacedGrid(nextPosition, Renderer.RightArrowTexture, Renderer.MidLeftSlot);
         nextArea = new Rectangle(nextPosition.X, nextPosition.Y, nextArrow.GetWidth(), nextArrow.GetHeight());
     }
 

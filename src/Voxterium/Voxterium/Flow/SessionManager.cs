@@ -23,7 +23,7 @@ public static class SessionManager
     public static CampaignManager Catalog;
     public static LevelRepository Repository;
     public static GameMode2 CurrentMode;
-    public static GameplayScreen2 PlayScreen;
+    public static PlayScreen PlayScreen;
 
     /// <summary>
     /// Initializes static members of the <see cref="SessionManager"/> class.
@@ -209,7 +209,7 @@ public static class SessionManager
             case LevelProgression.NextLevel:
                 if (Current.GetLevel().ParentId == Guid.Empty)
                 {
-                    SceneManager.LoadLevel(Catalog.Summary);
+                    SceneManager.ShowStory(Catalog.Summary);
                 }
                 else if (Catalog.LevelsById.ContainsKey(Current.GetLevel().ParentId))
                 {

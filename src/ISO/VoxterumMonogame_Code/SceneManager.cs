@@ -13,7 +13,7 @@ public static class SceneManager
     private static MainGame game;
     private static InputState input;
     private static AtmosphereState savedState;
-    public static bool showWorld;
+    public static bool showHud;
     private static bool showStatus;
 
     public static InputState GetInput()
@@ -26,8 +26,8 @@ public static class SceneManager
         game = mainGame;
         input = new InputState();
         showStatus = false;
-        showWorld = true;
-        CurrentScene = new MainMenuScreen2( false, true );
+        showHud = true;
+        CurrentScene = new TitleScreen( false, true );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -49,7 +49,7 @@ public static class SceneManager
 
         if ( input.WasKeyPressed( Keys.PageDown ) )
         {
-            showWorld = !showWorld;
+            showHud = !showHud;
         }
 
         Renderer.Update( gameTime, input );
@@ -80,7 +80,7 @@ public static class SceneManager
     {
         previousScene = CurrentScene;
         savedState = MenuManager.CurrentState;
-        CurrentScene = new MainMenuScreen2( true, false );
+        CurrentScene = new TitleScreen( true, false );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -95,7 +95,7 @@ public static class SceneManager
         {
             CurrentScene.Exit();
         }
-        CurrentScene = new MainMenuScreen2( false, false );
+        CurrentScene = new TitleScreen( false, false );
         CurrentScene.Load();
         CurrentScene.Unload();
         Renderer.Camera.SetMode( GameMode.Menu );
@@ -109,7 +109,7 @@ public static class SceneManager
         CurrentScene.Unload();
     }
 
-    public static void PushOverlay()
+    public static void ShowCredits()
     {
         previousScene = CurrentScene;
         CurrentScene = new MainMenuScreen( false, false );
@@ -117,10 +117,10 @@ public static class SceneManager
         CurrentScene.Unload();
     }
 
-    public static void LoadLevel( string levelName )
+    public static void ShowStory( string text )
     {
         previousScene = CurrentScene;
-        CurrentScene = new GameplayScreen( levelName );
+        CurrentScene = new GameplayScreen( text );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -128,7 +128,7 @@ public static class SceneManager
     public static void StartLevel( GameMode2 mode )
     {
         CurrentScene.Exit();
-        CurrentScene = new GameplayScreen2( mode, Guid.Empty );
+        CurrentScene = new PlayScreen( mode, Guid.Empty );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
@@ -136,12 +136,12 @@ public static class SceneManager
     public static void StartLevelFromSave( GameMode2 mode, Guid saveId )
     {
         CurrentScene.Exit();
-        CurrentScene = new GameplayScreen2( mode, saveId );
+        CurrentScene = new PlayScreen( mode, saveId );
         CurrentScene.Load();
         CurrentScene.Unload();
     }
 
-    public static void RequestPause()
+    public static void RequestExit()
     {
         game.ExitRequested = true;
     }

@@ -181,7 +181,7 @@ public static class BlockMeshBuilder {
 		vertexOffset += 4;
 		return vertexOffset;
 	}
-	public static short AddCubeTextured( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddTetrahedronColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		float size = 1f;
 		Color color = Color.White;
 		Vector3 apexNormal = new Vector3( 0f, 1f, 0f );
@@ -211,7 +211,7 @@ public static class BlockMeshBuilder {
 		vertexOffset += 4;
 		return vertexOffset;
 	}
-	public static short AddCubeTexturedUnscaled( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddBeamColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		float size = 0.25f;
 		float height = 300f;
 		Color color = Color.White;
@@ -297,7 +297,7 @@ public static class BlockMeshBuilder {
 		vertexOffset += 4;
 		return vertexOffset;
 	}
-	public static short AddCubeColored( List<VertexPositionNormalTexture> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddOctahedronTextured( List<VertexPositionNormalTexture> vertices, List<short> indices, short vertexOffset ) {
 		float size = 1f;
 		Vector3 topNormal = new Vector3( 0, +size, 0 );
 		Vector3 frontLeftNormal = new Vector3( 0, -size, -size );
@@ -379,31 +379,31 @@ public static class BlockMeshBuilder {
 			Color color = Color.Black;
 			switch( block.Type ) {
 				case BlockType.Static: {
-					color = Renderer.TextColor;
+					color = Renderer.StaticBlockColor;
 					break;
 				}
 				case BlockType.Bonus: {
-					color = Renderer.ButtonColor;
+					color = Renderer.BonusBlockColor;
 					break;
 				}
 				case BlockType.Reproducing: {
-					color = Renderer.TitleColor;
+					color = Renderer.ReproducingBlockColor;
 					break;
 				}
 				case BlockType.Weapon: {
-					color = Renderer.IconColor;
+					color = Renderer.WeaponBlockColor;
 					break;
 				}
 				case BlockType.Friendly: {
-					color = Renderer.AlertColor;
+					color = Renderer.FriendlyBlockColor;
 					break;
 				}
 				case BlockType.Armored: {
-					color = Renderer.LabelColor;
+					color = Renderer.ArmoredBlockColor;
 					break;
 				}
 				case BlockType.Damaged: {
-					color = Renderer.SubtitleColor;
+					color = Renderer.DamagedBlockColor;
 					break;
 				}
 			}
@@ -585,7 +585,7 @@ public static class BlockMeshBuilder {
 		vertexOffset = (short)(vertexOffset + 8);
 		return vertexOffset;
 	}
-	public static short AddPyramidColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
+	public static short AddOctahedronColored( List<VertexColor> vertices, List<short> indices, short vertexOffset ) {
 		float size = 1f;
 		Color color = Color.White;
 		Vector3 topNormal = new Vector3( 0, +size, 0 );

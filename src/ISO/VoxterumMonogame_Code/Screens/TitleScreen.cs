@@ -8,15 +8,15 @@ using Voxterium.Input;
 /// The title screen is the first thing displayed when the game starts up.
 /// It is also used as the pause menu.
 /// </summary>
-public sealed class MainMenuScreen2 : GameScreen
+public sealed class TitleScreen : GameScreen
 {
-    public MenuController screen;
+    public MenuController menu;
     private Hud hud;
     private bool isPauseMenu;
     private RotatingRing ring;
     private bool isFirstStart;
 
-    public MainMenuScreen2( bool isPauseMenu, bool isFirstStart ) : base( ScreenKind.Menu )
+    public TitleScreen( bool isPauseMenu, bool isFirstStart ) : base( ScreenKind.Menu )
     {
         this.isPauseMenu = isPauseMenu;
         this.isFirstStart = isFirstStart;
@@ -32,10 +32,10 @@ public sealed class MainMenuScreen2 : GameScreen
         Renderer.Camera.SetMode( GameMode.Menu );
         Renderer.Camera.SetDistance( 30f );
 
-        screen = new MenuController( isFirstStart );
+        menu = new MenuController( isFirstStart );
         if ( isPauseMenu )
         {
-            screen.ShowPauseMenu();
+            menu.ShowPauseMenu();
         }
 
         hud = new Hud();
@@ -63,13 +63,13 @@ public sealed class MainMenuScreen2 : GameScreen
 
         if ( input.WasActionKeyPressed( GameAction.Pause ) )
         {
-            SceneManager.RequestPause();
+            SceneManager.RequestExit();
         }
 
         hud.Update( input );
-        screen.Update( gameTime, input );
+        menu.Update( gameTime, input );
 
-        if ( screen.currentScreen != MenuScreen.Credits && screen.currentScreen != MenuScreen.Settings )
+        if ( menu.currentScreen != MenuScreen.Credits && menu.currentScreen != MenuScreen.Settings )
         {
             SessionManager.UpdateSession( gameTime );
         }
@@ -86,17 +86,17 @@ public sealed class MainMenuScreen2 : GameScreen
             Renderer.WorldScene.BeginCapture();
 
         // Object in scene
-        if ( screen.currentScreen != MenuScreen.None && screen.currentScreen != MenuScreen.Credits && screen.currentScreen != MenuScreen.Settings )
+        if ( menu.currentScreen != MenuScreen.None && menu.currentScreen != MenuScreen.Credits && menu.currentScreen != MenuScreen.Settings )
         {
             ring.Draw();
             SessionManager.Current.Draw();
         }
 
         // UI
-        if ( screen.currentScreen != MenuScreen.None )
+        if ( menu.currentScreen != MenuScreen.None )
         {
             Renderer.MainSpriteBatch.Begin();
-            screen.Draw();
+            menu.Draw();
             Renderer.MainSpriteBatch.End();
         }
 
@@ -108,7 +108,7 @@ public sealed class MainMenuScreen2 : GameScreen
 
     public override void Enter()
     {
-        screen.ReserveFrame();
+        menu.ReserveFrame();
         hud.Draw();
     }
 

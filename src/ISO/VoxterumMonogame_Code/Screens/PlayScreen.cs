@@ -7,20 +7,20 @@ using Voxterium.Input;
 /// <summary>
 /// The screen where a level is played.
 /// </summary>
-public sealed class GameplayScreen2 : GameScreen
+public sealed class PlayScreen : GameScreen
 {
     private GameMode2 mode;
     private RotatingRing ring;
     private Minimap minimap;
     private Guid saveId;
 
-    public GameplayScreen2( GameMode2 mode ) : base( ScreenKind.Game )
+    public PlayScreen( GameMode2 mode ) : base( ScreenKind.Game )
     {
         this.mode = mode;
         saveId = Guid.Empty;
     }
 
-    public GameplayScreen2( GameMode2 mode, Guid saveId ) : base( ScreenKind.Game )
+    public PlayScreen( GameMode2 mode, Guid saveId ) : base( ScreenKind.Game )
     {
         this.mode = mode;
         this.saveId = saveId;
@@ -36,7 +36,7 @@ public sealed class GameplayScreen2 : GameScreen
         PrimaryColor = new Color( 0, 0, 0 );
 
         Renderer.Camera.SetTarget( Player.StartPosition );
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
         Renderer.RandomizeColors();
 
         SessionManager.Begin( mode, saveId, false );
@@ -54,7 +54,7 @@ public sealed class GameplayScreen2 : GameScreen
             AudioPlayer.Play( Track.Level );
         }
 
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
         Renderer.RandomizeColors();
     }
 
@@ -131,10 +131,10 @@ public sealed class GameplayScreen2 : GameScreen
         {
             ring.Draw();
             SessionManager.Current.Draw();
-            Renderer.Overlay.Draw();
+            Renderer.Particles.Draw();
         }
 
-        if ( SceneManager.showWorld )
+        if ( SceneManager.showHud )
         {
             Renderer.MainSpriteBatch.Begin();
 

@@ -19,7 +19,7 @@ public sealed class IntroScreen : GameScreen
 
     private int currentSceneStep;
 
-    private RotatingRing testPrimitives;
+    private RotatingRing ring;
 
     private PlacedGrid topPanel;
     private PlacedGrid bottomPanel;
@@ -42,11 +42,11 @@ public sealed class IntroScreen : GameScreen
         // Start camera
         Renderer.Camera.SetTarget( Player.StartPosition );
         Renderer.Camera.SetMode( GameMode.Intro );
-        Renderer.SetScrollSpeedFromMode();
+        Renderer.ApplyBackgroundSpeed();
 
         sections = new List<Section>();
 
-        testPrimitives = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
+        ring = new RotatingRing( Player.StartPosition, 6400, 128, 512, 32 );
 
         Rectangle screen = new Rectangle( 0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height );
         int lineHeight = LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * LocaleLoader.ActiveLocale.Glyphs.GlyphHeight;
@@ -58,19 +58,19 @@ public sealed class IntroScreen : GameScreen
         int fiveLinesTop = screen.Height / 2 - ( lineHeight * 5 + spacing * 4 ) / 2;
 
         // Setup Logo
-        logo = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.SpriteTexture03.Width / 2,
-                                          screen.Height / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * Renderer.SpriteTexture03.Height / 2 ),
-                               Renderer.SpriteTexture03, LayoutUnit.Large );
+        logo = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.LogoTexture.Width / 2,
+                                          screen.Height / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Height * Renderer.LogoTexture.Height / 2 ),
+                               Renderer.LogoTexture, LayoutUnit.Large );
 
-        int topHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture02.Height;
-        int bottomHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.SpriteTexture04.Height;
+        int topHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.PresentsTexture.Height;
+        int bottomHeight = LocaleLoader.TextureCache[ Renderer.MidLeftSlot ].Height * Renderer.TitleTexture.Height;
 
-        topPanel = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.SpriteTexture02.Width / 2,
+        topPanel = new PlacedGrid( new Point( screen.Width / 2 - LocaleLoader.TextureCache[ LayoutUnit.Large ].Width * Renderer.PresentsTexture.Width / 2,
                                               screen.Height / 2 - ( topHeight + bottomHeight + Renderer.PanelPadding ) / 2 ),
-                                   Renderer.SpriteTexture02, LayoutUnit.Large );
-        bottomPanel = new PlacedGrid( new Point( topPanel.Position.X + topPanel.GetWidth() - Renderer.SpriteTexture04.Width * LocaleLoader.TextureCache[ LayoutUnit.Large ].Width,
+                                   Renderer.PresentsTexture, LayoutUnit.Large );
+        bottomPanel = new PlacedGrid( new Point( topPanel.Position.X + topPanel.GetWidth() - Renderer.TitleTexture.Width * LocaleLoader.TextureCache[ LayoutUnit.Large ].Width,
                                                  topPanel.GetHeight() + topPanel.Position.Y + Renderer.PanelPadding ),
-                                      Renderer.SpriteTexture04, LayoutUnit.Large );
+                                      Renderer.TitleTexture, LayoutUnit.Large );
 
         // Pages
         CreateSection( screen, oneLineTop, spacing, 1909443968 );
@@ -110,11 +110,11 @@ public sealed class IntroScreen : GameScreen
 
     public override void Update( GameTime gameTime, InputState input )
     {
-        testPrimitives.Update( gameTime );
+        ring.Update( gameTime );
 
         if ( input.WasActionKeyPressed( GameAction.Pause ) )
         {
-            SceneManager.RequestPause();
+            SceneManager.RequestExit();
         }
 
         if ( input.WasKeyPressed( Keys.D0 ) )
@@ -269,12 +269,12 @@ public sealed class IntroScreen : GameScreen
             Renderer.WorldScene.BeginCapture();
 
         if ( displayRing )
-            testPrimitives.Draw();
+            ring.Draw();
 
         if ( displayObjects )
         {
             SessionManager.Current.Draw();
-            Renderer.Overlay.Draw();
+            Renderer.Particles.Draw();
         }
 
         if ( displayText )
