@@ -199,6 +199,7 @@ public static class SettingsFile
                 SoundVolume = SoundVolume / 100;
             }
 
+            // Control settings: scheme and mouse/keyboard/pad sensitivities
             node = docXml.SelectSingleNode(StringTable.Get(1909444747));
             if (!Enum.TryParse(node.InnerText, out ControlScheme)) { ControlScheme = InputDevice.Mouse; }
 
@@ -241,6 +242,7 @@ public static class SettingsFile
             node = docXml.SelectSingleNode(StringTable.Get(1909444894));
             LanguageCode = node.InnerText;
 
+            // Control settings: stick and button flips, X/Y inversions
             node = docXml.SelectSingleNode(StringTable.Get(1909444877));
             FlipSticks = node.InnerText.ToUpper() == StringTable.Get(1909442746);
 
@@ -278,9 +280,9 @@ public static class SettingsFile
         {
             // Create the settings file and populate it with the default settings.
             // Find the current resolution
-            DisplayMode dm = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode;
-            int width = dm.Width;
-            int height = dm.Height;
+            DisplayMode displayMode = GraphicsAdapter.DefaultAdapter.CurrentDisplayMode;
+            int width = displayMode.Width;
+            int height = displayMode.Height;
             switch (width)
             {
                 case 800: Resolution = ScreenResolution.R800X600; break;
@@ -327,6 +329,7 @@ public static class SettingsFile
             // sound defaults
             MusicVolume = 0.9f;
             SoundVolume = 0.9f;
+            // control defaults
             ControlScheme = InputDevice.Mouse;
             FlipMouseButtons = false;
             InvertX = false;
@@ -394,38 +397,39 @@ public static class SettingsFile
         element.AppendChild(text);
 
         // Sound Settings
-        int amt = (int)(MusicVolume * 100);
+        int percent = (int)(MusicVolume * 100);
         element = doc.CreateElement(StringTable.Get(1909442108));
-        text = doc.CreateTextNode(amt.ToString());
+        text = doc.CreateTextNode(percent.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(SoundVolume * 100);
+        percent = (int)(SoundVolume * 100);
         element = doc.CreateElement(StringTable.Get(1909440517));
-        text = doc.CreateTextNode(amt.ToString());
+        text = doc.CreateTextNode(percent.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
+        // Control settings: scheme, sensitivities, flips and X/Y inversions
         element = doc.CreateElement(StringTable.Get(1909444747));
         text = doc.CreateTextNode(ControlScheme.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(MouseSensitivity * 100);
+        percent = (int)(MouseSensitivity * 100);
         element = doc.CreateElement(StringTable.Get(1909444857));
-        text = doc.CreateTextNode(amt.ToString());
+        text = doc.CreateTextNode(percent.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(KeyboardSensitivity * 100);
+        percent = (int)(KeyboardSensitivity * 100);
         element = doc.CreateElement(StringTable.Get(1909444832));
-        text = doc.CreateTextNode(amt.ToString());
+        text = doc.CreateTextNode(percent.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 
-        amt = (int)(PadSensitivity * 100);
+        percent = (int)(PadSensitivity * 100);
         element = doc.CreateElement(StringTable.Get(1909444810));
-        text = doc.CreateTextNode(amt.ToString());
+        text = doc.CreateTextNode(percent.ToString());
         root.AppendChild(element);
         element.AppendChild(text);
 

@@ -26,30 +26,30 @@ public sealed class SettingsRecord{
 		IsSingleBlock = isSingleBlock;
 	}
 	
-	public SettingsRecord(XmlNode system){
-		CenterX = Int32.Parse(system["musicLevel"].InnerText);
-		CenterY = Int32.Parse(system["effectsLevel"].InnerText);
-		CenterZ = Int32.Parse(system["soundsLevel"].InnerText);
-		HalfDepth = Int32.Parse(system["volumeStep"].InnerText);
-		HalfWidth = Int32.Parse(system["sensivity"].InnerText);
-		HalfHeight = Int32.Parse(system["sensivityStep"].InnerText);
-		BonusOdds = Int32.Parse(system["version"].InnerText);
+	public SettingsRecord(XmlNode spawnNode){
+		CenterX = Int32.Parse(spawnNode["musicLevel"].InnerText);
+		CenterY = Int32.Parse(spawnNode["effectsLevel"].InnerText);
+		CenterZ = Int32.Parse(spawnNode["soundsLevel"].InnerText);
+		HalfDepth = Int32.Parse(spawnNode["volumeStep"].InnerText);
+		HalfWidth = Int32.Parse(spawnNode["sensivity"].InnerText);
+		HalfHeight = Int32.Parse(spawnNode["sensivityStep"].InnerText);
+		BonusOdds = Int32.Parse(spawnNode["version"].InnerText);
 		
 		try{
-			IsSingleBlock = system["cheatMode"].InnerText == "True";
+			IsSingleBlock = spawnNode["cheatMode"].InnerText == "True";
 		}catch{
 			IsSingleBlock = false;		
 		}
 		
-		//parse the mode, falling back to the default one
-		XmlNode mode = system["mouseMode"];
-		if(mode == null || !Enum.TryParse<BlockType>(mode.InnerText, out this.Block)){
+		//parse the block type, falling back to the default one
+		XmlNode blockNode = spawnNode["mouseMode"];
+		if(blockNode == null || !Enum.TryParse<BlockType>(blockNode.InnerText, out this.Block)){
 			this.Block = BlockType.Reproducing;
 		}
 	}
 	
-	public void AddSummaryLine(List<String> stringList){
-		stringList.Add("<IOLevel>"
+	public void AddSummaryLine(List<String> lines){
+		lines.Add("<IOLevel>"
 										+CenterX+";"
 										+CenterY+";"
 										+CenterZ+";"
@@ -63,54 +63,54 @@ public sealed class SettingsRecord{
 										);		
 	}
 	
-	public void AppendXmlElement(XmlDocument document, XmlNode system){
-		XmlElement systems = document.CreateElement("IOset");
+	public void AppendXmlElement(XmlDocument document, XmlNode parent){
+		XmlElement spawnElement = document.CreateElement("IOset");
 		
 		XmlElement data = document.CreateElement("musicLevel");
 		XmlText text = document.CreateTextNode(CenterX.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 
 		data = document.CreateElement("effectsLevel");
 		text = document.CreateTextNode(CenterY.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 		
 		data = document.CreateElement("soundsLevel");
 		text = document.CreateTextNode(CenterZ.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 
 		data = document.CreateElement("sensivity");
 		text = document.CreateTextNode(HalfWidth.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 		
 		data = document.CreateElement("volumeStep");
 		text = document.CreateTextNode(HalfDepth.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 		
 		data = document.CreateElement("sensivityStep");
 		text = document.CreateTextNode(HalfHeight.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 
 		data = document.CreateElement("version");
 		text = document.CreateTextNode(BonusOdds.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);		
 		
 		data = document.CreateElement("cheatMode");
 		text = document.CreateTextNode(IsSingleBlock.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);		
 		
 		data = document.CreateElement("mouseMode");
 		text = document.CreateTextNode(Block.ToString());
-		systems.AppendChild(data);
+		spawnElement.AppendChild(data);
 		data.AppendChild(text);
 
-		system.AppendChild(systems);
+		parent.AppendChild(spawnElement);
 	}
 }
