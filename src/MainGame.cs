@@ -202,9 +202,9 @@ public sealed class MainGame : Game
     public void LogError(String message)
     {
         ContentLoader.EnsureDirectory(ContentLoader.ReplaysFolder);
-        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(ContentLoader.ReplaysFolder + "error.log", true))
+        using (System.IO.StreamWriter writer = new System.IO.StreamWriter(ContentLoader.ReplaysFolder + "error.log", true))
         {
-            sw.WriteLine(message + System.Environment.NewLine + System.Environment.StackTrace);
+            writer.WriteLine(message + System.Environment.NewLine + System.Environment.StackTrace);
         }
     }
 }

@@ -24,10 +24,10 @@ public sealed class BitmapFont : IDisposable {
    //  C'tors
    public BitmapFont( string fontName, string path) {
       // load from file
-      StreamReader sr = new StreamReader( path + fontName + ".xml");
-      string content = sr.ReadToEnd();
+      StreamReader reader = new StreamReader( path + fontName + ".xml");
+      string content = reader.ReadToEnd();
       content = content.Replace( "7” “Sz1UI5tTGmSaiwq7NfZD", string.Empty);
-      sr.Close();
+      reader.Close();
       //
       XmlDocument xmlDoc = new XmlDocument();
       xmlDoc.XmlResolver = null;
@@ -218,14 +218,14 @@ public sealed class BitmapFont : IDisposable {
       //
       XmlNode chars = doc.CreateElement("characters");
       //
-      foreach (KeyValuePair<char,Texture2D> c in characters) {
+      foreach (KeyValuePair<char,Texture2D> glyph in characters) {
          XmlAttribute row, col;
          row = doc.CreateAttribute("row");
          col = doc.CreateAttribute("column");
-         row.Value = cells[c.Value].X.ToString();
-         col.Value= cells[c.Value].Y.ToString();
+         row.Value = cells[glyph.Value].X.ToString();
+         col.Value= cells[glyph.Value].Y.ToString();
          node = doc.CreateElement("character");
-         text = doc.CreateTextNode( c.Key.ToString());
+         text = doc.CreateTextNode( glyph.Key.ToString());
          node.AppendChild( text);
          node.Attributes.Append( row);
          node.Attributes.Append( col);
@@ -237,8 +237,8 @@ public sealed class BitmapFont : IDisposable {
 
    public void Dispose() {
       //  Character-Texturen löschen
-      foreach (KeyValuePair<char,Texture2D> c in characters) {
-         c.Value.Dispose();
+      foreach (KeyValuePair<char,Texture2D> glyph in characters) {
+         glyph.Value.Dispose();
       }
       characters.Clear();
       //
@@ -251,10 +251,10 @@ public sealed class BitmapFont : IDisposable {
       Color[] data = new Color[ GlyphHeight * GlyphWidth];
       sheet.GetData( 0, rect, data, 0, GlyphHeight * GlyphWidth);
       //
-      Texture2D tex = new Texture2D( Renderer.Device, GlyphWidth, GlyphHeight);
-      tex.SetData( data);
-      cells[tex] = new Point( cellX, cellY);
-      return tex;
+      Texture2D glyph = new Texture2D( Renderer.Device, GlyphWidth, GlyphHeight);
+      glyph.SetData( data);
+      cells[glyph] = new Point( cellX, cellY);
+      return glyph;
    }
    // statics
    public static int GetRowCount( LayoutUnit unit) {

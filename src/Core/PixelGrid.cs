@@ -30,24 +30,24 @@ public sealed class PixelGrid  {
       filled = new bool[ columns, rows];
       initialFill = new bool[ columns, rows];
       slots = new PaletteSlot[ columns, rows];
-      Color[,] map = Renderer.GetPixelGrid( image);
+      Color[,] pixels = Renderer.GetPixelGrid( image);
       Color green = new Color( 76, 255, 0);
       Color black = new Color( 0, 0, 0);
       Color white = new Color( 255, 255, 255);
       for (int x = 0; x < columns; x++) {
          for (int y = 0; y < rows; y++) {
             filled[ x, y] = false;
-            if (map[ x, y] == green) {
+            if (pixels[ x, y] == green) {
                slots[ x, y] = PaletteSlot.Field;
                if (mask) {
                   filled[ x, y] = true;
                   fragments.Add( new Fragment( new Point( x, y), mask));
                }
             }
-            else if (map[ x, y] == black) {
+            else if (pixels[ x, y] == black) {
                slots[ x, y] = PaletteSlot.Normal;
             }
-            else if (map[ x, y] == white) {
+            else if (pixels[ x, y] == white) {
                slots[ x, y] = PaletteSlot.Field;
                filled[ x, y] = true;
                fragments.Add( new Fragment( new Point( x, y), mask));
@@ -103,8 +103,8 @@ public sealed class PixelGrid  {
    public void Drop( Point pos) {
       IsReady = false;
       dropping = true;
-      foreach (Fragment m in fragments) {
-         m.Move( pos, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.Move( pos, cellUnit);
       }
    }
 
@@ -133,81 +133,81 @@ public sealed class PixelGrid  {
       // Objekte bewegen
       //
       if (dropping) {
-         foreach (Fragment m in fragments) {
-            m.Divergenz += 0.01f;
-            m.Start.X += (int)(m.Richtung.X * m.Speed);
-            m.Start.Y += (int)(m.Richtung.Y * m.Speed);
-            m.End.X += (int)(m.Terrain.X * m.Speed);
-            m.End.Y += (int)(m.Terrain.Y * m.Speed);
+         foreach (Fragment fragment in fragments) {
+            fragment.Divergenz += 0.01f;
+            fragment.Start.X += (int)(fragment.Richtung.X * fragment.Speed);
+            fragment.Start.Y += (int)(fragment.Richtung.Y * fragment.Speed);
+            fragment.End.X += (int)(fragment.Terrain.X * fragment.Speed);
+            fragment.End.Y += (int)(fragment.Terrain.Y * fragment.Speed);
          }
       }
       else {
          // Objekte setzen
          Boolean ready = true;
-         List<Fragment> temp = new List<Fragment>();
-         foreach (Fragment m in fragments) {
-            if (false == m.IsReady) {
+         List<Fragment> newFragments = new List<Fragment>();
+         foreach (Fragment fragment in fragments) {
+            if (false == fragment.IsReady) {
                ready = false;
-               if (m.Progress >= 1) {
-                  m.Progress = 1;
+               if (fragment.Progress >= 1) {
+                  fragment.Progress = 1;
                   // Nachbaren prüfen
-                  Direction wind = m.GetWind();
+                  Direction wind = fragment.GetWind();
                   if (wind == Direction.None) {
-                     m.IsReady = true;
+                     fragment.IsReady = true;
                   }
                   else {
-                     Point pos = new Point( m.Position.X, m.Position.Y);
+                     Point pos = new Point( fragment.Position.X, fragment.Position.Y);
                      switch (wind) {
                         case Direction.None:
-                           m.IsReady = true;
+                           fragment.IsReady = true;
                            break;
                         case Direction.North:
-                           pos.X = m.Position.X;
-                           pos.Y = m.Position.Y - 1;
+                           pos.X = fragment.Position.X;
+                           pos.Y = fragment.Position.Y - 1;
                            break;
                         case Direction.NorthWest:
-                           pos.X = m.Position.X - 1;
-                           pos.Y = m.Position.Y - 1;
+                           pos.X = fragment.Position.X - 1;
+                           pos.Y = fragment.Position.Y - 1;
                            break;
                         case Direction.West:
-                           pos.X = m.Position.X - 1;
-                           pos.Y = m.Position.Y;
+                           pos.X = fragment.Position.X - 1;
+                           pos.Y = fragment.Position.Y;
                            break;
                         case Direction.SouthWest:
-                           pos.X = m.Position.X - 1;
-                           pos.Y = m.Position.Y + 1;
+                           pos.X = fragment.Position.X - 1;
+                           pos.Y = fragment.Position.Y + 1;
                            break;
                         case Direction.South:
-                           pos.X = m.Position.X;
-                           pos.Y = m.Position.Y + 1;
+                           pos.X = fragment.Position.X;
+                           pos.Y = fragment.Position.Y + 1;
                            break;
                         case Direction.SouthEast:
-                           pos.X = m.Position.X + 1;
-                           pos.Y = m.Position.Y + 1;
+                           pos.X = fragment.Position.X + 1;
+                           pos.Y = fragment.Position.Y + 1;
                            break;
                         case Direction.East:
-                           pos.X = m.Position.X + 1;
-                           pos.Y = m.Position.Y;
+                           pos.X = fragment.Position.X + 1;
+                           pos.Y = fragment.Position.Y;
                            break;
                         case Direction.NorthEast:
-                           pos.X = m.Position.X + 1;
-                           pos.Y = m.Position.Y - 1;
+                           pos.X = fragment.Position.X + 1;
+                           pos.Y = fragment.Position.Y - 1;
                            break;
                      }
                      if (CanPlaceAt( pos)) {
-                        temp.Add( new Fragment( new Point( pos.X, pos.Y), false));
+                        newFragments.Add( new Fragment( new Point( pos.X, pos.Y), false));
                         filled[ pos.X, pos.Y] = true;
                      }
                   }
                }
                else {
-                  m.Progress += 0.5f;
+                  fragment.Progress += 0.5f;
                }
             }
          }
          // Objekte ergänzen
-         foreach (Fragment m in temp) {
-            this.fragments.Add( m);
+         foreach (Fragment fragment in newFragments) {
+            this.fragments.Add( fragment);
          }
          if (ready) {
             IsReady = true;
@@ -217,30 +217,30 @@ public sealed class PixelGrid  {
 
    public void Animate( Point start, PaletteSlot foreground, PaletteSlot background) {
       // Alle Objekte zurück setzen
-      foreach (Fragment m in fragments) {
-         m.Reset( start, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.Reset( start, cellUnit);
       }
       // Objekte im Raum verteilen
-      foreach (Fragment m in fragments) {
-         m.SpreadTo( start, background, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.SpreadTo( start, background, cellUnit);
       }
       // An Startposition bringen
-      foreach (Fragment m in fragments) {
-         m.MoveTo( start, foreground, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.MoveTo( start, foreground, cellUnit);
       }
    }
    public void AnimateColored( Point start, Color foreground, Color background) {
       // Alle Objekte zurück setzen
-      foreach (Fragment m in fragments) {
-         m.Reset( start, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.Reset( start, cellUnit);
       }
       // Objekte im Raum verteilen
-      foreach (Fragment m in fragments) {
-         m.SpreadTo( start, background, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.SpreadTo( start, background, cellUnit);
       }
       // An Startposition bringen
-      foreach (Fragment m in fragments) {
-         m.MoveTo( start, foreground, cellUnit);
+      foreach (Fragment fragment in fragments) {
+         fragment.MoveTo( start, foreground, cellUnit);
       }
    }
 }

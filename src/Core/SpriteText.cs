@@ -26,62 +26,62 @@ public sealed class SpriteText {
    }
    // Methods
    public void Draw( Point pos) {
-      Point newPos = pos;
-      foreach (PixelGrid v in glyphs) {
-         v.Drop( newPos);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      Point glyphPos = pos;
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.Drop( glyphPos);
+         glyphPos.X += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public void Update() {
       done = true;
-      foreach (PixelGrid v in glyphs) {
-         v.Step();
-         if (false == v.IsReady) {
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.Step();
+         if (false == glyph.IsReady) {
             done = false;
          }
       }
    }
 
    public void DrawWithPowerUp( Point pos, Voxterium.Entity.FriendlyWeapons.PowerUpType powerUp) {
-      Point newPos = pos;
-      foreach (PixelGrid v in glyphs) {
-         v.AnimateColored( newPos, Renderer.GetPowerUpColor(powerUp), Renderer.GetPowerUpColor(Voxterium.Entity.FriendlyWeapons.PowerUpType.None));
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      Point glyphPos = pos;
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.AnimateColored( glyphPos, Renderer.GetPowerUpColor(powerUp), Renderer.GetPowerUpColor(Voxterium.Entity.FriendlyWeapons.PowerUpType.None));
+         glyphPos.X += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public void DrawWithStyle( Point pos, PaletteSlot foreground, PaletteSlot background) {
-      Point newPos = pos;
-      foreach (PixelGrid v in glyphs) {
-         v.Animate( newPos, foreground, background);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      Point glyphPos = pos;
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.Animate( glyphPos, foreground, background);
+         glyphPos.X += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public void DrawWithColors( Point pos, Color foreground, Color background) {
-      Point newPos = pos;
-      foreach (PixelGrid v in glyphs) {
-         v.AnimateColored( newPos, foreground, background);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      Point glyphPos = pos;
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.AnimateColored( glyphPos, foreground, background);
+         glyphPos.X += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public void DrawShaded( Point pos) {
-      Point newPos = pos;
-      foreach (PixelGrid v in glyphs) {
-         v.AnimateColored( newPos, Renderer.ColorPrimary, Renderer.ColorSecondary);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      Point glyphPos = pos;
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.AnimateColored( glyphPos, Renderer.ColorPrimary, Renderer.ColorSecondary);
+         glyphPos.X += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
 
    public void DrawHighlighted( Point pos) {
-      Point newPos = pos;
-      foreach (PixelGrid v in glyphs) {
-         v.AnimateColored( newPos, Renderer.ColorTertiary, Renderer.ColorWarning);
-         newPos.X += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      Point glyphPos = pos;
+      foreach (PixelGrid glyph in glyphs) {
+         glyph.AnimateColored( glyphPos, Renderer.ColorTertiary, Renderer.ColorWarning);
+         glyphPos.X += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
    }
    public int GetTotalWidth() {
       int width = 0;
-      foreach (PixelGrid v in glyphs) {
-         width += v.GetWidth() + BitmapFont.GetSpacing( unit);
+      foreach (PixelGrid glyph in glyphs) {
+         width += glyph.GetWidth() + BitmapFont.GetSpacing( unit);
       }
       return width - BitmapFont.GetSpacing( unit);
    }

@@ -32,12 +32,12 @@ public static class ContentLoader
 
 			string[] files = Directory.GetFiles(sourceDir, "*.*", SearchOption.AllDirectories);
 
-			foreach (string f in files)
+			foreach (string file in files)
 			{
-				string name = Path.GetRelativePath(sourceDir, f);
+				string name = Path.GetRelativePath(sourceDir, file);
 
 				Directory.CreateDirectory(Path.GetDirectoryName(targetDir + name));
-				File.Copy(f, targetDir + name);
+				File.Copy(file, targetDir + name);
 			}
 		}
 	}
@@ -50,11 +50,11 @@ public static class ContentLoader
 
 			string[] files = Directory.GetFiles(sourceDir, "*.*", SearchOption.TopDirectoryOnly);
 
-			foreach (string f in files)
+			foreach (string file in files)
 			{
-				string name = Path.GetFileName(f);
+				string name = Path.GetFileName(file);
 
-				File.Copy(f, targetDir + name);
+				File.Copy(file, targetDir + name);
 			}
 		}
 	}
@@ -106,14 +106,14 @@ public static class ContentLoader
 		{
 			using Stream imgStream = OpenStream(path);
 
-			Texture2D retTex = Texture2D.FromStream(
+			Texture2D texture = Texture2D.FromStream(
 				Renderer.Device,imgStream
 				);            
 
 			imgStream.Close();
 			imgStream.Dispose();
 
-			return retTex;
+			return texture;
 		}
 		else
 		{

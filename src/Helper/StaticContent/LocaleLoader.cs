@@ -23,9 +23,9 @@ internal static class LocaleLoader
 
 		if (File.Exists(languageListPath))
 		{
-			StreamReader tr = new StreamReader(languageListPath);
-			string xmlText = tr.ReadToEnd();
-			tr.Close();
+			StreamReader reader = new StreamReader(languageListPath);
+			string xmlText = reader.ReadToEnd();
+			reader.Close();
 
 			XmlDocument xdoc = new XmlDocument();
 			xdoc.XmlResolver = null;
@@ -34,9 +34,9 @@ internal static class LocaleLoader
 			XmlNode root = xdoc.DocumentElement;
 			XmlNodeList languageNodes = root.SelectNodes("language");
 
-			foreach (XmlNode l in languageNodes)
+			foreach (XmlNode languageNode in languageNodes)
 			{
-				MenuEntry lang = new MenuEntry(l["name"].InnerText, l["render"].InnerText.ToUpper() == "TRUE");
+				MenuEntry lang = new MenuEntry(languageNode["name"].InnerText, languageNode["render"].InnerText.ToUpper() == "TRUE");
 
 				if (lang.IsBundled)
 				{
@@ -111,12 +111,12 @@ public sealed class LocaleStrings
 
 		if (ContentLoader.FileExists(folder + localeName + ".txt"))
 		{
-			StreamReader tr = new StreamReader(folder + localeName + ".txt");
-			String xmlText = tr.ReadToEnd();
+			StreamReader reader = new StreamReader(folder + localeName + ".txt");
+			String xmlText = reader.ReadToEnd();
 
 			xmlText = xmlText.Replace("\xef\xbb\xbf","");
 
-			tr.Close();
+			reader.Close();
 
 			XmlDocument xdoc = new XmlDocument();
 			xdoc.XmlResolver = null;
@@ -311,44 +311,44 @@ public sealed class LocaleStrings
 
 	public void BuildCharacterSet()
 	{
-		List<char> fontChar = new List<char>();
+		List<char> fontChars = new List<char>();
 		string textLine;
 
-		foreach (KeyValuePair<StaticText, string> kp in StaticTexts)
+		foreach (KeyValuePair<StaticText, string> entry in StaticTexts)
 		{
-			textLine = kp.Value;
+			textLine = entry.Value;
 
 			for (int i = 0; i < textLine.Length; i++)
 			{
-				if (!fontChar.Contains(textLine[i]))
+				if (!fontChars.Contains(textLine[i]))
 				{
-					fontChar.Add(textLine[i]);
+					fontChars.Add(textLine[i]);
 				}
 			}
 		}
 
-		foreach (KeyValuePair<ButtonType, string> kp in ButtonLabels)
+		foreach (KeyValuePair<ButtonType, string> entry in ButtonLabels)
 		{
-			textLine = kp.Value;
+			textLine = entry.Value;
 
 			for (int i = 0; i < textLine.Length; i++)
 			{
-				if (!fontChar.Contains(textLine[i]))
+				if (!fontChars.Contains(textLine[i]))
 				{
-					fontChar.Add(textLine[i]);
+					fontChars.Add(textLine[i]);
 				}
 			}
 		}
 
-		foreach (KeyValuePair<PowerUpType, string> kp in PowerUpLabels)
+		foreach (KeyValuePair<PowerUpType, string> entry in PowerUpLabels)
 		{
-			textLine = kp.Value;
+			textLine = entry.Value;
 
 			for (int i = 0; i < textLine.Length; i++)
 			{
-				if (!fontChar.Contains(textLine[i]))
+				if (!fontChars.Contains(textLine[i]))
 				{
-					fontChar.Add(textLine[i]);
+					fontChars.Add(textLine[i]);
 				}
 			}
 		}
@@ -360,22 +360,22 @@ public sealed class LocaleStrings
 		{
 			for (int i = 0; i < achievementText.Length; i++)
 			{
-				if (!fontChar.Contains(achievementText[i]))
+				if (!fontChars.Contains(achievementText[i]))
 				{
-					fontChar.Add(achievementText[i]);
+					fontChars.Add(achievementText[i]);
 				}
 			}
 		}
 
-		using (TextWriter tw = new StreamWriter(ContentLoader.LanguageFolder + localeName + "_chars.txt"))
+		using (TextWriter writer = new StreamWriter(ContentLoader.LanguageFolder + localeName + "_chars.txt"))
 		{
-			foreach (char s in fontChar)
+			foreach (char c in fontChars)
 			{
-				tw.WriteLine(s);
+				writer.WriteLine(c);
 			}
 
-			tw.Close();
-			tw.Dispose();
+			writer.Close();
+			writer.Dispose();
 		}
 	}
 
@@ -389,74 +389,74 @@ public sealed class LocaleStrings
 
 		xDoc.AppendChild(xRoot);
 
-		XmlNode xStatics = xDoc.CreateElement("statics");
+		XmlNode xSection = xDoc.CreateElement("statics");
 
-		foreach (KeyValuePair<StaticText, string> kp in StaticTexts)
+		foreach (KeyValuePair<StaticText, string> entry in StaticTexts)
 		{
-			XmlNode xStatic = xDoc.CreateElement("static");
+			XmlNode xEntry = xDoc.CreateElement("static");
 
-			XmlNode xStaticId = xDoc.CreateElement("name");
+			XmlNode xField = xDoc.CreateElement("name");
 
-			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+			XmlText xFieldText = xDoc.CreateTextNode(entry.Key.ToString());
+			xField.AppendChild(xFieldText);
+			xEntry.AppendChild(xField);
 
-			xStaticId = xDoc.CreateElement("text");
+			xField = xDoc.CreateElement("text");
 
-			statIdText = xDoc.CreateTextNode(kp.Value);
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+			xFieldText = xDoc.CreateTextNode(entry.Value);
+			xField.AppendChild(xFieldText);
+			xEntry.AppendChild(xField);
 
-			xStatics.AppendChild(xStatic);
+			xSection.AppendChild(xEntry);
 		}
 
-		xRoot.AppendChild(xStatics);
+		xRoot.AppendChild(xSection);
 
-		xStatics = xDoc.CreateElement("buttons");
+		xSection = xDoc.CreateElement("buttons");
 
-		foreach (KeyValuePair<ButtonType, string> kp in ButtonLabels)
+		foreach (KeyValuePair<ButtonType, string> entry in ButtonLabels)
 		{
-			XmlNode xStatic = xDoc.CreateElement("static");
+			XmlNode xEntry = xDoc.CreateElement("static");
 
-			XmlNode xStaticId = xDoc.CreateElement("name");
+			XmlNode xField = xDoc.CreateElement("name");
 
-			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+			XmlText xFieldText = xDoc.CreateTextNode(entry.Key.ToString());
+			xField.AppendChild(xFieldText);
+			xEntry.AppendChild(xField);
 
-			xStaticId = xDoc.CreateElement("text");
+			xField = xDoc.CreateElement("text");
 
-			statIdText = xDoc.CreateTextNode(kp.Value);
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+			xFieldText = xDoc.CreateTextNode(entry.Value);
+			xField.AppendChild(xFieldText);
+			xEntry.AppendChild(xField);
 
-			xStatics.AppendChild(xStatic);
+			xSection.AppendChild(xEntry);
 		}
 
-		xRoot.AppendChild(xStatics);
+		xRoot.AppendChild(xSection);
 
-		xStatics = xDoc.CreateElement("pickups");
+		xSection = xDoc.CreateElement("pickups");
 
-		foreach (KeyValuePair<PowerUpType, string> kp in PowerUpLabels)
+		foreach (KeyValuePair<PowerUpType, string> entry in PowerUpLabels)
 		{
-			XmlNode xStatic = xDoc.CreateElement("static");
+			XmlNode xEntry = xDoc.CreateElement("static");
 
-			XmlNode xStaticId = xDoc.CreateElement("name");
+			XmlNode xField = xDoc.CreateElement("name");
 
-			XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+			XmlText xFieldText = xDoc.CreateTextNode(entry.Key.ToString());
+			xField.AppendChild(xFieldText);
+			xEntry.AppendChild(xField);
 
-			xStaticId = xDoc.CreateElement("text");
+			xField = xDoc.CreateElement("text");
 
-			statIdText = xDoc.CreateTextNode(kp.Value);
-			xStaticId.AppendChild(statIdText);
-			xStatic.AppendChild(xStaticId);
+			xFieldText = xDoc.CreateTextNode(entry.Value);
+			xField.AppendChild(xFieldText);
+			xEntry.AppendChild(xField);
 
-			xStatics.AppendChild(xStatic);
+			xSection.AppendChild(xEntry);
 		}
 
-		xRoot.AppendChild(xStatics);
+		xRoot.AppendChild(xSection);
 
 		Dictionary<string, Dictionary<AchievementType, string>> achievementSections = new Dictionary<string, Dictionary<AchievementType, string>>();
 		achievementSections.Add("achievements", AchievementNames);
@@ -464,28 +464,28 @@ public sealed class LocaleStrings
 
 		foreach (KeyValuePair<string, Dictionary<AchievementType, string>> section in achievementSections)
 		{
-			xStatics = xDoc.CreateElement(section.Key);
+			xSection = xDoc.CreateElement(section.Key);
 
-			foreach (KeyValuePair<AchievementType, string> kp in section.Value)
+			foreach (KeyValuePair<AchievementType, string> entry in section.Value)
 			{
-				XmlNode xStatic = xDoc.CreateElement("static");
+				XmlNode xEntry = xDoc.CreateElement("static");
 
-				XmlNode xStaticId = xDoc.CreateElement("name");
+				XmlNode xField = xDoc.CreateElement("name");
 
-				XmlText statIdText = xDoc.CreateTextNode(kp.Key.ToString());
-				xStaticId.AppendChild(statIdText);
-				xStatic.AppendChild(xStaticId);
+				XmlText xFieldText = xDoc.CreateTextNode(entry.Key.ToString());
+				xField.AppendChild(xFieldText);
+				xEntry.AppendChild(xField);
 
-				xStaticId = xDoc.CreateElement("text");
+				xField = xDoc.CreateElement("text");
 
-				statIdText = xDoc.CreateTextNode(kp.Value);
-				xStaticId.AppendChild(statIdText);
-				xStatic.AppendChild(xStaticId);
+				xFieldText = xDoc.CreateTextNode(entry.Value);
+				xField.AppendChild(xFieldText);
+				xEntry.AppendChild(xField);
 
-				xStatics.AppendChild(xStatic);
+				xSection.AppendChild(xEntry);
 			}
 
-			xRoot.AppendChild(xStatics);
+			xRoot.AppendChild(xSection);
 		}
 
 		xDoc.Save(ContentLoader.LanguageFolder + localeName + ".txt");

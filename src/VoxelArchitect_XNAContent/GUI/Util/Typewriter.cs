@@ -9,9 +9,9 @@ using Voxterium;
 /// </summary>
 public sealed class Typewriter
 {
-    public Typewriter(string text, Rectangle position)
+    public Typewriter(string text, Rectangle area)
     {
-        area = position;
+        this.area = area;
         currentLine = 0;
         currentChar = 0;
         delayMs = 20;
@@ -29,9 +29,9 @@ public sealed class Typewriter
     {
         int startY = area.Y;
         int height = LocaleLoader.TextureCache[Renderer.CenterSlot].Height * 6;
-        foreach (TextLine l in lines)
+        foreach (TextLine line in lines)
         {
-            l.DrawText(new Point(area.X, startY));
+            line.DrawText(new Point(area.X, startY));
             startY += height + BitmapFont.GetSpacing(Renderer.CenterSlot) * 4;
         }
     }
@@ -48,14 +48,14 @@ public sealed class Typewriter
             {
                 elapsed = elapsed - TimeSpan.FromMilliseconds(delayMs);
                 SoundPlayer.Play(Sound.Typing);
-                string realText = texts[currentLine];
+                string fullText = texts[currentLine];
                 string currentText = lines[currentLine].GetText();
-                if (currentText.Length < realText.Length)
+                if (currentText.Length < fullText.Length)
                 {
                     currentChar += 1;
-                    currentText = realText.Substring(0, currentChar);
+                    currentText = fullText.Substring(0, currentChar);
                     lines[currentLine].SetText(currentText);
-                    if (currentText.Length >= realText.Length)
+                    if (currentText.Length >= fullText.Length)
                     {
                         currentLine++;
                         currentChar = 0;

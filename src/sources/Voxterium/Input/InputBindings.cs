@@ -40,8 +40,8 @@ public static class InputBindings{
 			foreach (XmlNode entry in entries)
 			{
 				GameAction action = (GameAction)Enum.Parse(typeof(GameAction), entry["action"].InnerText);
-				Buttons key = (Buttons)Enum.Parse(typeof(Buttons), entry["value"].InnerText);
-				gamepadMapping.Add(action, key);
+				Buttons button = (Buttons)Enum.Parse(typeof(Buttons), entry["value"].InnerText);
+				gamepadMapping.Add(action, button);
 			}
 		}else{
 			keyboardMapping.Add(GameAction.MoveDown, Keys.Down);
