@@ -16,7 +16,7 @@ public sealed class ParticleManager : IDisposable
     int trailIndex;
     int glowIndex;
     int SetHit = 3;
-    int TrailPoolSize = 2;
+    int TrailAndGlowPoolSize = 2;
     int StreamPoolSize = 10;
 
     public ParticleManager()
@@ -36,14 +36,14 @@ public sealed class ParticleManager : IDisposable
         }
 
         TrailParticles = new List<ParticleEffect>();
-        for (int i = 0; i < TrailPoolSize; i++)
+        for (int i = 0; i < TrailAndGlowPoolSize; i++)
         {
             TrailParticles.Add(new PinkMistEmitter());
         }
 
 
         GlowParticles = new List<ParticleEffect>();
-        for (int i = 0; i < TrailPoolSize; i++)
+        for (int i = 0; i < TrailAndGlowPoolSize; i++)
         {
             GlowParticles.Add(new PurpleMistEmitter());
         }
@@ -472,7 +472,7 @@ public sealed class ParticleManager : IDisposable
                 Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
                 TrailParticles[trailIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
                 trailIndex++;
-                if (trailIndex >= TrailPoolSize)
+                if (trailIndex >= TrailAndGlowPoolSize)
                 {
                     trailIndex = 0;
                 }
@@ -511,7 +511,7 @@ public sealed class ParticleManager : IDisposable
                 Vector3 point = Vector3.Lerp(start, end, travelled / elapsed);
                 GlowParticles[glowIndex].AddParticles(1, point, new Vector3(0.01f, 0.01f, 0.01f));
                 glowIndex++;
-                if (glowIndex >= TrailPoolSize)
+                if (glowIndex >= TrailAndGlowPoolSize)
                 {
                     glowIndex = 0;
                 }

@@ -11,7 +11,7 @@ using Voxterium.Input;
 public sealed class TitleScreen : GameScreen
 {
     public MenuController menu;
-    private Hud hud;
+    private Hud pointer;
     private bool isPauseMenu;
     private RotatingRing ring;
     private bool isFirstStart;
@@ -38,7 +38,7 @@ public sealed class TitleScreen : GameScreen
             menu.ShowPauseMenu();
         }
 
-        hud = new Hud();
+        pointer = new Hud();
         Renderer.ResetScroll();
     }
 
@@ -66,7 +66,7 @@ public sealed class TitleScreen : GameScreen
             SceneManager.RequestExit();
         }
 
-        hud.Update( input );
+        pointer.Update( input );
         menu.Update( gameTime, input );
 
         if ( menu.currentScreen != MenuScreen.Credits && menu.currentScreen != MenuScreen.Settings )
@@ -109,7 +109,7 @@ public sealed class TitleScreen : GameScreen
     public override void Enter()
     {
         menu.ReserveFrame();
-        hud.Draw();
+        pointer.Draw();
     }
 
     public override void Exit()
