@@ -6,8 +6,8 @@ using Microsoft.Xna.Framework.Graphics;
 public class Fragment {
    private static Random random = new Random();
    public Point Position, Start, End;
-   public Vector2 Richtung, Terrain;
-   public float Speed, Progress, Divergenz;
+   public Vector2 StartDirection, EndDirection;
+   public float Speed, Progress, Fade;
    public bool IsReady;
    private Point origin;
    private int triedWinds;
@@ -40,11 +40,11 @@ public class Fragment {
    public void Move( Point @pos, LayoutUnit @unit) {
       Reset( @pos, @unit);
       double angle = random.NextDouble() * MathHelper.TwoPi;
-      Richtung = new Vector2( (float)Math.Cos( angle), (float)Math.Sin( angle));
+      StartDirection = new Vector2( (float)Math.Cos( angle), (float)Math.Sin( angle));
       angle += (random.NextDouble() - 0.5) * 0.5;
-      Terrain = new Vector2( (float)Math.Cos( angle), (float)Math.Sin( angle));
+      EndDirection = new Vector2( (float)Math.Cos( angle), (float)Math.Sin( angle));
       Speed = LocaleLoader.TextureCache[ @unit].Width * (1f + (float)random.NextDouble() * 3f);
-      Divergenz = 0;
+      Fade = 0;
    }
 
    public void Reset( Point @start, LayoutUnit @unit) {
@@ -74,6 +74,6 @@ public class Fragment {
       int w = (int)(block.Width * Progress);
       int h = (int)(block.Height * Progress);
       Rectangle rect = new Rectangle( origin.X + @offset.X + (block.Width - w) / 2, origin.Y + @offset.Y + (block.Height - h) / 2, w, h);
-      Renderer.MainSpriteBatch.Draw( block, rect, @color * MathHelper.Clamp( 1f - Divergenz, 0f, 1f));
+      Renderer.MainSpriteBatch.Draw( block, rect, @color * MathHelper.Clamp( 1f - Fade, 0f, 1f));
    }
 }

@@ -134,11 +134,11 @@ public sealed class PixelGrid  {
       //
       if (dropping) {
          foreach (Fragment m in fragments) {
-            m.Divergenz += 0.01f;
-            m.Start.X += (int)(m.Richtung.X * m.Speed);
-            m.Start.Y += (int)(m.Richtung.Y * m.Speed);
-            m.End.X += (int)(m.Terrain.X * m.Speed);
-            m.End.Y += (int)(m.Terrain.Y * m.Speed);
+            m.Fade += 0.01f;
+            m.Start.X += (int)(m.StartDirection.X * m.Speed);
+            m.Start.Y += (int)(m.StartDirection.Y * m.Speed);
+            m.End.X += (int)(m.EndDirection.X * m.Speed);
+            m.End.Y += (int)(m.EndDirection.Y * m.Speed);
          }
       }
       else {

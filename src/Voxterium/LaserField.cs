@@ -93,8 +93,8 @@ public sealed class LaserField
             {
                 worldMatrix = Matrix.CreateFromQuaternion(pair.Value.Orientation) * Matrix.CreateTranslation(Position);
                 draw3DEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
-                EffectPass p = draw3DEffect.CurrentTechnique.Passes[0];
-                p.Apply();
+                EffectPass pass = draw3DEffect.CurrentTechnique.Passes[0];
+                pass.Apply();
                 Renderer.Device.DrawIndexedPrimitives
                 (
                     PrimitiveType.TriangleList,

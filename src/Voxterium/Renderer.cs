@@ -770,16 +770,16 @@ public static class Renderer
 		}
 	}
 
-	public static Microsoft.Xna.Framework.Color[,] GetPixelGrid(Texture2D texture2D)
+	public static Microsoft.Xna.Framework.Color[,] GetPixelGrid(Texture2D texture)
 	{
-		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[texture2D.Width * texture2D.Height];
-		texture2D.GetData<Microsoft.Xna.Framework.Color>(pixels);
-		Microsoft.Xna.Framework.Color[,] grid = new Microsoft.Xna.Framework.Color[texture2D.Width, texture2D.Height];
-		for (int i = 0; i < texture2D.Width; i++)
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[texture.Width * texture.Height];
+		texture.GetData<Microsoft.Xna.Framework.Color>(pixels);
+		Microsoft.Xna.Framework.Color[,] grid = new Microsoft.Xna.Framework.Color[texture.Width, texture.Height];
+		for (int i = 0; i < texture.Width; i++)
 		{
-			for (int j = 0; j < texture2D.Height; j++)
+			for (int j = 0; j < texture.Height; j++)
 			{
-				grid[i, j] = pixels[i + j * texture2D.Width];
+				grid[i, j] = pixels[i + j * texture.Width];
 			}
 		}
 		return grid;

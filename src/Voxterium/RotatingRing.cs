@@ -13,34 +13,34 @@ internal sealed class OrangeSparkEffect : ParticleEffect
         effect.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture21);
     }
 
-    protected override void Configure(EmitterSettings particle)
+    protected override void Configure(EmitterSettings settings)
     {
-        particle.TextureName = StringTable.Get(1909452386);
-        particle.MaxParticles = 1000;
-        particle.Duration = TimeSpan.FromSeconds(1d);
+        settings.TextureName = StringTable.Get(1909452386);
+        settings.MaxParticles = 1000;
+        settings.Duration = TimeSpan.FromSeconds(1d);
 
-        particle.DurationRandomness = 1f;
+        settings.DurationRandomness = 1f;
 
-        particle.MinHorizontalVelocity = 0.5f;
-        particle.MaxHorizontalVelocity = 1f;
-        particle.MinVerticalVelocity = -0.5f;
-        particle.MaxVerticalVelocity = 0.5f;
-        particle.EndVelocity = 0f;
+        settings.MinHorizontalVelocity = 0.5f;
+        settings.MaxHorizontalVelocity = 1f;
+        settings.MinVerticalVelocity = -0.5f;
+        settings.MaxVerticalVelocity = 0.5f;
+        settings.EndVelocity = 0f;
 
-        particle.MinColor = Color.Orange;
-        particle.MaxColor = Color.White;
+        settings.MinColor = Color.Orange;
+        settings.MaxColor = Color.White;
 
-        particle.MinRotateSpeed = -1f;
-        particle.MaxRotateSpeed = 1f;
+        settings.MinRotateSpeed = -1f;
+        settings.MaxRotateSpeed = 1f;
 
-        particle.MinStartSize = 1f;
+        settings.MinStartSize = 1f;
 
-        particle.MaxStartSize = 2f;
-        particle.MinEndSize = 2f;
+        settings.MaxStartSize = 2f;
+        settings.MinEndSize = 2f;
 
-        particle.MaxEndSize = 3f;
+        settings.MaxEndSize = 3f;
 
-        particle.BlendState = BlendState.Additive;
+        settings.BlendState = BlendState.Additive;
     }
 }
 internal sealed class SmokeEffect : ParticleEffect
@@ -51,34 +51,34 @@ internal sealed class SmokeEffect : ParticleEffect
         effect.Parameters[StringTable.Get(1909452396)].SetValue(Renderer.SpriteTexture24);
     }
 
-    protected override void Configure(EmitterSettings particle)
+    protected override void Configure(EmitterSettings settings)
     {
-        particle.TextureName = StringTable.Get(1909452386);
-        particle.MaxParticles = 10000;
-        particle.Duration = TimeSpan.FromMilliseconds(200d);
+        settings.TextureName = StringTable.Get(1909452386);
+        settings.MaxParticles = 10000;
+        settings.Duration = TimeSpan.FromMilliseconds(200d);
 
-        particle.DurationRandomness = 1f;
+        settings.DurationRandomness = 1f;
 
-        particle.MinHorizontalVelocity = 0.1f;
-        particle.MaxHorizontalVelocity = 0.1f;
-        particle.MinVerticalVelocity = -0.1f;
-        particle.MaxVerticalVelocity = 0.1f;
-        particle.EndVelocity = 0f;
+        settings.MinHorizontalVelocity = 0.1f;
+        settings.MaxHorizontalVelocity = 0.1f;
+        settings.MinVerticalVelocity = -0.1f;
+        settings.MaxVerticalVelocity = 0.1f;
+        settings.EndVelocity = 0f;
 
-        particle.MinColor = Renderer.Palette[PaletteSlot.IntroColor];
-        particle.MaxColor = Color.White;
+        settings.MinColor = Renderer.Palette[PaletteSlot.IntroColor];
+        settings.MaxColor = Color.White;
 
-        particle.MinRotateSpeed = -1f;
-        particle.MaxRotateSpeed = 1f;
+        settings.MinRotateSpeed = -1f;
+        settings.MaxRotateSpeed = 1f;
 
-        particle.MinStartSize = 2.5f;
+        settings.MinStartSize = 2.5f;
 
-        particle.MaxStartSize = 3.5f;
-        particle.MinEndSize = 0.5f;
+        settings.MaxStartSize = 3.5f;
+        settings.MinEndSize = 0.5f;
 
-        particle.MaxEndSize = 1f;
+        settings.MaxEndSize = 1f;
 
-        particle.BlendState = BlendState.Additive;
+        settings.BlendState = BlendState.Additive;
     }
 }
 public sealed class RotatingRing

@@ -90,9 +90,9 @@ public sealed class ScanBeam
             Renderer.Device.Indices = MeshCache.MeshesByKind[MeshId.LaserRay].Indices;
             Matrix worldMatrix = Matrix.CreateFromQuaternion(Orientation) * Matrix.CreateTranslation(Position);
             draw3DEffect.Parameters[StringTable.Get(1909440711)].SetValue(worldMatrix);
-            foreach (EffectPass p in draw3DEffect.CurrentTechnique.Passes)
+            foreach (EffectPass pass in draw3DEffect.CurrentTechnique.Passes)
             {
-                p.Apply();
+                pass.Apply();
                 Renderer.Device.DrawIndexedPrimitives
                 (
                     PrimitiveType.TriangleList,

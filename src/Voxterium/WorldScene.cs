@@ -13,14 +13,14 @@ public class WorldScene : IDisposable
 
 	private void CreateTarget()
 	{
-		PresentationParameters pp = Renderer.Device.PresentationParameters;
-		target = new RenderTarget2D(Renderer.Device, pp.BackBufferWidth, pp.BackBufferHeight, false, pp.BackBufferFormat, pp.DepthStencilFormat, pp.MultiSampleCount, RenderTargetUsage.DiscardContents);
+		PresentationParameters presentation = Renderer.Device.PresentationParameters;
+		target = new RenderTarget2D(Renderer.Device, presentation.BackBufferWidth, presentation.BackBufferHeight, false, presentation.BackBufferFormat, presentation.DepthStencilFormat, presentation.MultiSampleCount, RenderTargetUsage.DiscardContents);
 	}
 
 	public void Update(GameTime gameTime)
 	{
-		PresentationParameters pp = Renderer.Device.PresentationParameters;
-		if (target.Width != pp.BackBufferWidth || target.Height != pp.BackBufferHeight)
+		PresentationParameters presentation = Renderer.Device.PresentationParameters;
+		if (target.Width != presentation.BackBufferWidth || target.Height != presentation.BackBufferHeight)
 		{
 			target.Dispose();
 			CreateTarget();

@@ -10,11 +10,11 @@ namespace Voxterium.Modeling
     public Color Color;
     public static readonly VertexDeclaration VertexDeclaration;
 
-    public VertexColor(Vector3 pos, Vector3 norm, Color col)
+    public VertexColor(Vector3 position, Vector3 normal, Color color)
     {
-      this.Position = pos;
-      this.Normal = norm;
-      this.Color = col;
+      this.Position = position;
+      this.Normal = normal;
+      this.Color = color;
     }
 
     static VertexColor()
@@ -37,12 +37,12 @@ namespace Voxterium.Modeling
     public Color Color;
     public static readonly VertexDeclaration VertexDeclaration;
 
-    public VertexColorTexture(Vector3 pos, Vector3 norm, Vector2 texCoord, Color col)
+    public VertexColorTexture(Vector3 position, Vector3 normal, Vector2 textureCoord, Color color)
     {
-      this.Position = pos;
-      this.Normal = norm;
-      this.TextureCoord = texCoord;
-      this.Color = col;
+      this.Position = position;
+      this.Normal = normal;
+      this.TextureCoord = textureCoord;
+      this.Color = color;
     }
 
     static VertexColorTexture()
