@@ -134,11 +134,11 @@ public sealed class PixelGrid  {
       //
       if (dropping) {
          foreach (Fragment fragment in fragments) {
-            fragment.Divergenz += 0.01f;
-            fragment.Start.X += (int)(fragment.Richtung.X * fragment.Speed);
-            fragment.Start.Y += (int)(fragment.Richtung.Y * fragment.Speed);
-            fragment.End.X += (int)(fragment.Terrain.X * fragment.Speed);
-            fragment.End.Y += (int)(fragment.Terrain.Y * fragment.Speed);
+            fragment.Fade += 0.01f;
+            fragment.Start.X += (int)(fragment.StartDirection.X * fragment.Speed);
+            fragment.Start.Y += (int)(fragment.StartDirection.Y * fragment.Speed);
+            fragment.End.X += (int)(fragment.EndDirection.X * fragment.Speed);
+            fragment.End.Y += (int)(fragment.EndDirection.Y * fragment.Speed);
          }
       }
       else {
