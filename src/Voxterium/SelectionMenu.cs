@@ -30,19 +30,19 @@ public sealed class SelectionMenu : IUiElement
 
         maxTextWidth = 0;
         Rectangle textRectangle;
-        foreach (KeyValuePair<string,PixelGrid> kv in options)
+        foreach (KeyValuePair<string,PixelGrid> option in options)
         {
-            if (kv.Value.GetWidth() > maxTextWidth)
+            if (option.Value.GetWidth() > maxTextWidth)
             {
-                maxTextWidth = kv.Value.GetWidth();
+                maxTextWidth = option.Value.GetWidth();
             }
-            textRectangle = new Rectangle(leftButton.Position.X+leftButton.GetWidth()+10, position.Y, kv.Value.GetWidth(), kv.Value.GetHeight());
-            items.Add(new MenuItem(kv.Key,kv.Value,textRectangle));
+            textRectangle = new Rectangle(leftButton.Position.X+leftButton.GetWidth()+10, position.Y, option.Value.GetWidth(), option.Value.GetHeight());
+            items.Add(new MenuItem(option.Key,option.Value,textRectangle));
         }
 
-        foreach (MenuItem rb in items)
+        foreach (MenuItem item in items)
         {
-            rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, leftButton.GetHeight());
+            item.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, leftButton.GetHeight());
         }
 
         rightButton = new PlacedGrid(new Point(leftButton.Position.X + leftButton.GetWidth() + 10 + maxTextWidth + 10,position.Y), Renderer.RightArrowTexture, layout);
@@ -57,15 +57,15 @@ public sealed class SelectionMenu : IUiElement
     public void CenterIn(Rectangle rectangle)
     {
         int halfWidth = (Width() / 2);
-        int xpos = rectangle.Width / 2 - halfWidth;
+        int left = rectangle.Width / 2 - halfWidth;
 
-        position = new Point(xpos, leftButton.Position.Y);
+        position = new Point(left, leftButton.Position.Y);
         leftButton.Position = position;
         leftRectangle = new Rectangle(position.X, position.Y, leftButton.GetWidth(), leftButton.GetHeight());
 
-        foreach (MenuItem rb in items)
+        foreach (MenuItem item in items)
         {
-            rb.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, rb.Value.GetHeight());
+            item.Bounds = new Rectangle(leftButton.Position.X + leftButton.GetWidth() + 10, position.Y, maxTextWidth, item.Value.GetHeight());
         }
 
         rightButton.Position = new Point(items[0].Bounds.X + maxTextWidth + 10, position.Y);
@@ -97,11 +97,11 @@ public sealed class SelectionMenu : IUiElement
         return leftButton.Position.Y;
     }
 
-    public void SelectOption(string value)
+    public void SelectOption(string label)
     {
         for (int i = 0; i < items.Count; i++)
         {
-            if (items[i].Label == value)
+            if (items[i].Label == label)
             {
                 SelectedIndex = i;
                 break;
@@ -109,14 +109,14 @@ public sealed class SelectionMenu : IUiElement
         }
     }
 
-    public void Update(InputState manager)
+    public void Update(InputState input)
     {
-        Rectangle mouse;
-        MouseState msMouseState = manager.GetMouse();
-        mouse = new Rectangle(msMouseState.X, manager.GetMouse().Y, 1, 1);
+        Rectangle cursor;
+        MouseState mouse = input.GetMouse();
+        cursor = new Rectangle(mouse.X, input.GetMouse().Y, 1, 1);
 
-        hoveringLeft = mouse.Intersects(leftRectangle);
-        hoveringRight = mouse.Intersects(rightRectangle);
+        hoveringLeft = cursor.Intersects(leftRectangle);
+        hoveringRight = cursor.Intersects(rightRectangle);
         if (hoveringLeft || hoveringRight)
         {
             if (!hoverSoundPlayed)
@@ -129,19 +129,19 @@ public sealed class SelectionMenu : IUiElement
         {
             hoverSoundPlayed = false;
         }
-        if (hoveringRight && manager.WasSecondaryMouseButtonPressed())
+        if (hoveringRight && input.WasSecondaryMouseButtonPressed())
         {
             SelectNext();
         }
-        if (hoveringLeft && manager.WasSecondaryMouseButtonPressed())
+        if (hoveringLeft && input.WasSecondaryMouseButtonPressed())
         {
             SelectPrevious();
         }
         rightButton.Update();
         leftButton.Update();
-        foreach (MenuItem button in items)
+        foreach (MenuItem item in items)
         {
-            button.Value.Step();
+            item.Value.Step();
         }
     }
 
@@ -191,10 +191,10 @@ public sealed class MenuItem
     public PixelGrid Value;
     public Rectangle Bounds;
 
-    public MenuItem(string label, PixelGrid widget, Rectangle bounds)
+    public MenuItem(string label, PixelGrid picture, Rectangle bounds)
     {
         this.Label = label;
-        this.Value = widget;
+        this.Value = picture;
         this.Bounds = bounds;
     }
 }

@@ -23,7 +23,7 @@ public sealed class MainMenuScreen : GameScreen
     private TimeSpan m_timer;
     private int m_stage_seconds = 5;
 
-    public MainMenuScreen(bool vis, bool updatable) : base(ScreenKind.MainMenu)
+    public MainMenuScreen(bool visible, bool updatable) : base(ScreenKind.MainMenu)
     {
         render_voxels = true;
         render_lines = true;
@@ -34,12 +34,12 @@ public sealed class MainMenuScreen : GameScreen
     {
         var screen = new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height);
         m_logo = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[LayoutUnit.Large].Width * Renderer.LogoTexture.Width / 2, screen.Height / 2 - LocaleLoader.TextureCache[LayoutUnit.Large].Height * Renderer.LogoTexture.Height / 2), Renderer.LogoTexture, Renderer.MidLeftSlot);
-        int presents_height = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.PresentsTexture.Height;
-        int title_height = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.TitleTexture.Height;
+        int presentsHeight = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.PresentsTexture.Height;
+        int titleHeight = LocaleLoader.TextureCache[Renderer.MidLeftSlot].Height * Renderer.TitleTexture.Height;
 
-        m_presents = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width * Renderer.PresentsTexture.Width / 2, screen.Height / 2 - (presents_height + title_height + Renderer.PanelPadding) / 2), Renderer.PresentsTexture, Renderer.MidLeftSlot);
-        var title_point = new Point(m_presents.Position.X + m_presents.GetWidth() - Renderer.TitleTexture.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, m_presents.GetHeight() + m_presents.Position.Y + Renderer.PanelPadding);
-        m_title = new PlacedGrid(title_point, Renderer.TitleTexture, Renderer.MidLeftSlot);
+        m_presents = new PlacedGrid(new Point(screen.Width / 2 - LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width * Renderer.PresentsTexture.Width / 2, screen.Height / 2 - (presentsHeight + titleHeight + Renderer.PanelPadding) / 2), Renderer.PresentsTexture, Renderer.MidLeftSlot);
+        var titlePosition = new Point(m_presents.Position.X + m_presents.GetWidth() - Renderer.TitleTexture.Width * LocaleLoader.TextureCache[Renderer.MidLeftSlot].Width, m_presents.GetHeight() + m_presents.Position.Y + Renderer.PanelPadding);
+        m_title = new PlacedGrid(titlePosition, Renderer.TitleTexture, Renderer.MidLeftSlot);
     }
 
     public override void Load()
@@ -67,169 +67,169 @@ public sealed class MainMenuScreen : GameScreen
         LayoutPanels();
 
         var section = new Section();
-        var line_p = new Point(0, twoLinesTop);
-        var text_1 = new TextLabel(StringTable.Get(1909441236), line_p, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        section.elements.Add(text_1);
-        var point_2 = new Point(0, text_1.Bottom() + 20);
-        var text_2 = new TextLabel(StringTable.Get(1909441220), point_2, Renderer.MidLeftSlot);
-        text_2.CenterIn(screen);
-        section.elements.Add(text_2);
+        var firstLinePosition = new Point(0, twoLinesTop);
+        var firstLine = new TextLabel(StringTable.Get(1909441236), firstLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        var secondLinePosition = new Point(0, firstLine.Bottom() + 20);
+        var secondLine = new TextLabel(StringTable.Get(1909441220), secondLinePosition, Renderer.MidLeftSlot);
+        secondLine.CenterIn(screen);
+        section.elements.Add(secondLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, twoLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909441329), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(0, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909441312), point_2, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
+        firstLinePosition = new Point(0, twoLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909441329), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(0, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909441312), secondLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909441393), point_2, Renderer.MidLeftSlot);
-        var point_3 = new Point(0, text_2.Bottom() + spacing);
-        var text_3 = new TextLabel(StringTable.Get(1909441374), point_3, Renderer.MidLeftSlot);
-        var point_4 = new Point(0, text_3.Bottom() + spacing);
-        var text_4 = new TextLabel(StringTable.Get(1909441348), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909441291), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909441393), secondLinePosition, Renderer.MidLeftSlot);
+        var thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        var thirdLine = new TextLabel(StringTable.Get(1909441374), thirdLinePosition, Renderer.MidLeftSlot);
+        var fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        var fourthLine = new TextLabel(StringTable.Get(1909441348), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909441459), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacing);
-        text_3 = new TextLabel(StringTable.Get(1909441435), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacing);
-        text_4 = new TextLabel(StringTable.Get(1909441408), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909441291), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909441459), secondLinePosition, Renderer.MidLeftSlot);
+        thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        thirdLine = new TextLabel(StringTable.Get(1909441435), thirdLinePosition, Renderer.MidLeftSlot);
+        fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        fourthLine = new TextLabel(StringTable.Get(1909441408), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909441513), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacing);
-        text_3 = new TextLabel(StringTable.Get(1909441494), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacing);
-        text_4 = new TextLabel(StringTable.Get(1909441478), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909441291), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909441513), secondLinePosition, Renderer.MidLeftSlot);
+        thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        thirdLine = new TextLabel(StringTable.Get(1909441494), thirdLinePosition, Renderer.MidLeftSlot);
+        fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        fourthLine = new TextLabel(StringTable.Get(1909441478), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909441291), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909443630), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacing);
-        text_3 = new TextLabel(StringTable.Get(1909443600), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacing);
-        text_4 = new TextLabel(StringTable.Get(1909443701), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909441291), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909443630), secondLinePosition, Renderer.MidLeftSlot);
+        thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        thirdLine = new TextLabel(StringTable.Get(1909443600), thirdLinePosition, Renderer.MidLeftSlot);
+        fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        fourthLine = new TextLabel(StringTable.Get(1909443701), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909443679), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909443652), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacing);
-        text_3 = new TextLabel(StringTable.Get(1909443749), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacing);
-        text_4 = new TextLabel(StringTable.Get(1909443701), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909443679), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909443652), secondLinePosition, Renderer.MidLeftSlot);
+        thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        thirdLine = new TextLabel(StringTable.Get(1909443749), thirdLinePosition, Renderer.MidLeftSlot);
+        fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        fourthLine = new TextLabel(StringTable.Get(1909443701), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, twoLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909443722), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909443834), point_2, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
+        firstLinePosition = new Point(0, twoLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909443722), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909443834), secondLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909443821), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909443802), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacing);
-        text_3 = new TextLabel(StringTable.Get(1909443782), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacing);
-        text_4 = new TextLabel(StringTable.Get(1909443890), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909443821), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909443802), secondLinePosition, Renderer.MidLeftSlot);
+        thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        thirdLine = new TextLabel(StringTable.Get(1909443782), thirdLinePosition, Renderer.MidLeftSlot);
+        fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        fourthLine = new TextLabel(StringTable.Get(1909443890), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
 
         section = new Section();
-        line_p = new Point(0, fourLinesTop);
-        text_1 = new TextLabel(StringTable.Get(1909443866), line_p, Renderer.MidLeftSlot);
-        point_2 = new Point(line_p.X, text_1.Bottom() + spacing);
-        text_2 = new TextLabel(StringTable.Get(1909443961), point_2, Renderer.MidLeftSlot);
-        point_3 = new Point(0, text_2.Bottom() + spacing);
-        text_3 = new TextLabel(StringTable.Get(1909443933), point_3, Renderer.MidLeftSlot);
-        point_4 = new Point(0, text_3.Bottom() + spacing);
-        text_4 = new TextLabel(StringTable.Get(1909443905), point_4, Renderer.MidLeftSlot);
-        text_1.CenterIn(screen);
-        text_2.CenterIn(screen);
-        text_3.CenterIn(screen);
-        text_4.CenterIn(screen);
-        section.elements.Add(text_1);
-        section.elements.Add(text_2);
-        section.elements.Add(text_3);
-        section.elements.Add(text_4);
+        firstLinePosition = new Point(0, fourLinesTop);
+        firstLine = new TextLabel(StringTable.Get(1909443866), firstLinePosition, Renderer.MidLeftSlot);
+        secondLinePosition = new Point(firstLinePosition.X, firstLine.Bottom() + spacing);
+        secondLine = new TextLabel(StringTable.Get(1909443961), secondLinePosition, Renderer.MidLeftSlot);
+        thirdLinePosition = new Point(0, secondLine.Bottom() + spacing);
+        thirdLine = new TextLabel(StringTable.Get(1909443933), thirdLinePosition, Renderer.MidLeftSlot);
+        fourthLinePosition = new Point(0, thirdLine.Bottom() + spacing);
+        fourthLine = new TextLabel(StringTable.Get(1909443905), fourthLinePosition, Renderer.MidLeftSlot);
+        firstLine.CenterIn(screen);
+        secondLine.CenterIn(screen);
+        thirdLine.CenterIn(screen);
+        fourthLine.CenterIn(screen);
+        section.elements.Add(firstLine);
+        section.elements.Add(secondLine);
+        section.elements.Add(thirdLine);
+        section.elements.Add(fourthLine);
         m_sections.Add(section);
     }
 
@@ -249,14 +249,14 @@ public sealed class MainMenuScreen : GameScreen
             return;
         }
 
-        var timer = false;
+        var stageAdvanced = false;
         m_timer += gameTime.ElapsedGameTime;
 
         if (m_timer > TimeSpan.FromSeconds(m_stage_seconds))
         {
             m_timer -= TimeSpan.FromSeconds(m_stage_seconds);
             m_stage++;
-            timer = true;
+            stageAdvanced = true;
         }
 
         switch (m_stage)
@@ -271,7 +271,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_title.Update();
                 break;
             case 0:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_presents.Drop();
                     m_title.Drop();
@@ -281,7 +281,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[0].UpdateElements();
                 break;
             case 1:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[0].DropElements();
                 }
@@ -289,7 +289,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[1].UpdateElements();
                 break;
             case 2:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[1].DropElements();
                 }
@@ -297,7 +297,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[2].UpdateElements();
                 break;
             case 3:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[2].DropElements();
                     LayoutPanels();
@@ -306,7 +306,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[3].UpdateElements();
                 break;
             case 4:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[3].DropElements();
                 }
@@ -314,7 +314,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[4].UpdateElements();
                 break;
             case 5:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[4].DropElements();
                 }
@@ -322,7 +322,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[5].UpdateElements();
                 break;
             case 6:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[5].DropElements();
                 }
@@ -330,7 +330,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[6].UpdateElements();
                 break;
             case 7:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[6].DropElements();
                 }
@@ -338,7 +338,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[7].UpdateElements();
                 break;
             case 8:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[7].DropElements();
                 }
@@ -346,7 +346,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[8].UpdateElements();
                 break;
             case 9:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[8].DropElements();
                 }
@@ -354,7 +354,7 @@ public sealed class MainMenuScreen : GameScreen
                 m_sections[9].UpdateElements();
                 break;
             case 10:
-                if (timer)
+                if (stageAdvanced)
                 {
                     m_sections[9].DropElements();
                 }

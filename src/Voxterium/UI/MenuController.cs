@@ -193,16 +193,16 @@ public sealed class MenuController {
     public void ShowAudioOptions() {
         ClearButtons();
 
-        VolumeSlider UI_Music = new VolumeSlider(ButtonType.Music, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.MusicVolume, Renderer.MidLeftSlot);
-        VolumeSlider UI_Sound = new VolumeSlider(ButtonType.Sound, new Point(_viewportRect.Width / 2 - 100, UI_Music.Bottom() + Renderer.ButtonHeight), SettingsFile.SoundVolume, Renderer.MidLeftSlot);
+        VolumeSlider musicSlider = new VolumeSlider(ButtonType.Music, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.MusicVolume, Renderer.MidLeftSlot);
+        VolumeSlider soundSlider = new VolumeSlider(ButtonType.Sound, new Point(_viewportRect.Width / 2 - 100, musicSlider.Bottom() + Renderer.ButtonHeight), SettingsFile.SoundVolume, Renderer.MidLeftSlot);
 
-        UI_Music.CenterIn(_viewportRect);
-        UI_Sound.CenterIn(_viewportRect);
+        musicSlider.CenterIn(_viewportRect);
+        soundSlider.CenterIn(_viewportRect);
 
-        _controls.Add(ButtonType.Music, UI_Music);
-        _controls.Add(ButtonType.Sound, UI_Sound);
+        _controls.Add(ButtonType.Music, musicSlider);
+        _controls.Add(ButtonType.Sound, soundSlider);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Sound.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, soundSlider.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
         _labeledButtons[ButtonType.Save].CenterIn(_viewportRect);
@@ -308,7 +308,7 @@ public sealed class MenuController {
                 break;
         }
 
-        ButtonGroup UI_Resolution = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), resolutionChoice, selectedValue, Renderer.MidLeftSlot);
+        ButtonGroup resolutionGroup = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), resolutionChoice, selectedValue, Renderer.MidLeftSlot);
 
         if (SettingsFile.IsWindowed) { selectedValue = 1; }
         else { selectedValue = 0; }
@@ -316,7 +316,7 @@ public sealed class MenuController {
         List<ButtonType> fullscreenChoice = new List<ButtonType>();
         fullscreenChoice.Add(ButtonType.Fullscreen);
         fullscreenChoice.Add(ButtonType.Windowed);
-        ButtonGroup UI_Fullscreen = new ButtonGroup(new Point(0, UI_Resolution.Bottom() + Renderer.ButtonHeight), fullscreenChoice, selectedValue, Renderer.MidLeftSlot);
+        ButtonGroup fullscreenGroup = new ButtonGroup(new Point(0, resolutionGroup.Bottom() + Renderer.ButtonHeight), fullscreenChoice, selectedValue, Renderer.MidLeftSlot);
 
         if (SettingsFile.GetGlowEnabled()) { selectedValue = 0; }
         else { selectedValue = 1; }
@@ -324,7 +324,7 @@ public sealed class MenuController {
         List<ButtonType> glowChoice = new List<ButtonType>();
         glowChoice.Add(ButtonType.GlowOn);
         glowChoice.Add(ButtonType.GlowOff);
-        ButtonGroup UI_Glow = new ButtonGroup(new Point(0, UI_Fullscreen.Bottom() + Renderer.ButtonHeight), glowChoice, selectedValue, Renderer.MidLeftSlot);
+        ButtonGroup glowGroup = new ButtonGroup(new Point(0, fullscreenGroup.Bottom() + Renderer.ButtonHeight), glowChoice, selectedValue, Renderer.MidLeftSlot);
 
         switch (SettingsFile.AntiAliasing) {
             case AntiAliasing.Off:
@@ -342,19 +342,19 @@ public sealed class MenuController {
         antiAliasingChoice.Add(ButtonType.AAOff);
         antiAliasingChoice.Add(ButtonType.AA2);
         antiAliasingChoice.Add(ButtonType.AA4);
-        ButtonGroup UI_AntiAliasing = new ButtonGroup(new Point(0, UI_Glow.Bottom() + Renderer.ButtonHeight), antiAliasingChoice, selectedValue, Renderer.MidLeftSlot);
+        ButtonGroup antiAliasingGroup = new ButtonGroup(new Point(0, glowGroup.Bottom() + Renderer.ButtonHeight), antiAliasingChoice, selectedValue, Renderer.MidLeftSlot);
 
-        UI_Resolution.CenterIn(_viewportRect);
-        UI_Glow.CenterIn(_viewportRect);
-        UI_Fullscreen.CenterIn(_viewportRect);
-        UI_AntiAliasing.CenterIn(_viewportRect);
+        resolutionGroup.CenterIn(_viewportRect);
+        glowGroup.CenterIn(_viewportRect);
+        fullscreenGroup.CenterIn(_viewportRect);
+        antiAliasingGroup.CenterIn(_viewportRect);
 
-        _controls.Add(ButtonType.Resolution, UI_Resolution);
-        _controls.Add(ButtonType.Fullscreen, UI_Fullscreen);
-        _controls.Add(ButtonType.GlowOn, UI_Glow);
-        _controls.Add(ButtonType.AAOff, UI_AntiAliasing);
+        _controls.Add(ButtonType.Resolution, resolutionGroup);
+        _controls.Add(ButtonType.Fullscreen, fullscreenGroup);
+        _controls.Add(ButtonType.GlowOn, glowGroup);
+        _controls.Add(ButtonType.AAOff, antiAliasingGroup);
 
-        _labeledButtons.Add(ButtonType.GameEffects, new HoverButton(ButtonType.GameEffects, new Point(Renderer.HudCenterX, UI_AntiAliasing.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.GameEffects, new HoverButton(ButtonType.GameEffects, new Point(Renderer.HudCenterX, antiAliasingGroup.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.GameEffects].Bounds.Bottom + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
@@ -394,9 +394,9 @@ public sealed class MenuController {
         particleChoice.Add(ButtonType.SomeParticles);
         particleChoice.Add(ButtonType.NormalParticles);
         particleChoice.Add(ButtonType.LotsOfParticles);
-        ButtonGroup UI_Particles = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), particleChoice, selectedValue, Renderer.MidLeftSlot);
-        UI_Particles.CenterIn(_viewportRect);
-        _controls.Add(ButtonType.NormalParticles, UI_Particles);
+        ButtonGroup particleGroup = new ButtonGroup(new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), particleChoice, selectedValue, Renderer.MidLeftSlot);
+        particleGroup.CenterIn(_viewportRect);
+        _controls.Add(ButtonType.NormalParticles, particleGroup);
 
         switch (SettingsFile.BackgroundSpeed) {
             case BackgroundSpeed.Stop:
@@ -414,9 +414,9 @@ public sealed class MenuController {
         backgroundChoice.Add(ButtonType.BackgroundStop);
         backgroundChoice.Add(ButtonType.BackgroundSlow);
         backgroundChoice.Add(ButtonType.BackgroundFast);
-        ButtonGroup UI_Background = new ButtonGroup(new Point(0, UI_Particles.Bottom() + Renderer.ButtonHeight), backgroundChoice, selectedValue, Renderer.MidLeftSlot);
-        UI_Background.CenterIn(_viewportRect);
-        _controls.Add(ButtonType.BackgroundStop, UI_Background);
+        ButtonGroup backgroundGroup = new ButtonGroup(new Point(0, particleGroup.Bottom() + Renderer.ButtonHeight), backgroundChoice, selectedValue, Renderer.MidLeftSlot);
+        backgroundGroup.CenterIn(_viewportRect);
+        _controls.Add(ButtonType.BackgroundStop, backgroundGroup);
 
         switch (SettingsFile.ColorEffect) {
             case ColorMode.StaticColor:
@@ -430,11 +430,11 @@ public sealed class MenuController {
         List<ButtonType> colorChoice = new List<ButtonType>();
         colorChoice.Add(ButtonType.ColorShiftOff);
         colorChoice.Add(ButtonType.ColorShiftOn);
-        ButtonGroup UI_ColorShift = new ButtonGroup(new Point(0, UI_Background.Bottom() + Renderer.ButtonHeight), colorChoice, selectedValue, Renderer.MidLeftSlot);
-        UI_ColorShift.CenterIn(_viewportRect);
-        _controls.Add(ButtonType.ColorShiftOn, UI_ColorShift);
+        ButtonGroup colorGroup = new ButtonGroup(new Point(0, backgroundGroup.Bottom() + Renderer.ButtonHeight), colorChoice, selectedValue, Renderer.MidLeftSlot);
+        colorGroup.CenterIn(_viewportRect);
+        _controls.Add(ButtonType.ColorShiftOn, colorGroup);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_ColorShift.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, colorGroup.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
         _labeledButtons[ButtonType.Save].CenterIn(_viewportRect);
@@ -446,45 +446,45 @@ public sealed class MenuController {
     public void ShowMouseSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.MouseSensitivity, Renderer.MidLeftSlot);
-        UI_Sensitivity.CenterIn(_viewportRect);
+        VolumeSlider sensitivitySlider = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.MouseSensitivity, Renderer.MidLeftSlot);
+        sensitivitySlider.CenterIn(_viewportRect);
 
-        List<ButtonType> shootChoice = new List<ButtonType>();
-        shootChoice.Add(ButtonType.NormalButtons);
-        shootChoice.Add(ButtonType.FlipButtons);
-        int shootValue = 0;
-        if (SettingsFile.FlipMouseButtons) { shootValue = 1; }
-        else { shootValue = 0; }
+        List<ButtonType> flipChoice = new List<ButtonType>();
+        flipChoice.Add(ButtonType.NormalButtons);
+        flipChoice.Add(ButtonType.FlipButtons);
+        int selected = 0;
+        if (SettingsFile.FlipMouseButtons) { selected = 1; }
+        else { selected = 0; }
 
-        ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
-        UI_Shoot.CenterIn(_viewportRect);
+        ButtonGroup flipGroup = new ButtonGroup(new Point(0, sensitivitySlider.Bottom() + Renderer.ButtonHeight), flipChoice, selected, Renderer.MidLeftSlot);
+        flipGroup.CenterIn(_viewportRect);
 
         List<ButtonType> invertXChoice = new List<ButtonType>();
         invertXChoice.Add(ButtonType.NormalX);
         invertXChoice.Add(ButtonType.InvertX);
-        shootValue = 0;
-        if (SettingsFile.InvertX) { shootValue = 1; }
-        else { shootValue = 0; }
+        selected = 0;
+        if (SettingsFile.InvertX) { selected = 1; }
+        else { selected = 0; }
 
-        ButtonGroup UI_Invert_X = new ButtonGroup(new Point(0, UI_Shoot.Bottom() + Renderer.ButtonHeight), invertXChoice, shootValue, Renderer.MidLeftSlot);
-        UI_Invert_X.CenterIn(_viewportRect);
+        ButtonGroup invertXGroup = new ButtonGroup(new Point(0, flipGroup.Bottom() + Renderer.ButtonHeight), invertXChoice, selected, Renderer.MidLeftSlot);
+        invertXGroup.CenterIn(_viewportRect);
 
         List<ButtonType> invertYChoice = new List<ButtonType>();
         invertYChoice.Add(ButtonType.NormalY);
         invertYChoice.Add(ButtonType.InvertY);
-        shootValue = 0;
-        if (SettingsFile.InvertY) { shootValue = 1; }
-        else { shootValue = 0; }
+        selected = 0;
+        if (SettingsFile.InvertY) { selected = 1; }
+        else { selected = 0; }
 
-        ButtonGroup UI_Invert_Y = new ButtonGroup(new Point(0, UI_Invert_X.Bottom() + Renderer.ButtonHeight), invertYChoice, shootValue, Renderer.MidLeftSlot);
-        UI_Invert_Y.CenterIn(_viewportRect);
+        ButtonGroup invertYGroup = new ButtonGroup(new Point(0, invertXGroup.Bottom() + Renderer.ButtonHeight), invertYChoice, selected, Renderer.MidLeftSlot);
+        invertYGroup.CenterIn(_viewportRect);
 
-        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
-        _controls.Add(ButtonType.FlipButtons, UI_Shoot);
-        _controls.Add(ButtonType.InvertX, UI_Invert_X);
-        _controls.Add(ButtonType.InvertY, UI_Invert_Y);
+        _controls.Add(ButtonType.Sensitivity, sensitivitySlider);
+        _controls.Add(ButtonType.FlipButtons, flipGroup);
+        _controls.Add(ButtonType.InvertX, invertXGroup);
+        _controls.Add(ButtonType.InvertY, invertYGroup);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Invert_Y.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, invertYGroup.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
         _labeledButtons[ButtonType.Save].CenterIn(_viewportRect);
@@ -496,11 +496,11 @@ public sealed class MenuController {
     public void ShowKeyboardSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.KeyboardSensitivity, Renderer.MidLeftSlot);
-        UI_Sensitivity.CenterIn(_viewportRect);
+        VolumeSlider sensitivitySlider = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.KeyboardSensitivity, Renderer.MidLeftSlot);
+        sensitivitySlider.CenterIn(_viewportRect);
 
-        _labeledButtons.Add(ButtonType.Bindings, new HoverButton(ButtonType.Bindings, new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
-        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
+        _labeledButtons.Add(ButtonType.Bindings, new HoverButton(ButtonType.Bindings, new Point(0, sensitivitySlider.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _controls.Add(ButtonType.Sensitivity, sensitivitySlider);
 
         _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Bindings].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
@@ -515,23 +515,23 @@ public sealed class MenuController {
     public void ShowControllerSettings() {
         ClearButtons();
 
-        VolumeSlider UI_Sensitivity = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.PadSensitivity, Renderer.MidLeftSlot);
-        UI_Sensitivity.CenterIn(_viewportRect);
+        VolumeSlider sensitivitySlider = new VolumeSlider(ButtonType.Sensitivity, new Point(_viewportRect.Width / 2 - 100, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), SettingsFile.PadSensitivity, Renderer.MidLeftSlot);
+        sensitivitySlider.CenterIn(_viewportRect);
 
-        List<ButtonType> shootChoice = new List<ButtonType>();
-        shootChoice.Add(ButtonType.NormalSticks);
-        shootChoice.Add(ButtonType.FlipSticks);
-        int shootValue = 0;
-        if (SettingsFile.FlipSticks) { shootValue = 1; }
-        else { shootValue = 0; }
+        List<ButtonType> flipChoice = new List<ButtonType>();
+        flipChoice.Add(ButtonType.NormalSticks);
+        flipChoice.Add(ButtonType.FlipSticks);
+        int selected = 0;
+        if (SettingsFile.FlipSticks) { selected = 1; }
+        else { selected = 0; }
 
-        ButtonGroup UI_Shoot = new ButtonGroup(new Point(0, UI_Sensitivity.Bottom() + Renderer.ButtonHeight), shootChoice, shootValue, Renderer.MidLeftSlot);
-        UI_Shoot.CenterIn(_viewportRect);
+        ButtonGroup flipGroup = new ButtonGroup(new Point(0, sensitivitySlider.Bottom() + Renderer.ButtonHeight), flipChoice, selected, Renderer.MidLeftSlot);
+        flipGroup.CenterIn(_viewportRect);
 
-        _controls.Add(ButtonType.Sensitivity, UI_Sensitivity);
-        _controls.Add(ButtonType.FlipSticks, UI_Shoot);
+        _controls.Add(ButtonType.Sensitivity, sensitivitySlider);
+        _controls.Add(ButtonType.FlipSticks, flipGroup);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, UI_Shoot.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(Renderer.HudCenterX, flipGroup.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(Renderer.HudCenterX, _labeledButtons[ButtonType.Save].Bounds.Bottom + Renderer.ButtonHeight / 2), Renderer.MidLeftSlot));
 
         _labeledButtons[ButtonType.Save].CenterIn(_viewportRect);
@@ -565,62 +565,62 @@ public sealed class MenuController {
         int rightNameX = columnWidth + leftKeyX;
         int rightKeyX = columnWidth + rightNameX;
 
-        HoverButton BTN_MoveLeft = new HoverButton(ButtonType.MoveLeft, new Point(leftNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        LabelButton KEY_MoveLeft = new LabelButton(GameAction.MoveLeft, new Point(leftKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        HoverButton BTN_MoveRight = new HoverButton(ButtonType.MoveRight, new Point(leftNameX, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveRight = new LabelButton(GameAction.MoveRight, new Point(leftKeyX, BTN_MoveLeft.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_MoveUp = new HoverButton(ButtonType.MoveUp, new Point(leftNameX, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveUp = new LabelButton(GameAction.MoveUp, new Point(leftKeyX, BTN_MoveRight.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_MoveDown = new HoverButton(ButtonType.MoveDown, new Point(leftNameX, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveDown = new LabelButton(GameAction.MoveDown, new Point(leftKeyX, BTN_MoveUp.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Fire = new HoverButton(ButtonType.Fire, new Point(leftNameX, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Fire = new LabelButton(GameAction.Fire, new Point(leftKeyX, BTN_MoveDown.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton moveLeftButton = new HoverButton(ButtonType.MoveLeft, new Point(leftNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        LabelButton moveLeftKey = new LabelButton(GameAction.MoveLeft, new Point(leftKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        HoverButton moveRightButton = new HoverButton(ButtonType.MoveRight, new Point(leftNameX, moveLeftButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton moveRightKey = new LabelButton(GameAction.MoveRight, new Point(leftKeyX, moveLeftButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton moveUpButton = new HoverButton(ButtonType.MoveUp, new Point(leftNameX, moveRightButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton moveUpKey = new LabelButton(GameAction.MoveUp, new Point(leftKeyX, moveRightButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton moveDownButton = new HoverButton(ButtonType.MoveDown, new Point(leftNameX, moveUpButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton moveDownKey = new LabelButton(GameAction.MoveDown, new Point(leftKeyX, moveUpButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton fireButton = new HoverButton(ButtonType.Fire, new Point(leftNameX, moveDownButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton fireKey = new LabelButton(GameAction.Fire, new Point(leftKeyX, moveDownButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
 
-        HoverButton BTN_MoveForward = new HoverButton(ButtonType.MoveForward, new Point(rightNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        LabelButton KEY_MoveForward = new LabelButton(GameAction.MoveForward, new Point(rightKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
-        HoverButton BTN_MoveBackward = new HoverButton(ButtonType.MoveBackward, new Point(rightNameX, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_MoveBackward = new LabelButton(GameAction.MoveBackward, new Point(rightKeyX, BTN_MoveForward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Push = new HoverButton(ButtonType.Push, new Point(rightNameX, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Push = new LabelButton(GameAction.Push, new Point(rightKeyX, BTN_MoveBackward.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        HoverButton BTN_Pop = new HoverButton(ButtonType.Pop, new Point(rightNameX, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
-        LabelButton KEY_Pop = new LabelButton(GameAction.Pop, new Point(rightKeyX, BTN_Push.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton moveForwardButton = new HoverButton(ButtonType.MoveForward, new Point(rightNameX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        LabelButton moveForwardKey = new LabelButton(GameAction.MoveForward, new Point(rightKeyX, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.IconSlot);
+        HoverButton moveBackwardButton = new HoverButton(ButtonType.MoveBackward, new Point(rightNameX, moveForwardButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton moveBackwardKey = new LabelButton(GameAction.MoveBackward, new Point(rightKeyX, moveForwardButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton pushButton = new HoverButton(ButtonType.Push, new Point(rightNameX, moveBackwardButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton pushKey = new LabelButton(GameAction.Push, new Point(rightKeyX, moveBackwardButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        HoverButton popButton = new HoverButton(ButtonType.Pop, new Point(rightNameX, pushButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
+        LabelButton popKey = new LabelButton(GameAction.Pop, new Point(rightKeyX, pushButton.Bottom() + Renderer.ButtonHeight), Renderer.IconSlot);
 
-        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(rightNameX, BTN_Pop.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Save, new HoverButton(ButtonType.Save, new Point(rightNameX, popButton.Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
         _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(rightNameX, _labeledButtons[ButtonType.Save].Bottom() + Renderer.ButtonHeight), Renderer.MidLeftSlot));
 
-        _labeledButtons.Add(ButtonType.MoveLeft, BTN_MoveLeft);
-        _labeledButtons.Add(ButtonType.MoveRight, BTN_MoveRight);
-        _labeledButtons.Add(ButtonType.MoveUp, BTN_MoveUp);
-        _labeledButtons.Add(ButtonType.MoveDown, BTN_MoveDown);
-        _labeledButtons.Add(ButtonType.MoveForward, BTN_MoveForward);
-        _labeledButtons.Add(ButtonType.MoveBackward, BTN_MoveBackward);
-        _labeledButtons.Add(ButtonType.Fire, BTN_Fire);
-        _labeledButtons.Add(ButtonType.Push, BTN_Push);
-        _labeledButtons.Add(ButtonType.Pop, BTN_Pop);
+        _labeledButtons.Add(ButtonType.MoveLeft, moveLeftButton);
+        _labeledButtons.Add(ButtonType.MoveRight, moveRightButton);
+        _labeledButtons.Add(ButtonType.MoveUp, moveUpButton);
+        _labeledButtons.Add(ButtonType.MoveDown, moveDownButton);
+        _labeledButtons.Add(ButtonType.MoveForward, moveForwardButton);
+        _labeledButtons.Add(ButtonType.MoveBackward, moveBackwardButton);
+        _labeledButtons.Add(ButtonType.Fire, fireButton);
+        _labeledButtons.Add(ButtonType.Push, pushButton);
+        _labeledButtons.Add(ButtonType.Pop, popButton);
 
-        _controls.Add(ButtonType.MoveLeft, KEY_MoveLeft);
-        _controls.Add(ButtonType.MoveRight, KEY_MoveRight);
-        _controls.Add(ButtonType.MoveUp, KEY_MoveUp);
-        _controls.Add(ButtonType.MoveDown, KEY_MoveDown);
-        _controls.Add(ButtonType.MoveForward, KEY_MoveForward);
-        _controls.Add(ButtonType.MoveBackward, KEY_MoveBackward);
-        _controls.Add(ButtonType.Fire, KEY_Fire);
-        _controls.Add(ButtonType.Push, KEY_Push);
-        _controls.Add(ButtonType.Pop, KEY_Pop);
+        _controls.Add(ButtonType.MoveLeft, moveLeftKey);
+        _controls.Add(ButtonType.MoveRight, moveRightKey);
+        _controls.Add(ButtonType.MoveUp, moveUpKey);
+        _controls.Add(ButtonType.MoveDown, moveDownKey);
+        _controls.Add(ButtonType.MoveForward, moveForwardKey);
+        _controls.Add(ButtonType.MoveBackward, moveBackwardKey);
+        _controls.Add(ButtonType.Fire, fireKey);
+        _controls.Add(ButtonType.Push, pushKey);
+        _controls.Add(ButtonType.Pop, popKey);
 
         currentScreen = MenuScreen.CustomKeys;
     }
 
-    public void BeginBinding(GameAction buttonBind) {
+    public void BeginBinding(GameAction action) {
         ClearButtons();
 
-        _actionToBind = buttonBind;
-        LabelButton KEY_Binder = new LabelButton(ButtonType.BindKey, new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.MidLeftSlot);
-        KEY_Binder.CenterIn(_viewportRect);
+        _actionToBind = action;
+        LabelButton bindKeyLabel = new LabelButton(ButtonType.BindKey, new Point(0, _topBar.Position.Y + _topBar.GetHeight() + Renderer.ButtonWidth), Renderer.MidLeftSlot);
+        bindKeyLabel.CenterIn(_viewportRect);
 
-        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(0, KEY_Binder.Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
+        _labeledButtons.Add(ButtonType.Back, new HoverButton(ButtonType.Back, new Point(0, bindKeyLabel.Bottom() + Renderer.ButtonHeight * 3), Renderer.MidLeftSlot));
         _labeledButtons[ButtonType.Back].CenterIn(_viewportRect);
-        _controls.Add(ButtonType.BindKey, KEY_Binder);
+        _controls.Add(ButtonType.BindKey, bindKeyLabel);
 
         currentScreen = MenuScreen.BindKey;
     }
@@ -808,8 +808,8 @@ public sealed class MenuController {
                         VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
                         SettingsFile.MouseSensitivity = slider.GetFraction();
                         ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipButtons];
-                        int shootValue = choice.SelectedIndex;
-                        switch (shootValue) {
+                        int flipValue = choice.SelectedIndex;
+                        switch (flipValue) {
                             case 0:
                                 SettingsFile.FlipMouseButtons = false;
                                 break;
@@ -852,8 +852,8 @@ public sealed class MenuController {
                         VolumeSlider slider = (VolumeSlider)_controls[ButtonType.Sensitivity];
                         SettingsFile.PadSensitivity = slider.GetFraction();
                         ButtonGroup choice = (ButtonGroup)_controls[ButtonType.FlipSticks];
-                        int shootValue = choice.SelectedIndex;
-                        switch (shootValue) {
+                        int flipValue = choice.SelectedIndex;
+                        switch (flipValue) {
                             case 0:
                                 SettingsFile.FlipSticks = false;
                                 break;
