@@ -28,12 +28,12 @@ public sealed class OptionSelector : IUiElement
     this.leftArrow = new PlacedGrid(this.origin, Renderer.LeftArrowTexture, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
-    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in labels)
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> option in labels)
     {
-      if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
-        this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
-      Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds));
+      if (option.Value.GetTotalWidth() > this.maxLabelWidth)
+        this.maxLabelWidth = option.Value.GetTotalWidth();
+      Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, option.Value.GetTotalWidth(), option.Value.GetHeight());
+      this.items.Add(new OptionItem(option.Key, option.Value, bounds));
     }
     foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
@@ -56,12 +56,12 @@ public sealed class OptionSelector : IUiElement
     this.leftArrow = new PlacedGrid(this.origin, Renderer.LeftArrowTexture, this.layout);
     this.leftBounds = new Microsoft.Xna.Framework.Rectangle(this.origin.X, this.origin.Y, this.leftArrow.GetWidth(), this.leftArrow.GetHeight());
     this.maxLabelWidth = 0;
-    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> keyValuePair in labels)
+    foreach (System.Collections.Generic.KeyValuePair<string, SpriteText> option in labels)
     {
-      if (keyValuePair.Value.GetTotalWidth() > this.maxLabelWidth)
-        this.maxLabelWidth = keyValuePair.Value.GetTotalWidth();
-      Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, keyValuePair.Value.GetTotalWidth(), keyValuePair.Value.GetHeight());
-      this.items.Add(new OptionItem(keyValuePair.Key, keyValuePair.Value, bounds, ids[keyValuePair.Key]));
+      if (option.Value.GetTotalWidth() > this.maxLabelWidth)
+        this.maxLabelWidth = option.Value.GetTotalWidth();
+      Microsoft.Xna.Framework.Rectangle bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, option.Value.GetTotalWidth(), option.Value.GetHeight());
+      this.items.Add(new OptionItem(option.Key, option.Value, bounds, ids[option.Key]));
     }
     foreach (OptionItem item in this.items)
       item.Bounds = new Microsoft.Xna.Framework.Rectangle(this.leftArrow.Position.X + this.leftArrow.GetWidth() + 10, this.origin.Y, this.maxLabelWidth, this.leftArrow.GetHeight());
@@ -97,11 +97,11 @@ public sealed class OptionSelector : IUiElement
 
     public int Top() => this.leftArrow.Position.Y;
 
-  public void SelectByName(string value)
+  public void SelectByName(string caption)
   {
     for (int index = 0; index < this.items.Count; ++index)
     {
-      if (this.items[index].Caption == value)
+      if (this.items[index].Caption == caption)
       {
         this.SelectedIndex = index;
         break;
@@ -112,9 +112,9 @@ public sealed class OptionSelector : IUiElement
   public void Update(InputState input)
   {
     this.Changed = false;
-    Microsoft.Xna.Framework.Rectangle target = new Microsoft.Xna.Framework.Rectangle(input.GetMouse().X, input.GetMouse().Y, 1, 1);
-    this.hoverRight = target.Intersects(this.rightBounds);
-    this.hoverLeft = target.Intersects(this.leftBounds);
+    Microsoft.Xna.Framework.Rectangle cursor = new Microsoft.Xna.Framework.Rectangle(input.GetMouse().X, input.GetMouse().Y, 1, 1);
+    this.hoverRight = cursor.Intersects(this.rightBounds);
+    this.hoverLeft = cursor.Intersects(this.leftBounds);
     if (this.hoverRight || this.hoverLeft)
     {
       if (!this.hoverSoundPlayed)

@@ -8,9 +8,9 @@ public sealed class TextEntryField
   private string cursor = StringTable.Get(1909453731);
   private string text = string.Empty;
 
-  public TextEntryField(Microsoft.Xna.Framework.Point position, int length)
+  public TextEntryField(Microsoft.Xna.Framework.Point position, int maxLength)
   {
-    this.maxLength = length;
+    this.maxLength = maxLength;
     this.origin = position;
     this.IsSubmitted = false;
   }
@@ -32,14 +32,14 @@ public sealed class TextEntryField
 
   public void Draw()
   {
-    string s = this.text;
-    if (this.cursorVisible && s.Length < this.maxLength)
-      s += this.cursor;
+    string shown = this.text;
+    if (this.cursorVisible && shown.Length < this.maxLength)
+      shown += this.cursor;
     Microsoft.Xna.Framework.Point position = this.origin;
-    for (int index = 0; index < s.Length; ++index)
+    for (int index = 0; index < shown.Length; ++index)
     {
-      LocaleLoader.GetGlyphSprite(s[index]).AnimateColored(position, Renderer.ColorPrimary, Renderer.ColorSecondary);
-      position.X = position.X + (LocaleLoader.GetGlyphSprite(s[index]).GetWidth() + BitmapFont.GetSpacing(Renderer.BottomLeftSlot));
+      LocaleLoader.GetGlyphSprite(shown[index]).AnimateColored(position, Renderer.ColorPrimary, Renderer.ColorSecondary);
+      position.X = position.X + (LocaleLoader.GetGlyphSprite(shown[index]).GetWidth() + BitmapFont.GetSpacing(Renderer.BottomLeftSlot));
     }
   }
 
@@ -68,9 +68,9 @@ public sealed class TextEntryField
           this.IsSubmitted = true;
           break;
         }
-        string str = this.KeyToString(key);
-        if (this.text.Length + str.Length <= this.maxLength)
-          this.text += str;
+        string typed = this.KeyToString(key);
+        if (this.text.Length + typed.Length <= this.maxLength)
+          this.text += typed;
       }
     }
     if (!input.WasSecondaryMouseButtonPressed() || this.text.Length <= 0)

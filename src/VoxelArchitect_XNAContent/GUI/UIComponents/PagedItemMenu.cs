@@ -14,12 +14,12 @@ public sealed class PagedItemMenu
     public PagedItemMenu(Point position)
     {
         origin = position;
-        Dictionary<string, SpriteText> frames = new Dictionary<string, SpriteText>();
-        foreach (string text in SessionManager.Repository.Sets.Keys)
+        Dictionary<string, SpriteText> setLabels = new Dictionary<string, SpriteText>();
+        foreach (string setName in SessionManager.Repository.Sets.Keys)
         {
-            frames.Add(text, new SpriteText(text, Renderer.MidLeftSlot));
+            setLabels.Add(setName, new SpriteText(setName, Renderer.MidLeftSlot));
         }
-        setSelector = new OptionSelector(origin, frames, 0, Renderer.MidLeftSlot);
+        setSelector = new OptionSelector(origin, setLabels, 0, Renderer.MidLeftSlot);
         setSelector.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
         buttons = new List<ItemButton>();
         currentPage = SessionManager.GetLastPageIndex();
@@ -71,24 +71,24 @@ public sealed class PagedItemMenu
         buttons.Clear();
         int column = 0;
         int x = origin.X;
-        int itemOffset = setSelector.Bottom() + Renderer.ButtonHeight;
-        foreach (PlayerProfile info in levels)
+        int rowY = setSelector.Bottom() + Renderer.ButtonHeight;
+        foreach (PlayerProfile level in levels)
         {
             ItemButton button;
-            if (info.Visible)
+            if (level.Visible)
             {
-                button = new ItemButton(info.Id, StringTable.Get(1909453739), new Point(x, itemOffset), Renderer.MidLeftSlot);
+                button = new ItemButton(level.Id, StringTable.Get(1909453739), new Point(x, rowY), Renderer.MidLeftSlot);
                 button.IsInteractive = false;
             }
             else
             {
-                button = new ItemButton(info.Id, info.DisplayTitle, new Point(x, itemOffset), Renderer.MidLeftSlot);
+                button = new ItemButton(level.Id, level.DisplayTitle, new Point(x, rowY), Renderer.MidLeftSlot);
             }
             column++;
             if (column >= 4)
             {
                 column = 0;
-                itemOffset = button.Bottom() + Renderer.ButtonHeight;
+                rowY = button.Bottom() + Renderer.ButtonHeight;
                 x = origin.X;
             }
             else

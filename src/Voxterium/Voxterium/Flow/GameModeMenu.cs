@@ -57,38 +57,38 @@ public sealed class GameModeMenu
     public void BuildSubMenu()
     {
         ButtonType gameType = this.gameTypes.SelectedButton();
-        List<ButtonType> tempTypes = new List<ButtonType>();
+        List<ButtonType> subTypes = new List<ButtonType>();
 
         switch (gameType)
         {
             case ButtonType.Survival:
-                tempTypes.Add(ButtonType.Noob);
-                tempTypes.Add(ButtonType.Normal);
-                tempTypes.Add(ButtonType.Hard);
-                tempTypes.Add(ButtonType.Leet);
-                tempTypes.Add(ButtonType.Random);
-                tempTypes.Add(ButtonType.Leveled);
-                this.subGameTypes = new ButtonGroup(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempTypes, 0, Renderer.MidLeftSlot);
+                subTypes.Add(ButtonType.Noob);
+                subTypes.Add(ButtonType.Normal);
+                subTypes.Add(ButtonType.Hard);
+                subTypes.Add(ButtonType.Leet);
+                subTypes.Add(ButtonType.Random);
+                subTypes.Add(ButtonType.Leveled);
+                this.subGameTypes = new ButtonGroup(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), subTypes, 0, Renderer.MidLeftSlot);
                 this.subGameTypes.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
                 break;
             case ButtonType.Casual:
-                tempTypes.Add(ButtonType.Noob);
-                tempTypes.Add(ButtonType.Normal);
-                tempTypes.Add(ButtonType.Hard);
-                tempTypes.Add(ButtonType.Leet);
-                this.subGameTypes = new ButtonGroup(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempTypes, 0, Renderer.MidLeftSlot);
+                subTypes.Add(ButtonType.Noob);
+                subTypes.Add(ButtonType.Normal);
+                subTypes.Add(ButtonType.Hard);
+                subTypes.Add(ButtonType.Leet);
+                this.subGameTypes = new ButtonGroup(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), subTypes, 0, Renderer.MidLeftSlot);
                 this.subGameTypes.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
                 break;
             case ButtonType.Arcade:
-                CampaignManager arcade = SessionManager.Repository.LoadCampaign();
-                Dictionary<string, SpriteText> tempBoxes = new Dictionary<string, SpriteText>();
-                Dictionary<string, Guid> guids = new Dictionary<string, Guid>();
-                foreach (PlayerProfile level in arcade.OrderedLevels)
+                CampaignManager campaign = SessionManager.Repository.LoadCampaign();
+                Dictionary<string, SpriteText> levelLabels = new Dictionary<string, SpriteText>();
+                Dictionary<string, Guid> levelIds = new Dictionary<string, Guid>();
+                foreach (PlayerProfile level in campaign.OrderedLevels)
                 {
-                    tempBoxes.Add(level.DisplayTitle, new SpriteText(level.DisplayTitle, Renderer.MidLeftSlot));
-                    guids.Add(level.DisplayTitle, level.Id);
+                    levelLabels.Add(level.DisplayTitle, new SpriteText(level.DisplayTitle, Renderer.MidLeftSlot));
+                    levelIds.Add(level.DisplayTitle, level.Id);
                 }
-                this.levelSelector = new OptionSelector(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), tempBoxes, guids, 0, Renderer.MidLeftSlot);
+                this.levelSelector = new OptionSelector(new Point(0, this.gameTypes.Bottom() + Renderer.ButtonHeight), levelLabels, levelIds, 0, Renderer.MidLeftSlot);
                 this.levelSelector.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
                 break;
         }
@@ -102,11 +102,11 @@ public sealed class GameModeMenu
     public void RefreshScoreLines()
     {
         ButtonType topChoice = this.gameTypes.SelectedButton();
-        ScoreTable hiScore;
-        ButtonType gameTypeChange;
+        ScoreTable table;
+        ButtonType subType;
         Guid id = Guid.Empty;
-        float middle;
-        List<string> strings;
+        float screenWidth;
+        List<string> formattedLines;
         int width = 0;
         int totalHeight = 0;
         float topY;
@@ -114,83 +114,83 @@ public sealed class GameModeMenu
         switch (topChoice)
         {
             case ButtonType.Survival:
-                gameTypeChange = this.subGameTypes.SelectedButton();
-                switch (gameTypeChange)
+                subType = this.subGameTypes.SelectedButton();
+                switch (subType)
                 {
                     case ButtonType.Noob:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
                         break;
                     case ButtonType.Normal:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNormal, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNormal, Guid.Empty);
                         break;
                     case ButtonType.Hard:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHard, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHard, Guid.Empty);
                         break;
                     case ButtonType.Leet:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHardCore, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalHardCore, Guid.Empty);
                         break;
                     case ButtonType.Random:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.Random, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.Random, Guid.Empty);
                         break;
                     case ButtonType.Leveled:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.Leveled, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.Leveled, Guid.Empty);
                         break;
                     default:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
                         break;
                 }
 
                 break;
             case ButtonType.Casual:
-                gameTypeChange = this.subGameTypes.SelectedButton();
-                switch (gameTypeChange)
+                subType = this.subGameTypes.SelectedButton();
+                switch (subType)
                 {
                     case ButtonType.Noob:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty);
                         break;
                     case ButtonType.Normal:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualNormal, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.CasualNormal, Guid.Empty);
                         break;
                     case ButtonType.Hard:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualHard, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.CasualHard, Guid.Empty);
                         break;
                     case ButtonType.Leet:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualHardCore, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.CasualHardCore, Guid.Empty);
                         break;
                     default:
-                        hiScore = ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty);
+                        table = ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty);
                         break;
                 }
                 break;
             case ButtonType.Arcade:
                 id = this.levelSelector.SelectedId();
-                hiScore = ScoreTableCache.GetTableForMode(GameMode2.Arcade, id);
+                table = ScoreTableCache.GetTableForMode(GameMode2.Arcade, id);
                 break;
             default:
-                hiScore = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
+                table = ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty);
                 break;
         }
         this.scoreLines.Clear();
-        middle = Renderer.Device.Viewport.Width;
-        strings = hiScore.FormatLines();
-        foreach (string s in strings)
+        screenWidth = Renderer.Device.Viewport.Width;
+        formattedLines = table.FormatLines();
+        foreach (string text in formattedLines)
         {
-            this.scoreLines.Add(new TextLine(s));
+            this.scoreLines.Add(new TextLine(text));
         }
 
         width = 0;
         totalHeight = 0;
 
-        foreach (TextLine tb in this.scoreLines)
+        foreach (TextLine line in this.scoreLines)
         {
-            if (tb.MeasureWidth() > width)
+            if (line.MeasureWidth() > width)
             {
-                width = tb.MeasureWidth();
+                width = line.MeasureWidth();
             }
-            totalHeight += tb.GetHeight() + BitmapFont.GetSpacing(LayoutUnit.TextSpace) * 4;
+            totalHeight += line.GetHeight() + BitmapFont.GetSpacing(LayoutUnit.TextSpace) * 4;
         }
 
-        float left = middle / 2 - width / 2;
+        float left = screenWidth / 2 - width / 2;
         topY = 0;
 
         if (topChoice == ButtonType.Arcade)
