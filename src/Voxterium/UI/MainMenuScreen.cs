@@ -13,20 +13,20 @@ public sealed class MainMenuScreen : GameScreen
     private PlacedGrid m_title;
     private PlacedGrid m_logo;
 
-    private bool render_voxels = true;
-    private bool render_lines = true;
+    private bool m_renderVoxels = true;
+    private bool m_renderLines = true;
 
     private int m_stage;
     private bool m_cuePlayed = false;
     private HoverButton m_back;
 
     private TimeSpan m_timer;
-    private int m_stage_seconds = 5;
+    private int m_stageSeconds = 5;
 
     public MainMenuScreen(bool visible, bool updatable) : base(ScreenKind.MainMenu)
     {
-        render_voxels = true;
-        render_lines = true;
+        m_renderVoxels = true;
+        m_renderLines = true;
         m_cuePlayed = false;
     }
 
@@ -252,9 +252,9 @@ public sealed class MainMenuScreen : GameScreen
         var stageAdvanced = false;
         m_timer += gameTime.ElapsedGameTime;
 
-        if (m_timer > TimeSpan.FromSeconds(m_stage_seconds))
+        if (m_timer > TimeSpan.FromSeconds(m_stageSeconds))
         {
-            m_timer -= TimeSpan.FromSeconds(m_stage_seconds);
+            m_timer -= TimeSpan.FromSeconds(m_stageSeconds);
             m_stage++;
             stageAdvanced = true;
         }
@@ -381,12 +381,12 @@ public sealed class MainMenuScreen : GameScreen
             Renderer.WorldScene.BeginCapture();
         }
 
-        if (render_voxels)
+        if (m_renderVoxels)
         {
             m_ring.Draw();
         }
 
-        if (render_lines)
+        if (m_renderLines)
         {
             Renderer.MainSpriteBatch.Begin();
             switch (m_stage)
