@@ -730,7 +730,7 @@ public sealed class CampaignManager
         OrderedLevels[0].Visible = false;
     }
     //--------------------------------------------------
-    public int GetLastPageIndex()
+    public int GetLastCompletedPage()
     {
         return (CompletedLevelIds.Count - 1) / 8;
     }

@@ -8,10 +8,10 @@ public sealed class PowerUpPickup : Entity
 
     //Just a quick hack to allow differentiation when collected
     public PowerUpType Kind;
-    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType type) 
+    public PowerUpPickup(Vector3 initPosition, Vector3 initDirection, PowerUpType powerUpType) 
         : base(EntityKind.PowerUp, initPosition, initDirection)
     {
-        Kind = type;
+        Kind = powerUpType;
         hasLighting = true;
     }
 

@@ -17,14 +17,14 @@ public sealed class HomingMissile : Entity
     public float HomingRadius = 10f;
     public float SplitDistance = 40f;
 
-    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int generation): base(modelType, initPosition, Vector3.Zero)
+    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 launchDirection, Vector3 camDir, Quaternion camOrientation, int generation): base(modelType, initPosition, Vector3.Zero)
     {
         orientation = camOrientation;
         this.camOrientation = camOrientation;
 
         original = initPosition;
 
-        travelDirection = laserDir;
+        travelDirection = launchDirection;
         this.generation = generation;
         camDirection = camDir;
         direction = travelDirection;

@@ -22,7 +22,7 @@ public sealed class PagedItemMenu
         setSelector = new OptionSelector(origin, frames, 0, Renderer.MidLeftSlot);
         setSelector.CenterIn(new Rectangle(0, 0, Renderer.Device.Viewport.Width, Renderer.Device.Viewport.Height));
         buttons = new List<ItemButton>();
-        currentPage = SessionManager.GetLastPageIndex();
+        currentPage = SessionManager.GetLastCompletedPage();
         ShowPage(currentPage);
         PrevClicked = false;
         NextClicked = false;

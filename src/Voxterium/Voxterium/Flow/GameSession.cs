@@ -21,12 +21,12 @@ public sealed class GameSession : IDisposable
     /// <summary>
     /// Initializes a new instance of the <see cref="GameSession"/> class.
     /// </summary>
-    /// <param name="campaignData">
+    /// <param name="level">
     /// The level.
     /// </param>
-    public GameSession(PlayerProfile campaignData)
+    public GameSession(PlayerProfile level)
     {
-        this.level = campaignData;
+        this.level = level;
         this.stats = new RunStatistics(this.level.Controls, this.level.ScoreMode);
         this.Entities = new EntityManager();
         this.Timer = new MutationTimer(this.level.Controls.Values[LevelSetting.TimeAllowed]);

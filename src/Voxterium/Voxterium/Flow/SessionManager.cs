@@ -66,9 +66,9 @@ public static class SessionManager
     /// <summary>
     /// Gets the index of the last page with completed levels.
     /// </summary>
-    public static int GetLastPageIndex()
+    public static int GetLastCompletedPage()
     {
-        return Catalog.GetLastPageIndex();
+        return Catalog.GetLastCompletedPage();
     }
 
     /// <summary>

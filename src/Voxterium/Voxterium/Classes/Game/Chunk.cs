@@ -97,9 +97,9 @@ public sealed class Chunk : IComparable, IDisposable
         DistanceToPlayer = Vector3.Distance(GetKey().GetCenter(), Renderer.Camera.GetPosition());
         if (_reproducingBlocks.Count == 0) return;
 
-        float FillPercent = ((_activeBlocks.Count / 256f) * 100f);
-        int FillPercentRounded = (int)FillPercent;
-        if (FillPercentRounded >= SessionManager.Current.GetSettings().Values[LevelSetting.Growth]) return;
+        float activePercent = ((_activeBlocks.Count / 256f) * 100f);
+        int activePercentRounded = (int)activePercent;
+        if (activePercentRounded >= SessionManager.Current.GetSettings().Values[LevelSetting.Growth]) return;
 
         int RandomBlockIndex, Rand;
         VoxelPosition BlockPosition, NewPosition;
@@ -338,7 +338,7 @@ public sealed class Chunk : IComparable, IDisposable
         else if (Type == BlockType.Bonus)
         {
             this._bonusBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
-            this._world.AddTarget(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+            this._world.AddFirePosition(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
         }
         else if (Type == BlockType.Armored)
             this._reproducingBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
@@ -369,7 +369,7 @@ public sealed class Chunk : IComparable, IDisposable
         if (OldType == BlockType.Bonus)
         {
             this._bonusBlocks.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
-            this._world.RemoveTarget(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+            this._world.RemoveFirePosition(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
         }
 
         if (OldType == BlockType.Weapon)

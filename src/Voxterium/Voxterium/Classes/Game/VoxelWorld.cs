@@ -11,7 +11,7 @@ public sealed class VoxelWorld : IDisposable
     private Dictionary<ChunkCoordinate, Chunk> _chunksChanged;
     private List<Chunk> _sortedChunks;
 
-    private List<VoxelPosition> weaponTargets;
+    private List<VoxelPosition> firePositions;
     private Dictionary<VoxelPosition, Turret> turrets;
     private List<VoxelPosition> turretsToRemove;
 
@@ -41,7 +41,7 @@ public sealed class VoxelWorld : IDisposable
 
         IsMenuLevel = false;
 
-        weaponTargets = new List<VoxelPosition>();
+        firePositions = new List<VoxelPosition>();
         _weaponController = new WeaponController();
     }
 
@@ -50,14 +50,14 @@ public sealed class VoxelWorld : IDisposable
         return _weaponController;
     }
 
-    public void AddTarget(VoxelPosition r)
+    public void AddFirePosition(VoxelPosition r)
     {
-        weaponTargets.Add(r);
+        firePositions.Add(r);
     }
 
-    public void RemoveTarget(VoxelPosition r)
+    public void RemoveFirePosition(VoxelPosition r)
     {
-        weaponTargets.Remove(r);
+        firePositions.Remove(r);
     }
 
     public void AddShooter(VoxelPosition r)
@@ -81,50 +81,50 @@ public sealed class VoxelWorld : IDisposable
         turretsToRemove.Clear();
     }
 
-    public void SpawnFromSpec(SettingsRecord LevelUnit)
+    public void SpawnFromSpec(SettingsRecord spec)
     {
-        if (LevelUnit.IsSingleBlock)
+        if (spec.IsSingleBlock)
         {
-            SetBlock(new VoxelPosition(LevelUnit.CenterX, LevelUnit.CenterY, LevelUnit.CenterZ), LevelUnit.Block);
+            SetBlock(new VoxelPosition(spec.CenterX, spec.CenterY, spec.CenterZ), spec.Block);
             return;
         }
 
-        for (int X = -LevelUnit.HalfWidth; X < LevelUnit.HalfWidth; X++)
+        for (int x = -spec.HalfWidth; x < spec.HalfWidth; x++)
         {
-            for (int Y = -LevelUnit.HalfHeight; Y < LevelUnit.HalfHeight; Y++)
+            for (int y = -spec.HalfHeight; y < spec.HalfHeight; y++)
             {
-                for (int Z = -LevelUnit.HalfDepth; Z < LevelUnit.HalfDepth; Z++)
+                for (int z = -spec.HalfDepth; z < spec.HalfDepth; z++)
                 {
-                    if (Renderer.Rng.Next(0, LevelUnit.BonusOdds) == 1)
+                    if (Renderer.Rng.Next(0, spec.BonusOdds) == 1)
                     {
-                        SetBlock(new VoxelPosition(LevelUnit.CenterX + X, LevelUnit.CenterY + Y, LevelUnit.CenterZ + Z), BlockType.Bonus);
+                        SetBlock(new VoxelPosition(spec.CenterX + x, spec.CenterY + y, spec.CenterZ + z), BlockType.Bonus);
                     }
                     else
                     {
-                        SetBlock(new VoxelPosition(LevelUnit.CenterX + X, LevelUnit.CenterY + Y, LevelUnit.CenterZ + Z), LevelUnit.Block);
+                        SetBlock(new VoxelPosition(spec.CenterX + x, spec.CenterY + y, spec.CenterZ + z), spec.Block);
                     }
                 }
             }
         }
     }
 
-    public Chunk CreateChunk(ChunkCoordinate C)
+    public Chunk CreateChunk(ChunkCoordinate coordinate)
     {
-        Chunk g = new Chunk(this, C);
-        _chunks.Add(g.GetKey(), g);
-        _activeRegions.Add(g.GetKey());
+        Chunk chunk = new Chunk(this, coordinate);
+        _chunks.Add(chunk.GetKey(), chunk);
+        _activeRegions.Add(chunk.GetKey());
 
-        return g;
+        return chunk;
     }
 
-    public void Update(GameTime GameTime)
+    public void Update(GameTime gameTime)
     {
         CheckPlayerProximity();
-        _updateTimer += GameTime.ElapsedGameTime;
-        _weaponController.Update(GameTime, Renderer.Camera.IsOutOfPlay());
+        _updateTimer += gameTime.ElapsedGameTime;
+        _weaponController.Update(gameTime, Renderer.Camera.IsOutOfPlay());
 
         if (Renderer.Camera.Difficulty == Difficulty.Normal)
-            shootTimer += GameTime.ElapsedGameTime;
+            shootTimer += gameTime.ElapsedGameTime;
 
         if (Renderer.Camera.IsOutOfPlay())
         {
@@ -136,67 +136,67 @@ public sealed class VoxelWorld : IDisposable
         }
         else
         {
-            Vector3 Target;
+            Vector3 origin;
             if (SessionManager.Current.GetFireMode() == FireMode.Auto)
             {
-                foreach (KeyValuePair<VoxelPosition, Turret> Kp in turrets)
-                    Kp.Value.Update(GameTime);
+                foreach (KeyValuePair<VoxelPosition, Turret> kvp in turrets)
+                    kvp.Value.Update(gameTime);
 
                 if (shootTimer > TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]) && _weaponController.CountActiveKinds() > 0)
                 {
                     shootTimer -= TimeSpan.FromSeconds(SessionManager.Current.GetSettings().Values[LevelSetting.AttackTimer]);
 
-                    if (weaponTargets.Count > 0)
+                    if (firePositions.Count > 0)
                     {
-                        VoxelPosition TargetBlock = weaponTargets[RenderSettings.Rng.Next(0, weaponTargets.Count)];
+                        VoxelPosition firePosition = firePositions[RenderSettings.Rng.Next(0, firePositions.Count)];
 
-                        Target = TargetBlock.GetCellCenter();
-                        _weaponController.Fire(IsMenuLevel, Target);
+                        origin = firePosition.GetCellCenter();
+                        _weaponController.Fire(IsMenuLevel, origin);
                     }
                 }
             }
-            else if (SessionManager.Current.GetFireMode() == FireMode.Manual && weaponTargets.Count > 0)
+            else if (SessionManager.Current.GetFireMode() == FireMode.Manual && firePositions.Count > 0)
             {
-                Target = weaponTargets[RenderSettings.Rng.Next(0, weaponTargets.Count)].GetCellCenter();
+                origin = firePositions[RenderSettings.Rng.Next(0, firePositions.Count)].GetCellCenter();
                 if (SceneManager.GetInput().WasKeyPressed(Keys.F1))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Beam);
-                    _weaponController.Fire(ActionKind.Beam, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Beam, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F2))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Bomb);
-                    _weaponController.Fire(ActionKind.Bomb, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Bomb, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F3))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Burst);
-                    _weaponController.Fire(ActionKind.Burst, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Burst, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F4))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Spread);
-                    _weaponController.Fire(ActionKind.Spread, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Spread, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F5))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Pulse);
-                    _weaponController.Fire(ActionKind.Pulse, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Pulse, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F6))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Missile);
-                    _weaponController.Fire(ActionKind.Missile, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Missile, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F7))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Mine);
-                    _weaponController.Fire(ActionKind.Mine, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Mine, IsMenuLevel, origin);
                 }
                 else if (SceneManager.GetInput().WasKeyPressed(Keys.F8))
                 {
                     SessionManager.Current.GetLevel().RecordAttack((int)shootTimer.TotalMilliseconds, ActionKind.Nova);
-                    _weaponController.Fire(ActionKind.Nova, IsMenuLevel, Target);
+                    _weaponController.Fire(ActionKind.Nova, IsMenuLevel, origin);
                 }
             }
 
@@ -207,7 +207,7 @@ public sealed class VoxelWorld : IDisposable
                 foreach (KeyValuePair<ChunkCoordinate, Chunk> kvp in this._chunks)
                 {
                     // Allow the chunk reproduce and change.
-                    kvp.Value.UpdateReproduction(GameTime);
+                    kvp.Value.UpdateReproduction(gameTime);
                 }
             }
         }
@@ -219,7 +219,7 @@ public sealed class VoxelWorld : IDisposable
             kvp.Value.RebuildMesh();
 
         _sortedChunks.Clear();
-        foreach (KeyValuePair<ChunkCoordinate, Chunk> Kp in _chunks) _sortedChunks.Add(Kp.Value);
+        foreach (KeyValuePair<ChunkCoordinate, Chunk> kvp in _chunks) _sortedChunks.Add(kvp.Value);
         _sortedChunks.Sort();
 
         this._chunksChanged.Clear();
@@ -229,20 +229,20 @@ public sealed class VoxelWorld : IDisposable
     public void Draw()
     {
         _weaponController.DrawLasers();
-        foreach (Chunk Chnk in _sortedChunks)
+        foreach (Chunk chunk in _sortedChunks)
         {
-            if (Renderer.Camera.GetFrustum().Intersects(Chnk.GetBounds()))
-                Chnk.Draw();
+            if (Renderer.Camera.GetFrustum().Intersects(chunk.GetBounds()))
+                chunk.Draw();
         }
         _weaponController.DrawBeams();
     }
 
-    public BlockType GetBlockAt(VoxelPosition Block)
+    public BlockType GetBlockAt(VoxelPosition position)
     {
         Chunk chunk = null;
-        if (this._chunks.TryGetValue(Block.Chunk, out chunk))
+        if (this._chunks.TryGetValue(position.Chunk, out chunk))
         {
-            return chunk.GetBlockType(Block.ToBlockIndex());
+            return chunk.GetBlockType(position.ToBlockIndex());
         }
         return BlockType.Empty;
     }
@@ -256,16 +256,16 @@ public sealed class VoxelWorld : IDisposable
         }
     }
 
-    public void OnBlockChanged(Block Blk)
+    public void OnBlockChanged(Block block)
     {
-        ChunkCoordinate Key = Blk.Position.Chunk;
-        _chunks[Key].ClearBlock(Blk.Position);
+        ChunkCoordinate key = block.Position.Chunk;
+        _chunks[key].ClearBlock(block.Position);
 
         // Add the chunk to the "changed chunks" list if necessary.
-        if (!this._chunksChanged.ContainsKey(Key))
-            this._chunksChanged.Add(Key, this._chunks[Key]);
+        if (!this._chunksChanged.ContainsKey(key))
+            this._chunksChanged.Add(key, this._chunks[key]);
 
-        List<VoxelPosition> blocksToTest = _chunks[Key].GetNeighbors(Blk.Position);
+        List<VoxelPosition> blocksToTest = _chunks[key].GetNeighbors(block.Position);
         Chunk chunk;
 
         // Look at each of the neighboring blocks that need testing.
@@ -282,11 +282,11 @@ public sealed class VoxelWorld : IDisposable
         }
     }
 
-    public void MarkChunkDirty(Block Blk)
+    public void MarkChunkDirty(Block block)
     {
-        ChunkCoordinate Key = Blk.Position.Chunk;
-        if (!this._chunksChanged.ContainsKey(Key))
-            this._chunksChanged.Add(Key, this._chunks[Key]);
+        ChunkCoordinate key = block.Position.Chunk;
+        if (!this._chunksChanged.ContainsKey(key))
+            this._chunksChanged.Add(key, this._chunks[key]);
     }
 
     public void Mutate(int count)
@@ -296,65 +296,65 @@ public sealed class VoxelWorld : IDisposable
             chunks[Renderer.Rng.Next(0, chunks.Count)].Mutate();
     }
 
-    public void SpawnRandomBlocks(VoxelPosition r, int Width, int Height, int Depth)
+    public void SpawnRandomBlocks(VoxelPosition r, int width, int height, int depth)
     {
-        GridCell Start = r.ToBlockIndex();
-        int Total = Depth * Width * Height;
+        GridCell start = r.ToBlockIndex();
+        int total = depth * width * height;
 
-        for (int x = 0; x < Width; x++)
+        for (int x = 0; x < width; x++)
         {
-            for (int y = 0; y < Height; y++)
+            for (int y = 0; y < height; y++)
             {
-                for (int z = 0; z < Depth; z++)
+                for (int z = 0; z < depth; z++)
                 {
-                    VoxelPosition C = new VoxelPosition(Start.CellX + x, Start.CellY + y, Start.CellZ + z);
-                    if (Renderer.Rng.Next(0, Total) == 0)
-                        SetBlock(C, BlockType.Bonus);
+                    VoxelPosition position = new VoxelPosition(start.CellX + x, start.CellY + y, start.CellZ + z);
+                    if (Renderer.Rng.Next(0, total) == 0)
+                        SetBlock(position, BlockType.Bonus);
                     else
-                        SetBlock(C, BlockType.Static);
+                        SetBlock(position, BlockType.Static);
                 }
             }
         }
     }
 
-    public void SetBlock(VoxelPosition r, BlockType Type)
+    public void SetBlock(VoxelPosition r, BlockType type)
     {
         if (!Player.IsInArena(r.Chunk)) return;
 
         Chunk chunk = null;
-        List<VoxelPosition> ToBeAdded = new List<VoxelPosition>();
+        List<VoxelPosition> neighbors = new List<VoxelPosition>();
 
         if (this._chunks.TryGetValue(r.Chunk, out chunk))
         {
             // Nothing happens if a block has already been placed there.
             if (chunk.GetBlockTypeAtCoords(r.LocalX(), r.LocalY(), r.LocalZ()) == BlockType.Empty)
             {
-                bool Added = chunk.TrySetBlock(r, Type);
-                if (!Added) return;
+                bool added = chunk.TrySetBlock(r, type);
+                if (!added) return;
 
                 if (!_chunksChanged.ContainsKey(r.Chunk)) _chunksChanged.Add(r.Chunk, _chunks[r.Chunk]);
 
-                ToBeAdded = _chunks[r.Chunk].GetNeighbors(r);
+                neighbors = _chunks[r.Chunk].GetNeighbors(r);
             }
         }
         else if (this._chunksAdded.TryGetValue(r.Chunk, out chunk))
         {
             // Add a voxel block to the chunk at the specified coordinates.
-            _chunksAdded[r.Chunk].TrySetBlock(r, Type);
-            ToBeAdded = _chunksAdded[r.Chunk].GetNeighbors(r);
+            _chunksAdded[r.Chunk].TrySetBlock(r, type);
+            neighbors = _chunksAdded[r.Chunk].GetNeighbors(r);
         }
         else
         {
             // Create a new chunk at the specified region location.
             this._chunksAdded.Add(r.Chunk, new Chunk(this, r.Chunk));
-            _chunksAdded[r.Chunk].TrySetBlock(r, Type);
+            _chunksAdded[r.Chunk].TrySetBlock(r, type);
             this._chunksChanged.Add(r.Chunk, _chunksAdded[r.Chunk]);
-            ToBeAdded = _chunksAdded[r.Chunk].GetNeighbors(r);
+            neighbors = _chunksAdded[r.Chunk].GetNeighbors(r);
         }
 
         // Update any neighboring blocks. If the neighbouring block is
         // on another chunk, then indicate that the chunk has been updated
-        foreach (VoxelPosition pair in ToBeAdded)
+        foreach (VoxelPosition pair in neighbors)
         {
             if (this._chunks.TryGetValue(pair.Chunk, out chunk))
             {
@@ -367,82 +367,82 @@ public sealed class VoxelWorld : IDisposable
         }
     }
 
-    public bool BlastBlocks(BoundingSphere CenterSphere, BoundingSphere Sphere)
+    public bool BlastBlocks(BoundingSphere centerSphere, BoundingSphere blastSphere)
     {
-        List<Block> HitBlocks = new List<Block>();
-        bool Remove = false;
+        List<Block> hitBlocks = new List<Block>();
+        bool remove = false;
 
-        List<Block> Blocks, NearbyBlocks;
-        PowerUpType PUT;
-        Vector3 V;
-        PowerUpPickup Stash;
+        List<Block> blocks, nearbyBlocks;
+        PowerUpType powerUpType;
+        Vector3 direction;
+        PowerUpPickup pickup;
 
-        foreach (KeyValuePair<ChunkCoordinate, Chunk> Kp in _chunks)
+        foreach (KeyValuePair<ChunkCoordinate, Chunk> kvp in _chunks)
         {
-            BoundingBox Box = Kp.Value.GetBounds();
-            if (Box.Contains(CenterSphere) != ContainmentType.Disjoint)
+            BoundingBox bounds = kvp.Value.GetBounds();
+            if (bounds.Contains(centerSphere) != ContainmentType.Disjoint)
             {
-                Blocks = Kp.Value.GetVisibilityGraph().Intersect(CenterSphere);
-                if (Blocks.Count > 0)
+                blocks = kvp.Value.GetVisibilityGraph().Intersect(centerSphere);
+                if (blocks.Count > 0)
                 {
-                    Remove = true;
+                    remove = true;
                     break;
                 }
             }
         }
 
-        if (Remove)
+        if (remove)
         {
-            foreach (KeyValuePair<ChunkCoordinate, Chunk> Kp in _chunks)
+            foreach (KeyValuePair<ChunkCoordinate, Chunk> kvp in _chunks)
             {
-                if (Kp.Value.GetBounds().Contains(Sphere) != ContainmentType.Disjoint)
+                if (kvp.Value.GetBounds().Contains(blastSphere) != ContainmentType.Disjoint)
                 {
-                    NearbyBlocks = Kp.Value.GetVisibilityGraph().Intersect(Sphere);
-                    foreach (Block Blk in NearbyBlocks)
+                    nearbyBlocks = kvp.Value.GetVisibilityGraph().Intersect(blastSphere);
+                    foreach (Block block in nearbyBlocks)
                     {
-                        if (!HitBlocks.Contains(Blk))
-                            HitBlocks.Add(Blk);
+                        if (!hitBlocks.Contains(block))
+                            hitBlocks.Add(block);
                     }
                 }
             }
         }
 
-        if (HitBlocks.Count == 0) return false;
+        if (hitBlocks.Count == 0) return false;
 
         SoundPlayer.Play(Sound.Explosion);
 
-        foreach (Block Blk in HitBlocks)
+        foreach (Block block in hitBlocks)
         {
-            if (Blk.TakeHit())
+            if (block.TakeHit())
             {
-                Renderer.Particles.EmitBlockBurst(Blk.Type, CenterSphere.Center);
-                if (Blk.Type == BlockType.Weapon) SoundPlayer.Play(Sound.ExplodeSpacebrick);
-                if (Blk.Type == BlockType.Bonus)
+                Renderer.Particles.EmitBlockBurst(block.Type, centerSphere.Center);
+                if (block.Type == BlockType.Weapon) SoundPlayer.Play(Sound.ExplodeSpacebrick);
+                if (block.Type == BlockType.Bonus)
                 {
                     if (Renderer.Camera.Difficulty == Difficulty.Hard)
                     {
                         RenderSettings.Rng.Next(1, 4);
-                        PUT = SessionManager.Current.GetLevel().PowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetLevel().PowerUps.Count)];
-                        V = Player.StartPosition - Blk.Position.GetCellOrigin();
-                        Stash = new PowerUpPickup(Blk.Position.GetCellOrigin(), V, PUT);
-                        SessionManager.Current.Entities.QueueAdd(Stash);
+                        powerUpType = SessionManager.Current.GetLevel().PowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetLevel().PowerUps.Count)];
+                        direction = Player.StartPosition - block.Position.GetCellOrigin();
+                        pickup = new PowerUpPickup(block.Position.GetCellOrigin(), direction, powerUpType);
+                        SessionManager.Current.Entities.QueueAdd(pickup);
                     }
                     else
                     {
                         RenderSettings.Rng.Next(1, 6);
-                        PUT = SessionManager.Current.GetLevel().PowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetLevel().PowerUps.Count)];
-                        V = Blk.Position.GetCellOrigin() - Player.StartPosition;
-                        Stash = new PowerUpPickup(Blk.Position.GetCellOrigin(), V, PUT);
-                        SessionManager.Current.Entities.QueueAdd(Stash);
+                        powerUpType = SessionManager.Current.GetLevel().PowerUps[RenderSettings.Rng.Next(0, SessionManager.Current.GetLevel().PowerUps.Count)];
+                        direction = block.Position.GetCellOrigin() - Player.StartPosition;
+                        pickup = new PowerUpPickup(block.Position.GetCellOrigin(), direction, powerUpType);
+                        SessionManager.Current.Entities.QueueAdd(pickup);
                     }
                 }
 
-                SessionManager.Current.GetStats().RecordDestroyed(Blk.Type);
-                OnBlockChanged(Blk);
+                SessionManager.Current.GetStats().RecordDestroyed(block.Type);
+                OnBlockChanged(block);
             }
             else
             {
-                MarkChunkDirty(Blk);
+                MarkChunkDirty(block);
             }
         }
 
@@ -451,14 +451,14 @@ public sealed class VoxelWorld : IDisposable
 
     public void CheckPlayerProximity()
     {
-        BoundingSphere S = Renderer.Camera.GetBoundingSphere();
-        List<Block> Collisions;
-        foreach (KeyValuePair<ChunkCoordinate, Chunk> Kp in _chunks)
+        BoundingSphere playerSphere = Renderer.Camera.GetBoundingSphere();
+        List<Block> collisions;
+        foreach (KeyValuePair<ChunkCoordinate, Chunk> kvp in _chunks)
         {
-            if (S.Intersects(Kp.Value.GetBounds()))
+            if (playerSphere.Intersects(kvp.Value.GetBounds()))
             {
-                Collisions = Kp.Value.GetVisibilityGraph().Intersect(S);
-                if (Collisions.Count > 0)
+                collisions = kvp.Value.GetVisibilityGraph().Intersect(playerSphere);
+                if (collisions.Count > 0)
                 {
                     Renderer.Camera.ApplyHit(3, Player.StartPosition);
                     return;

@@ -19,7 +19,7 @@ public sealed class ScoreTable
     public string DisplayName;
     public string SourceKey;
     public string Key;
-    public ScoreCategory Kind;
+    public ScoreCategory Category;
 
     /// <summary>
     /// Loads the high scores
@@ -29,22 +29,22 @@ public sealed class ScoreTable
     {
         this.scores = new List<HighScoreEntry>();
 
-        XmlNode tempNode = node.SelectSingleNode(ScoreStrings.Type);
+        XmlNode field = node.SelectSingleNode(ScoreStrings.Type);
 
-        if (!System.Enum.TryParse(tempNode.InnerText, out this.Kind))
+        if (!System.Enum.TryParse(field.InnerText, out this.Category))
         {
-            this.Kind = ScoreCategory.HiScores;
+            this.Category = ScoreCategory.HiScores;
         }
 
-        tempNode = node.SelectSingleNode(ScoreStrings.Description);
+        field = node.SelectSingleNode(ScoreStrings.Description);
 
-        this.Key = tempNode.InnerText;
+        this.Key = field.InnerText;
 
         XmlNodeList siblings = node.SelectNodes(ScoreStrings.Score);
 
         foreach (XmlNode child in siblings)
         {
-            scores.Add(new HighScoreEntry(child, this.Kind));
+            scores.Add(new HighScoreEntry(child, this.Category));
         }
     }
 
@@ -58,37 +58,37 @@ public sealed class ScoreTable
         {
             Key = item.Mode.ToString();
         }
-        Kind = item.ScoreMode;
+        Category = item.ScoreMode;
 
         scores = new List<HighScoreEntry>();
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
     }
 
-    public ScoreTable(string description, ScoreCategory type)
+    public ScoreTable(string description, ScoreCategory category)
     {
         Key = description;
-        Kind = type;
+        Category = category;
 
         scores = new List<HighScoreEntry>();
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
-        scores.Add(new HighScoreEntry(Kind));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
+        scores.Add(new HighScoreEntry(Category));
     }
 
     public List<string> FormatLines()
@@ -106,7 +106,7 @@ public sealed class ScoreTable
             string name = scores[i].Name.PadLeft(10) + ScoreStrings.Dot;
             string score = string.Empty;
 
-            if (Kind == ScoreCategory.HiScores)
+            if (Category == ScoreCategory.HiScores)
             {
                 score = scores[i].Value.ToString().PadLeft(15);
             }
@@ -126,7 +126,7 @@ public sealed class ScoreTable
 
     public bool Qualifies(RunStatistics result)
     {
-        if (Kind == ScoreCategory.HiScores)
+        if (Category == ScoreCategory.HiScores)
         {
             if (result.TotalScore > scores[scores.Count - 1].Value)
             {
@@ -145,13 +145,13 @@ public sealed class ScoreTable
 
     public void Insert(string name, RunStatistics result)
     {
-        if (Kind == ScoreCategory.HiScores)
+        if (Category == ScoreCategory.HiScores)
         {
-            scores.Add(new HighScoreEntry(name, result.TotalScore, Kind));
+            scores.Add(new HighScoreEntry(name, result.TotalScore, Category));
         }
         else
         {
-            scores.Add(new HighScoreEntry(name, (int)result.TotalTime.TotalMilliseconds, Kind));
+            scores.Add(new HighScoreEntry(name, (int)result.TotalTime.TotalMilliseconds, Category));
         }
         scores.Sort();
         scores.RemoveAt(scores.Count - 1);
@@ -162,7 +162,7 @@ public sealed class ScoreTable
         XmlElement table = document.CreateElement("Table");
         node.AppendChild(table);
         XmlElement field = document.CreateElement(ScoreStrings.Type);
-        field.InnerText = this.Kind.ToString();
+        field.InnerText = this.Category.ToString();
         table.AppendChild(field);
         field = document.CreateElement(ScoreStrings.Description);
         field.InnerText = this.Key;
