@@ -686,10 +686,10 @@ public sealed class CampaignManager
         RebuildOrderedLevels();
     }
     //--------------------------------------------------
-    public void RegisterLevel(PlayerProfile L)
+    public void RegisterLevel(PlayerProfile level)
     {
-        LevelsById.Add(L.Id, L);
-        if (L.Enabled) HeadLevel = L.Id;
+        LevelsById.Add(level.Id, level);
+        if (level.Enabled) HeadLevel = level.Id;
     }
     //--------------------------------------------------        
     public void LoadProgress()
@@ -805,10 +805,10 @@ public sealed class CampaignManager
         XmlElement root2 = textsDocument.CreateElement(StringTable.Get(1909448960));
         textsDocument.AppendChild(root2);
 
-        foreach (PlayerProfile L in OrderedLevels)
+        foreach (PlayerProfile level in OrderedLevels)
         {
-            L.WriteSettings(levelsDocument, root);
-            L.WriteBasicFields(textsDocument, root2);
+            level.WriteSettings(levelsDocument, root);
+            level.WriteBasicFields(textsDocument, root2);
         }
 
         levelsDocument.Save(SaveLocation.Folder + SaveLocation.Name + StringTable.Get(1909449072));
@@ -831,10 +831,10 @@ public sealed class CampaignManager
         XmlElement root2 = textsDocument.CreateElement(StringTable.Get(1909448960));
         textsDocument.AppendChild(root2);
 
-        foreach (PlayerProfile L in OrderedLevels)
+        foreach (PlayerProfile level in OrderedLevels)
         {
-            L.WriteSettings(levelsDocument, root);
-            L.WriteBasicFields(textsDocument, root2);
+            level.WriteSettings(levelsDocument, root);
+            level.WriteBasicFields(textsDocument, root2);
         }
 
         XmlElement summaryElement = textsDocument.CreateElement(StringTable.Get(1909449047));
@@ -851,11 +851,11 @@ public sealed class CampaignManager
         List<string> blockData = new List<string>();
 
         blockData.Add(StringTable.Get(1909449149));
-        foreach (PlayerProfile L in OrderedLevels)
+        foreach (PlayerProfile level in OrderedLevels)
         {
             blockData.Add(StringTable.Get(1909449096));
 
-            L.ExportLines(blockData);
+            level.ExportLines(blockData);
 
             blockData.Add(StringTable.Get(1909449195));
         }

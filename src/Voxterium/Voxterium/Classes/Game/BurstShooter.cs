@@ -8,9 +8,9 @@ public sealed class BurstShooter
     private bool IsBurstEnabled;
     private int ShotCount;
 
-    public BurstShooter(Vector3 Origin)
+    public BurstShooter(Vector3 origin)
     {
-        this.Origin = Origin;
+        this.Origin = origin;
         ShootTimer = TimeSpan.Zero;
         IsBurstEnabled = false;
     }
@@ -21,17 +21,17 @@ public sealed class BurstShooter
         ShotCount = 0;
     }
 
-    public void UpdateBurst(GameTime GameTime, bool Preview)
+    public void UpdateBurst(GameTime gameTime, bool preview)
     {
         if (!IsBurstEnabled) return;
-        ShootTimer += GameTime.ElapsedGameTime;
+        ShootTimer += gameTime.ElapsedGameTime;
 
         if (ShootTimer > TimeSpan.FromMilliseconds(200))
         {
-            Vector3 Dir = Renderer.Camera.GetPosition() - Origin;
-            Dir.Normalize();
+            Vector3 direction = Renderer.Camera.GetPosition() - Origin;
+            direction.Normalize();
             ShootTimer -= TimeSpan.FromMilliseconds(200);
-            EnemyBullet bullet = new EnemyBullet(Origin, Dir, false);
+            EnemyBullet bullet = new EnemyBullet(Origin, direction, false);
             SoundPlayer.Play(Sound.NodeShot);
             SessionManager.Current.Entities.QueueAdd(bullet);
             ShotCount++;

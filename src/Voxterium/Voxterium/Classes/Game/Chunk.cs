@@ -76,13 +76,13 @@ public sealed class Chunk : IComparable, IDisposable
 
     public VisibilityGraph GetVisibilityGraph() { return _visibility; }
 
-    public int CompareTo(object Obj)
+    public int CompareTo(object obj)
     {
-        if (Obj == null) return 1;
-        Chunk C = Obj as Chunk;
-        if (C != null)
+        if (obj == null) return 1;
+        Chunk other = obj as Chunk;
+        if (other != null)
         {
-            return C.DistanceToPlayer.CompareTo(DistanceToPlayer);
+            return other.DistanceToPlayer.CompareTo(DistanceToPlayer);
         }
         return 0;
     }
@@ -91,7 +91,7 @@ public sealed class Chunk : IComparable, IDisposable
 
     public Vector3 GetRandomBonusPosition() { return _bonusBlocks[Renderer.Rng.Next(0, _bonusBlocks.Count)].Position.GetCellOrigin(); }
 
-    public void UpdateReproduction(GameTime GameTime)
+    public void UpdateReproduction(GameTime gameTime)
     {
         Renderer.Camera.Refresh();
         DistanceToPlayer = Vector3.Distance(GetKey().GetCenter(), Renderer.Camera.GetPosition());
@@ -101,94 +101,94 @@ public sealed class Chunk : IComparable, IDisposable
         int activePercentRounded = (int)activePercent;
         if (activePercentRounded >= SessionManager.Current.GetSettings().Values[LevelSetting.Growth]) return;
 
-        int RandomBlockIndex, Rand;
-        VoxelPosition BlockPosition, NewPosition;
-        bool TypeChosen;
-        int DirectionShift;
+        int reproduceRoll, chanceRoll;
+        VoxelPosition blockPosition, newPosition;
+        bool typeChosen;
+        int direction;
 
         foreach (Block blk in _reproducingBlocks)
         {
             if (blk.Type == BlockType.Reproducing || blk.Type == BlockType.Armored || blk.Type == BlockType.Damaged)
             {
                 // seed for repoducing blocks.
-                RandomBlockIndex = RenderSettings.Rng.Next(0, _reproducingBlocks.Count);
-                if (RandomBlockIndex == 0)
+                reproduceRoll = RenderSettings.Rng.Next(0, _reproducingBlocks.Count);
+                if (reproduceRoll == 0)
                 {
-                    DirectionShift = RenderSettings.Rng.Next(0, 6);
-                    BlockPosition = blk.Position;
-                    NewPosition = BlockPosition;
+                    direction = RenderSettings.Rng.Next(0, 6);
+                    blockPosition = blk.Position;
+                    newPosition = blockPosition;
 
-                    switch (DirectionShift)
+                    switch (direction)
                     {
                         case 0:
-                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX - 1, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ);
+                            newPosition = new VoxelPosition(newPosition.ToBlockIndex().CellX - 1, newPosition.ToBlockIndex().CellY, newPosition.ToBlockIndex().CellZ);
                             break;
                         case 1:
-                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX + 1, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ);
+                            newPosition = new VoxelPosition(newPosition.ToBlockIndex().CellX + 1, newPosition.ToBlockIndex().CellY, newPosition.ToBlockIndex().CellZ);
                             break;
                         case 2:
-                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY - 1, NewPosition.ToBlockIndex().CellZ);
+                            newPosition = new VoxelPosition(newPosition.ToBlockIndex().CellX, newPosition.ToBlockIndex().CellY - 1, newPosition.ToBlockIndex().CellZ);
                             break;
                         case 3:
-                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY + 1, NewPosition.ToBlockIndex().CellZ);
+                            newPosition = new VoxelPosition(newPosition.ToBlockIndex().CellX, newPosition.ToBlockIndex().CellY + 1, newPosition.ToBlockIndex().CellZ);
                             break;
                         case 4:
-                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ - 1);
+                            newPosition = new VoxelPosition(newPosition.ToBlockIndex().CellX, newPosition.ToBlockIndex().CellY, newPosition.ToBlockIndex().CellZ - 1);
                             break;
                         case 5:
-                            NewPosition = new VoxelPosition(NewPosition.ToBlockIndex().CellX, NewPosition.ToBlockIndex().CellY, NewPosition.ToBlockIndex().CellZ + 1);
+                            newPosition = new VoxelPosition(newPosition.ToBlockIndex().CellX, newPosition.ToBlockIndex().CellY, newPosition.ToBlockIndex().CellZ + 1);
                             break;
                     }
 
-                    if (NewPosition != BlockPosition && !_blocksToCreate.ContainsKey(NewPosition) && GetBlockType(NewPosition.ToBlockIndex()) == BlockType.Empty)
+                    if (newPosition != blockPosition && !_blocksToCreate.ContainsKey(newPosition) && GetBlockType(newPosition.ToBlockIndex()) == BlockType.Empty)
                     {
-                        TypeChosen = false;
+                        typeChosen = false;
 
                         // Bonus Block Setup.
-                        Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.Bonus]);
-                        if (SessionManager.Current.GetSettings().Values[LevelSetting.Bonus] == 0) Rand = 1;
+                        chanceRoll = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.Bonus]);
+                        if (SessionManager.Current.GetSettings().Values[LevelSetting.Bonus] == 0) chanceRoll = 1;
 
                         // Create Bonus if allowed.
-                        if (Rand == 0)
+                        if (chanceRoll == 0)
                         {
-                            _blocksToCreate.Add(NewPosition, BlockType.Bonus);
-                            TypeChosen = true;
+                            _blocksToCreate.Add(newPosition, BlockType.Bonus);
+                            typeChosen = true;
                         }
 
                         // Armored and damaged blocks do not spawn new armored blocks by chance.
-                        if (blk.Type != BlockType.Armored && blk.Type != BlockType.Damaged && SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredBlocks] == 1 && !TypeChosen)
+                        if (blk.Type != BlockType.Armored && blk.Type != BlockType.Damaged && SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredBlocks] == 1 && !typeChosen)
                         {
-                            Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredChance]);
-                            if (Rand == 0)
+                            chanceRoll = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.ArmoredChance]);
+                            if (chanceRoll == 0)
                             {
-                                _blocksToCreate.Add(NewPosition, BlockType.Armored);
-                                TypeChosen = true;
+                                _blocksToCreate.Add(newPosition, BlockType.Armored);
+                                typeChosen = true;
                             }
                         }
 
                         // Weapon Block Setup.
-                        if (SessionManager.Current.GetSettings().Values[LevelSetting.DefenseBlocks] == 1 && !TypeChosen)
+                        if (SessionManager.Current.GetSettings().Values[LevelSetting.DefenseBlocks] == 1 && !typeChosen)
                         {
-                            Rand = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.DefenseChance]);
-                            if (Rand == 0)
+                            chanceRoll = RenderSettings.Rng.Next(0, SessionManager.Current.GetSettings().Values[LevelSetting.DefenseChance]);
+                            if (chanceRoll == 0)
                             {
-                                _blocksToCreate.Add(NewPosition, BlockType.Weapon);
-                                TypeChosen = true;
+                                _blocksToCreate.Add(newPosition, BlockType.Weapon);
+                                typeChosen = true;
                             }
                         }
 
                         // Armored and damaged blocks spread armored blocks.
                         if (blk.Type == BlockType.Armored || blk.Type == BlockType.Damaged)
                         {
-                            if (!TypeChosen)
+                            if (!typeChosen)
                             {
-                                _blocksToCreate.Add(NewPosition, BlockType.Armored);
-                                TypeChosen = true;
+                                _blocksToCreate.Add(newPosition, BlockType.Armored);
+                                typeChosen = true;
                                 continue;
                             }
                         }
-                        if (!TypeChosen)
-                            _blocksToCreate.Add(NewPosition, BlockType.Reproducing);
+                        if (!typeChosen)
+                            _blocksToCreate.Add(newPosition, BlockType.Reproducing);
                     }
                 }
             }
@@ -205,28 +205,28 @@ public sealed class Chunk : IComparable, IDisposable
 
     public List<VoxelPosition> GetNeighbors(VoxelPosition r)
     {
-        List<VoxelPosition> Neighbors = new List<VoxelPosition>();
-        GridCell BlockIndex = r.ToBlockIndex();
+        List<VoxelPosition> neighbors = new List<VoxelPosition>();
+        GridCell cell = r.ToBlockIndex();
 
         if (r.LocalX() == 0)
-            Neighbors.Add(new VoxelPosition(BlockIndex.CellX - 1, BlockIndex.CellY, BlockIndex.CellZ));
+            neighbors.Add(new VoxelPosition(cell.CellX - 1, cell.CellY, cell.CellZ));
 
         if (r.LocalX() == RenderSettings.ChunkSize - 1)
-            Neighbors.Add(new VoxelPosition(BlockIndex.CellX + 1, BlockIndex.CellY, BlockIndex.CellZ));
+            neighbors.Add(new VoxelPosition(cell.CellX + 1, cell.CellY, cell.CellZ));
 
         if (r.LocalZ() == 0)
-            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ - 1));
+            neighbors.Add(new VoxelPosition(cell.CellX, cell.CellY, cell.CellZ - 1));
 
         if (r.LocalZ() == RenderSettings.ChunkSize - 1)
-            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY, BlockIndex.CellZ + 1));
+            neighbors.Add(new VoxelPosition(cell.CellX, cell.CellY, cell.CellZ + 1));
 
         if (r.LocalY() == 0)
-            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY - 1, BlockIndex.CellZ));
+            neighbors.Add(new VoxelPosition(cell.CellX, cell.CellY - 1, cell.CellZ));
 
         if (r.LocalY() == RenderSettings.ChunkSize - 1)
-            Neighbors.Add(new VoxelPosition(BlockIndex.CellX, BlockIndex.CellY + 1, BlockIndex.CellZ));
+            neighbors.Add(new VoxelPosition(cell.CellX, cell.CellY + 1, cell.CellZ));
 
-        return Neighbors;
+        return neighbors;
     }
 
     /// <summary>
@@ -294,16 +294,16 @@ public sealed class Chunk : IComparable, IDisposable
     /// <summary>
     /// Returns the type of the voxel block at the specified index location.
     /// </summary>
-    /// <param name="Index">The index of the voxel block.</param>
+    /// <param name="cell">The index of the voxel block.</param>
     /// <returns>The type of the voxel block located at the specified index location.</returns>
-    public BlockType GetBlockType(GridCell Index)
+    public BlockType GetBlockType(GridCell cell)
     {
-        VoxelPosition Block = new VoxelPosition(Index.CellX, Index.CellY, Index.CellZ);
-        if (Block.Chunk == _region)
+        VoxelPosition position = new VoxelPosition(cell.CellX, cell.CellY, cell.CellZ);
+        if (position.Chunk == _region)
         {
-            return this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type;
+            return this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type;
         }
-        return _world.GetBlockAt(Block);
+        return _world.GetBlockAt(position);
     }
 
     /// <summary>
@@ -315,67 +315,67 @@ public sealed class Chunk : IComparable, IDisposable
     /// <returns>The type of the voxel block located at the specified index location.</returns>
     public BlockType GetBlockTypeAtCoords(int x, int y, int z)
     {
-        VoxelPosition BlockIndex = new VoxelPosition(x, y, z);
-        if (BlockIndex.Chunk == _region)
+        VoxelPosition position = new VoxelPosition(x, y, z);
+        if (position.Chunk == _region)
         {
-            return this._blocks[BlockIndex.LocalX(), BlockIndex.LocalY(), BlockIndex.LocalZ()].Type;
+            return this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type;
         }
-        return _world.GetBlockAt(BlockIndex);
+        return _world.GetBlockAt(position);
     }
 
-    public bool TrySetBlock(VoxelPosition Block, BlockType Type)
+    public bool TrySetBlock(VoxelPosition position, BlockType type)
     {
-        if (this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type != BlockType.Empty) return false;
+        if (this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type != BlockType.Empty) return false;
 
         SessionManager.Current.GetStats().CurrentBytes++;
 
-        this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type = Type;
-        UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
-        MarkNeighborsDirty(Block);
+        this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type = type;
+        UpdateExposure(position.LocalX(), position.LocalY(), position.LocalZ());
+        MarkNeighborsDirty(position);
 
-        if (Type == BlockType.Reproducing)
-            this._reproducingBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
-        else if (Type == BlockType.Bonus)
+        if (type == BlockType.Reproducing)
+            this._reproducingBlocks.Add(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
+        else if (type == BlockType.Bonus)
         {
-            this._bonusBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
-            this._world.AddFirePosition(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+            this._bonusBlocks.Add(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
+            this._world.AddFirePosition(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Position);
         }
-        else if (Type == BlockType.Armored)
-            this._reproducingBlocks.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
-        else if (Type == BlockType.Weapon)
-            this._world.AddShooter(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+        else if (type == BlockType.Armored)
+            this._reproducingBlocks.Add(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
+        else if (type == BlockType.Weapon)
+            this._world.AddShooter(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Position);
 
-        _visibility.Add(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+        _visibility.Add(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
 
         return true;
     }
 
-    public void ClearBlock(VoxelPosition Block)
+    public void ClearBlock(VoxelPosition position)
     {
         // Only remove block if the block exists and is not empty.
-        if (this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type == BlockType.Empty)
+        if (this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type == BlockType.Empty)
             return;
 
         SessionManager.Current.GetStats().CurrentBytes--;
 
-        BlockType OldType = this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type;
-        this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Type = BlockType.Empty;
-        UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
-        MarkNeighborsDirty(Block);
+        BlockType oldType = this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type;
+        this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Type = BlockType.Empty;
+        UpdateExposure(position.LocalX(), position.LocalY(), position.LocalZ());
+        MarkNeighborsDirty(position);
 
-        if (OldType == BlockType.Reproducing || OldType == BlockType.Armored || OldType == BlockType.Damaged)
-            this._reproducingBlocks.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+        if (oldType == BlockType.Reproducing || oldType == BlockType.Armored || oldType == BlockType.Damaged)
+            this._reproducingBlocks.Remove(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
 
-        if (OldType == BlockType.Bonus)
+        if (oldType == BlockType.Bonus)
         {
-            this._bonusBlocks.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
-            this._world.RemoveFirePosition(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+            this._bonusBlocks.Remove(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
+            this._world.RemoveFirePosition(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Position);
         }
 
-        if (OldType == BlockType.Weapon)
-            this._world.ScheduleShooterRemoval(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()].Position);
+        if (oldType == BlockType.Weapon)
+            this._world.ScheduleShooterRemoval(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()].Position);
 
-        _visibility.Remove(this._blocks[Block.LocalX(), Block.LocalY(), Block.LocalZ()]);
+        _visibility.Remove(this._blocks[position.LocalX(), position.LocalY(), position.LocalZ()]);
     }
 
     public void Mutate()
@@ -389,15 +389,15 @@ public sealed class Chunk : IComparable, IDisposable
         _world.MarkChunkDirty(blk);
     }
 
-    public void MarkNeighborsDirty(VoxelPosition Block)
+    public void MarkNeighborsDirty(VoxelPosition position)
     {
-        GridCell Index = Block.ToBlockIndex();
-        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY - 1, Index.CellZ));
-        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY + 1, Index.CellZ));
-        MarkDirtyAt(new VoxelPosition(Index.CellX - 1, Index.CellY, Index.CellZ));
-        MarkDirtyAt(new VoxelPosition(Index.CellX + 1, Index.CellY, Index.CellZ));
-        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY, Index.CellZ - 1));
-        MarkDirtyAt(new VoxelPosition(Index.CellX, Index.CellY, Index.CellZ + 1));
+        GridCell cell = position.ToBlockIndex();
+        MarkDirtyAt(new VoxelPosition(cell.CellX, cell.CellY - 1, cell.CellZ));
+        MarkDirtyAt(new VoxelPosition(cell.CellX, cell.CellY + 1, cell.CellZ));
+        MarkDirtyAt(new VoxelPosition(cell.CellX - 1, cell.CellY, cell.CellZ));
+        MarkDirtyAt(new VoxelPosition(cell.CellX + 1, cell.CellY, cell.CellZ));
+        MarkDirtyAt(new VoxelPosition(cell.CellX, cell.CellY, cell.CellZ - 1));
+        MarkDirtyAt(new VoxelPosition(cell.CellX, cell.CellY, cell.CellZ + 1));
     }
 
     /// <summary>
@@ -414,19 +414,19 @@ public sealed class Chunk : IComparable, IDisposable
         this._vertexCount = 0;
     }
 
-    public void MarkDirtyAt(VoxelPosition Block)
+    public void MarkDirtyAt(VoxelPosition position)
     {
-        if (Block.Chunk == _region)
+        if (position.Chunk == _region)
         {
-            UpdateExposure(Block.LocalX(), Block.LocalY(), Block.LocalZ());
+            UpdateExposure(position.LocalX(), position.LocalY(), position.LocalZ());
             return;
         }
-        _world.RefreshVisibility(Block);
+        _world.RefreshVisibility(position);
     }
 
     public void UpdateExposure(int x, int y, int z)
     {
-        bool WasExposed = this._blocks[x, y, z].IsExposed();
+        bool wasExposed = this._blocks[x, y, z].IsExposed();
         this._blocks[x, y, z].SetExposed(false);
 
         if (this._blocks[x, y, z].Type == BlockType.Empty)
@@ -435,27 +435,27 @@ public sealed class Chunk : IComparable, IDisposable
         }
         else
         {
-            GridCell Index = this._blocks[x, y, z].Position.ToBlockIndex();
-            if (GetBlockTypeAtCoords(Index.CellX - 1, Index.CellY, Index.CellZ) == BlockType.Empty)
+            GridCell cell = this._blocks[x, y, z].Position.ToBlockIndex();
+            if (GetBlockTypeAtCoords(cell.CellX - 1, cell.CellY, cell.CellZ) == BlockType.Empty)
                 this._blocks[x, y, z].SetExposed(true);
-            else if (GetBlockTypeAtCoords(Index.CellX + 1, Index.CellY, Index.CellZ) == BlockType.Empty)
+            else if (GetBlockTypeAtCoords(cell.CellX + 1, cell.CellY, cell.CellZ) == BlockType.Empty)
                 this._blocks[x, y, z].SetExposed(true);
-            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY - 1, Index.CellZ) == BlockType.Empty)
+            else if (GetBlockTypeAtCoords(cell.CellX, cell.CellY - 1, cell.CellZ) == BlockType.Empty)
                 this._blocks[x, y, z].SetExposed(true);
-            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY + 1, Index.CellZ) == BlockType.Empty)
+            else if (GetBlockTypeAtCoords(cell.CellX, cell.CellY + 1, cell.CellZ) == BlockType.Empty)
                 this._blocks[x, y, z].SetExposed(true);
-            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY, Index.CellZ + 1) == BlockType.Empty)
+            else if (GetBlockTypeAtCoords(cell.CellX, cell.CellY, cell.CellZ + 1) == BlockType.Empty)
                 this._blocks[x, y, z].SetExposed(true);
-            else if (GetBlockTypeAtCoords(Index.CellX, Index.CellY, Index.CellZ - 1) == BlockType.Empty)
+            else if (GetBlockTypeAtCoords(cell.CellX, cell.CellY, cell.CellZ - 1) == BlockType.Empty)
                 this._blocks[x, y, z].SetExposed(true);
         }
 
-        if (WasExposed && !this._blocks[x, y, z].IsExposed())
+        if (wasExposed && !this._blocks[x, y, z].IsExposed())
         {
             this._activeBlocks.Remove(this._blocks[x, y, z]);
             return;
         }
-        if (!WasExposed && this._blocks[x, y, z].IsExposed())
+        if (!wasExposed && this._blocks[x, y, z].IsExposed())
             this._activeBlocks.Add(this._blocks[x, y, z]);
     }
 
@@ -471,8 +471,8 @@ public sealed class Chunk : IComparable, IDisposable
         voxelEffect.Parameters[StringTable.Get(1909440827)].SetValue(Renderer.Camera.GetViewMatrix());
         voxelEffect.Parameters[StringTable.Get(1909440814)].SetValue(Renderer.Camera.GetProjectionMatrix());
 
-        ChunkCoordinate Key = GetKey();
-        if (Vector3.Distance(Key.GetCenter(), Renderer.Camera.GetPosition()) < 120)
+        ChunkCoordinate key = GetKey();
+        if (Vector3.Distance(key.GetCenter(), Renderer.Camera.GetPosition()) < 120)
             voxelEffect.CurrentTechnique = voxelEffect.Techniques[StringTable.Get(1909440799)];
         else if (Vector3.Distance(GetKey().GetCenter(), Renderer.Camera.GetPosition()) < 175)
             voxelEffect.CurrentTechnique = voxelEffect.Techniques[StringTable.Get(1909440776)];

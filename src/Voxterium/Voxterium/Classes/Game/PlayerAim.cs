@@ -7,50 +7,50 @@ public sealed class PlayerAim
     public Vector2 AimAngles;
     public Quaternion Orientation;
 
-    public PlayerAim(int Id, Vector3 Position, Vector2 AimAngles, Quaternion Orientation)
+    public PlayerAim(int id, Vector3 position, Vector2 aimAngles, Quaternion orientation)
     {
-        this._id = Id;
-        this.Position = Position;
-        this.AimAngles = AimAngles;
-        this.Orientation = Orientation;
+        this._id = id;
+        this.Position = position;
+        this.AimAngles = aimAngles;
+        this.Orientation = orientation;
     }
 
-    public void UpdateAim(LaserField Field, bool Preview)
+    public void UpdateAim(LaserField field, bool preview)
     {
-        float RadianX, RadianY;
-        Quaternion RotationFactor;
+        float radianX, radianY;
+        Quaternion rotation;
 
         #region Set Orientation.
 
-        if (!Preview)
+        if (!preview)
         {
-            RadianX = MathHelper.ToRadians(AimAngles.X);
-            RadianY = MathHelper.ToRadians(AimAngles.Y);
-            RotationFactor = Quaternion.Identity;
-            if (RadianX != 0)
+            radianX = MathHelper.ToRadians(AimAngles.X);
+            radianY = MathHelper.ToRadians(AimAngles.Y);
+            rotation = Quaternion.Identity;
+            if (radianX != 0)
             {
-                Quaternion.CreateFromAxisAngle(ref Renderer.Camera.YAxis, RadianX, out RotationFactor);
-                Quaternion.Concatenate(ref RotationFactor, ref Orientation, out Orientation);
+                Quaternion.CreateFromAxisAngle(ref Renderer.Camera.YAxis, radianX, out rotation);
+                Quaternion.Concatenate(ref rotation, ref Orientation, out Orientation);
             }
-            if (RadianY != 0)
+            if (radianY != 0)
             {
-                Quaternion.CreateFromAxisAngle(ref Renderer.Camera.BaseVectorX, RadianY, out RotationFactor);
-                Quaternion.Concatenate(ref Orientation, ref RotationFactor, out Orientation);
+                Quaternion.CreateFromAxisAngle(ref Renderer.Camera.BaseVectorX, radianY, out rotation);
+                Quaternion.Concatenate(ref Orientation, ref rotation, out Orientation);
             }
         }
 
-        Matrix RotationMatrix = Matrix.CreateFromQuaternion(Orientation);
-        Vector3 Direction = RotationMatrix.Up;
-        Direction.Normalize();
+        Matrix rotationMatrix = Matrix.CreateFromQuaternion(Orientation);
+        Vector3 direction = rotationMatrix.Up;
+        direction.Normalize();
 
         #endregion
 
-        Ray AimRay = new Ray(Position, Direction);
-        if (AimRay.Intersects(Renderer.Camera.GetBoundingSphere()).HasValue)
+        Ray aimRay = new Ray(Position, direction);
+        if (aimRay.Intersects(Renderer.Camera.GetBoundingSphere()).HasValue)
         {
             Renderer.Camera.ApplyHit(1, Position);
             if (SessionManager.Current.GetLevel().Mode != GameMode2.Title)
-                Field.ExpiredIds.Add(_id);
+                field.ExpiredIds.Add(_id);
         }
     }
 }
