@@ -121,7 +121,7 @@ public sealed class EntityManager
         PendingAdds.Clear();
     }
 
-    public bool TestCollision(BoundingSphere boundingSphere, Vector3 vel)
+    public bool TestCollision(BoundingSphere boundingSphere, Vector3 velocity)
     {
         foreach (KeyValuePair<int, Entity> collidable in CollidableEntities)
         {

@@ -21,14 +21,14 @@ public sealed class Projectile : Entity
         position += direction * model.speed * elapsed;
         trailLeftover = Renderer.Particles.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
 
-        BoundingSphere bEntity = new BoundingSphere(position, model.collidableRange);
-        BoundingSphere bBlast = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
-        if (SessionManager.Current.BlastBlocks(bEntity, bBlast))
+        BoundingSphere hitSphere = new BoundingSphere(position, model.collidableRange);
+        BoundingSphere blastSphere = new BoundingSphere(position, model.detectionRange * Models.detectionScale);
+        if (SessionManager.Current.BlastBlocks(hitSphere, blastSphere))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
-        else if (SessionManager.Current.IsOutsideArena(bEntity) || SessionManager.Current.Entities.TestCollision(bEntity, velocity))
+        else if (SessionManager.Current.IsOutsideArena(hitSphere) || SessionManager.Current.Entities.TestCollision(hitSphere, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

@@ -357,15 +357,15 @@ public sealed class PlayerProfile
 	public string FormatMultiline(string s)
 	{
 		string[] lines = s.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
-		string sResult = string.Empty;
+		string result = string.Empty;
 		bool firstLine = true;
 		foreach (string line in lines)
 		{
-			if (!firstLine) sResult += StringTable.Get(1909449638);
-			sResult += StringTable.Get(1909449606) + line + StringTable.Get(1909449606);
+			if (!firstLine) result += StringTable.Get(1909449638);
+			result += StringTable.Get(1909449606) + line + StringTable.Get(1909449606);
 			if (firstLine) firstLine = false;
 		}
-		return sResult;
+		return result;
 	}
 
 	public void ExportLines(List<string> list)

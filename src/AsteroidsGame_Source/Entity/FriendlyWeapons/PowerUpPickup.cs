@@ -69,14 +69,14 @@ public sealed class PowerUpPickup : Entity
         float flightSpeed = SessionManager.Current.GetLevel().Controls.Values[LevelSetting.PowerUpSpeedModifier] / 100f;
         position += direction * (Models.ByKind[EntityKind.PowerUp].speed * flightSpeed) * elapsed;
 
-        BoundingSphere bEnt = new BoundingSphere(position, Models.ByKind[EntityKind.PowerUp].collidableRange);
-        if (SessionManager.Current.IsOutsideArena(bEnt))
+        BoundingSphere hitSphere = new BoundingSphere(position, Models.ByKind[EntityKind.PowerUp].collidableRange);
+        if (SessionManager.Current.IsOutsideArena(hitSphere))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             return;
         }
 
-        if (bEnt.Intersects(Renderer.Camera.GetPickupSphere()))
+        if (hitSphere.Intersects(Renderer.Camera.GetPickupSphere()))
         {
             SoundPlayer.Play(Kind);
             Renderer.Camera.AddPowerUp(Kind, 5);

@@ -31,11 +31,11 @@ public sealed class PowerUpSlot
     public void Draw()
     {
         int coverWidth = (int)((1 - Progress) * tray.BarMaxWidth);
-        Rectangle bCover = new Rectangle(bounds.X + tray.TextOffset, bounds.Y + 10,
+        Rectangle coverRect = new Rectangle(bounds.X + tray.TextOffset, bounds.Y + 10,
             coverWidth, 12);
 
         Renderer.MainSpriteBatch.Draw(Renderer.GetPowerUpIcon(Kind), bounds, Renderer.GetPowerUpColor(Kind));
-        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, bCover, Renderer.GetPowerUpColor(Kind));
+        Renderer.MainSpriteBatch.Draw(Renderer.FillTexture, coverRect, Renderer.GetPowerUpColor(Kind));
     }   
 
     public void Advance(GameTime gameTime)
@@ -93,12 +93,12 @@ public sealed class PowerUpTray
         return yOffset;
     }
 
-    public void Add(PowerUpSlot p)
+    public void Add(PowerUpSlot slot)
     {
-        p.position = new Vector2(Margin, 0);
-        p.moveDown = true;
-        p.targetPosition = new Vector2(Margin, ComputeTargetY());
-        Items.Add(p);
+        slot.position = new Vector2(Margin, 0);
+        slot.moveDown = true;
+        slot.targetPosition = new Vector2(Margin, ComputeTargetY());
+        Items.Add(slot);
     }
 
     public void RemoveAt(int index)
@@ -109,9 +109,9 @@ public sealed class PowerUpTray
 
     public void Tick(GameTime gameTime, bool onScreen)
     {
-        foreach(PowerUpSlot p in Items)
+        foreach(PowerUpSlot slot in Items)
         {
-            p.Update(gameTime, onScreen);
+            slot.Update(gameTime, onScreen);
         }
         if(onScreen && Items.Count > 0)
         {
@@ -121,9 +121,9 @@ public sealed class PowerUpTray
 
     public void DrawAll()
     {
-        foreach(PowerUpSlot p in Items)
+        foreach(PowerUpSlot slot in Items)
         {
-            p.Draw();
+            slot.Draw();
         }
     }
 
@@ -132,11 +132,11 @@ public sealed class PowerUpTray
     {
         for(int i = 0; i < Items.Count; i++)
         {
-            PowerUpSlot pow = Items[i];
-            pow.moveDown = true;
+            PowerUpSlot slot = Items[i];
+            slot.moveDown = true;
 
             int yOffset = Renderer.Device.Viewport.Height - ((i + 1) * SlotHeight + (i + 1) * SlotSpacing);
-            pow.targetPosition = new Vector2(Margin, yOffset);
+            slot.targetPosition = new Vector2(Margin, yOffset);
         }
     }
 }

@@ -56,18 +56,18 @@ public sealed class HomingMissile : Entity
 
         trailLeftover = Renderer.Particles.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
         
-        BoundingSphere bEntity = new BoundingSphere(position, Models.ByKind[type].collidableRange);
-        BoundingSphere bDrone = new BoundingSphere(position, Models.ByKind[type].detectionRange * Models.detectionScale);
+        BoundingSphere hitSphere = new BoundingSphere(position, Models.ByKind[type].collidableRange);
+        BoundingSphere blastSphere = new BoundingSphere(position, Models.ByKind[type].detectionRange * Models.detectionScale);
         
-        if (SessionManager.Current.BlastBlocks(bEntity, bDrone))
+        if (SessionManager.Current.BlastBlocks(hitSphere, blastSphere))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
-        } else if (SessionManager.Current.IsOutsideArena(bEntity))
+        } else if (SessionManager.Current.IsOutsideArena(hitSphere))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             
-        }else if (SessionManager.Current.Entities.TestCollision(bEntity, velocity))
+        }else if (SessionManager.Current.Entities.TestCollision(hitSphere, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

@@ -48,8 +48,8 @@ public sealed class ShockwaveProjectile : Entity
             trailLeftover = Renderer.Particles.EmitSmokeTrailStream(position, previous, elapsed, trailLeftover);
         }
 
-        BoundingSphere bEntity = new BoundingSphere(position, Models.ByKind[type].collidableRange);
-        if (SessionManager.Current.IsOutsideArena(bEntity))
+        BoundingSphere hitSphere = new BoundingSphere(position, Models.ByKind[type].collidableRange);
+        if (SessionManager.Current.IsOutsideArena(hitSphere))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }

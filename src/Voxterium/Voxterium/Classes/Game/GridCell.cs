@@ -18,26 +18,26 @@ public struct GridCell
         if (CellZ < 0) CellZ += RenderSettings.ChunkSize;
     }
 
-    public bool IsSameCell(GridCell Index)
+    public bool IsSameCell(GridCell other)
     {
-        if (CellX == Index.CellX && CellY == Index.CellY && CellZ == Index.CellZ) return true;
+        if (CellX == other.CellX && CellY == other.CellY && CellZ == other.CellZ) return true;
         return false;
     }
 
-    public override bool Equals(object Obj)
+    public override bool Equals(object obj)
     {
-        if (Obj == null) return false;
-        return (Obj is GridCell) && IsSameCell((GridCell)Obj);
+        if (obj == null) return false;
+        return (obj is GridCell) && IsSameCell((GridCell)obj);
     }
 
-    public static bool operator ==(GridCell A, GridCell B)
+    public static bool operator ==(GridCell a, GridCell b)
     {
-        return A.IsSameCell(B);
+        return a.IsSameCell(b);
     }
 
-    public static bool operator !=(GridCell A, GridCell B)
+    public static bool operator !=(GridCell a, GridCell b)
     {
-        return !A.IsSameCell(B);
+        return !a.IsSameCell(b);
     }
 
     public override int GetHashCode()

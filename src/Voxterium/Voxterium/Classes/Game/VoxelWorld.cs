@@ -367,7 +367,7 @@ public sealed class VoxelWorld : IDisposable
         }
     }
 
-    public bool BlastBlocks(BoundingSphere centerSphere, BoundingSphere blastSphere)
+    public bool BlastBlocks(BoundingSphere hitSphere, BoundingSphere blastSphere)
     {
         List<Block> hitBlocks = new List<Block>();
         bool remove = false;
@@ -380,9 +380,9 @@ public sealed class VoxelWorld : IDisposable
         foreach (KeyValuePair<ChunkCoordinate, Chunk> kvp in _chunks)
         {
             BoundingBox bounds = kvp.Value.GetBounds();
-            if (bounds.Contains(centerSphere) != ContainmentType.Disjoint)
+            if (bounds.Contains(hitSphere) != ContainmentType.Disjoint)
             {
-                blocks = kvp.Value.GetVisibilityGraph().Intersect(centerSphere);
+                blocks = kvp.Value.GetVisibilityGraph().Intersect(hitSphere);
                 if (blocks.Count > 0)
                 {
                     remove = true;
@@ -415,7 +415,7 @@ public sealed class VoxelWorld : IDisposable
         {
             if (block.TakeHit())
             {
-                Renderer.Particles.EmitBlockBurst(block.Type, centerSphere.Center);
+                Renderer.Particles.EmitBlockBurst(block.Type, hitSphere.Center);
                 if (block.Type == BlockType.Weapon) SoundPlayer.Play(Sound.ExplodeSpacebrick);
                 if (block.Type == BlockType.Bonus)
                 {
