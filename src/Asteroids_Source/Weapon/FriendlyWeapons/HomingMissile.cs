@@ -17,14 +17,14 @@ public sealed class HomingMissile : Entity
     public float HomingRadius = 10f;
     public float SplitDistance = 40f;
 
-    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 laserDir, Vector3 camDir, Quaternion camOrientation, int generation): base(modelType, initPosition, Vector3.Zero)
+    public HomingMissile(EntityKind modelType, Vector3 initPosition, Vector3 launchDirection, Vector3 camDir, Quaternion camOrientation, int generation): base(modelType, initPosition, Vector3.Zero)
     {
         orientation = camOrientation;
         this.camOrientation = camOrientation;
 
         original = initPosition;
 
-        travelDirection = laserDir;
+        travelDirection = launchDirection;
         this.generation = generation;
         camDirection = camDir;
         direction = travelDirection;
@@ -56,18 +56,18 @@ public sealed class HomingMissile : Entity
 
         trailLeftover = Renderer.Particles.EmitPrimaryStream(position, previous, elapsed, trailLeftover);
         
-        BoundingSphere bEntity = new BoundingSphere(position, Models.ByKind[type].collidableRange);
-        BoundingSphere bDrone = new BoundingSphere(position, Models.ByKind[type].detectionRange * Models.detectionScale);
+        BoundingSphere hitSphere = new BoundingSphere(position, Models.ByKind[type].collidableRange);
+        BoundingSphere blastSphere = new BoundingSphere(position, Models.ByKind[type].detectionRange * Models.detectionScale);
         
-        if (SessionManager.Current.BlastBlocks(bEntity, bDrone))
+        if (SessionManager.Current.BlastBlocks(hitSphere, blastSphere))
         {
             SessionManager.Current.GetStats().RegisterHit();
             SessionManager.Current.Entities.QueueRemove(entityID);
-        } else if (SessionManager.Current.IsOutsideArena(bEntity))
+        } else if (SessionManager.Current.IsOutsideArena(hitSphere))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
             
-        }else if (SessionManager.Current.Entities.TestCollision(bEntity, velocity))
+        }else if (SessionManager.Current.Entities.TestCollision(hitSphere, velocity))
         {
             SessionManager.Current.Entities.QueueRemove(entityID);
         }
