@@ -188,6 +188,7 @@ public static class MenuManager
                 nameField.IsSubmitted = false;
                 return;
             case AtmosphereState.Defeat:
+                scoreTable = ScoreTableCache.GetTableForLevel(SessionManager.Current.GetLevel());
                 ShowPausePanel();
                 nameField.IsSubmitted = false;
                 return;

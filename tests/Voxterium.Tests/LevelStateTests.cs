@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Voxterium.Input;
 using Voxterium.UI.UIComponents;
@@ -72,8 +73,10 @@ public class LevelStateTests : IDisposable
 	[Fact]
 	public void TheShipDiesAfterItsHealthIsGoneAndTheDefeatPanelFollows()
 	{
+		FieldInfo scoreTable = typeof(MenuManager).GetField("scoreTable", BindingFlags.NonPublic | BindingFlags.Static);
 		fixture.Run(() =>
 		{
+			scoreTable.SetValue(null, ScoreTableCache.GetTableForMode(GameMode2.CasualNoob, Guid.Empty));
 			SceneManager.StartLevel(GameMode2.SurvivalNoob);
 			Assert.True(Renderer.Camera.ApplyHit(1, Player.StartPosition));
 		});
@@ -92,6 +95,9 @@ public class LevelStateTests : IDisposable
 				Assert.NotEqual(GameMode.Coupling, Renderer.Camera.State);
 			}
 			Assert.Equal(AtmosphereState.Defeat, MenuManager.CurrentState);
+			GameFixture.Press(InputBindings.GetKeyBinding(GameAction.Fire));
+			Assert.Contains(MenuManager.CurrentState, new[] { AtmosphereState.GameOverEntry, AtmosphereState.GameOver });
+			Assert.Same(ScoreTableCache.GetTableForMode(GameMode2.SurvivalNoob, Guid.Empty), scoreTable.GetValue(null));
 		});
 	}
 
